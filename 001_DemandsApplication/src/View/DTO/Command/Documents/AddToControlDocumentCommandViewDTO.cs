@@ -1,0 +1,11 @@
+using Demands.Core.Model.Commands.Documents;
+
+namespace Demands.Application.View.DTO.Command.Documents
+{
+    /// <summary>
+    /// Has no members beyond the base document command.
+    /// </summary>
+    public sealed class AddToControlDocumentCommandViewDTO : DocumentCommandViewDTO<AddToControlDocumentCommand>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using Demands.Application.View.DTO.Signatures;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
+
+namespace Demands.Application.View.DTO.Command.Documents
+{
+    /// <summary>
+    /// View model for undoing a refusal to approve on a slot.
+    /// </summary>
+    public class RevertRefuseToApproveDocumentCommandViewDTO : DocumentCommandViewDTO<RevertRefuseToApproveDocumentCommand>, IHaveComment
+    {
+        public ApprovementSlotViewDTO Slot { get; set; }
+        
+        public string Comment { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Demands.Application.View.DTO.Licensings;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
+
+namespace Demands.Application.View.DTO.Command.Documents
+{
+    public class SendToCoordinationDocumentCommandViewDTO : DocumentCommandViewDTO<SendToCoordinationDocumentCommand>
+    {
+        /// <summary>
+        /// Plain Guids, not nullable, so an unset value arrives as Guid.Empty.
+        /// </summary>
+        public Guid CoordinatorAppointmentId { get; set; }
+        public Guid ScratchListId { get; set; }
+    }
+}

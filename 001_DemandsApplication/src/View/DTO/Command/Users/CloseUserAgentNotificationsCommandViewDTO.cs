@@ -1,0 +1,11 @@
+using Demands.Application.View.DTO.Command;
+
+namespace Demands.Application.View.DTO.Command.Users
+{
+    /// <summary>
+    /// Carries no fields beyond the acting profile.
+    /// </summary>
+    public class CloseUserAgentNotificationsCommandViewDTO : CommandViewDTO
+    {
+    }
+}

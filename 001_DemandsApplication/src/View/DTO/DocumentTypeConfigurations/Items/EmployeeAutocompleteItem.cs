@@ -1,0 +1,5 @@
+namespace Demands.Application.View.DTO.DocumentTypeConfigurations.Items;
+
+public class EmployeeAutocompleteItem : AutocompleteItem
+{
+}

@@ -1,0 +1,21 @@
+using Demands.Core.Data.DTO.Signatures;
+using Demands.Core.Model.Commands.Documents;
+
+namespace Demands.Core.Data.DTO.Commands.Documents
+{
+    /// <summary>
+    /// Представляет DTO команды завершения согласования документа.
+    /// </summary>
+    public class FinishCoordinationDocumentCommandDataDTO : DocumentCommandDataDTO<FinishCoordinationDocumentCommand>
+    {
+        /// <summary>
+        /// Слот согласования.
+        /// </summary>
+        public EmpowermentSlotDataDTO Slot { get; set; }
+
+        /// <summary>
+        /// Комментарий.
+        /// </summary>
+        public string Comment { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+using Demands.Core.Data.DTO.Signatures;
+using Demands.Core.Model.Commands.Documents;
+
+
+namespace Demands.Core.Data.DTO.Commands.Documents
+{
+	/// <summary>
+	/// Представляет DTO команды предварительного одобрения.
+	/// </summary>
+	public class PreapproveDocumentCommandDataDTO : DocumentCommandDataDTO<PreapproveDocumentCommand>
+	{
+		/// <summary>
+		/// Идентификатор слота согласования, на замену которого собирается встать этот слот.
+		/// </summary>
+		public ApprovementSlotDataDTO ApprovementSlot { get; set; }
+
+		/// <summary>
+		/// Идентификатор слота предварительного одобрения.
+		/// </summary>
+		public Guid PreapprovementSlotId { get; set; }
+
+		/// <summary>
+		/// Комментарий.
+		/// </summary>
+		public string Comment { get; set; }
+	}
+}

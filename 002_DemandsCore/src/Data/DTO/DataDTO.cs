@@ -1,0 +1,9 @@
+namespace Demands.Core.Data.DTO
+{
+	/// <summary>
+	/// Базовый класс для всех объектов передачи данных на клиент
+	/// </summary>
+	public abstract class DataDTO
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace Demands.Core.Model.Contractors
+{
+    public sealed class ContractorBankAccount : IEquatable<ContractorBankAccount>
+    {
+        public ContractorBank Bank { get; set; }
+        public string AccountNumber { get; set; }
+
+        /// <summary>
+        /// A bank account is equal to another when the bank and the account number both match.
+        /// </summary>
+        public bool Equals(ContractorBankAccount other)
+        {
+            if (other == null)
+                return false;
+
+            if (ReferenceEquals(this, other))
+                return true;
+
+            // A null Bank on this instance throws here, while a null Bank on the other side simply
+            // compares unequal.
+            return Bank.Equals(other.Bank) && AccountNumber == other.AccountNumber;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Demands.Core.Model.Documents;
+
+/// <summary>
+/// Unknown document.
+/// </summary>
+public class UnknownDocument : Document
+{
+}

@@ -1,0 +1,11 @@
+namespace Demands.Core.Model
+{
+    /// <summary>
+    /// Started is the zero default.
+    /// </summary>
+    public enum EmpowermentProgress
+    {
+        Started,
+        Finished
+    }
+}

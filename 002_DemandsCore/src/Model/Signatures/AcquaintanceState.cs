@@ -1,0 +1,13 @@
+namespace Demands.Core.Model.Signatures;
+
+/// <summary>
+/// Started is 0 and NotStarted is 2, so an unset state reads as Started.
+/// </summary>
+public enum AcquaintanceState
+{
+    Started = 0,
+
+    Acquainted = 1,
+
+    NotStarted = 2,
+}

@@ -1,0 +1,17 @@
+namespace Demands.Core.Model.Signatures;
+
+/// <summary>
+/// CadesT is the CAdES-T profile, which adds a signature timestamp. PKCS7 is 0 and the default.
+/// </summary>
+public enum DigitalSignatureType
+{
+    /// <summary>
+    /// Усиленная квалифицированная электронная подпись.
+    /// </summary>
+    PKCS7,
+
+    /// <summary>
+    /// Усиленная квалифицированная электронная подпись типа CAdES-T.
+    /// </summary>
+    CadesT
+}

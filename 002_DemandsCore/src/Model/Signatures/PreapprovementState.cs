@@ -1,0 +1,18 @@
+namespace Demands.Core.Model.Signatures
+{
+    public enum PreapprovementState
+    {
+        /// <summary>
+        /// Started is 0 and NotStarted is 3, so an unset state reads as Started.
+        /// </summary>
+        Started,
+
+        Approved,
+
+        Rejected,
+
+        NotStarted,
+
+        Revoked
+    }
+}

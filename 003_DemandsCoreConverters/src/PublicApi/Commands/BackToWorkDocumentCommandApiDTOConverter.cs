@@ -1,0 +1,26 @@
+using AutoMapper;
+using Demands.Core.Converters.PublicApi.Signatures;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Signatures;
+using Demands.Core.Services;
+using Demands.DTO.Command;
+using Demands.DTO.Command.Signature;
+using Demands.DTO.Entity;
+using Demands.DTO.Entity.Signature;
+
+namespace Demands.Core.Converters.PublicApi.Commands
+{
+    /// <summary>
+    /// Maps the back-to-work command; only the field listed below differs from the base mapping.
+    /// </summary>
+    public class BackToWorkDocumentCommandApiDTOConverter : DocumentCommandApiDTOConverter<BackToWorkDocumentCommand, BackToWorkDocumentCommandApiDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<BackToWorkDocumentCommandApiDTO, BackToWorkDocumentCommand> config)
+        {
+            base.ConfigureFromDTO(config);
+            // RevokedSlots is never read from the API, so it stays unset after mapping in.
+            config.ForMember(x => x.RevokedSlots, x => x.Ignore());
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using AutoMapper;
+using Demands.Core.Converters.PublicApi.Entity;
+using Demands.Core.Converters.PublicApi.Signatures;
+using Demands.Core.Converters.PublicApi.Registration;
+using Demands.Core.Model;
+using Demands.Core.Model.Registration;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Signatures;
+using Demands.Core.Services;
+using Demands.DTO.Command;
+using Demands.DTO.Entity;
+using Demands.DTO.Entity.Signature;
+
+namespace Demands.Core.Converters.PublicApi.Commands
+{
+    /// <summary>
+    /// Uses only the mapping rules of EditBaseDemandCommandApiDTOConverter, with no rules of its
+    /// own for creating a request.
+    /// </summary>
+    public class CreateDemandCommandApiDTOConverter : EditBaseDemandCommandApiDTOConverter<CreateDocumentCommand, CreateDemandCommandApiDTO>
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using AutoMapper;
+using Demands.Core.Converters.PublicApi.Signatures;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Organization;
+using Demands.Core.Model.Signatures;
+using Demands.Core.Services;
+using Demands.DTO.Command;
+using Demands.DTO.Entity;
+using Demands.DTO.Entity.Signature;
+
+namespace Demands.Core.Converters.PublicApi.Commands
+{
+    public class DelegateSignDemandCommandApiDTOConverter : DocumentCommandApiDTOConverter<DelegateSignDocumentCommand, DelegateSignDemandCommandApiDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<DelegateSignDemandCommandApiDTO, DelegateSignDocumentCommand> config)
+        {
+            base.ConfigureFromDTO(config);
+
+            // NewDelegation is never read from the API, so it stays unset after mapping in.
+            config.ForMember(x => x.NewDelegation, x => x.Ignore());
+            // A null SignerAppointmentId maps to a null Signer, so ToAppointment is only called
+            // when a value is present.
+            config.ForMember(x => x.Signer, x => x.MapFrom((c, _) => c.SignerAppointmentId == null ? null : Organization.ToAppointment(c.SignerAppointmentId.Value)));
+        }
+
+        protected override void ConfigureToDTO(IMappingExpression<DelegateSignDocumentCommand, DelegateSignDemandCommandApiDTO> config)
+        {
+            base.ConfigureToDTO(config);
+            // The null-conditional keeps a missing Signer as a null identifier, matching how it is
+            // read back in.
+            config.ForMember(x => x.SignerAppointmentId, x => x.MapFrom((c, _) => c.Signer?.Id));
+        }
+
+    }
+}

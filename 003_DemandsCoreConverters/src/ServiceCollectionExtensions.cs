@@ -1,0 +1,102 @@
+using Demands.Core.Converters.Data;
+using Demands.Core.Converters.Data.Commands;
+using Demands.Core.Converters.Print;
+using Demands.Core.Converters.PublicApi;
+using Demands.Core.Converters.PublicApi.Commands;
+using Demands.Core.Converters.View;
+using Demands.Core.Converters.View.Commands;
+using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Commands;
+using Demands.Core.Model.Commands;
+using Demands.DTO;
+using Demands.DTO.Command;
+using Demands.Printing.DinkToDPF.DTO;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using System;
+using ViewDTO = Demands.Application.View.DTO.ViewDTO;
+using CommandViewDTO = Demands.Application.View.DTO.Command.DocumentCommandViewDTO;
+
+namespace Demands.Core.Converters
+{
+    public static class ServiceCollectionExtensions
+    {
+        /// <summary>
+        /// The same converter instance is registered under both interfaces. The mapping
+        /// configuration and the runtime conversion therefore share one object.
+        /// </summary>
+        public static void RegisterPrintAutomapping<TEntity, TPrintDTO>(this IServiceCollection self, AutomapperPrintDTOConverter<TEntity, TPrintDTO> DTOconverter = null) where TPrintDTO : PrintDTO
+        {
+            var converter = DTOconverter ?? new AutomapperPrintDTOConverter<TEntity, TPrintDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+        }
+        public static void RegisterDataAutomapping<TEntity, TDataDTO>(this IServiceCollection self, AutomapperDataDTOConverter<TEntity, TDataDTO> DTOconverter = null) where TDataDTO : DataDTO
+        {
+            var converter = DTOconverter ?? new AutomapperDataDTOConverter<TEntity, TDataDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+        }
+        public static void RegisterCommandDataAutomapping<TEntity, TDataDTO>(this IServiceCollection self, DocumentCommandDataDTOConverter<TEntity, TDataDTO> DTOconverter = null) where TEntity : DocumentCommand
+            where TDataDTO : DocumentCommandDataDTO<TEntity>
+        {
+            var converter = DTOconverter ?? new DocumentCommandDataDTOConverter<TEntity, TDataDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+        }
+        public static void RegisterViewAutomapping<TEntity, TViewDTO>(this IServiceCollection self, AutomapperViewDTOConverter<TEntity, TViewDTO> DTOconverter = null) where TViewDTO : ViewDTO
+        {
+            var converter = DTOconverter ?? new AutomapperViewDTOConverter<TEntity, TViewDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+        }
+        /// <summary>
+        /// A new configuration is added, but the previous TReplacable configuration stays
+        /// registered. Only the IDTOConverter registration is swapped. Both maps for TEntity and
+        /// TViewDTO may then reach the mapper configuration.
+        /// </summary>
+        public static void ReplaceViewAutomapping<TReplacable, TReplacer, TEntity, TViewDTO>(this IServiceCollection self)
+            where TReplacable: AutomapperViewDTOConverter<TEntity, TViewDTO>
+            where TReplacer: AutomapperViewDTOConverter<TEntity, TViewDTO>, new()
+            where TViewDTO : ViewDTO
+        {
+            // TReplacer is created here for the configuration. The instance behind IDTOConverter
+            // comes from ReplaceSingleton and may be a different one.
+            var converter = new TReplacer();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.ReplaceSingleton<IDTOConverter, TReplacable, TReplacer>();
+        }
+        public static void RegisterCommandViewAutomapping<TEntity, TViewDTO>(this IServiceCollection self, DocumentCommandViewDTOConverter<TEntity, TViewDTO> DTOconverter = null) where TEntity : DocumentCommand
+            where TViewDTO : CommandViewDTO
+        {
+            var converter = DTOconverter ?? new DocumentCommandViewDTOConverter<TEntity, TViewDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+        }
+        public static void RegisterApiAutomapping<TEntity, TViewDTO>(this IServiceCollection self, AutomapperApiDTOConverter<TEntity, TViewDTO> DTOconverter = null) where TViewDTO : ApiDTO
+        {
+            var converter = DTOconverter ?? new AutomapperApiDTOConverter<TEntity, TViewDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+        }
+        public static void RegisterCommandApiAutomapping<TEntity, TApiDTO>(this IServiceCollection self, DocumentCommandApiDTOConverter<TEntity, TApiDTO> DTOconverter = null) where TEntity : DocumentCommand
+            where TApiDTO : DocumentCommandApiDTO
+        {
+            var converter = DTOconverter ?? new DocumentCommandApiDTOConverter<TEntity, TApiDTO>();
+            self.AddSingleton<IAutomapperConfiguration>(converter);
+            self.AddSingleton<IDTOConverter>(converter);
+		}
+		/// <summary>
+		/// Calling this twice for the same enum adds two identical configurations. The Try variant
+		/// below skips a duplicate implementation type.
+		/// </summary>
+		public static void AddEnumViewAutomapping<T>(this IServiceCollection self) where T : struct, Enum =>
+			self.AddSingleton<IAutomapperConfiguration, EnumValueViewDTOAutomapperConfiguration<T>>();
+
+		public static void TryAddEnumViewAutomapping<T>(this IServiceCollection self) where T : struct, Enum =>
+			self.TryAddEnumerable(ServiceDescriptor.Singleton<IAutomapperConfiguration, EnumValueViewDTOAutomapperConfiguration<T>>());
+
+		public static void RegisterAutomapperConfiguration<TAutomapperConfiguration>(this IServiceCollection self) where TAutomapperConfiguration : class, IAutomapperConfiguration =>
+			self.AddSingleton<IAutomapperConfiguration, TAutomapperConfiguration>();
+	}
+}

@@ -1,0 +1,39 @@
+using AutoMapper;
+using Demands.Application.View.DTO.Command.Documents;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Organization;
+using Demands.Core.Model.Signatures;
+using Solo.Plugin.Extensions;
+
+
+namespace Demands.Core.Converters.View.Commands;
+
+public class SendToCoordinationDocumentCommandViewDTOConverter :
+    DocumentCommandViewDTOConverter<SendToCoordinationDocumentCommand, SendToCoordinationDocumentCommandViewDTO>
+{
+
+    protected override void ConfigureToDTO(IMappingExpression<SendToCoordinationDocumentCommand,
+        SendToCoordinationDocumentCommandViewDTO> config)
+    {
+        base.ConfigureToDTO(config);
+        // Only the identifier goes to the screen; a null Coordinator or ScratchList would throw
+        // inside these lambdas.
+        config.ForMember(x => x.CoordinatorAppointmentId,
+            x => x.MapFrom((c, _) => c.Coordinator.Id));
+        config.ForMember(x => x.ScratchListId, x => x.MapFrom((c, _) => c.ScratchList.Id));
+    }
+
+    protected override void ConfigureFromDTO(IMappingExpression<SendToCoordinationDocumentCommandViewDTO,
+        SendToCoordinationDocumentCommand> config)
+    {
+        base.ConfigureFromDTO(config);
+        // The coordinator travels as an appointment identifier and is rebuilt through
+        // Organization.ToAppointment when reading input.
+        config.ForMember(x => x.Coordinator, x => x.MapFrom((c, _) => Organization.ToAppointment(c.CoordinatorAppointmentId)));
+        // NewSlot is server-filled and is not taken from user input.
+        config.ForMember(x => x.NewSlot, x => x.Ignore());
+        // The list reference comes back from its bare identifier.
+        config.ForMember(x => x.ScratchList, x => x.MapFrom((c, _) => c.ScratchListId));
+    }
+
+}

@@ -1,0 +1,25 @@
+using AutoMapper;
+using Demands.Application.View.DTO;
+using System;
+
+namespace Demands.Core.Converters.View
+{
+	public class FromEnumValueViewDTOConverter<T> : ITypeConverter<EnumValueViewDTO, T>, ITypeConverter<EnumValueViewDTO, T?>
+		where T : struct, Enum
+	{
+		/// <summary>
+		/// The non-nullable path performs no null check on source or Value.
+		/// </summary>
+		public T Convert(EnumValueViewDTO source, T destination, ResolutionContext context) => FromViewDTO(source);
+
+		public T? Convert(EnumValueViewDTO source, T? destination, ResolutionContext context)
+		{
+			// A missing DTO or a null Value gives a null enum instead of throwing.
+			if (source?.Value == null)
+				return null;
+			else return FromViewDTO(source);
+		}
+
+		private static T FromViewDTO(EnumValueViewDTO dto) => dto.Value.ToEnum<T>();
+	}
+}

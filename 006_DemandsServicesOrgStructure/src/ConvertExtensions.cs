@@ -1,0 +1,35 @@
+using OsDomainCertificateOwner = Demands.Core.Model.Organization.DigitalSignatureCertificateOwner;
+using OsCertificateOwner = OrgStructure.Model.DigitalSignatureCertificateOwner;
+
+namespace Demands.Services.OrgStructure;
+
+/// <summary>
+/// Maps certificate-owner kinds between the two models in both directions; only Employee and
+/// OrgUnit are mapped.
+/// </summary>
+internal static class ConvertExtensions
+{
+    public static OsDomainCertificateOwner Convert(
+        this OsCertificateOwner self)
+    {
+        // Any other value, including an undefined enum cast, throws ArgumentOutOfRangeException
+        // rather than falling back to a default.
+        return self switch
+        {
+            OsCertificateOwner.Employee => OsDomainCertificateOwner.Employee,
+            OsCertificateOwner.OrgUnit => OsDomainCertificateOwner.OrgUnit,
+            _ => throw new ArgumentOutOfRangeException(nameof(self))
+        };
+    }
+
+    public static OsCertificateOwner Convert(
+        this OsDomainCertificateOwner self)
+    {
+        return self switch
+        {
+            OsDomainCertificateOwner.Employee => OsCertificateOwner.Employee,
+            OsDomainCertificateOwner.OrgUnit => OsCertificateOwner.OrgUnit,
+            _ => throw new ArgumentOutOfRangeException(nameof(self))
+        };
+    }
+}

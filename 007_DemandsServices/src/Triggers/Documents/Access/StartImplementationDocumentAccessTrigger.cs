@@ -1,0 +1,29 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
+using Solo.Plugin.TriggerServices.Interfaces;
+
+namespace Demands.Services.Triggers.Documents.Access
+{
+    /// <summary>
+    /// Gives employees of started implementation slots access to the document and its references.
+    /// </summary>
+    public class StartImplementationDocumentAccessTrigger : DocumentAccessTrigger<IStartImplementationCommand>
+    {
+        public override void Subscribe(IDocumentTriggerSubscriptionBuilder builder)
+        {
+            builder.Add<StartImplementationDocumentTrigger>();
+        }
+
+        protected override async Task ExecuteAsync(IStartImplementationCommand args)
+        {
+            // One slot may produce several permissions, so the lists are flattened.
+            var accessPermissions = args.StartedImplementationSlots.SelectMany(GetAccessPermissions).ToList();
+            accessPermissions.ForEach(x => TryAddAccessPermission(args.Document, x));
+
+            // References are granted on behalf of the author, not the acting profile.
+            await TryGrantAccessToReferences(args.Document, args.Document.AuthorProfile, accessPermissions.Select(x => x.ReceiverEmployee));
+        }
+    }
+}

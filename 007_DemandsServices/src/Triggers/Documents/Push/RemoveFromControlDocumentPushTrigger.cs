@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Demands.Core.Model;
+using Demands.Core.Model.Authentication;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Histories;
+using Demands.Core.Model.Notes;
+using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Responsibilities;
+using Demands.Core.Model.Signatures;
+using Demands.Core.Model.StateMachines;
+using Demands.Services.Actions.Documents;
+using Demands.Services.NoteStickers.Factories;
+
+namespace Demands.Services.Triggers.Documents.Push;
+
+/// <summary>
+/// Notifies the people of the removed control seat, the person removing them included, so those
+/// taken off control learn of it.
+/// </summary>
+public class RemoveFromControlDocumentPushTrigger : DocumentPushTrigger<RemoveFromControlDocumentCommand>
+{
+    protected override bool ExceptSelfPush => false;
+
+    protected override List<Profile> GetReceiversProfiles(RemoveFromControlDocumentCommand args)
+    {
+        return DocumentMembership.GetDocumentControlSeatScope(args.RemovedControlSeat);
+    }
+
+    public override void Subscribe(IDocumentTriggerSubscriptionBuilder builder)
+    {
+        builder.Add<RemoveFromControlDocumentAction>();
+    }
+}

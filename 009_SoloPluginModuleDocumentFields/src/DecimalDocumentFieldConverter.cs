@@ -1,0 +1,15 @@
+using Demands.Core.Converters.Public.DocumentFields;
+
+namespace Solo.Plugin.Module.DocumentFields
+{
+    /// <summary>
+    /// Same name as the base converter; both flags default to false, so view and API conversion
+    /// stay on.
+    /// </summary>
+    public class DecimalDocumentFieldConverter : Demands.Core.Converters.Public.DocumentFields.DecimalDocumentFieldConverter
+    {
+        public DecimalDocumentFieldConverter(bool disableViewConvert = false, bool disableApiConvert = false) : base(disableViewConvert, disableApiConvert)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Demands.Core.Converters.Public.DocumentFields;
+
+namespace Solo.Plugin.Module.DocumentFields
+{
+    /// <summary>
+    /// Same name as the base converter; both flags default to false, so both directions convert.
+    /// </summary>
+    public class NumberDocumentFieldConverter : Demands.Core.Converters.Public.DocumentFields.NumberDocumentFieldConverter
+    {
+        public NumberDocumentFieldConverter(bool disableViewConvert = false, bool disableApiConvert = false) : base(disableViewConvert, disableApiConvert)
+        {
+        }
+    }
+}

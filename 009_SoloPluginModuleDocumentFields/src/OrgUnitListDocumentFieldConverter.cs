@@ -1,0 +1,15 @@
+using Demands.Core.Converters.Public.DocumentFields;
+
+namespace Solo.Plugin.Module.DocumentFields
+{
+    /// <summary>
+    /// Same name as the base list converter; passes both disable flags through unchanged and adds
+    /// nothing.
+    /// </summary>
+    public class OrgUnitListDocumentFieldConverter : Demands.Core.Converters.Public.DocumentFields.OrgUnitListDocumentFieldConverter
+    {
+        public OrgUnitListDocumentFieldConverter(bool disableViewConvert = false, bool disableApiConvert = false) : base(disableViewConvert, disableApiConvert)
+        {
+        }
+    }
+}

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Demands.Core.Model;
-using Demands.Core.Service;
 using Solo.Toolbox.Extensions;
 using System;
 

@@ -10,7 +10,6 @@ using Demands.Services;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Contractors;
 using Demands.Core.Model;
-using Demands.Core.Service;
 
 namespace Demands.Application.Autocompletes
 {

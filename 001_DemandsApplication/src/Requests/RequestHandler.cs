@@ -1,5 +1,4 @@
 using Demands.Core.Model.Profiles;
-using Demands.Core.Service;
 using Demands.Request;
 using System;
 using System.Threading;

@@ -15,7 +15,7 @@ public static class OrgStructureApi
 
 	/// <summary>
 	/// Path of the organization's JSON file; the host sets it from the configuration
-	/// (OrgStructure:FakeOrganizationJSONFilePath). Setting it drops the organization read before.
+	/// (OrgStructureConfiguration.FakeOrganizationJSONFilePath). Setting it drops the organization read before.
 	/// </summary>
 	public static string? DataFile
 	{

@@ -40,6 +40,9 @@ namespace Demands.Core
         /// О ком (чем)? О том, чтобы
         /// О чем (чем)? О том, чтобы
         /// </summary>
-        Prepositional
+        Prepositional,
+
+        // Aliases: names other parts use for the members above (same values).
+        Ablative = Instrumental // read by the acquaintance autocomplete: творительный падеж
     }
 }

@@ -7,5 +7,9 @@ namespace Demands.Core.Model
     {
         Manual,
         Restricted,
+
+        // Aliases: names other parts use for the members above (same values).
+        Simple = Manual, // set by 003 EditBase converter for unrestricted access
+        RestrictedWithSignatureForOperation = Restricted // set and read by 003 EditBase converter
     }
 }

@@ -6,6 +6,9 @@ namespace Demands.Core.Model
     public enum DocumentAccessPermissionReceiverType
     {
         Employee,
-        OrgUnit
+        OrgUnit,
+
+        // Aliases: names other parts use for the members above (same values).
+        External = OrgUnit // set by MulticastAnnouncementAccess with ReceiverOrgUnit
     }
 }

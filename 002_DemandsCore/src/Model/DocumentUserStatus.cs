@@ -76,6 +76,24 @@ namespace Demands.Core.Model
         /// Distinct from ApprovementStarted, which is shown as "on approval by me".
         /// </summary>
         [Display(Name = "На согласовании")]
-        Approving
+        Approving,
+
+        // Aliases: names other parts use for the members above (same values).
+        [Display(Name = "Отправленные")]
+        MySent = Sent, // tab "Отправленные" in SectionFactory
+        [Display(Name = "Отслеживаемые")]
+        MyFired = Monitored, // tab "Отслеживаемые" in SectionFactory
+        [Display(Name = "На контроле исполнения")]
+        Composition = OnImplementationControl, // tab "Задачи" of the implementation control section
+        [Display(Name = "Подпись делегирована")]
+        SignDelegate = OnSignDelegated, // tab "Делегированные" of the signing section
+        [Display(Name = "Рассмотренные")]
+        OnApproveOrSendCard = Signed, // tab "Рассмотренные" in SectionFactory
+        [Display(Name = "Исполнение делегировано")]
+        WorkDelegate = InWorkDelegated, // tab "Делегированные" of the work section
+        [Display(Name = "Можно взять в работу")]
+        WithoutResolution = InWorkUnassigned, // tab "Неназначенные" in SectionFactory
+        [Display(Name = "Завершённые")]
+        Done = Implemented // tab "Завершённые" of the work section
     }
 }

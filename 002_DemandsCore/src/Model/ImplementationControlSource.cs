@@ -8,6 +8,10 @@ namespace Demands.Core.Model
         AssignedByAuthor,
         AssignedBySystem,
         SelfAssigned,
-        Delegated
+        Delegated,
+
+        // Aliases: names other parts use for the members above (same values).
+        Internal = AssignedByAuthor, // read by the SendToApprovement/SetImplementation access triggers
+        Manual = AssignedByAuthor // read by ImplementationSlotExtensions: controllers the author named
     }
 }

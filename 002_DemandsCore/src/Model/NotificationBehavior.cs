@@ -7,6 +7,11 @@ namespace Demands.Core.Model
         /// </summary>
         Enabled,
         DisableAll,
-        DisableByDocumentTypes
+        DisableByDocumentTypes,
+
+        // Aliases: names other parts use for the members above (same values).
+        Everything = Enabled, // read by DocumentPushMessageExtensions
+        Nothing = DisableAll, // read by DocumentPushMessageExtensions
+        DocumentTypes = DisableByDocumentTypes // read by DocumentPushMessageExtensions
     }
 }

@@ -7,6 +7,9 @@ namespace Demands.Core.Model
         /// </summary>
         None,
         Automatic,
-        Manual
+        Manual,
+
+        // Aliases: names other parts use for the members above (same values).
+        Default = None // set by 004 AttachmentDescriptionDocumentPatch: the zero default
     }
 }

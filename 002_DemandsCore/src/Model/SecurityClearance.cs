@@ -17,6 +17,16 @@ namespace Demands.Core.Model
         Second,
 
         [Display(Name = "Третья форма")]
-        Third
+        Third,
+
+        // Aliases: names other parts use for the members above (same values).
+        [Display(Name = "Нет")]
+        Unknown = None, // set by 006 EmployeeAndAppointmentBuilder
+        [Display(Name = "Первая форма")]
+        AccessLevel1 = First, // set by 006 EmployeeAndAppointmentBuilder
+        [Display(Name = "Вторая форма")]
+        AccessLevel2 = Second, // set by 006 EmployeeAndAppointmentBuilder
+        [Display(Name = "Третья форма")]
+        AccessLevel3 = Third // set by 006 EmployeeAndAppointmentBuilder
     }
 }

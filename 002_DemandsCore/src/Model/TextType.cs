@@ -12,5 +12,8 @@ public enum TextType
     FemaleMiddleName,
     MaleLastName,
     MaleFirstName,
-    MaleMiddleName
+    MaleMiddleName,
+
+    // Aliases: names other parts use for the members above (same values).
+    FirstLetterLowercase = Phrase // read by DeclensionExtensions: free text
 }

@@ -71,5 +71,9 @@ public enum WellKnownApplication
     TechArchive = 21,
     Connector1C = 22,
     DemandsMobile = 23,
-    DocContractorsEditor = 24
+    DocContractorsEditor = 24,
+
+    // Aliases: names other parts use for the members above (same values).
+    AdminPortal = Demands, // read by DocumentTypeFactory: the administration application
+    Android = DemandsMobile // read by UserViewService: the mobile client
 }

@@ -18,5 +18,8 @@ public enum CommandDisplayBehavior
     /// <summary>
     /// Развертывается в контекстном меню пользовательского интерфейса
     /// </summary>
-    Collapsed
+    Collapsed,
+
+    // Aliases: names other parts use for the members above (same values).
+    Visible = ByOrder // returned by 003 DocumentCommandViewDTOConverter: shown in list order, the default
 }

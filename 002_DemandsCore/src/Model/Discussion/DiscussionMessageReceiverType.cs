@@ -8,5 +8,9 @@ public enum DiscussionMessageReceiverType
     All,
     OrgUnit,
     Employee,
-    Myself
+    Myself,
+
+    // Aliases: names other parts use for the members above (same values).
+    Self = Myself, // read by AutocompleteItemExtensions ("Себе")
+    SenderProfile = Myself // read by the receiver autocomplete: the sender himself
 }

@@ -7,5 +7,10 @@ public enum CoordinationBehaviour
 {
     Enabled,
     EnabledExternalOnly,
-    Disabled
+    Disabled,
+
+    // Aliases: names other parts use for the members above (same values).
+    CoordinationWithAttachments = Enabled, // default of DocumentTypeFactory
+    Inner = EnabledExternalOnly, // read by StartApprovement: internal documents are not coordinated
+    Custom = Disabled // read by StartApprovement: never coordinates
 }

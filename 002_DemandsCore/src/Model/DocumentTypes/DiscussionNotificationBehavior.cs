@@ -8,4 +8,7 @@ public enum DiscussionNotificationBehavior
     OnlyPersonal,
     All,
     None,
+
+    // Aliases: names other parts use for the members above (same values).
+    Custom = OnlyPersonal // default of DocumentTypeFactory: the zero default
 }

@@ -6,5 +6,10 @@ namespace Demands.Core.Model.Organization;
 public enum Gender
 {
     Male,
-    Female
+    Female,
+
+    // Aliases: names other parts use for the members above (same values).
+    Man = Male, // set by 006 EmployeeAndAppointmentBuilder
+    Woman = Female, // set by 006 EmployeeAndAppointmentBuilder
+    Feminine = Female // read by SaveDocument note
 }

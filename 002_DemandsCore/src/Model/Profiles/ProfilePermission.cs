@@ -197,5 +197,38 @@ public enum ProfilePermission
     /// <summary>
     /// Разрешение на редактирование ролей сотрудников во всех ОЕ.
     /// </summary>
-    EditRolesInAllOrgUnits = 105
+    EditRolesInAllOrgUnits = 105,
+
+    // Aliases: names the actions and view handlers check for the permissions above (same values).
+    CreateDocuments = CreateDemand, // read by CreateDocument
+    DocumentCreator = CreateDemand, // read by DocumentTypeFactory
+    Clerk = CreateDemand, // read by SendToApprovement: the author sends what he created
+    HasApproverPermissions = AcceptDemand, // read by AcceptDocument
+    SignerSigning = AcceptDemand, // read by RevertAccept: an approver takes back his acceptance
+    SignSigning = RejectDemand, // read by RejectDocument
+    EmployeeAccess = UpdateDemand, // read by EditDocument
+    HasControlPermissions = UpdateDemand, // read by EditErrand
+    HasCommonPermissions = RevokeDemand, // read by RevokeMulticastAnnouncement
+    Implementing = AccomplishDemand, // read by Implement/MarkAsReadyForImplement
+    ImplementDocument = AccomplishDemand, // read by TakeInWorkResponsibility view handler
+    ImplementDocuments = AccomplishDemand, // read by AcquaintanceWithDocument view handler
+    Implementation = AccomplishDemand, // read by SendToAcquaintance view handler
+    CanCreateAnswer = ReplyDemand, // read by SetAnswer
+    SetResponsibles = SetDemandResponsible, // read by several view handlers
+    AppointResponsibles = SetDemandResponsible, // read by SendToAcquaintance view handler
+    ChangingDocumentsAcquaintanceDistribution = CreateDemandAcquaintance, // read by EditAcquaintanceDistribution
+    CreateDelegation = DelegateDemandSign, // read by DelegateSign
+    SignatureRevocation = RevokeDemandSign, // read by RevokeSign
+    GiveBackSigningDelegation = GiveBackDemandSign, // read by GiveBackSign
+    DocumentSigning = ReturnDemandToWork, // read by ReturnToWorkResponsibility/RevertRefuseToApprove
+    DocumentApprovementTakeInWork = TakeDemandInWork, // read by TakeInWork/TakeInWorkResponsibility
+    TakeInWork = TakeDemandInWork, // read by Accept view handler
+    InWorkImplementor = TakeDemandInWork, // read by TakeInWork view handler
+    InWorkResponsible = TakeDemandInWork, // read by TakeInWork view handler
+    EscalateApproving = EscalateDemandSign, // read by EscalateSign
+    DocumentReject = RevertRejectDemand, // read by RevertReject
+    DocumentEdit = RevertEditDemand, // read by RevertEdit
+    CanSetOneselfImplementationResponsible = SetOneselfDemandResponsible, // read by SetOneselfResponsible
+    Demands_UnsetOneselfResponsible = UnsetOneselfDemandResponsible, // read by UnsetOneselfResponsible
+    CanProcessDocuments = SendDemandToPreapprovement // read by SendToPreapprovement
 }

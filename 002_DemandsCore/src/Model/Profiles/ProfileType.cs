@@ -8,5 +8,15 @@ public enum ProfileType
     Personal,
     Assistant,
     Substitute,
-    Successor
+    Successor,
+
+    // Aliases: names other parts use for the members above (same values).
+    RealPerson = Personal, // read by 008 SignatureExtensions
+    Common = Personal, // read by SendToApprovement note
+    Appointment = Personal, // read by 005 PrintDTOExtensions
+    Employee = Personal, // read by 005 PrintDTOExtensions
+    ESIGNER = Personal, // read by the delegation implementor autocomplete
+    Assistance = Assistant, // read by DocumentMiscService
+    Secretarial = Assistant, // read by 003 SignatureSlotPrintDTOConverter
+    Substitution = Substitute // read by DocumentMiscService
 }

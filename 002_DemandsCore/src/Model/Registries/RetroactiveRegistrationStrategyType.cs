@@ -14,5 +14,11 @@ public enum RetroactiveRegistrationStrategyType
     AddFractionNumber,
         
     [Display(Name = "Комбинированная стратегия")]
-    Combined
+    Combined,
+
+    // Aliases: names other parts use for the members above (same values).
+    [Display(Name = "Стратегия с резервированием")]
+    Continue = ReserveAdditionalNumbers, // read by CounterComponentType: reserves a number of the ordinary counter
+    [Display(Name = "Стратегия с разделителем")]
+    Fraction = AddFractionNumber // read by CounterComponentType: last number plus a fraction
 }

@@ -11,6 +11,9 @@ namespace Demands.Core.Model.Search
 
         DocumentsWithTasks,  // не используется документах
 
-        Tasks
+        Tasks,
+
+        // Aliases: names other parts use for the members above (same values).
+        Honey = ProfileHistory // set by SectionFactory for the history tabs ("История")
     }
 }

@@ -6,6 +6,11 @@ namespace Demands.Core.Model.Search
     public enum TabCounterStrategy
     {
         None,
-        Quantity
+        Quantity,
+
+        // Aliases: names other parts use for the members above (same values).
+        No = None, // set by SectionFactory: no counter
+        Primary = Quantity, // set by SectionFactory: the tab shows its count
+        AttentionItems = Quantity // read by SectionCache: the counted tabs
     }
 }

@@ -6,5 +6,11 @@ namespace Demands.Core.Model.Signatures;
 public enum AcquaintanceProgress
 {
     Started,
-    AllFinished
+    AllFinished,
+
+    // Aliases: names other parts use for the members above (same values).
+    Acquainting = Started, // returned by ApprovementSlotExtensions
+    InProgress = Started, // set by DocumentMiscService
+    Acquainted = AllFinished, // returned by ApprovementSlotExtensions
+    Completed = AllFinished // set by DocumentMiscService
 }

@@ -10,4 +10,9 @@ public enum AcquaintanceState
     Acquainted = 1,
 
     NotStarted = 2,
+
+    // Aliases: names other parts use for the members above (same values).
+    Pending = Started, // set by StartAcquaintance, read by EditAcquaintanceComment
+    Done = Acquainted, // read by DiffSnapshotGenerator: the acquaintance is done
+    Signed = Acquainted // read by SignatureSlotListViewService
 }

@@ -11,5 +11,8 @@ public enum DeadlinePostponementState
 
     Rejected = 2,
 
-    Cancelled = 3
+    Cancelled = 3,
+
+    // Aliases: names other parts use for the members above (same values).
+    Approved = Accepted // read by GetDetails: the accepted postponement
 }

@@ -13,5 +13,8 @@ public enum DigitalSignatureType
     /// <summary>
     /// Усиленная квалифицированная электронная подпись типа CAdES-T.
     /// </summary>
-    CadesT
+    CadesT,
+
+    // Aliases: names other parts use for the members above (same values).
+    Digital = PKCS7 // set by AcceptDocument: the plain qualified signature, the default
 }

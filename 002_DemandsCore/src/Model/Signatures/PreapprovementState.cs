@@ -13,6 +13,11 @@ namespace Demands.Core.Model.Signatures
 
         NotStarted,
 
-        Revoked
+        Revoked,
+
+        // Aliases: names other parts use for the members above (same values).
+        Preapproving = Started, // set and read by SendToPreapprovement
+        NotInstalled = NotStarted, // read by SignatureSlotListViewService
+        Signed = Approved // read by SignatureSlotListViewService
     }
 }

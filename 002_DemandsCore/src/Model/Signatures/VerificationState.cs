@@ -12,6 +12,13 @@ namespace Demands.Core.Model.Signatures
 
         Started = 1,
 
-        Verified = 2
+        Verified = 2,
+
+        // New member Refused, then aliases: names other parts use for the members (same values).
+        Refused = 4, // set by BackToWork: the verified result is withdrawn (no counterpart, so a new value)
+        FailVerified = Refused, // read by ReturnToWork: a failed verification, the only failed value set is Refused
+        OnVerification = Started, // set by StartVerification
+        Verifying = Started, // set by ReturnToWork: verification runs again
+        PendingVerification = Pending // set by StartImplementation, read by StartVerification
     }
 }

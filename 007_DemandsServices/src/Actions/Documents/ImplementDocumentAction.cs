@@ -37,7 +37,9 @@ public abstract class ImplementDocumentAction<TDocument> :
             return false;
         }
 
-        if (!document.State.In(DocumentState.New, DocumentState.Working))
+        // New and Working name Draft and Approving elsewhere (DocumentState); work is done while
+        // the document is on implementation, or on approval when implementation may run early.
+        if (!document.State.In(DocumentState.Approving, DocumentState.Implementing))
         {
             return false;
         }

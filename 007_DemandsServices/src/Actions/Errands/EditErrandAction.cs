@@ -29,12 +29,12 @@ namespace Demands.Services.Actions.Errands
             {
                 case DocumentState.Draft:
                     return document.AuthorProfile.Employee == profile.Employee;
-                case DocumentState.Registration:
-                case DocumentState.Active:
-                case DocumentState.Implementation:
-                case DocumentState.Signing:
-                case DocumentState.Completing:
-                case DocumentState.Completed:
+                // Registration/Active/Implementation/Signing/Completing/Completed are aliases of these
+                // four states (DocumentState); one label each, as equal labels do not compile.
+                case DocumentState.Approving:
+                case DocumentState.Approved:
+                case DocumentState.Implementing:
+                case DocumentState.Implemented:
                     return document.IsCorrected() ? document.IsCorrectedBy(profile) : document.AuthorProfile.Appointment == profile.Appointment;
                 default:
                     return false;

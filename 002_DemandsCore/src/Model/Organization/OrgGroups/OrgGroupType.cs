@@ -6,6 +6,9 @@ namespace Demands.Core.Model.Organization.OrgGroups
     public enum OrgGroupType
     {
         Custom,
-        Predefined
+        Predefined,
+
+        // Aliases: names other parts use for the members above (same values).
+        Dynamic = Predefined // set and read by 004 OrgGroupsSeeder: seeded groups
     }
 }

@@ -80,6 +80,8 @@ namespace Demands.Core.Model
         Started = Approving, // read by TakeInWork/SetScratchList: a started approval
         [Display(Name = "На согласовании")]
         ApprovalPaused = Approving, // read by AcquaintanceWithDocument
+        [Display(Name = "На согласовании")]
+        AwaitingImplementation = Approving, // read by UnsetOneselfResponsible: undoes SetOneselfResponsible, which runs on approval
         [Display(Name = "Согласовано")]
         PendingImplementation = Approved, // StartImplementation checks it; EndApprovement sets Approved
         [Display(Name = "Согласовано")]
@@ -126,6 +128,8 @@ namespace Demands.Core.Model
         Inbox = Implementing, // read by EditAcquaintanceDistribution
         [Display(Name = "На исполнении")]
         Verification = Implementing, // read by DownloadDocument: verification runs during implementation
+        [Display(Name = "На исполнении")]
+        PendingElectronicArchivation = Implementing, // read by deadline checks: deadlines run on approval and implementation
         [Display(Name = "Исполнено")]
         Completed = Implemented, // read by ReturnToWork/BackToWork and others: all tasks done
         [Display(Name = "Исполнено")]

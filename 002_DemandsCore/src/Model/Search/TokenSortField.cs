@@ -11,6 +11,10 @@ namespace Demands.Core.Model.Search
         NumberValue,
         DecimalValue,
         DateTimeValue,
-        Statistic
+        Statistic,
+
+        // Aliases: names other parts use for the members above (same values).
+        Title = StringValue, // set by SectionFactory: sort by the token text (the number as shown)
+        Value = DateTimeValue // set by SectionFactory: every such tab sorts on a time token
     }
 }

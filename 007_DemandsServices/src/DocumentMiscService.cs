@@ -280,7 +280,7 @@ public partial class DocumentMiscService
 			return [];
 		}
 
-		return GetDelegationsUnderControl(document, [ImplementationState.Executed, ImplementationState.AcquittedWithObservations]);
+		return GetDelegationsUnderControl(document, [ImplementationState.Implemented, ImplementationState.AcquittedWithObservations]);
 	}
 
 	public IEnumerable<(ImplementationSlot slot, List<Guid> holders)> GetInProgressImplementationSlotsUnderControl(Document document)

@@ -28,9 +28,9 @@ namespace Demands.Services.Triggers.Documents.Push
         {
             var profiles = new List<Profile>();
             var implementationTaskSlots = args.Document.GetImplementationTaskSlots(args.Seat.ImplementationTask);
-            // If no slot for the seat's implementation task is Implementing, the task is closed
+            // If no slot for the seat's implementation task is Started (in work), the task is closed
             // and no one is notified.
-            var implementationTaskSlotsIsOpen = implementationTaskSlots.Any(x => x.ImplementationState == ImplementationState.Implementing);
+            var implementationTaskSlotsIsOpen = implementationTaskSlots.Any(x => x.ImplementationState == ImplementationState.Started);
             if (!implementationTaskSlotsIsOpen)
             {
                 return profiles;

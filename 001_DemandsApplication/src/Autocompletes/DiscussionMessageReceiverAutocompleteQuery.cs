@@ -133,7 +133,7 @@ namespace Demands.Application.Autocompletes
             {
                 case DiscussionMessageReceiverScope.All:
                     break;
-                case DiscussionMessageReceiverScope.One:
+                case DiscussionMessageReceiverScope.EmployeeAndMyself:
                 {
                     items.Where(x => x.Value.Type.In(
                             DiscussionMessageReceiverType.All,
@@ -142,7 +142,7 @@ namespace Demands.Application.Autocompletes
 
                     break;
                 }
-                case DiscussionMessageReceiverScope.OnlySender:
+                case DiscussionMessageReceiverScope.Myself:
                 {
                     items.Where(x => !x.Value.Type.In(DiscussionMessageReceiverType.SenderProfile))
                         .ForEach(x => x.SetUnavailable("Можно отправить сообщения только самому себе"));

@@ -10,7 +10,6 @@ using Demands.Core.Model.Organization;
 using Demands.Services;
 using Demands.Services.Extensions;
 using Demands.Services.Triggers;
-using SalazkiUIFormBuilder;
 using System;
 using System.Collections.Generic;
 using System.Linq;

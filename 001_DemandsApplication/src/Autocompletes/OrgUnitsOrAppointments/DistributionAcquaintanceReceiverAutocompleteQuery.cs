@@ -1,6 +1,5 @@
 using Demands.Core.Model;
 using Demands.Services;
-using SalazkiUIFormBuilder.Abstract.Fields.Options;
 
 namespace Demands.Application.Autocompletes.OrgUnitsOrAppointments;
 

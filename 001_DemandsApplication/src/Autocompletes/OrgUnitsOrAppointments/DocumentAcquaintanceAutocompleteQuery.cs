@@ -6,7 +6,6 @@ using Demands.Services.Extensions;
 using System.Linq.Expressions;
 using Demands.Services.LanguageUtils;
 using Demands.Services.LanguageUtils.Declensions;
-using SalazkiUIFormBuilder.Abstract.Fields.Options;
 
 namespace Demands.Application.Autocompletes.OrgUnitsOrAppointments;
 

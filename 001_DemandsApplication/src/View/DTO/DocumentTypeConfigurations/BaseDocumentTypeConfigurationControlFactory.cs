@@ -1,7 +1,6 @@
 using Demands.Application.View.DTO.Command.DocumentTypeConfigurations;
 using Demands.Core.Model.DocumentTypes;
 using SalazkiUIFormBuilder;
-using SalazkiUIFormBuilder.Toggle;
 
 namespace Demands.Application.View.DTO.DocumentTypeConfigurations;
 

@@ -32,7 +32,7 @@ namespace Demands.Printing.DinkToDPF
             {
                 GlobalSettings =
                 {
-                    DocumentTitle = options.DisplayName ?? "executeQuery",
+                    DocumentTitle = options.DisplayName ?? "",
                     PaperSize = setup.PaperSize,
                     Margins = GetMarginSettings(setup.Margins),
                     Orientation = options.IsLandscape ? Orientation.Landscape : Orientation.Portrait

@@ -7,19 +7,20 @@ namespace Demands.Printing.DinkToDPF;
 public static class PdfHelper
 {
      /// <summary>
-     /// Empties the Creator and Producer fields and saves the result back into the same stream,
+     /// Empties the Creator and Producer fields and saves the result into a new stream, rewound,
      /// which is returned to the caller, who owns it.
      /// </summary>
      public static Stream ClearMetadata(byte[] pdfBytes)
      {
           var outputMs = new MemoryStream(0);
-          outputMs.Write(pdfBytes);
+          using var inputMs = new MemoryStream(pdfBytes);
 
-          using (var pdfDocument = new Document(outputMs))
+          using (var pdfDocument = new Document(inputMs))
           {
                pdfDocument.Info.Creator = "";
                pdfDocument.Info.Producer = "";
                pdfDocument.Save(outputMs);
+               outputMs.Position = 0;
                return outputMs;
           }
      }

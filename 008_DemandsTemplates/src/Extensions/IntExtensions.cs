@@ -4,7 +4,7 @@ namespace Demands.Templates.Extensions
     {
         /// <summary>
         /// Chooses the Russian noun form for a day count: 1 and 21 take "день", 2 to 4 take "дня",
-        /// and 5, 11 and 14 take "дней".
+        /// and 5, 11 to 14 and 111 to 114 take "дней".
         /// </summary>
         public static string GetDurationString(this int self)
         {
@@ -13,11 +13,11 @@ namespace Demands.Templates.Extensions
             var remain = days % 10;
 
             string daysString;
-            if (remain == 1 && days != 11)
+            if (remain == 1 && days % 100 != 11)
             {
                 daysString = $"{days} календарный день";
             }
-            else if (remain >= 2 && remain <= 4 && days != 12 && days != 13 && days != 14)
+            else if (remain >= 2 && remain <= 4 && days % 100 is not (12 or 13 or 14))
             {
                 daysString = $"{days} календарных дня";
             }

@@ -1,7 +1,7 @@
 // Stand-in for Aspose.Pdf (a paid library): opens a PDF, lets its Creator and Producer be changed and
-// saves it, through PDFsharp.
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
+// saves it, through PdfPig, which writes the document information as it is given.
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.Writer;
 
 namespace Aspose.Pdf;
 
@@ -12,32 +12,47 @@ public class Document : IDisposable
     /// <summary>Reads the PDF from the stream's current position.</summary>
     public Document(Stream stream)
     {
-        _document = PdfReader.Open(stream, PdfDocumentOpenMode.Modify);
-        Info = new DocumentInfo(_document.Info);
+        using var bytes = new MemoryStream();
+        stream.CopyTo(bytes);
+        _document = PdfDocument.Open(bytes.ToArray());
+        Info = new DocumentInfo
+        {
+            Title = _document.Information.Title,
+            Author = _document.Information.Author,
+            Subject = _document.Information.Subject,
+            Keywords = _document.Information.Keywords,
+            Creator = _document.Information.Creator,
+            Producer = _document.Information.Producer
+        };
     }
 
     public DocumentInfo Info { get; }
 
-    public void Save(Stream stream) => _document.Save(stream, false);
+    /// <summary>Writes the pages with the document information as Info holds it.</summary>
+    public void Save(Stream stream)
+    {
+        using var builder = new PdfDocumentBuilder();
+        builder.DocumentInformation.Title = Info.Title;
+        builder.DocumentInformation.Author = Info.Author;
+        builder.DocumentInformation.Subject = Info.Subject;
+        builder.DocumentInformation.Keywords = Info.Keywords;
+        builder.DocumentInformation.Creator = Info.Creator;
+        builder.DocumentInformation.Producer = Info.Producer;
+        for (var page = 1; page <= _document.NumberOfPages; page++)
+            builder.AddPage(_document, page);
+        stream.Write(builder.Build());
+    }
 
     public void Dispose() => _document.Dispose();
 }
 
 public class DocumentInfo
 {
-    private readonly PdfDocumentInformation _info;
+    internal string Title { get; set; }
+    internal string Author { get; set; }
+    internal string Subject { get; set; }
+    internal string Keywords { get; set; }
 
-    internal DocumentInfo(PdfDocumentInformation info) => _info = info;
-
-    public string Creator
-    {
-        get => _info.Creator;
-        set => _info.Creator = value;
-    }
-
-    public string Producer
-    {
-        get => _info.Producer;
-        set => _info.Elements.SetString("/Producer", value);
-    }
+    public string Creator { get; set; }
+    public string Producer { get; set; }
 }

@@ -1,4 +1,3 @@
-using Demands.Core.Model.Common;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using System;

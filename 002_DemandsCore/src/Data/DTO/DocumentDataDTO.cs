@@ -1,7 +1,6 @@
 using Demands.Core.Data.DTO.Commands;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model;
-using Demands.Core.Model.DocumentRelations;
 using Demands.Core.Model.Profiles;
 
 namespace Demands.Core.Data.DTO

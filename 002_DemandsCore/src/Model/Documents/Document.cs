@@ -1,5 +1,4 @@
 using Demands.Core.Model.Commands;
-using Demands.Core.Model.CustomFields;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;

@@ -1,5 +1,3 @@
-using Demands.Core.Data.Nodes;
-using Demands.Core.Model.Commands.Discussion;
 using Demands.Core.Model.Discussion;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;

@@ -1,5 +1,4 @@
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.Workflow;
 
 namespace Demands.Core.Model.Extensions
 {

@@ -1,7 +1,6 @@
 using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;
-using Demands.Core.Model.Policies;
 using Demands.Core.Model.Profiles;
 
 namespace Demands.Core.Model.Extensions

@@ -1,5 +1,4 @@
 #nullable enable
-using Demands.Core.Model.Signatures.Verification;
 
 namespace Demands.Core.Model.Signatures
 {

@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using System.Security.Principal;
 using System;
-using Demands.Core.Data.Entities;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Changes
 {

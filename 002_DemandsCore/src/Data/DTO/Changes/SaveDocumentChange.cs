@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Demands.Core.Resources;
 using System.Security.Principal;
 
 namespace Demands.Core.Data.DTO.Changes

@@ -1,4 +1,3 @@
-using Demands.Core.Data.Entities.References.DocumentState;
 using System.Security.Principal;
 
 namespace Demands.Core.Data.DTO.Changes

@@ -3,7 +3,6 @@ using System.Security.Principal;
 using System.Threading.Tasks;
 using Solo;
 using System;
-using Demands.Core.Model.Jobs;
 
 namespace Demands.Core.Data.DTO.Changes
 {

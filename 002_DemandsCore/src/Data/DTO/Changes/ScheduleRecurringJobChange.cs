@@ -1,6 +1,5 @@
 using System;
 using System.Security.Principal;
-using Demands.Core.Model.Jobs;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 

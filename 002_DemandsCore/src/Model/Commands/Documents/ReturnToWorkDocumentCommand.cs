@@ -1,4 +1,3 @@
-using Demands.Core.Model.Distributions;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;

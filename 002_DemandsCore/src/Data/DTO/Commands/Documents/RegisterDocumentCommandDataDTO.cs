@@ -1,7 +1,6 @@
 using Demands.Common;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Claims;

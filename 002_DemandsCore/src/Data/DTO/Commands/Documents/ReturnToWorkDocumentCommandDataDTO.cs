@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Commands.Documents
 {

@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Security.Claims;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 using Demands.Common;
 
 namespace Demands.Core.Data.DTO.Commands.Documents

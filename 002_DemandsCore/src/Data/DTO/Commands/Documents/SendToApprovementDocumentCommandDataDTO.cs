@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Demands.Common;
 using Demands.Core.Data.DTO.Signatures;
-using Demands.Core.Data.Entities.Signatures;
 using Demands.Core.Model.Commands.Documents;
 
 namespace Demands.Core.Data.DTO.Commands.Documents

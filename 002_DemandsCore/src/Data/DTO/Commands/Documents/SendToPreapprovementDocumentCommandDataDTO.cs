@@ -6,9 +6,6 @@ using Demands.Common;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Commands.Documents;
 using System;
-using Demands.Core.Data.Entities.Signatures;
-using Demands.Core.Model.Relations;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Commands.Documents
 {

@@ -1,6 +1,5 @@
 using Demands.Common;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 using System.Collections.Generic;
 
 namespace Demands.Core.Data.DTO.Commands.Documents

@@ -6,7 +6,6 @@ using Demands.Core.Model.Commands.Documents;
 using System.Collections.Generic;
 using System;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Commands.Documents
 {

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using Demands.Common;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 using System.Security.Principal;
 
 namespace Demands.Core.Data.DTO.Commands.Documents

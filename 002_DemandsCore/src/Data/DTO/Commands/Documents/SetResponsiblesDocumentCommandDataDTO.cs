@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Principal;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Commands.Documents
 {

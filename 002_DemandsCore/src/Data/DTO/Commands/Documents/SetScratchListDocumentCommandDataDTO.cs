@@ -5,7 +5,6 @@ using System.Security.Authentication;
 using System.Security.Principal;
 using Demands.Common;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Commands.Documents
 {

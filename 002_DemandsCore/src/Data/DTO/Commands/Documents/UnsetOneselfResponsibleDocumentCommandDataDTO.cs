@@ -4,7 +4,6 @@ using Demands.Common;
 using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Commands.Documents;
 using System.Collections.Generic;
-using Demands.Core.Resources;
 
 namespace Demands.Core.Data.DTO.Commands.Documents
 {

@@ -4,17 +4,39 @@ using Solo.Toolbox.Extensions;
 
 namespace Demands.Core;
 
+/// <summary>
+/// Keeps the values of the current business transaction. The values flow with the async
+/// operation (AsyncLocal), so concurrent operations never see each other's change lists or
+/// organization; an operation that starts with <see cref="Begin"/> gets an empty context.
+/// </summary>
 public class StaticBusinessTransactionContext : IBusinessTransactionContext
 {
-    private ConcurrentDictionary<string, object> _items = new();
+    private static readonly AsyncLocal<ConcurrentDictionary<string, object>> _current = new();
+
+    private static ConcurrentDictionary<string, object> _items => _current.Value ??= new();
+
+    /// <summary>
+    /// Starts a fresh context for one operation (request); disposing restores the outer one.
+    /// </summary>
+    public static IDisposable Begin()
+    {
+        var outer = _current.Value;
+        _current.Value = new();
+        return new Scope(outer);
+    }
 
     public T GetOrDefault<T>(string key) => (T)_items.GetOrDefault(key);
 
     public bool Has(string key) => _items.ContainsKey(key);
 
     /// <summary>
-    /// TryAdd keeps the first value, so a later Set for an existing key is silently ignored; the
-    /// values are shared across all callers of this instance.
+    /// Overwrites: a value set again in the same transaction (e.g. a reloaded organization)
+    /// replaces the old one.
     /// </summary>
-    public void Set<T>(string key, T value) => _items.TryAdd(key, value);
+    public void Set<T>(string key, T value) => _items[key] = value;
+
+    private sealed class Scope(ConcurrentDictionary<string, object> outer) : IDisposable
+    {
+        public void Dispose() => _current.Value = outer;
+    }
 }

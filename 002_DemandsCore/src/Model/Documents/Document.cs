@@ -49,7 +49,7 @@ public class Document : Entity, IHaveCustomFields, IHaveAttachments
 	/// <summary>
 	/// Type.
 	/// </summary>
-	public DocumentType? Type { get; internal set; }
+	public DocumentType? Type { get; set; }
 
 	/// <summary>
 	/// Create date. Doesn't depended on local time zone. 
@@ -74,7 +74,7 @@ public class Document : Entity, IHaveCustomFields, IHaveAttachments
 	/// <summary>
 	/// AuthorProfile.
 	/// </summary>
-	public Profiles.Profile? AuthorProfile { get; internal set; }
+	public Profiles.Profile? AuthorProfile { get; set; }
 
 	/// <summary>
 	/// Access behaviors.

@@ -74,6 +74,6 @@ public class TaskListItem : Entity
 		
 		// A finished task with no verification state counts as verified; any state other than
 		// Verified does not.
-		return VerificationState is null or VerificationState.Verified;
+		return VerificationState is null or Signatures.VerificationState.Verified;
 	}
 }

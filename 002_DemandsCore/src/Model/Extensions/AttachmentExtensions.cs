@@ -185,14 +185,13 @@ namespace Demands.Core.Model.Extensions
         }
 
         /// <summary>
-        /// IsExcelDocument is used here on an IAttachment, unlike the string overload shown, and
-        /// any type other than PDF or Excel falls back to the generic binary type.
+        /// Any type other than PDF or Excel falls back to the generic binary type.
         /// </summary>
         public static string GetContentType(this IAttachment self)
         {
             return self.IsPdfDocument()
                        ? "application/pdf"
-                       : self.IsExcelDocument()
+                       : Path.GetExtension(self.FileName ?? string.Empty).IsExcelDocument()
                            ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet"
                            : "application/octet-stream";
         }

@@ -36,7 +36,7 @@ namespace Demands.Core.Model.Extensions
                 Receivers = self.Receivers,
                 Request = self.Request,
                 Title = self.Title,
-                AccessBehavior = self.AccessBehavior,
+                AccessBehavior = self.AccessBehavior ?? DocumentAccessBehavior.Manual,
                 AcquaintanceDistribution = self.AcquaintanceDistribution,
                 CustomFields = self.CustomFields,
                 OuterApprovers = self.OuterApprovers,

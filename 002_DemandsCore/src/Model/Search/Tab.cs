@@ -7,7 +7,7 @@ namespace Demands.Core.Model.Search
     {
         public string Name { get; set; } = null!;
 
-        public TabContent Content { get; set; } = null!;
+        public TabContent Content { get; set; }
         
         public HashSet<Guid> AttentionItemIds { get; set; } = new HashSet<Guid>();
 

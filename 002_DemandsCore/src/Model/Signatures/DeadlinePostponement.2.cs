@@ -4,18 +4,12 @@ using Solo.Plugin.Extensions;
 
 namespace Demands.Core.Model.Signatures;
 
-public class DeadlinePostponement
+public partial class DeadlinePostponement
 {
     /// <summary>
-    /// NewDeadline is required, but ProposalDate may be null.
+    /// ProposalDate may be null; NewDeadline, Comment and State are declared in DeadlinePostponement.cs.
     /// </summary>
-    public virtual DateTime NewDeadline { get; set; }
-
-    public virtual string Comment { get; set; }
-
     public virtual DateTime? ProposalDate { get; set; }
-
-    public virtual DeadlinePostponementState State { get; set; }
 
     /// <summary>
     /// Assigns any state directly. No transition is checked here.

@@ -7,7 +7,7 @@ namespace Demands.Core.Model.Signatures
     /// Request to move a deadline; the decision maker accepts or rejects it while State is
     /// Proposed.
     /// </summary>
-    public class DeadlinePostponement
+    public partial class DeadlinePostponement
     {
         public Profile Initiator { get; set; } = null!;
         public DateTime? NewDeadline { get; set; }

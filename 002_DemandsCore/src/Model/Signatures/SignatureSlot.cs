@@ -6,7 +6,7 @@ namespace Demands.Core.Model.Signatures
     /// <summary>
     /// Слот подписи документа.
     /// </summary>
-    public abstract class SignatureSlot : Entity, ISignatureSlot
+    public abstract class SignatureSlot : Entity, ISignatureSlot, IReadOnlySignatureSlot
     {
         /// <summary>
         /// Документ.

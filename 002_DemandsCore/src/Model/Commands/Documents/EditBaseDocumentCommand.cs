@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 namespace Demands.Core.Model.Commands.Documents
 {
-    using EAT = Constants.DocumentFieldNames.EditableAppointmentTypes;
 
     /// <summary>
     /// Shared field set for creating and editing a document. The collections are initialised empty,

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace Demands.Core.Model.Commands.Documents
 {
-    using EAT = Constants.DocumentFieldNames.EditableAppointmentTypes;
 
     /// <summary>
     /// Completes an implementation slot and may start further implementation and verification

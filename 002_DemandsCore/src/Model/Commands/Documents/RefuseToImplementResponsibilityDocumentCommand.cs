@@ -4,7 +4,6 @@ using Demands.Core.Model.Signatures;
 
 namespace Demands.Core.Model.Commands.Documents
 {
-    using EAT = Constants.DocumentFieldNames.EditableAppointmentTypes;
 
     /// <summary>
     /// Refuses responsibility for an implementation slot that is held through a delegation.

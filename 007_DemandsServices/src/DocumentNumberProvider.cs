@@ -1,5 +1,4 @@
 using System;
-using Solo.Plugin.Extensions;
 
 using Demands.Core;
 using Demands.Core.Data.Interfaces;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using Demands.Common.Extensions;
 
 namespace Demands.Core.Model;
 

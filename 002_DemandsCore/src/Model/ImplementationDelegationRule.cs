@@ -3,7 +3,6 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;
 using Demands.Core.Model.Signatures;
-using Solo.Plugin.Extensions;
 
 namespace Demands.Core.Model;
 

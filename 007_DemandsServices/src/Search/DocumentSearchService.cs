@@ -1,4 +1,3 @@
-using Solo.Toolbox.Common;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;

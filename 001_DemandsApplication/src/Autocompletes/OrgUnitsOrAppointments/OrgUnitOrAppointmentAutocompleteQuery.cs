@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Demands.Common;
-using Demands.Common.Public;
 using Demands.Core;
 using Demands.Core.Model;
 using Demands.Core.Model.Organization;

@@ -1,4 +1,3 @@
-using Solo;
 using Demands.Core.Data.DTO.Discussion;
 using Demands.Core.Data.Extensions;
 using Demands.Core.Data.Interfaces;

@@ -1,4 +1,3 @@
-using Solo;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Changes;
 using Demands.Core.Data.Extensions;

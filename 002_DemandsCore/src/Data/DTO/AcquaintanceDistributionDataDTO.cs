@@ -1,4 +1,3 @@
-using Solo;
 
 namespace Demands.Core.Data.DTO
 {

@@ -1,5 +1,4 @@
 using Demands.Core.Model;
-using Solo;
 
 namespace Demands.Core.Data.DTO
 {

@@ -28,7 +28,6 @@ using Demands.Core.Model.Scenario.Tasks;
 using Demands.Core.Model.Search;
 using Demands.Core.Model.Signatures;
 using Demands.Core.Model.Statistics;
-using Solo;
 using System;
 using System.Linq;
 

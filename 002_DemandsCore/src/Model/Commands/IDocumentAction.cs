@@ -1,6 +1,5 @@
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
-using Solo.Plugin.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,6 +1,6 @@
 using Demands.Core.Model.Signatures;
 using Solo.Toolbox.Extensions;
-using System; using Solo.Plugin.Extensions;
+using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 

@@ -1,6 +1,5 @@
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
-using Solo.Toolbox;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Demands.Common;
-using Demands.Common.Validations;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 

@@ -1,7 +1,6 @@
 using Demands.Core.Configurations;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
-using Solo;
 using System;
 using System.Linq;
 

@@ -1,6 +1,4 @@
-using Solo.Plugin.Extensions;
 using Demands.Common;
-using Demands.Common.Extensions;
 
 namespace Demands.Core.Model.Organization;
 

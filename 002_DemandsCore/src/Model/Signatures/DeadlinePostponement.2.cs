@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Solo.Plugin.Extensions;
 
 namespace Demands.Core.Model.Signatures;
 

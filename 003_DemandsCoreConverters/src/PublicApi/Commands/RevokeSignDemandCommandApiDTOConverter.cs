@@ -3,8 +3,6 @@ using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.DTO.Command;
-using Solo.Application;
-using Solo.Core;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

@@ -5,8 +5,6 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.DTO.Command;
 using Demands.DTO.Documents;
-using Solo.Application;
-using Solo.Core;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

@@ -3,7 +3,6 @@ using Demands.Application.Public.Commands;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.DTO.Command;
-using Solo.Application;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

@@ -5,7 +5,6 @@ using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.Employees;
-using Demands.Common.Tools.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Employees;

@@ -2,7 +2,6 @@ using AutoMapper;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Signatures;
-using Solo.Plugin.Extensions;
 
 
 namespace Demands.Core.Converters.View.Commands;

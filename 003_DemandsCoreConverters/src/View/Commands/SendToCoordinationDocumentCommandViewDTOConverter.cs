@@ -3,7 +3,6 @@ using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
-using Solo.Plugin.Extensions;
 
 
 namespace Demands.Core.Converters.View.Commands;

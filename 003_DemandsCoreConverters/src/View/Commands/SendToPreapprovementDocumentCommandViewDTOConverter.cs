@@ -1,7 +1,6 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
-using Solo.Plugin.Extensions;
 
 
 namespace Demands.Core.Converters.View.Commands;

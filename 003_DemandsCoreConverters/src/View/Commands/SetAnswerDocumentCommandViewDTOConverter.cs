@@ -3,7 +3,6 @@ using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Services.Extensions;
-using Solo.Plugin.Extensions;
 
 
 namespace Demands.Core.Converters.View.Commands;

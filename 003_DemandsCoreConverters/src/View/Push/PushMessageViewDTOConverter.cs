@@ -1,9 +1,7 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Push;
-using Demands.Common.Extensions;
 using Demands.Services.Jobs.Push;
 using Demands.Services.MessageSender.Providers;
-using Solo.Toolbox;
 
 namespace Demands.Core.Converters.View.Push
 {

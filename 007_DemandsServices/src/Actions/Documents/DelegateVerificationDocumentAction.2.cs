@@ -11,7 +11,6 @@ using Demands.Core.Model.Signatures;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
-using Solo.Toolbox;
 
 namespace Demands.Services.Actions.Documents
 {

@@ -9,7 +9,6 @@ using Demands.Core.Model.Signatures;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
-using Solo.Plugin.Extensions.Registrations;
 
 namespace Demands.Services.Actions.Documents;
 

@@ -11,7 +11,6 @@ using Demands.Core.Model.Signatures;
 using Demands.Services.Exceptions;
 using Demands.Services.Profiles;
 using JetBrains.Annotations;
-using Solo.Extensions.Hosting;
 
 namespace Demands.Services.Actions.Documents
 {

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using System.Security.Principal;
 using System.Threading.Tasks;
-using Solo;
 using System;
 using Demands.Core.Model.Jobs;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Services.Actions.Documents;
-using Solo.Plugin.TriggerServices.Interfaces;
 
 namespace Demands.Services.Triggers.Documents.Access
 {

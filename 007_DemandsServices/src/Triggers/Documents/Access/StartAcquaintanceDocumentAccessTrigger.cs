@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Signatures;
-using Solo.Plugin.TriggerServices.Interfaces;
 
 namespace Demands.Services.Triggers.Documents.Access
 {

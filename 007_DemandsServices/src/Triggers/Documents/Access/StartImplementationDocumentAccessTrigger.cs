@@ -2,7 +2,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
-using Solo.Plugin.TriggerServices.Interfaces;
 
 namespace Demands.Services.Triggers.Documents.Access
 {

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Claims;
 using System.Security.Principal;
-using Solo;
 using Demands.Core.Model.Signatures;
 
 namespace Demands.Core.Data.DTO.Commands.Documents

@@ -16,7 +16,6 @@ using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Registries;
 using Demands.Core.Model.Search;
 using Demands.Core.Model.Signatures;
-using Solo;
 using System;
 using System.Linq;
 

@@ -37,13 +37,13 @@ public class DTOConverter
         /// A missing pair yields an empty list, never null.
         /// </summary>
         public IReadOnlyList<IDTOConverter> Get(Type type, Type dtoType) =>
-            _convertersByTypeAndDTOType.GetOrDefault((type, dtoType)) ?? Array.Empty<IDTOConverter>();
+            (IReadOnlyList<IDTOConverter>)_convertersByTypeAndDTOType.GetOrDefault((type, dtoType)) ?? Array.Empty<IDTOConverter>();
 
         public IReadOnlyList<IDTOConverter> GetByObjectType(Type type) =>
-            _convertersByObjectType.GetOrDefault(type) ?? Array.Empty<IDTOConverter>();
+            (IReadOnlyList<IDTOConverter>)_convertersByObjectType.GetOrDefault(type) ?? Array.Empty<IDTOConverter>();
 
         public IReadOnlyList<IDTOConverter> GetByDTOType(Type dtoType) =>
-            _convertersByDTOType.GetOrDefault(dtoType) ?? Array.Empty<IDTOConverter>();
+            (IReadOnlyList<IDTOConverter>)_convertersByDTOType.GetOrDefault(dtoType) ?? Array.Empty<IDTOConverter>();
 
         public DTOConverterMap(IEnumerable<IDTOConverter> converters)
         {

@@ -5,15 +5,18 @@ using Solo.Toolbox.Extensions;
 namespace Demands.Core;
 
 /// <summary>
-/// Keeps the values of the current business transaction. The values flow with the async
-/// operation (AsyncLocal), so concurrent operations never see each other's change lists or
-/// organization; an operation that starts with <see cref="Begin"/> gets an empty context.
+/// Keeps the values of the current business transaction. An operation (request) that starts with
+/// <see cref="Begin"/> gets its own empty context, which flows with it through every await
+/// (AsyncLocal), so concurrent operations never see each other's change lists or organization.
+/// Outside any operation the values go to one shared root context, so nothing set is lost.
 /// </summary>
 public class StaticBusinessTransactionContext : IBusinessTransactionContext
 {
     private static readonly AsyncLocal<ConcurrentDictionary<string, object>> _current = new();
 
-    private static ConcurrentDictionary<string, object> _items => _current.Value ??= new();
+    private static readonly ConcurrentDictionary<string, object> _root = new();
+
+    private static ConcurrentDictionary<string, object> _items => _current.Value ?? _root;
 
     /// <summary>
     /// Starts a fresh context for one operation (request); disposing restores the outer one.

@@ -1,3 +1,4 @@
+using Demands.Core;
 using Demands.Core.Model;
 
 namespace Demands.Tests;
@@ -28,5 +29,23 @@ public class CoreRulesTests
         Assert.False(Period.NotDefined.Contains(DateTime.Today));
         Assert.True(march.Contains(new Period { FinishDate = new DateTime(2024, 3, 10) }));
         Assert.Equal(3, new Period { StartDate = new DateTime(2024, 3, 1), FinishDate = new DateTime(2024, 3, 3, 12, 0, 0) }.AsDaysEnumerable().Count());
+    }
+
+    [Fact]
+    public async Task Transaction_context_belongs_to_one_operation_and_set_overwrites()
+    {
+        var context = new StaticBusinessTransactionContext();
+        async Task<string> Operation(string value)
+        {
+            using var _ = StaticBusinessTransactionContext.Begin();
+            Assert.False(context.Has("key"));
+            context.Set("key", "old");
+            context.Set("key", value);
+            await Task.Yield();
+            return context.GetOrDefault<string>("key");
+        }
+
+        var results = await Task.WhenAll(Operation("a"), Operation("b"));
+        Assert.Equal(["a", "b"], results);
     }
 }

@@ -35,8 +35,6 @@ using IDocumentService = Demands.Services.Services.IDocumentService;
 using IDocumentTypeAccessService = Demands.Core.Interfaces.IDocumentTypeAccessService;
 using IDocumentTypeService = Demands.Services.Metadata.IDocumentTypeService;
 using IHolderDocumentWatcher = Demands.Services.Services.IHolderDocumentWatcher;
-using IHolderService = Solo.UserContext.Substitution.IHolderService;
-using IAppointmentService = Solo.UserContext.Persons.IAppointmentService;
 
 namespace Demands.Services;
 public partial class DocumentMiscService 

@@ -59,6 +59,25 @@ public static class EnumerableExtensions
     }
 
     /// <summary>
+    /// Removes each of the items; they are collected first, so a query over the collection itself may be passed.
+    /// </summary>
+    public static void RemoveRange<T>(this ICollection<T> self, IEnumerable<T> items)
+    {
+        foreach (var item in items.ToList())
+            self.Remove(item);
+    }
+
+    /// <summary>
+    /// The same number of elements with equal keys in the same order.
+    /// </summary>
+    public static bool SequenceEqualBy<T, TKey>(this IEnumerable<T> self, IEnumerable<T> other, Func<T, TKey> keySelector)
+    {
+        if (ReferenceEquals(self, other)) return true;
+        if (self == null || other == null) return false;
+        return self.Select(keySelector).SequenceEqual(other.Select(keySelector));
+    }
+
+    /// <summary>
     /// The only element, or default when the sequence has none or more than one.
     /// </summary>
     public static T SingleWhenOnly<T>(this IEnumerable<T> source)

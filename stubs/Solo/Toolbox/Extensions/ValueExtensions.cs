@@ -24,5 +24,15 @@ public static class ValueExtensions
     /// </summary>
     public static byte[] ComputeSHA256(this Stream stream) => SHA256.HashData(stream);
 
+    /// <summary>
+    /// The bytes of the stream from its current position to the end.
+    /// </summary>
+    public static byte[] ReadFully(this Stream stream)
+    {
+        using var buffer = new MemoryStream();
+        stream.CopyTo(buffer);
+        return buffer.ToArray();
+    }
+
     public static DateOnly ToDateOnly(this DateTime value) => DateOnly.FromDateTime(value);
 }

@@ -5,7 +5,7 @@ namespace Demands.Common;
 /// <summary>
 /// <see cref="IJsonSerializer"/> over System.Text.Json; property names are read without regard to case.
 /// </summary>
-public class JsonSerializer : IJsonSerializer
+public class TextJsonSerializer : IJsonSerializer
 {
     private static readonly JsonSerializerOptions Options = new(JsonSerializerDefaults.Web);
 

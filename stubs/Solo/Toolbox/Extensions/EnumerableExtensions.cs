@@ -22,6 +22,24 @@ public static class EnumerableExtensions
 
     public static bool IsNotEmpty<T>(this IEnumerable<T> source) => !source.IsEmpty();
 
+    public static bool ContainsAny<T>(this IEnumerable<T> source, params T[] items) => source.ContainsAny(items, null);
+
+    // Array and string receivers match these exactly, ahead of MemoryExtensions.ContainsAny over spans.
+    public static bool ContainsAny<T>(this T[] source, params T[] items) => source.ContainsAny(items, null);
+
+    public static bool ContainsAny(this string source, params char[] items) => source.ContainsAny(items, null);
+
+    public static bool ContainsAny<T>(this IEnumerable<T> source, IEnumerable<T> items) => source.ContainsAny(items, null);
+
+    /// <summary>
+    /// True when the sequence contains at least one of the items.
+    /// </summary>
+    public static bool ContainsAny<T>(this IEnumerable<T> source, IEnumerable<T> items, IEqualityComparer<T> comparer)
+    {
+        var set = new HashSet<T>(items, comparer);
+        return source.Any(set.Contains);
+    }
+
     /// <summary>
     /// The same elements in the same order (both null counts as equal).
     /// </summary>
@@ -32,7 +50,9 @@ public static class EnumerableExtensions
         return self.SequenceEqual(other);
     }
 
-    public static string ToCommaSeparatedString<T>(this IEnumerable<T> source) => string.Join(", ", source);
+    public static string ToCommaSeparatedString<T>(this IEnumerable<T> source) => source.ToSeparatedString(", ");
+
+    public static string ToSeparatedString<T>(this IEnumerable<T> source, string separator) => string.Join(separator, source);
 
     public static IEnumerable<T> Except<T>(this IEnumerable<T> source, T item) =>
         source.Where(x => !EqualityComparer<T>.Default.Equals(x, item));
@@ -76,6 +96,12 @@ public static class EnumerableExtensions
         if (self == null || other == null) return false;
         return self.Select(keySelector).SequenceEqual(other.Select(keySelector));
     }
+
+    /// <summary>
+    /// Each element paired with its zero-based position.
+    /// </summary>
+    public static IEnumerable<(T Item, int Index)> WithIndex<T>(this IEnumerable<T> source) =>
+        source.Select((item, index) => (item, index));
 
     /// <summary>
     /// The only element, or default when the sequence has none or more than one.

@@ -4,18 +4,14 @@ namespace Demands.Common.Extensions;
 
 public static class StringExtensions
 {
-    private static readonly Dictionary<char, string> CyrillicToLatin = new()
-    {
-        ['а'] = "a", ['б'] = "b", ['в'] = "v", ['г'] = "g", ['д'] = "d", ['е'] = "e", ['ё'] = "e",
-        ['ж'] = "zh", ['з'] = "z", ['и'] = "i", ['й'] = "i", ['к'] = "k", ['л'] = "l", ['м'] = "m",
-        ['н'] = "n", ['о'] = "o", ['п'] = "p", ['р'] = "r", ['с'] = "s", ['т'] = "t", ['у'] = "u",
-        ['ф'] = "f", ['х'] = "kh", ['ц'] = "ts", ['ч'] = "ch", ['ш'] = "sh", ['щ'] = "shch", ['ъ'] = "ie",
-        ['ы'] = "y", ['ь'] = "", ['э'] = "e", ['ю'] = "iu", ['я'] = "ia",
-    };
+    private const string LatinLayout = "qwertyuiop[]asdfghjkl;'zxcvbnm,.`";
+    private const string CyrillicLayout = "йцукенгшщзхъфывапролджэячсмитьбюё";
 
     /// <summary>
-    /// The text with its Cyrillic letters written in Latin ones (ICAO transliteration); other
-    /// characters are kept, and an upper-case letter gives a capitalized transliteration.
+    /// The text as it was meant when typed in the Latin keyboard layout instead of the Russian
+    /// one: each key's Latin character becomes the Cyrillic letter on the same key, keeping the
+    /// case; other characters are kept. A Guid's hex letters would change too, which is why
+    /// callers keep Guid terms out of it.
     /// </summary>
     public static string Romanize(this string value)
     {
@@ -24,13 +20,11 @@ public static class StringExtensions
         var result = new StringBuilder(value.Length);
         foreach (var c in value)
         {
-            var lower = char.ToLowerInvariant(c);
-            if (!CyrillicToLatin.TryGetValue(lower, out var latin))
+            var index = LatinLayout.IndexOf(char.ToLowerInvariant(c));
+            if (index < 0)
                 result.Append(c);
-            else if (c != lower && latin.Length > 0)
-                result.Append(char.ToUpperInvariant(latin[0])).Append(latin, 1, latin.Length - 1);
             else
-                result.Append(latin);
+                result.Append(char.IsUpper(c) ? char.ToUpperInvariant(CyrillicLayout[index]) : CyrillicLayout[index]);
         }
 
         return result.ToString();

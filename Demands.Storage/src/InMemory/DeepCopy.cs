@@ -56,7 +56,7 @@ internal static class DeepCopy
         return copy;
     }
 
-    private static bool IsImmutable(Type type) =>
+    internal static bool IsImmutable(Type type) =>
         type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) ||
         type == typeof(Guid) || type == typeof(DateTime) || type == typeof(DateTimeOffset) ||
         type == typeof(DateOnly) || type == typeof(TimeOnly) || type == typeof(TimeSpan) ||

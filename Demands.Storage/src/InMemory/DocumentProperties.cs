@@ -1,6 +1,5 @@
+using System.Collections;
 using System.Reflection;
-using System.Text.Json;
-using System.Text.Json.Serialization;
 using Demands.Core.Data.DTO;
 
 namespace Demands.Storage.InMemory;
@@ -11,19 +10,59 @@ namespace Demands.Storage.InMemory;
 /// </summary>
 internal static class DocumentProperties
 {
-    private static readonly JsonSerializerOptions JsonOptions = new()
-    {
-        ReferenceHandler = ReferenceHandler.IgnoreCycles,
-        MaxDepth = 256
-    };
-
     private static readonly PropertyInfo[] Properties = typeof(DocumentDataDTO).GetProperties()
         .Where(x => x.GetSetMethod(true) != null)
         .Where(x => x.Name is not (nameof(DocumentDataDTO.Id) or nameof(DocumentDataDTO.History) or nameof(DocumentDataDTO.UpdateDate)))
         .ToArray();
 
-    public static bool Same(object left, object right) =>
-        JsonSerializer.Serialize(left, JsonOptions) == JsonSerializer.Serialize(right, JsonOptions);
+    /// <summary>
+    /// Structural equality: same runtime types and equal values all the way down, collections
+    /// element by element.
+    /// </summary>
+    public static bool Same(object left, object right)
+    {
+        if (ReferenceEquals(left, right))
+        {
+            return true;
+        }
+
+        if (left == null || right == null || left.GetType() != right.GetType())
+        {
+            return false;
+        }
+
+        if (DeepCopy.IsImmutable(left.GetType()))
+        {
+            return left.Equals(right);
+        }
+
+        if (left is IDictionary leftDictionary)
+        {
+            var rightDictionary = (IDictionary)right;
+            return leftDictionary.Count == rightDictionary.Count &&
+                   leftDictionary.Keys.Cast<object>().All(x => rightDictionary.Contains(x) && Same(leftDictionary[x], rightDictionary[x]));
+        }
+
+        if (left is IEnumerable leftItems)
+        {
+            var leftList = leftItems.Cast<object>().ToList();
+            var rightList = ((IEnumerable)right).Cast<object>().ToList();
+            return leftList.Count == rightList.Count && leftList.Zip(rightList).All(x => Same(x.First, x.Second));
+        }
+
+        for (var type = left.GetType(); type != null; type = type.BaseType)
+        {
+            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!Same(field.GetValue(left), field.GetValue(right)))
+                {
+                    return false;
+                }
+            }
+        }
+
+        return true;
+    }
 
     /// <summary>
     /// Properties whose values differ between the two documents.

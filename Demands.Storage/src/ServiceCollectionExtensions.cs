@@ -11,8 +11,9 @@ public static class ServiceCollectionExtensions
 {
     /// <summary>
     /// Registers the data services of the provider that ConnectionStrings["Demands"] names, with
-    /// the business transaction context (one per scope, that is per operation) and the Hangfire
-    /// clients that saved jobs are handed to (over JobStorage.Current).
+    /// the business transaction context (its values flow with each operation begun by
+    /// StaticBusinessTransactionContext.Begin) and the Hangfire clients that saved jobs are handed
+    /// to (over JobStorage.Current).
     /// </summary>
     public static void AddStorage(this IServiceCollection self, DemandsConfiguration configuration)
     {
@@ -24,7 +25,7 @@ public static class ServiceCollectionExtensions
 
         self.AddInMemoryStorage();
         self.TryAddSingleton(configuration);
-        self.TryAddScoped<IBusinessTransactionContext, StaticBusinessTransactionContext>();
+        self.TryAddSingleton<IBusinessTransactionContext, StaticBusinessTransactionContext>();
         self.TryAddSingleton<IBackgroundJobClient>(_ => new BackgroundJobClient());
         self.TryAddSingleton<IRecurringJobManager>(_ => new RecurringJobManager());
     }

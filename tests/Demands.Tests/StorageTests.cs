@@ -6,6 +6,8 @@ using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Changes;
 using Demands.Core.Data.DTO.Discussion;
 using Demands.Core.Data.Interfaces;
+using Demands.Core.Model;
+using Demands.Core.Model.Documents;
 using Demands.Storage;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -31,7 +33,10 @@ public class StorageTests
         };
         var services = new ServiceCollection();
         services.AddStorage(configuration);
+        services.AddSingleton<IDTOConverter, TagDataConverter>();
+        services.AddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
         _provider = services.BuildServiceProvider();
+        Mapper.Initialize(x => x.CreateMap<Tag, TagDataDTO>().ReverseMap());
         Common.Service.GetInstance = _provider.GetService;
         Common.Service.GetInstances = _provider.GetServices;
     }
@@ -46,6 +51,18 @@ public class StorageTests
     }
 
     private static Task Operation(Func<Task> action) => Operation(async () => { await action(); return 0; });
+
+    /// <summary>
+    /// The data converter the converters part registers for tags, mapping through the storage's Mapper.
+    /// </summary>
+    private class TagDataConverter : IDTOConverter
+    {
+        public DTOConverterMark Mark => DTOConverterMark.Data;
+        public Type Type => typeof(Tag);
+        public Type DTOType => typeof(TagDataDTO);
+        public object ConvertToDTO(object obj) => Mapper.Map<TagDataDTO>(obj);
+        public object ConvertFromDTO(object dto, Document document = null) => Mapper.Map<Tag>(dto);
+    }
 
     private static DocumentDataDTO NewDocument(string title, string number) =>
         new() { Id = Guid.NewGuid(), Title = title, Number = number, TypeId = Guid.NewGuid(), CreateDate = new DateTime(2025, 3, 1) };
@@ -87,19 +104,19 @@ public class StorageTests
     {
         var document = NewDocument("Приказ", "2503-2");
         await SaveNew(document);
-        var tag = new TagDataDTO { Id = Guid.NewGuid(), Text = "срочно", DocumentId = document.Id, HolderType = Core.Model.HolderType.System };
+        var tag = new Tag { Id = Guid.NewGuid(), Text = "срочно", DocumentId = document.Id, HolderType = HolderType.System };
         var message = new DiscussionMessageDataDTO { Id = Guid.NewGuid(), Text = "Прошу согласовать", DocumentId = document.Id, CreateTime = DateTime.Now };
         var readout = new DiscussionMessageReadoutDataDTO { Id = Guid.NewGuid(), MessageId = message.Id, ReaderProfileRealEmployeeId = Guid.NewGuid() };
         await Operation(() =>
         {
-            ChangeStorage.Create(tag);
+            TagStorage.Create(tag);
             ChangeStorage.Create(message);
             ChangeStorage.Create(readout);
             return ChangeStorage.SaveChanges();
         });
 
         var (tags, storedMessage, details) = await Operation(async () => (
-            await Service<ITagDataService>.GetInstance().GetByDocument(document.Id),
+            await TagStorage.GetByDocument(document.Id),
             await Service<IDiscussionDataService>.GetInstance().Get(message.Id),
             await Service<IDocumentDataService>.GetInstance().GetDetails(document.Id)));
 
@@ -148,7 +165,8 @@ public class StorageTests
         {
             var changed = JsonSerializer.Deserialize<DocumentDataDTO>(JsonSerializer.Serialize(original));
             edit(changed);
-            ChangeStorage.Add(new SaveDocumentChange(document.Id) { OriginalDocument = original, ChangedDocument = changed });
+            DocumentStorage.AddOriginalSnapshotForUpdate(original);
+            DocumentStorage.Update(changed);
             await ChangeStorage.SaveChanges(isolationLevel);
         });
 

@@ -9,6 +9,9 @@ using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Storage;
+using Hangfire;
+using Hangfire.InMemory;
+using Hangfire.Storage;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Demands.Tests;
@@ -21,6 +24,7 @@ namespace Demands.Tests;
 public class StorageTests
 {
     private readonly ServiceProvider _provider;
+    private readonly InMemoryStorage _jobs = new();
 
     public StorageTests()
     {
@@ -33,6 +37,8 @@ public class StorageTests
         };
         var services = new ServiceCollection();
         services.AddStorage(configuration);
+        services.AddSingleton<IBackgroundJobClient>(new BackgroundJobClient(_jobs));
+        services.AddSingleton<IRecurringJobManager>(new RecurringJobManager(_jobs));
         services.AddSingleton<IDTOConverter, TagDataConverter>();
         services.AddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
         _provider = services.BuildServiceProvider();
@@ -180,5 +186,19 @@ public class StorageTests
 
         Assert.Equal(("Первая правка", "Другое поле"), (kept.Title, kept.Text));
         Assert.Equal("Вторая правка", overwritten.Title);
+    }
+
+    [Fact]
+    public async Task Saved_jobs_are_handed_to_hangfire_queues()
+    {
+        await Operation(() =>
+        {
+            Core.Data.API.JobStorage.ScheduleHighPriorityJob(() => Task.Delay(1));
+            Core.Data.API.JobStorage.ScheduleRecurringJob("nightly", () => Task.Delay(1), Cron.Daily(), JobPriority.Low);
+            return ChangeStorage.SaveChanges();
+        });
+
+        Assert.Equal(1, _jobs.GetMonitoringApi().EnqueuedCount("high"));
+        Assert.Equal("low", Assert.Single(_jobs.GetConnection().GetRecurringJobs(), x => x.Id == "nightly").Job.Queue);
     }
 }

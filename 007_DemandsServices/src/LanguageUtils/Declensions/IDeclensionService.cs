@@ -28,6 +28,24 @@ public interface IDeclensionService
     string LastName(string lastName, DeclensionCase declensionCase, Gender? gender = null);
 
     /// <summary>
+    /// Склоняет полное имя (фамилия, имя, отчество) по <param name="declensionCase">падежам</param>
+    /// </summary>
+    /// <returns>Как <c>GetFullName</c>: "Фамилия Имя Отчество", каждая часть в указанном падеже</returns>
+    string FullName(IPerson person, DeclensionCase declensionCase);
+
+    /// <summary>
+    /// Склоняет фамилию с инициалами по <param name="declensionCase">падежам</param>
+    /// </summary>
+    /// <returns>Как <c>GetLastNameWithInitials</c>: "Фамилия И.О.", фамилия в указанном падеже</returns>
+    string LastNameWithInitials(IPerson person, DeclensionCase declensionCase);
+
+    /// <summary>
+    /// Склоняет инициалы с фамилией по <param name="declensionCase">падежам</param>
+    /// </summary>
+    /// <returns>Как <c>GetInitialsWithLastName</c>: "И.О. Фамилия", фамилия в указанном падеже</returns>
+    string InitialsWithLastName(IPerson person, DeclensionCase declensionCase);
+
+    /// <summary>
     /// Склоняет фразу по <param name="declensionCase">падежам</param>.
     ///
     /// Для каждого слова каждой группы слов (через пробел), отделённых друг от друга дефисом (-), выбирается наиболее подходящее склонение или собственное правило склонения.

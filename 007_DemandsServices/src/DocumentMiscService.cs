@@ -1,40 +1,17 @@
 using Demands.Common;
-using Demands.Core.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Documents.Filter;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Extensions.Person;
-using Demands.Core.Model.Financials;
-using Demands.Core.Model.Financials.Filter;
-using Demands.Core.Model.Monitoring;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.Registries.Model;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Model.Workflow.Variables;
-using Demands.Core.Model.Core;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
 using Demands.Services.Triggers;
-using Demands.Services.Triggers.Expressions;
 using Solo.Toolbox.Extensions;
-using Agreement = Demands.Core.Model.Financials.Agreement;
 using Demands.Services.Exceptions;
-using Demands.Core.Model.Services;
-using Demands.Services.Financials.Enums;
-using Demands.Services.Models.Documents;
-using Demands.Services.Models;
-using Demands.Services.Models.Filters.Documents;
 using Demands.Services.Profiles;
-using Demands.Services.Redaction;
-using Demands.Services.SecurityClassification;
-using Demands.Services.Services.Profiles;
-using IDocumentService = Demands.Services.Services.IDocumentService;
-using IDocumentTypeAccessService = Demands.Core.Interfaces.IDocumentTypeAccessService;
-using IDocumentTypeService = Demands.Services.Metadata.IDocumentTypeService;
-using IHolderDocumentWatcher = Demands.Services.Services.IHolderDocumentWatcher;
 
 namespace Demands.Services;
 public partial class DocumentMiscService 
@@ -296,7 +273,7 @@ public partial class DocumentMiscService
 
 		var result = new List<ImplementationDelegation>();
 
-		while (delegations.Any())
+		while (workDelegations.Any())
 		{
 			// Only delegations that are assigned to an appointment and have an effective deadline
 			// are collected.
@@ -308,7 +285,7 @@ public partial class DocumentMiscService
 			
 			// Each pass removes one tree level and moves on to the delegations granted by the
 			// level just handled. A delegation whose granter is not in the document's delegations
-			// is never picked up, so it stays in the list and the loop keeps running.
+			// is never reached, and the walk ends when a level is empty.
 			delegations.RemoveRange(workDelegations);
 			workDelegations = delegations.Where(x => workDelegations.Contains(x.GranterDelegation)).ToList();
 		}

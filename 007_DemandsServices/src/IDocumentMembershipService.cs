@@ -42,6 +42,8 @@ public interface IDocumentMembershipService
 
     List<Profile> GetAcquiantanceSlotSenderScope(AcquaintanceSlot slot);
 
+    List<Profile> GetAcquiantanceSlotListenerScope(AcquaintanceSlot slot);
+
     List<Profile> GetImplementationSlotMemberScope(ImplementationSlot slot);
 
     List<Profile> GetImplementationSlotOwnerScope(ImplementationSlot slot);

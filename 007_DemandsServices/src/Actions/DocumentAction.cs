@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Demands.Core.Model.Common;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Documents;

@@ -1,6 +1,5 @@
 using System;
 using Demands.Core.Model.Documents;
-using Demands.Core.Model.Documents.Parts;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Services.Templates;
 using Microsoft.Extensions.DependencyInjection;

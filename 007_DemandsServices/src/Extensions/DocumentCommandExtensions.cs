@@ -2,7 +2,6 @@ using Demands.Core;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Signatures;
-using Demands.Services.ApprovementRoutes;
 using Demands.Services.Extensions;
 using Demands.Services.Triggers;
 

@@ -9,7 +9,6 @@ using Demands.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Demands.Core.Extensions;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Commands.Documents;
 

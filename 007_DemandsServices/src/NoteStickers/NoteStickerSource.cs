@@ -1,3 +1,4 @@
+using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;

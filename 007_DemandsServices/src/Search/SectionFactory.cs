@@ -2,7 +2,6 @@ using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Search;
-using Demands.Core.Model.Search.Token.Definitions;
 using System.Runtime.InteropServices;
 
 namespace Demands.Services.Search;

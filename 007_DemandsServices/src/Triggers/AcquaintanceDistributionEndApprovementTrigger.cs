@@ -7,7 +7,6 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Query;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Triggers.Documents;
 

@@ -12,7 +12,6 @@ using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Query;
 using Demands.Services.Triggers.Documents;
 
 namespace Demands.Services.Triggers

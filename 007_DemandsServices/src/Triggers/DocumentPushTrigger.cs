@@ -1,11 +1,9 @@
 using Demands.Core;
-using Demands.Core.Data.Api;
 using Demands.Core.Data.API;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.Statuses;
 using Demands.Services.Extensions;
 using Demands.Services.Jobs;
 using Demands.Services.Jobs.Push;

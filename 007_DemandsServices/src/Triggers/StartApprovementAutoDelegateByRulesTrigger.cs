@@ -1,15 +1,10 @@
 using Demands.Core;
-using Demands.Core.Data.Api.Common;
-using Demands.Core.Data.Api.Contractors;
-using Demands.Core.Data.Api;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.SearchFilters.Contractors;
 using Demands.Core.Model.Signatures;
 using Demands.Core.Model.Documents;
-using Demands.Core.ScopeExtensions;
 using Demands.Services.Triggers.Documents;
 using Demands.Core.Model.Extensions;
 

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Demands.Core.Model.Signatures;
-using Demands.Services.Resources;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Files;
-using Demands.Core.Model.Files.RouteExtractors;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.Users;
 using Demands.Services.Exceptions;
 using Demands.Services.Profiles;
 

@@ -5,14 +5,10 @@ using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Files;
-using Demands.Core.Model.Files.RouteExtractors;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
-using Demands.Services.Docx;
 using Demands.Services.Exceptions;
 using Demands.Services.Profiles;
-using Demands.Services.Resources;
 
 namespace Demands.Services.Actions.Documents
 {

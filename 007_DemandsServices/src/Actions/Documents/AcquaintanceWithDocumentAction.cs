@@ -3,9 +3,7 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Model.Users;
 using Demands.Services.Profiles;
-using Demands.Services.Resources;
 
 namespace Demands.Services.Actions.Documents
 {

@@ -1,7 +1,6 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Services.Extensions;
-using Demands.Services.Helpers;
 using Demands.Services.Profiles;
 
 namespace Demands.Services.Actions.Documents

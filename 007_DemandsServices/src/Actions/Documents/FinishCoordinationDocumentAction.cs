@@ -4,7 +4,6 @@ using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.General;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.Services.Exceptions;

@@ -11,6 +11,10 @@ using Demands.Services.Profiles;
 
 namespace Demands.Services.Actions.Documents
 {
+    public sealed class RejectDeadlinePostponementDocumentAction : RejectDeadlinePostponementDocumentAction<Document>
+    {
+    }
+
     /// <summary>
     /// Lets the approver of a proposed postponement reject it. Only postponements whose decision
     /// maker matches the caller's appointment are offered or accepted.

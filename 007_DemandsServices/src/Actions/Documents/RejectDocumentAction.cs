@@ -35,9 +35,7 @@ namespace Demands.Services.Actions.Documents
                 // Publishing happens only when a scratch list is found, either on the command or
                 // on the delegation's empowerment slot.
                 scratchList.Publish();
-                // The command's own scratch list is attached here, so a list taken only from the
-                // empowerment slot is published but left null on the signature.
-                args.Slot.Signature.ScratchList = args.ScratchList;
+                args.Slot.Signature.ScratchList = scratchList;
             }
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Demands.Core.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;

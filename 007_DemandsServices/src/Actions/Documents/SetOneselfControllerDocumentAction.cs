@@ -1,4 +1,3 @@
-using Demands.Core.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;

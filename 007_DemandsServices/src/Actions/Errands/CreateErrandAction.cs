@@ -1,9 +1,7 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Security;
 using Demands.Services.Actions.Documents;
-using Demands.Services.Documents;
 
 namespace Demands.Services.Actions.Errands
 {

@@ -1,14 +1,11 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Demands.Core.Exceptions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Security;
 using Demands.Services.Actions.Documents;
-using Demands.Services.Documents;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
 

@@ -1,15 +1,11 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
-using Demands.Core.Model.Errands;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Security;
 using Demands.Services.Actions.Documents;
-using Demands.Services.Documents;
 using Demands.Services.Exceptions;
 using System.Linq;
 using System.Threading.Tasks;
 using Demands.Core.Model.Profiles;
-using Demands.Services.Errands;
 using Demands.Services.Profiles;
 
 namespace Demands.Services.Actions.Errands

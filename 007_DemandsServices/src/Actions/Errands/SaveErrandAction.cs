@@ -1,13 +1,9 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
-using Demands.Core.Security;
 using Demands.Services.Actions.Documents;
-using Demands.Services.Documents;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Demands.Core.Model.Errands;
-using Demands.Services.Errands;
 
 namespace Demands.Services.Actions.Errands
 {

@@ -1,10 +1,8 @@
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.Services.Actions.Documents;
-using Demands.Services.Documents;
 using System.Collections.Generic;
 using System.Linq;
-using Demands.Core.Model.Errands;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Profiles;
 

@@ -1,10 +1,8 @@
-using Demands.Core.Exceptions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Services.Actions.Documents;
-using Demands.Services.Documents;
 using Demands.Services.Extensions;
 using System.Threading.Tasks;
 

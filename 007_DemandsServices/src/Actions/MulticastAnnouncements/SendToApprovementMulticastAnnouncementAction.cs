@@ -1,7 +1,6 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Operations;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;

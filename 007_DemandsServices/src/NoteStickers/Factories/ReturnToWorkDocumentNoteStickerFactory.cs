@@ -1,6 +1,5 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Services.Constants;
 
 namespace Demands.Services.NoteStickers.Factories
 {

@@ -1,7 +1,6 @@
 using Demands.Core;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Services.Constants;
 using Demands.Services.LanguageUtils;
 using Demands.Services.LanguageUtils.Declensions;
 

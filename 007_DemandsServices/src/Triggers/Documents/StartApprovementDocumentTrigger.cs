@@ -1,3 +1,16 @@
+using Demands.Common;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model.DocumentTypes;
+using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Organization;
+using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Signatures;
+using Demands.Services.Exceptions;
+using Demands.Services.Extensions;
+
 namespace Demands.Services.Triggers.Documents;
 
 /// <summary>
@@ -133,7 +146,7 @@ public class StartApprovementDocumentTrigger : DocumentTrigger<IStartApprovement
         // Only a blank for this exact slot that is not made under a delegation is used;
         // SingleOrDefault throws if two such blanks exist.
         AcceptDocumentCommand command = acceptAction
-            .CreateBlanks(document, profile, internalOnly: true)
+            .CreateBlanks(document, profile, executableOnly: true)
             .OfType<AcceptDocumentCommand>()
             .Where(x => x.Slot == slot)
             .SingleOrDefault(x => x.CommandDelegation == default);

@@ -1,3 +1,11 @@
+using Demands.Common;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Signatures;
+
 namespace Demands.Services.Triggers.Documents;
 
 public class StartImplementationDocumentTrigger : DocumentTrigger<IStartImplementationCommand>

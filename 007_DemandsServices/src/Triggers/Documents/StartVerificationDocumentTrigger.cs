@@ -1,3 +1,8 @@
+using Demands.Common;
+using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Signatures;
+
 namespace Demands.Services.Triggers.Documents;
 
 public partial class StartVerificationDocumentTrigger : DocumentTrigger<IStartVerificationCommand>
@@ -33,5 +38,17 @@ public partial class StartVerificationDocumentTrigger : DocumentTrigger<IStartVe
             .Where(x => x.VerificationState.In(VerificationState.NotStarted, VerificationState.PendingVerification))
             .Where(SlotCanBeStarted)
             .ToList();
+    }
+
+    /// <summary>
+    /// A slot tied to an implementation slot starts once that slot is implemented; an untied one
+    /// starts once every implementation slot of the document is finished.
+    /// </summary>
+    protected virtual bool SlotCanBeStarted(VerificationSlot slot)
+    {
+        if (slot.ImplementationSlot != null)
+            return slot.ImplementationSlot.ImplementationState == ImplementationState.Implemented;
+
+        return slot.Document.Implementation.All(x => x.ImplementationState.In(ImplementationState.Implemented, ImplementationState.Refused));
     }
 }

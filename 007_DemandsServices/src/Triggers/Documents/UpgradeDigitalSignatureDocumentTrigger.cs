@@ -1,4 +1,6 @@
 using Demands.Core.Configurations;
+using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Jobs;
 

@@ -181,7 +181,6 @@ namespace Demands.Services.Types.Factories
 				.Add<RejectDeadlinePostponementDocumentAction>()
 				.Add<VerifyDocumentAction>()
 				.Add<DelegateVerificationDocumentAction>()
-				.Add<RejectDeadlinePostponementDocumentAction>()
 			    .Add<RevokeImplementationSlotDocumentAction>()
 				.Add<EditApprovementDocumentAction>();
 

@@ -6,7 +6,6 @@ using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Query;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Actions.Errands;
 using Demands.Services.Extensions;
@@ -52,8 +51,8 @@ namespace Demands.Services.Types.Factories
             ;
 
         /// <summary>
-        /// Turns off the responsible-person push trigger inherited from the base type, so
-        /// registering an errand sends no such push.
+        /// Turns on the responsible-person push trigger, which the base type does not have, so
+        /// registering an errand tells its responsibles.
         /// </summary>
         public override DocumentTypeTriggerListBuilder Triggers =>
             base.Triggers

@@ -6,7 +6,6 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Query;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Actions.MulticastAnnouncements;
 using Demands.Services.Extensions;
@@ -84,7 +83,8 @@ namespace Demands.Services.Types.Factories
             ;
 
         /// <summary>
-        /// Turns off these two announcement triggers for this type.
+        /// Turns on the two announcement triggers (push to the receivers and their access), which
+        /// the base type does not have.
         /// </summary>
         public override DocumentTypeTriggerListBuilder Triggers =>
             base.Triggers

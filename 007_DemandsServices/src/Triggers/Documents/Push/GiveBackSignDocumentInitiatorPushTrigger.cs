@@ -1,3 +1,4 @@
+using Demands.Core.Model;
 using System.Collections.Generic;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Profiles;

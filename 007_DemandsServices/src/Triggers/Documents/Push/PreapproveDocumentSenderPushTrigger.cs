@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using Demands.Core.Model;
-using Demands.Core.Model.Authentication;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Histories;
-using Demands.Core.Model.Notes;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.Responsibilities;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Model.StateMachines;
 using Demands.Services.Actions.Documents;
 using Demands.Services.NoteStickers.Factories;
 
@@ -39,10 +34,9 @@ public class PreapproveDocumentSenderPushTrigger : DocumentPushTrigger<Preapprov
 }
 
 /// <summary>
-/// Shares the PreapproveDocumentCommand type but is bound to PrerejectDocumentAction, so it fires
-/// on an objection and not on preapproval.
+/// Bound to PrerejectDocumentAction, so it fires on an objection and not on preapproval.
 /// </summary>
-public class PrerejectDocumentSenderPushTrigger : DocumentPushTrigger<PreapproveDocumentCommand>
+public class PrerejectDocumentSenderPushTrigger : DocumentPushTrigger<PrerejectDocumentCommand>
 {
     protected override string NotificationTitle => "По документу есть возражение";
     protected override bool NotifyViaExternalServices => true;
@@ -52,7 +46,7 @@ public class PrerejectDocumentSenderPushTrigger : DocumentPushTrigger<Preapprove
     /// Uses the same sender scope as the preapproval trigger, so the same people hear about both
     /// outcomes.
     /// </summary>
-    protected override List<Profile> GetReceiversProfiles(PreapproveDocumentCommand args)
+    protected override List<Profile> GetReceiversProfiles(PrerejectDocumentCommand args)
     {
         return DocumentMembership.GetPreapprovementSlotSenderScope(args.PreapprovementSlot);
     }

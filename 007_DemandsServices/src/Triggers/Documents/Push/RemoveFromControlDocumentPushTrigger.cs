@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using Demands.Core.Model;
-using Demands.Core.Model.Authentication;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Histories;
-using Demands.Core.Model.Notes;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.Responsibilities;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Model.StateMachines;
 using Demands.Services.Actions.Documents;
 using Demands.Services.NoteStickers.Factories;
 

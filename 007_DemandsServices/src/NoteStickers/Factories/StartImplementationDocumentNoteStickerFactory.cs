@@ -1,0 +1,28 @@
+using System.Linq;
+using Demands.Core.Model.Commands.Documents;
+
+namespace Demands.Services.NoteStickers.Factories;
+
+/// <summary>
+/// Builds the note sent to the responsibles of the implementation slots a command has just
+/// started.
+/// </summary>
+public class StartImplementationDocumentNoteStickerFactory : NoteStickerFactory<IStartImplementationCommand>
+{
+    protected override bool CanCreate(NoteStickerSource<IStartImplementationCommand> source)
+    {
+        return source.Command.StartedImplementationSlots.Any();
+    }
+
+    /// <summary>
+    /// A receiver who owns a started slot is addressed personally; everyone else (members of a
+    /// responsible org unit, for example) gets the general text.
+    /// </summary>
+    protected override string GetTextTemplate(NoteStickerSource<IStartImplementationCommand> source)
+    {
+        if (source.Command.StartedImplementationSlots.Any(x => x.Owner == source.Receiver.Appointment))
+            return "[author] направил[ending] вам документ на исполнение";
+
+        return "Документ поступил на исполнение";
+    }
+}

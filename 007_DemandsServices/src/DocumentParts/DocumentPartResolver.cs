@@ -18,7 +18,7 @@ namespace Demands.Services.DocumentParts
         /// The part type comes from document.Type.Parts; GetRequiredService throws if that type is
         /// not registered.
         /// </summary>
-        public TPart Resolve<TPart>(Document document) where TPart : IDocumentPart
+        public TPart Resolve<TPart>(Document document) where TPart : IDocumentPart<TPart>
         {
             var type = document.Type.Parts.Get<TPart>();
 

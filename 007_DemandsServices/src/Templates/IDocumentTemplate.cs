@@ -8,7 +8,7 @@ using Core.Model.DocumentTypes;
 /// <summary>
 /// Генератор отображения документа
 /// </summary>
-public interface IDocumentTemplate : IDocumentPart
+public interface IDocumentTemplate : IDocumentPart<IDocumentTemplate>
 {
     /// <summary>
     /// Name of the template.
@@ -41,4 +41,13 @@ public interface IDocumentTemplate : IDocumentPart
     /// </summary>
     bool AddDocumentFooterToAttachments { get; }
     bool AddOutgoingCorrespondenceApprovementList { get; set; }
+}
+
+/// <summary>
+/// Генератор отображения документа определённого типа
+/// </summary>
+public interface IDocumentTemplate<T> : IDocumentTemplate
+    where T : Document
+{
+    new T Document { get; set; }
 }

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Demands.Common;
 using Demands.Core;
+using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Demands.Core.Model;
+using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Signatures;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Demands.Core;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;

@@ -1,5 +1,6 @@
 using System;
 using Demands.Core;
+using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 
 namespace Demands.Services.NoteStickers.Factories

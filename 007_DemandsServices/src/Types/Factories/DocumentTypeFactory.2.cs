@@ -12,11 +12,11 @@ namespace Demands.Services.Types.Factories
 	using Core.Model.Documents;
 	using Core.Model.DocumentTypes;
 	using Core.Model.Organization.OrgGroups;
-	using Core.Model.Organization.OrgUnits;
 	using Core.Model.Profiles;
 	using Demands.Common;
 	using Extensions;
 	using Profiles;
+	using Templates;
 	using Triggers;
 	using Triggers.Documents;
 	using Triggers.Documents.Access;

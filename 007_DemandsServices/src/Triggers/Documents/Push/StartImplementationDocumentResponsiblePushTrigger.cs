@@ -69,6 +69,6 @@ public class StartImplementationDocumentResponsiblePushTrigger : DocumentPushTri
 
     protected override string GetProfileHistoryItemType(IStartImplementationCommand args)
     {
-        return nameof(StartImplementationCommand);
+        return ProfileHistoryItemType.StartImplementationCommand;
     }
 }

@@ -1,3 +1,4 @@
+using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Profiles;
 
@@ -30,6 +31,6 @@ public class StartVerificationDocumentPushTrigger: DocumentPushTrigger<IStartVer
 
     protected override string GetProfileHistoryItemType(IStartVerificationCommand args)
     {
-        return nameof(StartVerificationCommand);
+        return ProfileHistoryItemType.StartVerificationCommand;
     }
 }

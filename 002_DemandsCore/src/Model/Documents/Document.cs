@@ -1,5 +1,4 @@
 using Demands.Core.Model.Commands;
-using Demands.Core.Model.CustomFields;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
@@ -50,7 +49,7 @@ public class Document : Entity, IHaveCustomFields, IHaveAttachments
 	/// <summary>
 	/// Type.
 	/// </summary>
-	public DocumentType? Type { get; internal set; }
+	public DocumentType? Type { get; set; }
 
 	/// <summary>
 	/// Create date. Doesn't depended on local time zone. 
@@ -75,7 +74,7 @@ public class Document : Entity, IHaveCustomFields, IHaveAttachments
 	/// <summary>
 	/// AuthorProfile.
 	/// </summary>
-	public Profiles.Profile? AuthorProfile { get; internal set; }
+	public Profiles.Profile? AuthorProfile { get; set; }
 
 	/// <summary>
 	/// Access behaviors.

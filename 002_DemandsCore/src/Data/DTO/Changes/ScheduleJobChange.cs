@@ -1,9 +1,7 @@
 using System.Linq.Expressions;
 using System.Security.Principal;
 using System.Threading.Tasks;
-using Solo;
 using System;
-using Demands.Core.Model.Jobs;
 
 namespace Demands.Core.Data.DTO.Changes
 {

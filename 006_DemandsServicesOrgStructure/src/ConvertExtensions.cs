@@ -4,8 +4,8 @@ using OsCertificateOwner = OrgStructure.Model.DigitalSignatureCertificateOwner;
 namespace Demands.Services.OrgStructure;
 
 /// <summary>
-/// Maps certificate-owner kinds between the two models in both directions; only Employee and
-/// OrgUnit are mapped.
+/// Maps certificate-owner kinds between the two models in both directions: the org structure's
+/// Employee is the Demands Person, its OrgUnit the Demands Organization.
 /// </summary>
 internal static class ConvertExtensions
 {
@@ -16,8 +16,8 @@ internal static class ConvertExtensions
         // rather than falling back to a default.
         return self switch
         {
-            OsCertificateOwner.Employee => OsDomainCertificateOwner.Employee,
-            OsCertificateOwner.OrgUnit => OsDomainCertificateOwner.OrgUnit,
+            OsCertificateOwner.Employee => OsDomainCertificateOwner.Person,
+            OsCertificateOwner.OrgUnit => OsDomainCertificateOwner.Organization,
             _ => throw new ArgumentOutOfRangeException(nameof(self))
         };
     }
@@ -27,8 +27,8 @@ internal static class ConvertExtensions
     {
         return self switch
         {
-            OsDomainCertificateOwner.Employee => OsCertificateOwner.Employee,
-            OsDomainCertificateOwner.OrgUnit => OsCertificateOwner.OrgUnit,
+            OsDomainCertificateOwner.Person => OsCertificateOwner.Employee,
+            OsDomainCertificateOwner.Organization => OsCertificateOwner.OrgUnit,
             _ => throw new ArgumentOutOfRangeException(nameof(self))
         };
     }

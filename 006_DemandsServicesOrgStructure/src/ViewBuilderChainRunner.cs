@@ -11,5 +11,15 @@ namespace Demands.Services.OrgStructure
         public ViewBuilderChainRunner(IEnumerable<IDemandsOrganizationViewBuilder> steps) : base(steps)
         {
         }
+
+        /// <summary>
+        /// A new view filled from the organization by every builder in turn.
+        /// </summary>
+        public async Task<DemandsOrganizationView> Build(global::OrgStructure.Model.Organization organization)
+        {
+            var context = new DemandsOrganizationViewBuilderContext(new DemandsOrganizationView(), organization);
+            await Run(x => x.Execute(context));
+            return context.OrgView;
+        }
     }
 }

@@ -117,6 +117,10 @@ namespace Demands.Services.OrgStructure.OrganizationViewBuilders
 				{
 					orgView.DomainLoginEmployeeMap.TryAdd(employee.DomainLogin, employee);
 				}
+				if (!employee.ExternalId.IsNullOrEmpty())
+				{
+					orgView.ExternalIdEmployeeMap.TryAdd(employee.ExternalId, employee);
+				}
 			}
 			// Runs after all people so both appointments already sit in orgView.Appointments; only
 			// secretaries whose own appointment is active are linked.

@@ -41,6 +41,8 @@ public class OrgUnitBuilder : IDemandsOrganizationViewBuilder
                 Level = ConvertLevel(orgStructureOrgUnit.Level),
                 WorkSchedules = GetWorkSchedules(orgStructureOrgUnit),
                 Number = orgStructureOrgUnit.Number,
+                Inn = orgStructureOrgUnit.Inn,
+                Kpp = orgStructureOrgUnit.Kpp,
             };
             // Add throws on a duplicate id, so the source must give unique unit ids.
             orgView.OrgUnits.Add(orgUnit.Id, orgUnit);

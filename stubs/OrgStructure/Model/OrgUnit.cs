@@ -41,6 +41,13 @@ public class OrgUnit : IOrgItem
 
 	public string? Number { get; set; }
 
+	/// <summary>
+	/// Taxpayer number and registration reason code of an organization.
+	/// </summary>
+	public string? Inn { get; set; }
+
+	public string? Kpp { get; set; }
+
 	public List<WorkSchedule> WorkSchedules { get; set; } = [];
 
 	public OrgUnit? Parent { get; internal set; }
@@ -88,9 +95,19 @@ public class WorkSchedule
 public static class OrgUnitExtentions
 {
 	/// <summary>
-	/// The unit one level up; the root is its own higher unit.
+	/// The top-level unit the unit belongs to: itself when it sits right under an organization (or is one),
+	/// else the ancestor that does; a sector of a department gives the department.
 	/// </summary>
-	public static OrgUnit GetHiLevelOrgUnit(this OrgUnit orgUnit) => orgUnit.Parent ?? orgUnit;
+	public static OrgUnit GetHiLevelOrgUnit(this OrgUnit orgUnit)
+	{
+		var unit = orgUnit;
+		while (unit.Level == OrgUnitLevel.Default && unit.Parent is { Level: OrgUnitLevel.Default } parent)
+		{
+			unit = parent;
+		}
+
+		return unit;
+	}
 
 	/// <summary>
 	/// The nearest unit, itself included, that is an organization or the root.

@@ -1,5 +1,6 @@
 // Stand-in for the outside org-structure service (OrgStructure.Model.OrgGroups): groups of people, units and appointments.
 using OrgStructure.Search;
+using Salazki.SearchEngine;
 
 namespace OrgStructure.Model.OrgGroups;
 
@@ -44,6 +45,19 @@ public class OrgGroupComponent
 	public OrgGroupComponentType Type { get; set; }
 
 	public List<OrgGroupToken> Tokens { get; set; } = [];
+
+	/// <summary>
+	/// The tokens as a search query: any positive token, and none of the negative ones. Token ids are
+	/// the search engine's ids of the items' Guids (<see cref="TokenIds.Of(Guid)"/>).
+	/// </summary>
+	public Query Query => Query.Build(d =>
+	{
+		var positive = Tokens.Where(x => !x.IsNegative)
+			.Select(x => d[x.Definition].HasTokenWithId(TokenIds.Of(x.Id)))
+			.Aggregate((Query?)null, (all, x) => all is null ? x : all | x) ?? !d.Any;
+		return Tokens.Where(x => x.IsNegative)
+			.Aggregate(positive, (all, x) => all & !d[x.Definition].HasTokenWithId(TokenIds.Of(x.Id)));
+	});
 }
 
 /// <summary>

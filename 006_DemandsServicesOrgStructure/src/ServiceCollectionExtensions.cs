@@ -48,5 +48,9 @@ public static class ServiceCollectionExtensions
 		self.AddSingleton<IProcurationService, ProcurationService>();
 		self.AddSingleton<IOrgStructureSearchService, OrgStructureSearchService>();
 		self.AddSingleton<IOrgTextFormatter, OrgTextFormatter>();
+		// To be registered under IAppointmentService, IEmployeeService and IOrgGroupService once 007 declares them.
+		self.AddSingleton<AppointmentService>();
+		self.AddSingleton<EmployeeService>();
+		self.AddSingleton<OrgGroupService>();
 	}
 }

@@ -1,10 +1,12 @@
 using Demands.Core.Configurations;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;
+using Demands.Core.Model.Search;
 using Demands.Services;
 using Demands.Services.Extensions;
 using Demands.Services.OrgStructure;
 using Microsoft.Extensions.DependencyInjection;
+using OrgStructure.Search;
 using Salazki.SearchEngine;
 
 namespace Demands.Tests;
@@ -20,6 +22,7 @@ public class OrgStructureViewTests
     private static readonly Guid DirectorAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000001");
     private static readonly Guid ChiefAccountantAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000002");
     private static readonly Guid AccountantAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000003");
+    private static readonly Guid LawyerAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000006");
     private static readonly Guid SecretaryAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000007");
     private static readonly Guid KuznetsovaId = Guid.Parse("30000000-0000-0000-0000-000000000004");
     private static readonly Guid SidorovId = Guid.Parse("30000000-0000-0000-0000-000000000003");
@@ -114,5 +117,43 @@ public class OrgStructureViewTests
         Assert.Equal(["Петрова"], (await search.SearchEmployees("мария петр")).Select(x => x.LastName));
         Assert.Equal(["Смирнов"], (await search.SearchAppointments("юрисконсульт")).Select(x => x.Employee.LastName));
         Assert.Equal([LegalId], (await search.SearchOrgUnits("юридич")).Select(x => x.Id));
+    }
+
+    [Fact]
+    public void Supervisors_are_the_bosses_above_and_subordinates_those_below()
+    {
+        var appointments = Start().GetRequiredService<AppointmentService>();
+
+        Assert.Equal([ChiefAccountantAppointmentId, DirectorAppointmentId], appointments.GetSupervisors(AccountantAppointmentId).Select(x => x.Id));
+        Assert.Equal([DirectorAppointmentId], appointments.GetSupervisors(ChiefAccountantAppointmentId).Select(x => x.Id));
+        Assert.Equal([DirectorAppointmentId], appointments.GetSupervisors([AccountantAppointmentId, LawyerAppointmentId]).Select(x => x.Id));
+        Assert.Equal([AccountantAppointmentId], appointments.GetSubordinates(ChiefAccountantAppointmentId).Select(x => x.Id));
+        Assert.Equal(5, appointments.GetSubordinates(DirectorAppointmentId).Count);
+        Assert.Equal([SecretaryAppointmentId], appointments.GetSecretaries(DirectorAppointmentId).Select(x => x.Id));
+    }
+
+    [Fact]
+    public async Task Group_holders_come_from_its_composition_and_a_created_group_is_resolved()
+    {
+        var groups = Start().GetRequiredService<OrgGroupService>();
+        var lawyers = groups.Get(LawyersId)!;
+
+        Assert.True(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { KuznetsovaId }));
+        Assert.False(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { SidorovId }));
+
+        var accountants = new OrgGroup
+        {
+            Name = "Бухгалтеры",
+            Components =
+            [
+                new OrgGroupComponent
+                {
+                    Type = OrgGroupComponentType.Appointments,
+                    Tokens = [new OrgToken(TokenIds.Of(AccountsId), new TokenDefinition(OrgStructureSearchTokens.Appointment.OrgUnitAndAncestors, "Должности подразделения"))]
+                }
+            ]
+        };
+        await groups.Create(accountants);
+        Assert.Equal([ChiefAccountantAppointmentId, AccountantAppointmentId], groups.GetComposition(accountants).Appointments.Select(x => x.Id).Order());
     }
 }

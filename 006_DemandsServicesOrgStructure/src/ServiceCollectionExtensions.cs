@@ -48,9 +48,11 @@ public static class ServiceCollectionExtensions
 		self.AddSingleton<IProcurationService, ProcurationService>();
 		self.AddSingleton<IOrgStructureSearchService, OrgStructureSearchService>();
 		self.AddSingleton<IOrgTextFormatter, OrgTextFormatter>();
-		// To be registered under IAppointmentService, IEmployeeService and IOrgGroupService once 007 declares them.
+		// To be registered under IAppointmentService, IEmployeeService, IOrgGroupService and
+		// IOrgGroupComponentService once 007 declares them.
 		self.AddSingleton<AppointmentService>();
 		self.AddSingleton<EmployeeService>();
 		self.AddSingleton<OrgGroupService>();
+		self.AddSingleton<OrgGroupComponentService>();
 	}
 }

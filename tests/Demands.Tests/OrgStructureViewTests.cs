@@ -1,7 +1,6 @@
 using Demands.Core.Configurations;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;
-using Demands.Core.Model.Search;
 using Demands.Services;
 using Demands.Services.Extensions;
 using Demands.Services.OrgStructure;
@@ -135,11 +134,18 @@ public class OrgStructureViewTests
     [Fact]
     public async Task Group_holders_come_from_its_composition_and_a_created_group_is_resolved()
     {
-        var groups = Start().GetRequiredService<OrgGroupService>();
+        var provider = Start();
+        var groups = provider.GetRequiredService<OrgGroupService>();
         var lawyers = groups.Get(LawyersId)!;
 
         Assert.True(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { KuznetsovaId }));
         Assert.False(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { SidorovId }));
+
+        // The token a seeder takes for a unit, as 004's OrgGroupsSeeder asks for it.
+        var found = await provider.GetRequiredService<OrgGroupComponentService>().SearchTokens(
+            "Бухгалтерия", OrgGroupComponentType.Appointments, [], new HashSet<string> { OrgStructureSearchTokens.Appointment.OrgUnitAndAncestors });
+        var accountsToken = found.Single().Tokens.Single();
+        Assert.Equal(TokenIds.Of(AccountsId), accountsToken.Id);
 
         var accountants = new OrgGroup
         {
@@ -149,7 +155,7 @@ public class OrgStructureViewTests
                 new OrgGroupComponent
                 {
                     Type = OrgGroupComponentType.Appointments,
-                    Tokens = [new OrgToken(TokenIds.Of(AccountsId), new TokenDefinition(OrgStructureSearchTokens.Appointment.OrgUnitAndAncestors, "Должности подразделения"))]
+                    Tokens = [accountsToken]
                 }
             ]
         };

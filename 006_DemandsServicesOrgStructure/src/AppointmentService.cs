@@ -8,10 +8,7 @@ namespace Demands.Services.OrgStructure;
 /// supervisors are the bosses of its unit and of every unit above, nearest first (a boss is not his own
 /// supervisor), and a boss's subordinates are the active appointments of the units he heads and below.
 /// </summary>
-/// <remarks>
-/// Written to the members 001, 003 and 007 call on IAppointmentService, which 007 does not declare yet.
-/// </remarks>
-public class AppointmentService(DemandsOrganizationView orgView, IOrgUnitService orgUnitService)
+public class AppointmentService(DemandsOrganizationView orgView, IOrgUnitService orgUnitService) : IAppointmentService
 {
 	public Appointment Get(Guid id) =>
 		orgView.Appointments.GetValueOrDefault(id) ?? throw new NotFoundException($"Назначение {id} не найдено");

@@ -6,10 +6,7 @@ namespace Demands.Services.OrgStructure;
 /// <summary>
 /// Employees of the organization view.
 /// </summary>
-/// <remarks>
-/// Written to the members 001, 003 and 007 call on IEmployeeService, which 007 does not declare yet.
-/// </remarks>
-public class EmployeeService(DemandsOrganizationView orgView)
+public class EmployeeService(DemandsOrganizationView orgView) : IEmployeeService
 {
 	public Employee GetEmployee(Guid id) =>
 		orgView.Employees.GetValueOrDefault(id) ?? throw new NotFoundException($"Сотрудник {id} не найден");

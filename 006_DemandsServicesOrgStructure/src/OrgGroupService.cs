@@ -1,4 +1,8 @@
+using Demands.Core.Model;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;
+using Demands.Services.Exceptions;
 using Salazki.SearchEngine;
 using OsOrganization = OrgStructure.Model.Organization;
 using OsOrgGroup = OrgStructure.Model.OrgGroups.OrgGroup;
@@ -11,10 +15,7 @@ namespace Demands.Services.OrgStructure;
 /// Org groups of the organization view. A created or edited group is written to the org structure,
 /// which resolves its composition again.
 /// </summary>
-/// <remarks>
-/// Written to the members 001, 003, 004 and 007 call on IOrgGroupService, which 007 does not declare yet.
-/// </remarks>
-public class OrgGroupService(DemandsOrganizationView orgView, OsOrganization organization)
+public class OrgGroupService(DemandsOrganizationView orgView, OsOrganization organization) : IOrgGroupService
 {
 	/// <summary>
 	/// Null when there is no such group.
@@ -23,13 +24,24 @@ public class OrgGroupService(DemandsOrganizationView orgView, OsOrganization org
 
 	public bool Exists(Guid id) => orgView.OrgGroups.ContainsKey(id);
 
-	public OrgGroupComposition GetComposition(OrgGroup orgGroup) => orgView.CompositionByOrgGroupId[orgGroup.Id];
+	public OrgGroupComposition GetComposition(OrgGroup orgGroup) => GetComposition(orgGroup.Id);
+
+	public OrgGroupComposition GetComposition(Guid orgGroupId) =>
+		orgView.CompositionByOrgGroupId.GetValueOrDefault(orgGroupId) ?? throw new NotFoundException($"Группа {orgGroupId} не найдена");
 
 	/// <summary>
 	/// True when an appointment, unit or employee the group stands for is among the holders.
 	/// </summary>
-	public bool CheckGroupHasAnyHolder(OrgGroup orgGroup, IReadOnlySet<Guid> holders) =>
-		GetComposition(orgGroup).HoldersIds.Overlaps(holders);
+	public bool CheckGroupHasAnyHolder(OrgGroup orgGroup, IEnumerable<Guid> holderIds) =>
+		GetComposition(orgGroup).HoldersIds.Overlaps(holderIds);
+
+	/// <summary>
+	/// A document bearing a restrictive mark (a security classification) may be downloaded as it is by
+	/// an employee with a security clearance.
+	/// </summary>
+	public bool CanDownloadRestrictiveDocument(Document document, Employee employee) =>
+		document.SecurityClassification != SecurityClassification.None
+		&& employee.SecurityClearance != SecurityClearance.Unknown;
 
 	public Task Create(OrgGroup orgGroup) => Save(orgGroup);
 

@@ -48,11 +48,10 @@ public static class ServiceCollectionExtensions
 		self.AddSingleton<IProcurationService, ProcurationService>();
 		self.AddSingleton<IOrgStructureSearchService, OrgStructureSearchService>();
 		self.AddSingleton<IOrgTextFormatter, OrgTextFormatter>();
-		// To be registered under IAppointmentService, IEmployeeService, IOrgGroupService and
-		// IOrgGroupComponentService once 007 declares them.
-		self.AddSingleton<AppointmentService>();
-		self.AddSingleton<EmployeeService>();
-		self.AddSingleton<OrgGroupService>();
+		self.AddSingleton<IAppointmentService, AppointmentService>();
+		self.AddSingleton<IEmployeeService, EmployeeService>();
+		self.AddSingleton<IOrgGroupService, OrgGroupService>();
+		// To be registered under IOrgGroupComponentService once 007 declares it.
 		self.AddSingleton<OrgGroupComponentService>();
 	}
 }

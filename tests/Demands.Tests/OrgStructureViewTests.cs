@@ -121,7 +121,7 @@ public class OrgStructureViewTests
     [Fact]
     public void Supervisors_are_the_bosses_above_and_subordinates_those_below()
     {
-        var appointments = Start().GetRequiredService<AppointmentService>();
+        var appointments = Start().GetRequiredService<IAppointmentService>();
 
         Assert.Equal([ChiefAccountantAppointmentId, DirectorAppointmentId], appointments.GetSupervisors(AccountantAppointmentId).Select(x => x.Id));
         Assert.Equal([DirectorAppointmentId], appointments.GetSupervisors(ChiefAccountantAppointmentId).Select(x => x.Id));
@@ -135,7 +135,7 @@ public class OrgStructureViewTests
     public async Task Group_holders_come_from_its_composition_and_a_created_group_is_resolved()
     {
         var provider = Start();
-        var groups = provider.GetRequiredService<OrgGroupService>();
+        var groups = provider.GetRequiredService<IOrgGroupService>();
         var lawyers = groups.Get(LawyersId)!;
 
         Assert.True(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { KuznetsovaId }));

@@ -10,10 +10,7 @@ namespace Demands.Services.OrgStructure;
 /// Finds the org tokens a group component can be made of: for each token definition of the component's
 /// kind (people, units, appointments), the items whose name has every word of the term.
 /// </summary>
-/// <remarks>
-/// Written to the member 004 calls on IOrgGroupComponentService, which 007 does not declare yet.
-/// </remarks>
-public class OrgGroupComponentService(DemandsOrganizationView orgView)
+public class OrgGroupComponentService(DemandsOrganizationView orgView) : IOrgGroupComponentService
 {
 	private static readonly Dictionary<string, (OrgGroupComponentType Type, string DisplayName)> Definitions = new()
 	{

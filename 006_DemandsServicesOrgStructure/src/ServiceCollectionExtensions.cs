@@ -51,7 +51,6 @@ public static class ServiceCollectionExtensions
 		self.AddSingleton<IAppointmentService, AppointmentService>();
 		self.AddSingleton<IEmployeeService, EmployeeService>();
 		self.AddSingleton<IOrgGroupService, OrgGroupService>();
-		// To be registered under IOrgGroupComponentService once 007 declares it.
-		self.AddSingleton<OrgGroupComponentService>();
+		self.AddSingleton<IOrgGroupComponentService, OrgGroupComponentService>();
 	}
 }

@@ -1,5 +1,6 @@
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Profiles;
 using Demands.Services.Exceptions;
 using Demands.Services.Profiles;

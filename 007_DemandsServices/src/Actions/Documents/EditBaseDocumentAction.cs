@@ -1,6 +1,7 @@
 using Demands.Core;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Signatures;
 using Demands.Services.Attachments;
 using Demands.Services.Extensions;

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Extensions;
 

@@ -97,4 +97,17 @@ public class DocumentWorkflowRulesTests
         Assert.Equal([second], document.GetReferences());
         Assert.NotNull(document.Request);
     }
+
+    [Fact]
+    public void A_holder_sees_the_latest_diff_snapshot_kept_for_him()
+    {
+        var document = new Document();
+        var holder = Guid.NewGuid();
+        var older = new DocumentDiffSnapshot { HolderIds = [holder], Version = 1 };
+        var latest = new DocumentDiffSnapshot { HolderIds = [holder, Guid.NewGuid()], Version = 2 };
+        document.DiffSnapshots.AddRange([latest, older, new DocumentDiffSnapshot { HolderIds = [Guid.NewGuid()], Version = 3 }]);
+
+        Assert.Same(latest, document.GetDiffSnapshot([holder]));
+        Assert.Null(document.GetDiffSnapshot([Guid.NewGuid()]));
+    }
 }

@@ -398,6 +398,18 @@ public static class DocumentWorkflowExtensions
         self.GetAllAttachments().FirstOrDefault(x => x.Id == attachmentId);
 
     /// <summary>
+    /// The latest diff snapshot kept for any of the holders: the document as those holders last saw
+    /// it before an edit; null when none was kept for them.
+    /// </summary>
+    public static DocumentDiffSnapshot GetDiffSnapshot(this Document self, IEnumerable<Guid> holderIds)
+    {
+        var holders = holderIds.ToHashSet();
+        return self.DiffSnapshots
+            .Where(x => x.HolderIds != null && x.HolderIds.Overlaps(holders))
+            .MaxBy(x => x.Version);
+    }
+
+    /// <summary>
     /// Scratches on the document page from published scratch lists.
     /// </summary>
     public static List<Scratch> GetDocumentPublishedScratches(this Document self) =>

@@ -206,9 +206,14 @@ public static class ImplementationSlotExtensions
         self.StartDate = SystemTime.Now;
     }
 
-    public static void Reset(this ImplementationSlot self, bool preserveDelegations = false)
+    /// <summary>
+    /// With notStarted false the slot stays Started (its work is redone), otherwise it goes back
+    /// to NotStarted. includeImplementors false keeps the executors, as preserveDelegations does.
+    /// </summary>
+    public static void Reset(this ImplementationSlot self, bool preserveDelegations = false, bool notStarted = true, bool includeImplementors = true)
     {
-        self.ImplementationState = ImplementationState.NotStarted;
+        preserveDelegations |= !includeImplementors;
+        self.ImplementationState = notStarted ? ImplementationState.NotStarted : ImplementationState.Started;
         self.Signature = null;
         // With preserveDelegations the delegations stay but lose their state and signature;
         // otherwise they are removed entirely.

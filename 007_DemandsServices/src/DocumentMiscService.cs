@@ -19,11 +19,7 @@ using Demands.Services.Extensions;
 using Demands.Services.Profiles;
 using Demands.Services.Triggers;
 using Demands.Services.Triggers.Expressions;
-using Solo.Toolbox.Expressions;
 using Solo.Toolbox.Extensions;
-using Solo.UserContext;
-using Solo.UserContext.Persons;
-using Solo.UserContext.Substitution;
 using Agreement = Demands.Core.Model.Financials.Agreement;
 using Demands.Services.Exceptions;
 using Demands.Core.Model.Services;
@@ -35,15 +31,10 @@ using Demands.Services.Profiles;
 using Demands.Services.Redaction;
 using Demands.Services.SecurityClassification;
 using Demands.Services.Services.Profiles;
-using Solo.Plugin.Infrastructure;
-using Solo.Plugin.UserContext;
-using Solo.Plugin.Services;
 using IDocumentService = Demands.Services.Services.IDocumentService;
 using IDocumentTypeAccessService = Demands.Core.Interfaces.IDocumentTypeAccessService;
 using IDocumentTypeService = Demands.Services.Metadata.IDocumentTypeService;
 using IHolderDocumentWatcher = Demands.Services.Services.IHolderDocumentWatcher;
-using IHolderService = Solo.UserContext.Substitution.IHolderService;
-using IAppointmentService = Solo.UserContext.Persons.IAppointmentService;
 
 namespace Demands.Services;
 public partial class DocumentMiscService 

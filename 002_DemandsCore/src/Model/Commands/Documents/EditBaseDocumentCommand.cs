@@ -1,4 +1,3 @@
-using Demands.Core.Model.Distributions;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Signatures;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 
 namespace Demands.Core.Model.Commands.Documents
 {
-    using EAT = Constants.DocumentFieldNames.EditableAppointmentTypes;
 
     /// <summary>
     /// Shared field set for creating and editing a document. The collections are initialised empty,

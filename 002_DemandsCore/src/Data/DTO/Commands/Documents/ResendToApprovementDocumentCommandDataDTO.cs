@@ -1,14 +1,10 @@
 using Demands.Common;
 using Demands.Core.Data.DTO.Signatures;
-using Demands.Core.Data.Entities.Signatures;
-using Demands.Core.Data.Entities.References.OrgStructure;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Resources;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Claims;
 using System.Security.Principal;
-using Solo;
 using Demands.Core.Model.Signatures;
 
 namespace Demands.Core.Data.DTO.Commands.Documents

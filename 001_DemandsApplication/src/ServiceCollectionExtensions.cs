@@ -1,13 +1,96 @@
 using System.Linq;
 using System.Reflection;
 using Demands.Application.Requests;
+using Demands.Application.View;
+using Demands.Application.View.CommandHandlers;
+using Demands.Application.View.DTO.Command;
+using Demands.Core.Model.Documents;
 using Demands.Request;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 
 namespace Demands.Application
 {
     public static class ServiceCollectionExtensions
     {
+        /// <summary>
+        /// Registers the requests of the assembly with their handlers and pipelines, the default
+        /// handlers, the resolvers and the services that run the requests.
+        /// </summary>
+        public static void AddRequests(this IServiceCollection self, Assembly assembly)
+        {
+            self.AddRequestDescriptors(assembly);
+            self.AddDefaultDocumentRequestHandlers(assembly);
+
+            self.TryAddSingleton<RequestPipelineResolver>();
+            self.TryAddSingleton<IRequestResolver, RequestResolver>();
+            self.TryAddSingleton<IDocumentRequestResolver, DocumentRequestResolver>();
+            self.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+            self.TryAddScoped<DocumentRequestViewService>();
+            self.TryAddScoped<UserViewService>();
+        }
+
+        /// <summary>
+        /// Gives a handler to the document requests of the assembly that have none of their own:
+        /// each document command view DTO gets DefaultDocumentCommandViewHandler closed over its
+        /// command, and an open handler whose only type parameter is the document is closed over
+        /// Document, so it serves every document type. Call after AddRequestDescriptors.
+        /// </summary>
+        public static void AddDefaultDocumentRequestHandlers(this IServiceCollection self, Assembly assembly)
+        {
+            var servedRequestTypes = self
+                .Where(x => x.ServiceType == typeof(RequestDescriptor))
+                .Select(x => ((RequestDescriptor)x.ImplementationInstance).RequestType)
+                .ToHashSet();
+
+            var commandViewDTOContractType = typeof(DocumentCommandViewDTO<>);
+            var commandHandlers = assembly.GetTypes()
+                .Where(x => x.IsClass && !x.IsAbstract && !x.IsGenericType)
+                .Where(x => !servedRequestTypes.Contains(x))
+                .Select(x => (RequestType: x, CommandType: GetGenericBaseArguments(x, commandViewDTOContractType)?[0]))
+                .Where(x => x.CommandType != null)
+                .Select(x => (x.RequestType, HandlerType: typeof(DefaultDocumentCommandViewHandler<,,>).MakeGenericType(x.CommandType, x.RequestType, typeof(Document))));
+
+            var documentHandlers = assembly.GetTypes()
+                .Where(x => x.IsClass && !x.IsAbstract && x.IsGenericTypeDefinition)
+                .Where(x => x.GetGenericArguments().Length == 1)
+                .Select(x => (HandlerType: x, RequestType: x.GetInterfaces()
+                    .SingleOrDefault(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IDocumentRequestHandler<,>))
+                    ?.GetGenericArguments()[0]))
+                .Where(x => x.RequestType is { IsGenericParameter: false } && !servedRequestTypes.Contains(x.RequestType))
+                .Select(x => (x.RequestType, HandlerType: x.HandlerType.MakeGenericType(typeof(Document))));
+
+            commandHandlers.Concat(documentHandlers)
+                .ToList()
+                .ForEach(x =>
+                {
+                    var descriptor = new DocumentRequestDescriptor
+                    {
+                        DocumentType = typeof(Document),
+                        RequestName = x.RequestType.Name,
+                        RequestType = x.RequestType,
+                        HandlerType = x.HandlerType
+                    };
+
+                    self.Add(new ServiceDescriptor(typeof(RequestDescriptor), descriptor));
+                    self.Add(new ServiceDescriptor(typeof(DocumentRequestDescriptor), descriptor));
+                    self.Add(new ServiceDescriptor(typeof(IRequestHandler), x.HandlerType, ServiceLifetime.Scoped));
+                    self.Add(new ServiceDescriptor(x.HandlerType, x.HandlerType, ServiceLifetime.Scoped));
+                    self.Add(new ServiceDescriptor(typeof(IDocumentRequestHandler), x.HandlerType, ServiceLifetime.Scoped));
+                });
+        }
+
+        private static Type[] GetGenericBaseArguments(Type type, Type genericBaseDefinition)
+        {
+            for (var t = type.BaseType; t != null; t = t.BaseType)
+            {
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == genericBaseDefinition)
+                    return t.GetGenericArguments();
+            }
+
+            return null;
+        }
+
         /// <summary>
         /// Registers every concrete, non-generic handler, request DTO and pipeline in the assembly;
         /// call once per assembly, since each call adds duplicates.

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq.Expressions;
 using Demands.Application.Autocompletes.Extensions;
 using Demands.Application.Requests;
+using Demands.Request;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.User;
 using Demands.Common.Extensions;

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace Demands.Application.Extensions
 {
-    static class ServiceCollectionExtensions
+    public static class ServiceCollectionExtensions
     {
         public static void AddJobSchedulers(this IServiceCollection self, Assembly assembly)
         {

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Demands.Core.Model.Documents;
@@ -22,6 +23,18 @@ namespace Demands.Application.Requests
 		}
 
 		protected IDocumentCommandDraftService CommandDraftService => Service<IDocumentCommandDraftService>.GetInstance();
+
+		private static readonly ConditionalWeakTable<object, object> TakenViewDTOs = new();
+
+		/// <summary>
+		/// A command DTO runs once: a second run of the same DTO object (a pipeline step calling next
+		/// twice, a request object sent again) is refused.
+		/// </summary>
+		protected static void TakeViewDTOLock(TDocumentCommandDTO commandDTO)
+		{
+			if (!TakenViewDTOs.TryAdd(commandDTO, commandDTO))
+				throw new InvalidOperationException("Команда уже выполняется");
+		}
 
 
 		protected virtual async Task<TDocumentCommandDTO> SaveDraftAsync(TDocumentCommandDTO commandDTO)

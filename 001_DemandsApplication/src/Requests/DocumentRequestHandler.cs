@@ -1,13 +1,14 @@
 using System;
 using Demands.Request;
 using System.Collections.Generic;
+using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
 using Demands.Services;
 
 namespace Demands.Application.Requests
 {
-	public interface IDocumentQueryHandler<in TRequest, out TResult> : IDocumentQueryHandler, IRequestHandler<TRequest, TResult>
+	public interface IDocumentQueryHandler<in TRequest, out TResult> : IDocumentQueryHandler, IRequestHandler<TRequest>
 		where TRequest : IDocumentQueryDTO
 	{
 	}
@@ -19,24 +20,6 @@ namespace Demands.Application.Requests
 	public interface IDocumentCommandHandler<in TCommand> : IDocumentCommandHandler, IRequestHandler<TCommand>
 		where TCommand : IDocumentCommandDTO
 	{
-	}
-
-	public interface IDocumentCommandHandler : IDocumentRequestHandler
-	{
-		System.Threading.Tasks.Task<IDocumentCommandDTO> SaveDraftAsync(IDocumentCommandDTO commandDTO);
-	}
-
-	public interface IDocumentRequestHandler
-	{
-		IReadOnlyCollection<IDocumentRequestDTO> GetDrafts(Document document);
-	}
-
-	public interface IDocumentRequestHandler<TDocumentRequestDTO, in TDocument>
-		: IDocumentRequestHandler
-		where TDocumentRequestDTO : IDocumentRequestDTO
-		where TDocument : Document
-	{
-		IReadOnlyCollection<TDocumentRequestDTO> GetDrafts(TDocument document);
 	}
 
 	public abstract class DocumentRequestHandler<TDocumentRequestDTO, TDocument>

@@ -1,0 +1,9 @@
+namespace Demands.Request
+{
+    /// <summary>
+    /// A request that changes state.
+    /// </summary>
+    public interface ICommandDTO : IRequestDTO
+    {
+    }
+}

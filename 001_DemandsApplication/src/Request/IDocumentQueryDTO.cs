@@ -1,0 +1,9 @@
+namespace Demands.Request
+{
+    /// <summary>
+    /// A query on one document.
+    /// </summary>
+    public interface IDocumentQueryDTO : IDocumentRequestDTO, IQueryDTO
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Demands.Request
+{
+    /// <summary>
+    /// A request that only reads.
+    /// </summary>
+    public interface IQueryDTO : IRequestDTO
+    {
+    }
+}

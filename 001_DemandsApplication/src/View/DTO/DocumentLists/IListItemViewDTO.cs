@@ -1,0 +1,8 @@
+namespace Demands.Application.View.DTO.DocumentLists;
+
+/// <summary>
+/// One row of a list group: a document or a task.
+/// </summary>
+public interface IListItemViewDTO
+{
+}

@@ -17,7 +17,7 @@ namespace Demands.Application
         /// Registers the requests of the assembly with their handlers and pipelines, the default
         /// handlers, the resolvers and the services that run the requests.
         /// </summary>
-        public static void AddRequests(this IServiceCollection self, Assembly assembly)
+        public static void AddApplicationServices(this IServiceCollection self, Assembly assembly)
         {
             self.AddRequestDescriptors(assembly);
             self.AddDefaultDocumentRequestHandlers(assembly);
@@ -28,6 +28,8 @@ namespace Demands.Application
             self.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
             self.TryAddScoped<DocumentRequestViewService>();
             self.TryAddScoped<UserViewService>();
+            self.TryAddScoped<IDiscussionService, DiscussionService>();
+            self.TryAddScoped<ScratchViewService>();
         }
 
         /// <summary>

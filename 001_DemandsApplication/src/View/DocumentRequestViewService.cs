@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Demands.Application.Primitives;
 using Demands.Application.Requests;
 using Demands.Application.View.CommandHandlers;
 using Demands.Application.View.DTO;

@@ -4,7 +4,6 @@ using Demands.Application.View.DTO.Employees;
 using Demands.Core.Converters.Public.DocumentFields;
 using Demands.Core.Model.Documents.Fields;
 using Demands.Core.Model.Organization;
-using Demands.DTO.Data.DocumentField;
 
 namespace Demands.Core.Converters.DocumentFields
 {

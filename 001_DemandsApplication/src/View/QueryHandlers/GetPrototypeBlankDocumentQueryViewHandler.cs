@@ -5,6 +5,7 @@ using Demands.Common;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Exceptions;
@@ -77,7 +78,7 @@ public abstract class GetPrototypeBlankDocumentQueryViewHandler<TDocument> : Doc
                     string reason;
                     switch (prototypeApprovementSlot.Purpose)
                     {
-                        case DocumentApprovementSlotPurpose.OuterApproving:
+                        case ApprovementPurpose.OuterApproving:
                             if (!sendAction.ValidateOuterApprover(prototypeApprovementSlot.Owner, profile, out reason))
                             {
                                 continue;
@@ -85,7 +86,7 @@ public abstract class GetPrototypeBlankDocumentQueryViewHandler<TDocument> : Doc
 
                             blank.AddOuterApprovementSlot(prototypeApprovementSlot.Owner, prototypeApprovementSlot.Order);
                             break;
-                        case DocumentApprovementSlotPurpose.Ratification:
+                        case ApprovementPurpose.Ratification:
                             // Ratifier validation checks against the prototype's receivers, not
                             // the draft's, since receivers may not be copied yet.
                             var receiverApprovers = prototype.GetReceiverApprovementSlots().Select(x => x.Owner).ToList();
@@ -96,7 +97,7 @@ public abstract class GetPrototypeBlankDocumentQueryViewHandler<TDocument> : Doc
 
                             blank.SetRatifierApprovementSlot(prototypeApprovementSlot.Owner);
                             break;
-                        case DocumentApprovementSlotPurpose.ReceiverApproving:
+                        case ApprovementPurpose.ReceiverApproving:
                             if (!sendAction.ValidateReceiver(prototypeApprovementSlot.Owner, profile, out reason))
                             {
                                 continue;

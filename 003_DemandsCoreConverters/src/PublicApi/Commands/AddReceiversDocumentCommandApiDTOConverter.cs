@@ -7,7 +7,6 @@ using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.Core.Services;
 using Demands.DTO.Command;
-using Demands.DTO.Entity;
 using System.Linq;
 
 namespace Demands.Core.Converters.PublicApi.Commands

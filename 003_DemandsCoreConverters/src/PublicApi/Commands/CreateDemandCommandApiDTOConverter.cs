@@ -8,8 +8,6 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.Core.Services;
 using Demands.DTO.Command;
-using Demands.DTO.Entity;
-using Demands.DTO.Entity.Signature;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

@@ -6,8 +6,6 @@ using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
 using Demands.Core.Services;
 using Demands.DTO.Command;
-using Demands.DTO.Entity;
-using Demands.DTO.Entity.Signature;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

@@ -6,7 +6,6 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Services;
 using Demands.DTO.Command;
-using Demands.DTO.Entity;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

@@ -4,7 +4,6 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.DTO.Command;
-using Demands.DTO.Documents;
 
 namespace Demands.Core.Converters.PublicApi.Commands
 {

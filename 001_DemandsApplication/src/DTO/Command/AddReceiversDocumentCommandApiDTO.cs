@@ -1,0 +1,6 @@
+namespace Demands.DTO.Command;
+
+public class AddReceiversDocumentCommandApiDTO : DocumentCommandApiDTO
+{
+    public List<Guid> ReceiversAppointmentsIds { get; set; } = [];
+}

@@ -1,0 +1,5 @@
+namespace Demands.DTO.Command;
+
+public class RefuseToApproveDemandCommandApiDTO : DocumentCommandApiDTO
+{
+}

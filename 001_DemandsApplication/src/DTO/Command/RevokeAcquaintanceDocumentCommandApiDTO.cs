@@ -1,0 +1,6 @@
+namespace Demands.DTO.Command;
+
+public class RevokeAcquaintanceDocumentCommandApiDTO : DocumentCommandApiDTO
+{
+    public List<Guid> AcquaintanceAppointmentsIds { get; set; } = [];
+}

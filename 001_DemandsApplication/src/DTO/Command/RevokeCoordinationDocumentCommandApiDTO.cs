@@ -1,0 +1,6 @@
+namespace Demands.DTO.Command;
+
+public class RevokeCoordinationDocumentCommandApiDTO : DocumentCommandApiDTO
+{
+    public List<Guid> CoordinatorsAppointmentsIds { get; set; } = [];
+}

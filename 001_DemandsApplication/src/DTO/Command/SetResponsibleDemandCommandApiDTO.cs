@@ -1,0 +1,6 @@
+namespace Demands.DTO.Command;
+
+public class SetResponsibleDemandCommandApiDTO : DocumentCommandApiDTO
+{
+    public Guid ResponsibleAppointmentId { get; set; }
+}

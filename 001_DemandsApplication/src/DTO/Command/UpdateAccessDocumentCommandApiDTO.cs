@@ -1,0 +1,6 @@
+namespace Demands.DTO.Command;
+
+public class UpdateAccessDocumentCommandApiDTO : DocumentCommandApiDTO
+{
+    public List<Guid> AccessorsEmployeesIds { get; set; } = [];
+}

@@ -1,0 +1,5 @@
+namespace Demands.DTO;
+
+public class ContractorApiDTO : ApiDTO
+{
+}

@@ -1,0 +1,5 @@
+namespace Demands.DTO.Discussion;
+
+public class DiscussionMessageReceiverApiDTO : ApiDTO
+{
+}

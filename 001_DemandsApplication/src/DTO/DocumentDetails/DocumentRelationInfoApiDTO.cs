@@ -1,0 +1,5 @@
+namespace Demands.DTO.DocumentDetails;
+
+public class DocumentRelationInfoApiDTO : ApiDTO
+{
+}

@@ -1,0 +1,5 @@
+namespace Demands.DTO.Employee;
+
+public class OrgUnitApiDTO : ApiDTO
+{
+}

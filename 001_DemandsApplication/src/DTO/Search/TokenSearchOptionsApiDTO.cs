@@ -1,0 +1,5 @@
+namespace Demands.DTO.Search;
+
+public class TokenSearchOptionsApiDTO : ApiDTO
+{
+}

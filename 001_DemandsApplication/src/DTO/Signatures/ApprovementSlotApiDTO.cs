@@ -1,0 +1,5 @@
+namespace Demands.DTO.Signatures;
+
+public class ApprovementSlotApiDTO : ApiDTO
+{
+}

@@ -1,0 +1,5 @@
+namespace Demands.DTO.Signatures;
+
+public class ImplementationDelegationApiDTO : ApiDTO
+{
+}

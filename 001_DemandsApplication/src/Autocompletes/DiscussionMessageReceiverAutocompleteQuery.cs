@@ -36,8 +36,6 @@ namespace Demands.Application.Autocompletes
 
         public Guid? QuoteId { get; set; }
 
-        public Guid ProfileId { get; set; }
-
         protected override async Task<List<AutocompleteItem<DiscussionMessageReceiver>>> GetSourceItemsAsync(CancellationToken ct)
         {
             var employees = await OrgStructureSearch.SearchEmployees(Term);

@@ -95,7 +95,7 @@ namespace Demands.Application.View.CommandHandlers
 			var document = acceptCommand.Document;
 			var profile = acceptCommand.Profile;
 
-			var profileContext = profile.For();
+			var profileContext = ProfileContexts.For(profile);
 
 			var action = DocumentService.GetActionFor<TakeInWorkDocumentCommand>(document, profile);
 
@@ -145,7 +145,7 @@ namespace Demands.Application.View.CommandHandlers
 			var document = acceptCommand.Document;
 			var profile = acceptCommand.Profile;
 
-			if (!profile.For().Permissions.Contains(ProfilePermission.SetResponsibles))
+			if (!ProfileContexts.For(profile).Permissions.Contains(ProfilePermission.SetResponsibles))
 				return null;
 
 			if (!document.Type.AllowImplementation)

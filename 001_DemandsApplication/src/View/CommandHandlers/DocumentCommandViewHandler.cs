@@ -32,7 +32,7 @@ public abstract class DocumentCommandViewHandler<TDocumentCommand, TDocumentComm
     /// </summary>
     protected override async Task<TDocumentCommandViewDTO> SaveDraftAsync(TDocumentCommandViewDTO viewDTO)
     {
-        User.SetOperationProfile(viewDTO.CommandDelegation?.ReceiverProfile.Id ?? viewDTO.Profile.Id);
+        User.SetOperationProfile(viewDTO.CommandDelegation?.ReceiverProfile.Id ?? viewDTO.ProfileId);
 
         return await base.SaveDraftAsync(viewDTO);
     }

@@ -67,7 +67,7 @@ namespace Demands.Application.View.CommandHandlers
         {
             // The operation runs under the delegation receiver's profile when a delegation is
             // present, otherwise under the profile from the view.
-            User.SetOperationProfile(viewDTO.CommandDelegation?.ReceiverProfile.Id ?? viewDTO.Profile.Id);
+            User.SetOperationProfile(viewDTO.CommandDelegation?.ReceiverProfile.Id ?? viewDTO.ProfileId);
             
             var document = await DocumentService.Get(viewDTO.DocumentId) ?? 
                                 await documentTypeProvider.GetType(viewDTO.DocumentType.Id)

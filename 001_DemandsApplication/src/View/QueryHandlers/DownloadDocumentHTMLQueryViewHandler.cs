@@ -44,8 +44,6 @@ public class DownloadDocumentHTMLQueryViewHandler : DocumentQueryViewHandler<Dow
         template.AddAcquaintance = query.AddAcquaintance;
         template.AddImplementation = query.AddImplementation;
         template.AddOutgoingCorrespondenceApprovementList = query.AddOutgoingCorrespondenceApprovementList;
-        // The PDF task is returned without being awaited, so the caller gets a Task<Stream> boxed
-        // as the result object rather than a stream.
-        return documentTemplateService.GetPdfAsync(template, ct);
+        return await documentTemplateService.GetPdfAsync(template, ct);
     }
 }

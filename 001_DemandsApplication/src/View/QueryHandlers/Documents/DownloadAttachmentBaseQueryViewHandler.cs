@@ -32,7 +32,19 @@ namespace Demands.Application.View.QueryHandlers.Documents
         private IUserService userService;
         private IFileConverter fileConverter;
         private WatermarkConfiguration watermarkConfiguration;
-        private IAttachmentService attachmentService;
+
+        protected DownloadAttachmentBaseQueryViewHandler(IDocumentService documentService,
+            IUserService userService,
+            IFileConverter fileConverter,
+            WatermarkConfiguration config,
+            IAttachmentService attachmentService)
+            : base(documentService, userService)
+        {
+            this.userService = userService;
+            this.fileConverter = fileConverter;
+            watermarkConfiguration = config;
+            AttachmentService = attachmentService;
+        }
         
         /// <summary>
         /// The mode must be one the draft allowed (see Validate). An unknown mode throws
@@ -57,7 +69,7 @@ namespace Demands.Application.View.QueryHandlers.Documents
 
             // The mode builder is applied first. The watermark is added after it, so it also
             // applies to "default" and "verified" downloads.
-            var result = await attachmentService.Download(attachment, options =>
+            var result = await AttachmentService.Download(attachment, options =>
             {
                 var attachmentOptionsBuilder = downloadMode switch
                 {

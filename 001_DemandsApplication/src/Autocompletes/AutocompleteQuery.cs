@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Linq.Expressions;
-using Demands.Application.Autocompletes.Extensions;
 using Demands.Application.Requests;
 using Demands.Request;
 using Demands.Application.View.DTO;

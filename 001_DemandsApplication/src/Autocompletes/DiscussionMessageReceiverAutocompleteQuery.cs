@@ -1,6 +1,5 @@
 using Demands.Application.View.DTO;
 using Demands.Core;
-using Demands.Core.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Discussion;

@@ -1,3 +1,4 @@
+using Demands.Core.Model.Organization;
 using Demands.Core.Model;
 using Demands.Services;
 

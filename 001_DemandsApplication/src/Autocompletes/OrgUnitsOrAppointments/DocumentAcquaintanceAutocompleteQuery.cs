@@ -1,7 +1,13 @@
+using Demands.Services;
+using Demands.Core.Model.Signatures;
+using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Organization;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model;
+using Demands.Core;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Organization.Fields;
 using Demands.Services.Extensions;
 using System.Linq.Expressions;
 using Demands.Services.LanguageUtils;

@@ -1,3 +1,4 @@
+using Solo.Toolbox.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,7 +72,7 @@ namespace Demands.Application.View.CommandHandlers
             
             var document = await DocumentService.Get(viewDTO.DocumentId) ?? 
                                 await documentTypeProvider.GetType(viewDTO.DocumentType.Id)
-                                                          .Pipe(it => DocumentService.CreateNewDocument(it, User.Profile, viewDTO.DocumentId));
+                                                          .Let(it => DocumentService.CreateNewDocument(it, User.Profile, viewDTO.DocumentId));
 
             var command = viewDTO.FromViewDTO<EditDocumentCommand>(document);
             // SingleOrDefault throws if two drafts share the id; null here means the command is
@@ -337,7 +338,7 @@ namespace Demands.Application.View.CommandHandlers
             return existingDocument != null 
                 ? (TDocument)existingDocument 
                 : (TDocument)await documentTypeProvider.GetType(viewDTO.DocumentType.Id)
-                                            .Pipe(it => DocumentService.CreateNewDocument(it, User.Profile, viewDTO.DocumentId));
+                                            .Let(it => DocumentService.CreateNewDocument(it, User.Profile, viewDTO.DocumentId));
         }
 
         /// <summary>

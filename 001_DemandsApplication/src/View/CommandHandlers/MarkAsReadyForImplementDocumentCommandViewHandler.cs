@@ -1,3 +1,4 @@
+using Demands.Application.View.DTO;
 using System.Threading;
 using System.Threading.Tasks;
 using Demands.Application.View.DTO.Command;

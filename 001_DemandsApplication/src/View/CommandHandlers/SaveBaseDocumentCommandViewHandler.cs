@@ -1,7 +1,7 @@
+using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
-using Demands.Core.Model.Processes;
 using Demands.Core.Model.Profiles;
 using Demands.Services;
 using System.ComponentModel.DataAnnotations;

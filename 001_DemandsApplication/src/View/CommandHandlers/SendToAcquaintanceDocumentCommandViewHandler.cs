@@ -1,3 +1,5 @@
+using Demands.Core.Model.Profiles;
+using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core;
 using Demands.Core.Model.Commands.Documents;

@@ -1,13 +1,11 @@
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
-using Demands.Core.Model.Expressions;
 using Demands.Services;
 using Demands.Core.Model.Profiles;
 using Demands.Services.Profiles;
 using Demands.Application.View.DTO.User;
 using Demands.Core.Model.Signatures;
 using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Documents.WorkModeApproving;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO;
 

@@ -1,3 +1,4 @@
+using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;

@@ -1,3 +1,4 @@
+using Demands.Core.Model.Profiles;
 using System.Threading;
 using System.Threading.Tasks;
 using Demands.Application.View.DTO;

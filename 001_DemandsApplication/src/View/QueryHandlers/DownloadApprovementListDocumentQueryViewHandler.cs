@@ -1,21 +1,14 @@
 using Demands.Services;
 using Demands.Services.DocumentParts;
-using Demands.Services.TaskUtility;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Queries;
-using Demands.Application.View.Mapping.Queries;
-using Demands.Core.Exceptions;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.TaskUtility;
-using Demands.Core.Model.Templates;
-using Demands.Core.Model.Users;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
 using Demands.Services.Templates;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Model.Attachments;
 using Demands.Services.Attachments;
 
 namespace Demands.Application.View.QueryHandlers;

@@ -1,9 +1,7 @@
 using Demands.Application.View.DTO.Queries;
-using Demands.Core.Exceptions;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.RegistrationDocuments;
 using Demands.Services;
 using Demands.Services.DocumentParts;
 using Demands.Services.Extensions;

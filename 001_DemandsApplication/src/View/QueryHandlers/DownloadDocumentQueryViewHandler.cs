@@ -1,9 +1,7 @@
 using Demands.Application.View.DTO.Queries;
 using Demands.Core.Configurations;
-using Demands.Core.Exceptions;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
-using Demands.Core.Model.Scratches;
 using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.DocumentParts;

@@ -4,7 +4,6 @@ using Demands.Core.Configurations;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
-using Demands.Core.AppContext;
 using Demands.Services;
 using Demands.Services.DocumentParts;
 using Demands.Services.Extensions;

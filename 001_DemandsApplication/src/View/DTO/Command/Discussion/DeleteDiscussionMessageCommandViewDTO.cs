@@ -1,5 +1,4 @@
 using System;
-using Demands.Core.Model.Commands.Discussion;
 
 namespace Demands.Application.View.DTO.Command.Discussion
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Demands.Core.Model.Commands.Discussion;
-using Demands.Application.View.DTO.Attachments;
 
 namespace Demands.Application.View.DTO.Command.Discussion
 {

@@ -1,5 +1,4 @@
 using System;
-using Demands.Application.View.DTO.Licensings;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 

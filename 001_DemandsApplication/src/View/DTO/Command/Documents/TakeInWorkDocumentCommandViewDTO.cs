@@ -1,6 +1,5 @@
 using System;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Application.View.DTO.Attachments;
 using Demands.Application.View.DTO.Signatures;
 
 namespace Demands.Application.View.DTO.Command.Documents

@@ -1,7 +1,6 @@
 using System;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Application.View.DTO.Signatures;
-using Demands.Application.View.DTO.Attachments;
 
 namespace Demands.Application.View.DTO.Command.Documents
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Application.View.DTO.Attributes;
 using Demands.Application.View.DTO.Employees;
 
 namespace Demands.Application.View.DTO.Command.Documents

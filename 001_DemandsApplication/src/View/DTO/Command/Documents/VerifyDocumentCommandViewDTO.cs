@@ -5,8 +5,6 @@ using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Signatures;
-using Demands.Application.View.DTO.Attributes;
-using Demands.Application.View.DTO.Attachments;
 
 namespace Demands.Application.View.DTO.Command.Documents
 {

@@ -1,6 +1,5 @@
 using Demands.Application.View.DTO;
 using Demands.Core;
-using Demands.Core.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Discussion;
@@ -35,8 +34,6 @@ namespace Demands.Application.Autocompletes
         public Guid DocumentId { get; set; }
 
         public Guid? QuoteId { get; set; }
-
-        public Guid ProfileId { get; set; }
 
         protected override async Task<List<AutocompleteItem<DiscussionMessageReceiver>>> GetSourceItemsAsync(CancellationToken ct)
         {

@@ -1,9 +1,7 @@
 using Demands.Application.View.DTO.Queries;
-using Demands.Core.Exceptions;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Model.RegistrationDocuments;
 using Demands.Services;
 using Demands.Services.DocumentParts;
 using Demands.Services.Extensions;
@@ -44,8 +42,6 @@ public class DownloadDocumentHTMLQueryViewHandler : DocumentQueryViewHandler<Dow
         template.AddAcquaintance = query.AddAcquaintance;
         template.AddImplementation = query.AddImplementation;
         template.AddOutgoingCorrespondenceApprovementList = query.AddOutgoingCorrespondenceApprovementList;
-        // The PDF task is returned without being awaited, so the caller gets a Task<Stream> boxed
-        // as the result object rather than a stream.
-        return documentTemplateService.GetPdfAsync(template, ct);
+        return await documentTemplateService.GetPdfAsync(template, ct);
     }
 }

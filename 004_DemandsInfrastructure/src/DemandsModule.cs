@@ -1,0 +1,174 @@
+using System.Reflection;
+using Demands.Application.Extensions;
+using Demands.Application.Requests;
+using Demands.Common;
+using Demands.Core;
+using Demands.Core.Model;
+using Demands.Infrastructure.Public.Extensions;
+using Demands.Printing.DinkToDPF;
+using Demands.Services;
+using Demands.Services.Jobs;
+using Demands.Services.OrgStructure;
+using Demands.Services.Public;
+using Demands.Services.Public.Extensions;
+using Demands.Storage;
+using Hangfire;
+using Hangfire.InMemory;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using OrgStructure;
+using Solo.Toolbox.Configurations;
+using InfrastructureExtensions = Demands.Infrastructure.Public.Extensions.ServiceCollectionExtensions;
+
+namespace Demands.Infrastructure;
+
+/// <summary>
+/// The program's own composition root: the one module the host loads. It registers the services of
+/// every part (the parts' own scans over each part's assembly, the implementations of the central
+/// interfaces, the configuration objects), and <see cref="Start"/> points the static service
+/// locator at the provider the host builds.
+/// </summary>
+public class DemandsModule(IConfiguration configuration) : DllModule(configuration)
+{
+    private static readonly AsyncLocal<IServiceProvider> CurrentOperation = new();
+
+    private static IServiceProvider _root;
+
+    /// <summary>
+    /// The assemblies of the parts, scanned for actions, triggers, factories, templates, schedulers...
+    /// </summary>
+    public static IReadOnlyList<Assembly> PartAssemblies { get; } =
+    [
+        typeof(DemandsConfiguration).Assembly,
+        typeof(Storage.ServiceCollectionExtensions).Assembly,
+        typeof(BaseService).Assembly,
+        typeof(HtmlToPdfConverter).Assembly,
+        typeof(RequestResolver).Assembly,
+        typeof(Services.OrgStructure.ServiceCollectionExtensions).Assembly,
+        typeof(Core.Converters.View.EnumValueViewDTOAutomapperConfiguration<>).Assembly,
+        typeof(Templates.Models.StartupLayout).Assembly,
+        typeof(DemandsModule).Assembly
+    ];
+
+    public override void RegisterServices(IServiceCollection services)
+    {
+        var demandsConfiguration = Configuration.Get<DemandsConfiguration>() ?? new DemandsConfiguration();
+        services.AddSingleton(demandsConfiguration);
+        AddCustomConfigurations(services);
+
+        services.AddLogging();
+        services.TryAddSingleton<IJsonSerializer, TextJsonSerializer>();
+
+        services.AddStorage(demandsConfiguration);
+        services.AddOrgStructureServices(Configuration.GetCustomConfig<Core.Configurations.OrgStructureConfiguration>());
+
+        // AddInfrastructureServices once: its patch and declension rule scans also read the
+        // contracts' assemblies, so a second call would register those twice.
+        var infrastructureAssembly = typeof(DemandsModule).Assembly;
+        services.AddInfrastructureServices(infrastructureAssembly);
+
+        foreach (var assembly in PartAssemblies)
+        {
+            services.AddDocumentTypeFactories(assembly);
+            services.AddNoteStickersFactories(assembly);
+            services.AddDocumentActions(assembly);
+            services.AddDocumentTriggers(assembly);
+            services.AddDocumentTypeConfigurations(assembly);
+            services.AddDocumentTemplates(assembly);
+
+            if (assembly == infrastructureAssembly)
+                continue;
+
+            services.AddTokenDefinitionCustomizers(assembly);
+            services.AddComponentDefinitions(assembly);
+            services.AddJobSchedulers(assembly);
+            services.AddDocumentFieldConverterProviders(assembly);
+            services.AddRegistryNumberComponentTypes(assembly);
+            services.AddDataSeeders(assembly);
+            services.AddDocumentXmlFactories(assembly);
+        }
+
+        // The central interfaces' implementations that the scans do not reach.
+        services.TryAddSingleton<IHtmlToPdfConverter, HtmlToPdfConverter>();
+        services.TryAddSingleton<IDocumentCommandTypeNameResolver, DefaultDocumentCommandTypeNameResolver>();
+        services.TryAddSingleton<IImpersonationProvider, ImpersonationProvider>();
+        services.TryAddSingleton<IRequestResolver, RequestResolver>();
+        services.TryAddSingleton<RequestPipelineResolver>();
+        services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+    }
+
+    /// <summary>
+    /// Every configuration class of the parts (<see cref="ICustomConfiguration"/>), bound from its
+    /// section by <see cref="InfrastructureExtensions.GetCustomConfig{TConfig}"/> and registered as
+    /// one instance.
+    /// </summary>
+    private void AddCustomConfigurations(IServiceCollection services)
+    {
+        var getCustomConfig = typeof(InfrastructureExtensions).GetMethod(nameof(InfrastructureExtensions.GetCustomConfig))!;
+        PartAssemblies.SelectMany(x => x.GetTypes())
+            .Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false })
+            .Where(x => typeof(ICustomConfiguration).IsAssignableFrom(x) && x.GetConstructor(Type.EmptyTypes) != null)
+            .ForEach(x => services.TryAdd(new ServiceDescriptor(x, getCustomConfig.MakeGenericMethod(x).Invoke(null, [Configuration])!)));
+    }
+
+    /// <summary>
+    /// What the host calls once the provider is built: the service locator answers from it (from the
+    /// current operation's scope inside <see cref="BeginOperation"/>), the org-structure stand-in
+    /// reads the configured data file, the organization view is built, and the recurring jobs are
+    /// scheduled.
+    /// </summary>
+    public static void Start(IServiceProvider provider)
+    {
+        _root = provider;
+        Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetService(type);
+        Common.Service.GetInstances = type => (CurrentOperation.Value ?? _root).GetServices(type);
+
+        var configuration = provider.GetRequiredService<DemandsConfiguration>();
+        if (configuration.DemandsConnectionString?.ProviderIs(WellKnownDatabaseProviders.InMemory) == true)
+        {
+            JobStorage.Current = new InMemoryStorage();
+        }
+
+        var orgStructureConfiguration = provider.GetRequiredService<Core.Configurations.OrgStructureConfiguration>();
+        if (!string.IsNullOrEmpty(orgStructureConfiguration.FakeOrganizationJSONFilePath))
+        {
+            OrgStructureApi.DataFile = orgStructureConfiguration.FakeOrganizationJSONFilePath;
+        }
+
+        provider.GetRequiredService<DemandsOrganizationView>();
+
+        using var scope = provider.CreateScope();
+        scope.ServiceProvider.GetServices<IRecurringJobScheduler>().ForEach(x => x.Schedule());
+    }
+
+    /// <summary>
+    /// One operation (request) of the host: its own service scope, which the locator answers from,
+    /// and its own business transaction context, initialized for the client application. Dispose it
+    /// when the operation ends.
+    /// </summary>
+    public static IServiceScope BeginOperation(IServiceProvider provider, WellKnownApplication application)
+    {
+        var scope = provider.CreateScope();
+        var outerOperation = CurrentOperation.Value;
+        CurrentOperation.Value = scope.ServiceProvider;
+        var transaction = StaticBusinessTransactionContext.Begin();
+        BussinessTransactionContext.Initialize(application);
+        return new Operation(scope, () =>
+        {
+            transaction.Dispose();
+            CurrentOperation.Value = outerOperation;
+        });
+    }
+
+    private sealed class Operation(IServiceScope scope, Action end) : IServiceScope
+    {
+        public IServiceProvider ServiceProvider => scope.ServiceProvider;
+
+        public void Dispose()
+        {
+            end();
+            scope.Dispose();
+        }
+    }
+}

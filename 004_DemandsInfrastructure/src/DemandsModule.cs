@@ -121,7 +121,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     public static void Start(IServiceProvider provider)
     {
         _root = provider;
-        Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetService(type);
+        Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetRequiredService(type);
         Common.Service.GetInstances = type => (CurrentOperation.Value ?? _root).GetServices(type);
 
         var configuration = provider.GetRequiredService<DemandsConfiguration>();

@@ -61,7 +61,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IJsonSerializer, TextJsonSerializer>();
 
         services.AddStorage(demandsConfiguration);
-        services.AddOrgStructureServices(Configuration.GetCustomConfig<Core.Configurations.OrgStructureConfiguration>());
+        services.AddOrgStructureServices((Core.Configurations.OrgStructureConfiguration)services
+            .Single(x => x.ServiceType == typeof(Core.Configurations.OrgStructureConfiguration)).ImplementationInstance);
 
         // AddInfrastructureServices once: its patch and declension rule scans also read the
         // contracts' assemblies, so a second call would register those twice.

@@ -5,6 +5,7 @@ using Demands.Services;
 using Demands.Services.Extensions;
 using Demands.Services.OrgStructure;
 using Microsoft.Extensions.DependencyInjection;
+using OrgStructure.Search;
 using Salazki.SearchEngine;
 
 namespace Demands.Tests;
@@ -20,6 +21,7 @@ public class OrgStructureViewTests
     private static readonly Guid DirectorAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000001");
     private static readonly Guid ChiefAccountantAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000002");
     private static readonly Guid AccountantAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000003");
+    private static readonly Guid LawyerAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000006");
     private static readonly Guid SecretaryAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000007");
     private static readonly Guid KuznetsovaId = Guid.Parse("30000000-0000-0000-0000-000000000004");
     private static readonly Guid SidorovId = Guid.Parse("30000000-0000-0000-0000-000000000003");
@@ -114,5 +116,50 @@ public class OrgStructureViewTests
         Assert.Equal(["Петрова"], (await search.SearchEmployees("мария петр")).Select(x => x.LastName));
         Assert.Equal(["Смирнов"], (await search.SearchAppointments("юрисконсульт")).Select(x => x.Employee.LastName));
         Assert.Equal([LegalId], (await search.SearchOrgUnits("юридич")).Select(x => x.Id));
+    }
+
+    [Fact]
+    public void Supervisors_are_the_bosses_above_and_subordinates_those_below()
+    {
+        var appointments = Start().GetRequiredService<AppointmentService>();
+
+        Assert.Equal([ChiefAccountantAppointmentId, DirectorAppointmentId], appointments.GetSupervisors(AccountantAppointmentId).Select(x => x.Id));
+        Assert.Equal([DirectorAppointmentId], appointments.GetSupervisors(ChiefAccountantAppointmentId).Select(x => x.Id));
+        Assert.Equal([DirectorAppointmentId], appointments.GetSupervisors([AccountantAppointmentId, LawyerAppointmentId]).Select(x => x.Id));
+        Assert.Equal([AccountantAppointmentId], appointments.GetSubordinates(ChiefAccountantAppointmentId).Select(x => x.Id));
+        Assert.Equal(5, appointments.GetSubordinates(DirectorAppointmentId).Count);
+        Assert.Equal([SecretaryAppointmentId], appointments.GetSecretaries(DirectorAppointmentId).Select(x => x.Id));
+    }
+
+    [Fact]
+    public async Task Group_holders_come_from_its_composition_and_a_created_group_is_resolved()
+    {
+        var provider = Start();
+        var groups = provider.GetRequiredService<OrgGroupService>();
+        var lawyers = groups.Get(LawyersId)!;
+
+        Assert.True(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { KuznetsovaId }));
+        Assert.False(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { SidorovId }));
+
+        // The token a seeder takes for a unit, as 004's OrgGroupsSeeder asks for it.
+        var found = await provider.GetRequiredService<OrgGroupComponentService>().SearchTokens(
+            "Бухгалтерия", OrgGroupComponentType.Appointments, [], new HashSet<string> { OrgStructureSearchTokens.Appointment.OrgUnitAndAncestors });
+        var accountsToken = found.Single().Tokens.Single();
+        Assert.Equal(TokenIds.Of(AccountsId), accountsToken.Id);
+
+        var accountants = new OrgGroup
+        {
+            Name = "Бухгалтеры",
+            Components =
+            [
+                new OrgGroupComponent
+                {
+                    Type = OrgGroupComponentType.Appointments,
+                    Tokens = [accountsToken]
+                }
+            ]
+        };
+        await groups.Create(accountants);
+        Assert.Equal([ChiefAccountantAppointmentId, AccountantAppointmentId], groups.GetComposition(accountants).Appointments.Select(x => x.Id).Order());
     }
 }

@@ -1,4 +1,3 @@
-using Demands.Core.Extensions;
 using Demands.Core.Model.Search;
 using Demands.Infrastructure.Search.Documents.Customization;
 using IToken = Demands.Core.Model.Search.IToken;

@@ -1,5 +1,4 @@
 using System.Reflection;
-using Demands.Application.Extensions;
 using Demands.Application.Requests;
 using Demands.Common;
 using Demands.Core;
@@ -7,19 +6,15 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
-using Demands.Services.Jobs;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Storage;
-using Hangfire;
-using Hangfire.InMemory;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using OrgStructure;
 using Solo.Toolbox.Configurations;
-using InfrastructureExtensions = Demands.Infrastructure.Public.Extensions.ServiceCollectionExtensions;
 
 namespace Demands.Infrastructure;
 
@@ -64,30 +59,16 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.AddOrgStructureServices((Core.Configurations.OrgStructureConfiguration)services
             .Single(x => x.ServiceType == typeof(Core.Configurations.OrgStructureConfiguration)).ImplementationInstance);
 
-        // AddInfrastructureServices once: its patch and declension rule scans also read the
-        // contracts' assemblies, so a second call would register those twice.
-        var infrastructureAssembly = typeof(DemandsModule).Assembly;
-        services.AddInfrastructureServices(infrastructureAssembly);
-
+        services.AddInfrastructure();
         foreach (var assembly in PartAssemblies)
         {
+            services.AddInfrastructureServices(assembly);
             services.AddDocumentTypeFactories(assembly);
             services.AddNoteStickersFactories(assembly);
             services.AddDocumentActions(assembly);
             services.AddDocumentTriggers(assembly);
             services.AddDocumentTypeConfigurations(assembly);
             services.AddDocumentTemplates(assembly);
-
-            if (assembly == infrastructureAssembly)
-                continue;
-
-            services.AddTokenDefinitionCustomizers(assembly);
-            services.AddComponentDefinitions(assembly);
-            services.AddJobSchedulers(assembly);
-            services.AddDocumentFieldConverterProviders(assembly);
-            services.AddRegistryNumberComponentTypes(assembly);
-            services.AddDataSeeders(assembly);
-            services.AddDocumentXmlFactories(assembly);
         }
 
         // The central interfaces' implementations that the scans do not reach.
@@ -101,12 +82,12 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
     /// <summary>
     /// Every configuration class of the parts (<see cref="ICustomConfiguration"/>), bound from its
-    /// section by <see cref="InfrastructureExtensions.GetCustomConfig{TConfig}"/> and registered as
+    /// section by <see cref="Public.Extensions.ServiceCollectionExtensions.GetCustomConfig{TConfig}"/> and registered as
     /// one instance.
     /// </summary>
     private void AddCustomConfigurations(IServiceCollection services)
     {
-        var getCustomConfig = typeof(InfrastructureExtensions).GetMethod(nameof(InfrastructureExtensions.GetCustomConfig))!;
+        var getCustomConfig = typeof(Public.Extensions.ServiceCollectionExtensions).GetMethod(nameof(Public.Extensions.ServiceCollectionExtensions.GetCustomConfig))!;
         PartAssemblies.SelectMany(x => x.GetTypes())
             .Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false })
             .Where(x => typeof(ICustomConfiguration).IsAssignableFrom(x) && x.GetConstructor(Type.EmptyTypes) != null)
@@ -116,20 +97,15 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     /// <summary>
     /// What the host calls once the provider is built: the service locator answers from it (from the
     /// current operation's scope inside <see cref="BeginOperation"/>), the org-structure stand-in
-    /// reads the configured data file, the organization view is built, and the recurring jobs are
-    /// scheduled.
+    /// reads the configured data file, the organization view is built, the search indexes open, the
+    /// seed data is seeded and the recurring jobs are scheduled. Dispose the returned job server to
+    /// stop running jobs.
     /// </summary>
-    public static void Start(IServiceProvider provider)
+    public static IDisposable Start(IServiceProvider provider)
     {
         _root = provider;
         Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetRequiredService(type);
         Common.Service.GetInstances = type => (CurrentOperation.Value ?? _root).GetServices(type);
-
-        var configuration = provider.GetRequiredService<DemandsConfiguration>();
-        if (configuration.DemandsConnectionString?.ProviderIs(WellKnownDatabaseProviders.InMemory) == true)
-        {
-            JobStorage.Current = new InMemoryStorage();
-        }
 
         var orgStructureConfiguration = provider.GetRequiredService<Core.Configurations.OrgStructureConfiguration>();
         if (!string.IsNullOrEmpty(orgStructureConfiguration.FakeOrganizationJSONFilePath))
@@ -139,8 +115,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         provider.GetRequiredService<DemandsOrganizationView>();
 
-        using var scope = provider.CreateScope();
-        scope.ServiceProvider.GetServices<IRecurringJobScheduler>().ForEach(x => x.Schedule());
+        using (BeginOperation(provider, WellKnownApplication.Demands))
+        {
+            return provider.StartInfrastructure().GetAwaiter().GetResult();
+        }
     }
 
     /// <summary>

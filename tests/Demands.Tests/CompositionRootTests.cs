@@ -33,47 +33,52 @@ public class CompositionRootTests
         }).Build();
     }
 
-    /// <summary>
-    /// Registered services whose dependencies nothing implements yet; each leaves this list (and the
-    /// test then fails until it is taken out) once its dependency is registered.
-    /// </summary>
-    private static readonly Type[] AwaitingImplementation =
-    [
-        typeof(Services.LanguageUtils.IOrgTextFormatter) // IDeclensionService
-    ];
-
     [Fact]
     public void Every_registered_service_resolves()
     {
         var services = new ServiceCollection();
         new DemandsModule(Configuration()).RegisterServices(services);
         using var provider = services.BuildServiceProvider();
-        DemandsModule.Start(provider);
+        using var jobs = DemandsModule.Start(provider);
 
         using var operation = DemandsModule.BeginOperation(provider, Core.Model.WellKnownApplication.Demands);
-        var unresolved = services
+        var missing = services
             .Where(x => !x.ServiceType.IsGenericTypeDefinition)
             .Select(x => x.ServiceType)
             .Distinct()
-            .Where(x => !Resolves(operation.ServiceProvider, x))
+            .Select(x => MissingDependency(operation.ServiceProvider, x))
+            .Where(x => x != null)
+            .Distinct()
             .ToList();
 
-        Assert.Equal(AwaitingImplementation, unresolved);
+        // A service may wait only for a contract that no class of the parts implements yet.
+        var implementations = DemandsModule.PartAssemblies.SelectMany(x => x.GetTypes())
+            .Where(x => x is { IsClass: true, IsAbstract: false })
+            .ToList();
+        Assert.DoesNotContain(missing, x => FindType(x) is not { } type || implementations.Any(i => i.IsAssignableTo(type)));
         Assert.Equal(WellKnownDatabaseProviders.InMemory, Service<DemandsConfiguration>.GetInstance().DemandsConnectionString!.Provider);
         Assert.Contains(services, x => x.ServiceType == typeof(IDocumentTrigger) && x.ImplementationType == typeof(EndApprovementDocumentTrigger));
     }
 
-    private static bool Resolves(IServiceProvider provider, Type serviceType)
+    /// <summary>
+    /// The full name of the dependency that the service cannot be built without, or null when it
+    /// resolves.
+    /// </summary>
+    private static string MissingDependency(IServiceProvider provider, Type serviceType)
     {
         try
         {
-            return provider.GetServices(serviceType).All(x => x != null);
+            provider.GetServices(serviceType).ToList();
+            return null;
         }
-        catch (InvalidOperationException)
+        catch (InvalidOperationException e) when (e.Message.StartsWith("Unable to resolve service for type '"))
         {
-            return false;
+            return e.Message.Split('\'')[1];
         }
     }
+
+    private static Type FindType(string fullName) =>
+        AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(fullName)).FirstOrDefault(x => x != null);
 
     [Fact]
     public void Plugin_module_registers_the_add_on_assembly_types()

@@ -1,5 +1,6 @@
 using System.Reflection;
 using Demands.Application.Requests;
+using Demands.Application.View;
 using Demands.Common;
 using Demands.Core;
 using Demands.Core.Model;
@@ -9,6 +10,7 @@ using Demands.Services;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
+using Demands.Services.Search;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -75,7 +77,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IHtmlToPdfConverter, HtmlToPdfConverter>();
         services.TryAddSingleton<IDocumentCommandTypeNameResolver, DefaultDocumentCommandTypeNameResolver>();
         services.TryAddSingleton<IImpersonationProvider, ImpersonationProvider>();
+        services.TryAddSingleton<ISectionFactory, SectionFactory>();
         services.TryAddSingleton<IRequestResolver, RequestResolver>();
+        services.TryAddSingleton<IDocumentRequestResolver, DocumentRequestResolver>();
+        services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
     }

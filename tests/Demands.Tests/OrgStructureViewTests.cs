@@ -142,7 +142,7 @@ public class OrgStructureViewTests
         Assert.False(groups.CheckGroupHasAnyHolder(lawyers, new HashSet<Guid> { SidorovId }));
 
         // The token a seeder takes for a unit, as 004's OrgGroupsSeeder asks for it.
-        var found = await provider.GetRequiredService<OrgGroupComponentService>().SearchTokens(
+        var found = await provider.GetRequiredService<IOrgGroupComponentService>().SearchTokens(
             "Бухгалтерия", OrgGroupComponentType.Appointments, [], new HashSet<string> { OrgStructureSearchTokens.Appointment.OrgUnitAndAncestors });
         var accountsToken = found.Single().Tokens.Single();
         Assert.Equal(TokenIds.Of(AccountsId), accountsToken.Id);

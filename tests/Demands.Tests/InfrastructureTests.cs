@@ -83,19 +83,22 @@ public class InfrastructureTests
     }
 
     [Fact]
-    public async Task Seeding_twice_adds_the_relation_types_once()
+    public async Task Seeding_twice_adds_the_relation_types_and_groups_once()
     {
-        var relations = new OrgRelations();
-        using var provider = Build(x => x.AddSingleton<IOrgRelationService>(relations));
+        var (relations, groups) = (new OrgRelations(), new OrgGroups());
+        using var provider = Build(x => x
+            .AddSingleton<IOrgRelationService>(relations)
+            .AddSingleton<IOrgGroupService>(groups)
+            .AddSingleton<IOrgGroupComponentService>(new NoComponents()));
         var runner = provider.GetRequiredService<DataSeedRunner>();
 
         await runner.Seed(default);
-        var seeded = relations.Types.Count;
+        var (types, created) = (relations.Types.Count, groups.Created);
         await runner.Seed(default);
 
         Assert.Contains(OrgRelationType.OrgGroupEditorId, relations.Types.Keys);
-        Assert.Equal(seeded, relations.Types.Count);
-        Assert.Equal(seeded, relations.Added);
+        Assert.True(groups.Exists(Core.Model.WellKnown.OrgGroups.FacsimileCollectorsId));
+        Assert.Equal((types, types, created), (relations.Types.Count, relations.Added, groups.Created));
     }
 
     [Fact]
@@ -142,6 +145,39 @@ public class InfrastructureTests
     }
 
     private class ContractorPatch : IncomingCorrespondencePatch;
+
+    private class OrgGroups : IOrgGroupService
+    {
+        private readonly Dictionary<Guid, OrgGroup> _groups = [];
+        public int Created { get; private set; }
+
+        public OrgGroup? Get(Guid id) => _groups.GetValueOrDefault(id);
+        public bool Exists(Guid id) => _groups.ContainsKey(id);
+
+        public Task Create(OrgGroup orgGroup)
+        {
+            _groups.Add(orgGroup.Id, orgGroup);
+            Created++;
+            return Task.CompletedTask;
+        }
+
+        public Task Edit(OrgGroup orgGroup)
+        {
+            _groups[orgGroup.Id] = orgGroup;
+            return Task.CompletedTask;
+        }
+
+        public OrgGroupComposition GetComposition(OrgGroup orgGroup) => throw new NotSupportedException();
+        public OrgGroupComposition GetComposition(Guid orgGroupId) => throw new NotSupportedException();
+        public bool CheckGroupHasAnyHolder(OrgGroup orgGroup, IEnumerable<Guid> holderIds) => throw new NotSupportedException();
+        public bool CanDownloadRestrictiveDocument(Document document, Employee employee) => throw new NotSupportedException();
+    }
+
+    private class NoComponents : IOrgGroupComponentService
+    {
+        public Task<List<OrgTokenGroup>> SearchTokens(string term, OrgGroupComponentType type, IEnumerable<OrgToken> chosenTokens, ISet<string>? definitions = null) =>
+            Task.FromResult(new List<OrgTokenGroup>());
+    }
 
     private class OrgRelations : IOrgRelationService
     {

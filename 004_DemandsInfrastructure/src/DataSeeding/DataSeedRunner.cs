@@ -4,13 +4,14 @@ namespace Demands.Infrastructure.DataSeeding;
 
 /// <summary>
 /// Runs the seeders at start: each seeder is fed by every loader registered for it, then seeds.
-/// Relation types go first, since relations refer to them.
+/// Relation types go first, since group editors and relations refer to them.
 /// </summary>
 public class DataSeedRunner(IServiceProvider serviceProvider)
 {
 	public async Task Seed(CancellationToken ct)
 	{
 		await Seed<RelationTypeSeeder>(ct);
+		await Seed<OrgGroupsSeeder>(ct);
 		await Seed<RelationSeeder>(ct);
 	}
 

@@ -1,20 +1,22 @@
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using Demands.Core.Model;
 using Demands.Core.Model.Organization;
+using Demands.Core.Model.Organization.OrgGroups;
 using Demands.Services;
 
 namespace Demands.Infrastructure.DataSeeding;
 
 /// <summary>
-/// Reads the seeds from Seed/seed.json beside the program: relation types, then relations between
-/// org entities named by type and id.
+/// Reads the seeds from Seed/seed.json beside the program: relation types, org groups with their
+/// editors, and relations between org entities named by type and id.
 /// </summary>
 public class JsonSeedLoader(IOrgRelationService orgRelationService)
-	: ISeedLoader<RelationTypeSeeder>, ISeedLoader<RelationSeeder>
+	: ISeedLoader<RelationTypeSeeder>, ISeedLoader<OrgGroupsSeeder>, ISeedLoader<RelationSeeder>
 {
 	public static string DefaultPath => Path.Combine(AppContext.BaseDirectory, "Seed", "seed.json");
 
-	private static readonly JsonSerializerOptions Options = new() { PropertyNameCaseInsensitive = true };
+	private static readonly JsonSerializerOptions Options = new() { PropertyNameCaseInsensitive = true, Converters = { new JsonStringEnumConverter() } };
 
 	/// <summary>
 	/// The file to read; the one that ships with the program by default.
@@ -27,6 +29,23 @@ public class JsonSeedLoader(IOrgRelationService orgRelationService)
 		seeder.Add(data.RelationTypes.Select(x => new RelationTypeSeeder.RelationTypeSeed
 		{
 			OrgRelationType = new OrgRelationType { Id = x.Id, Name = x.Name, Description = x.Description ?? string.Empty }
+		}));
+	}
+
+	public async Task Load(OrgGroupsSeeder seeder, CancellationToken ct)
+	{
+		var data = await Read(ct);
+		seeder.Add(data.OrgGroups.Select(x => new OrgGroupsSeeder.OrgGroupSeed
+		{
+			OrgGroup = new OrgGroup
+			{
+				Id = x.Id,
+				Name = x.Name,
+				Description = x.Description ?? string.Empty,
+				Type = x.Type,
+				AvailableComponentTypes = x.AvailableComponentTypes ?? []
+			},
+			Editors = (x.EditorIds ?? []).Select(id => new Employee(id)).ToList()
 		}));
 	}
 
@@ -70,8 +89,12 @@ public class JsonSeedLoader(IOrgRelationService orgRelationService)
 	private class SeedData
 	{
 		public List<RelationTypeData> RelationTypes { get; set; } = [];
+		public List<OrgGroupData> OrgGroups { get; set; } = [];
 		public List<RelationData> Relations { get; set; } = [];
 	}
+
+	private record OrgGroupData(Guid Id, string Name, string? Description, OrgGroupType Type,
+		OrgGroupComponentType[]? AvailableComponentTypes, List<Guid>? EditorIds);
 
 	private record RelationTypeData(Guid Id, string Name, string? Description);
 

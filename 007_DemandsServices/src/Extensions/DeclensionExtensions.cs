@@ -1,6 +1,7 @@
 using Demands.Common;
 using Demands.Core;
 using Demands.Core.Model;
+using Demands.Core.Model.WellKnown;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Services.LanguageUtils.Declensions;

@@ -3,6 +3,7 @@ using System.Linq;
 
 using Demands.Common;
 using Demands.Core.Model;
+using Demands.Core.Model.WellKnown;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 

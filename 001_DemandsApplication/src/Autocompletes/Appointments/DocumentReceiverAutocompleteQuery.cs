@@ -6,6 +6,7 @@ using System.Threading;
 using Demands.Core;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model;
+using Demands.Core.Model.WellKnown;
 
 namespace Demands.Application.Autocompletes.Appointments
 {

@@ -117,16 +117,18 @@ namespace Demands.Services.Actions.Documents
         
         private ImplementationDelegation CreateDelegation(SetOneselfResponsibleDocumentCommand args)
         {
-            var delegation = new ImplementationDelegation();
+            // Without a granter delegation the user is recorded as their own granter and
+            // implementation is allowed by default.
+            var delegation = new ImplementationDelegation
+            {
+                Date = SystemTime.Now,
+                Granter = args.GranterDelegation?.Signer ?? args.Profile.Appointment,
+            };
             delegation.Comment = args.Comment;
-            delegation.Date = SystemTime.Now;
             delegation.StartDate = SystemTime.Now;
             delegation.Deadline = args.Deadline;
 
             delegation.Signer = args.Profile.Appointment;
-            // Without a granter delegation the user is recorded as their own granter and
-            // implementation is allowed by default.
-            delegation.Granter = args.GranterDelegation?.Signer ?? args.Profile.Appointment;
 
             delegation.GranterDelegation = args.GranterDelegation;
             delegation.AllowImplement = args.GranterDelegation?.AllowImplement ?? true;

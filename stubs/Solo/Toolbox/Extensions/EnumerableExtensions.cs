@@ -11,6 +11,17 @@ public static class EnumerableExtensions
 
     public static bool In<T>(this T value, params T[] values) => values.Contains(value);
 
+    /// <summary>
+    /// The position of the first item equal to the given one, or -1.
+    /// </summary>
+    public static int IndexOf<T>(this IReadOnlyList<T> source, T item)
+    {
+        for (var i = 0; i < source.Count; i++)
+            if (EqualityComparer<T>.Default.Equals(source[i], item))
+                return i;
+        return -1;
+    }
+
     public static bool In<T>(this T value, IEnumerable<T> values) => values.Contains(value);
 
     public static bool NotIn<T>(this T value, params T[] values) => !values.Contains(value);

@@ -1,5 +1,6 @@
 using AutoMapper;
 using Demands.Core.Model;
+using Demands.Core.Model.WellKnown;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Data.DTO.Commands.Documents;

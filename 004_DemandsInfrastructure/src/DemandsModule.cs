@@ -7,10 +7,15 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
+using Demands.Services.Attachments;
+using Demands.Services.Jobs;
+using Demands.Services.LanguageUtils;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
+using Demands.Services.Registries;
 using Demands.Services.Search;
+using Demands.Services.Xml;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -83,6 +88,19 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Registries and numbers, document XML, attachments, text diff, pending jobs.
+        services.TryAddSingleton<IRegistryCache, RegistryCache>();
+        services.TryAddSingleton<IRegistryService, RegistryService>();
+        services.TryAddSingleton<DocumentNumberProvider>();
+        services.TryAddSingleton<IDocumentXmlFactoryResolver, DocumentXmlFactoryResolver>();
+        services.TryAddSingleton<ITextDiffService, TextDiffService>();
+        services.TryAddSingleton<IFileConverter, FileConverter>();
+        services.TryAddSingleton<IScratchOverlayService, ScratchOverlayService>();
+        services.TryAddSingleton<IAttachmentVerifier, AttachmentVerifier>();
+        services.TryAddSingleton<ScratchService>();
+        services.TryAddSingleton<IAttachmentService, AttachmentService>();
+        services.TryAddScoped<IJobService, JobService>();
     }
 
     /// <summary>

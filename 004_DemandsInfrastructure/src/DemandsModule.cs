@@ -83,6 +83,12 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
     }
 
     /// <summary>

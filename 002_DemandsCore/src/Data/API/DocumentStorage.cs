@@ -84,6 +84,22 @@ public static class DocumentStorage
         change.DocumentSnapshots.Add(new DocumentSnapshotDataDTO { Id = historyItemDataDTO.Id, DocumentSnapshot = documentDto });
     }
 
+    /// <summary>
+    /// Reads the stored document, with the migration patches the data service applies on read;
+    /// null when no document has this id.
+    /// </summary>
+    public static async Task<Document?> Get(Guid documentId)
+    {
+        var dataDto = await Demands.Get(documentId);
+        return dataDto?.FromDataDTO();
+    }
+
+    public static async Task<DocumentDetails?> GetDetails(Guid documentId)
+    {
+        var dataDto = await Demands.GetDetails(documentId);
+        return dataDto?.FromDataDTO();
+    }
+
     public static async Task<Document?> GetByNumber(string documentNumber)
     {
         var dataDto = await Demands.GetByNumber(documentNumber);

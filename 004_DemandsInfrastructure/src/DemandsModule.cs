@@ -101,6 +101,12 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
     }
 
     /// <summary>

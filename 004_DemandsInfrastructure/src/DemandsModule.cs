@@ -7,10 +7,12 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Search;
+using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -83,6 +85,15 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
     }
 
     /// <summary>

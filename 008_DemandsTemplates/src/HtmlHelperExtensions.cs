@@ -1,5 +1,7 @@
 using Demands.Core;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Organization;
 using Demands.Printing.DinkToDPF.DTO;
 using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Mvc.Rendering;

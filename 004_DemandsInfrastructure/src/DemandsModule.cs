@@ -10,12 +10,16 @@ using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
+
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Registries;
 using Demands.Services.Search;
 using Demands.Services.Xml;
+
+using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -107,6 +111,15 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
         services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
         services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
     }
 
     /// <summary>

@@ -7,7 +7,9 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
+using Demands.Services.Licensing;
 using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Search;
@@ -83,6 +85,19 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Users, profiles and membership; the licence stand-in.
+        services.TryAddScoped<IUserService, UserService>();
+        services.TryAddSingleton<IProfileService, ProfileService>();
+        services.TryAddSingleton<IProfileContextService, ProfileContextService>();
+        services.TryAddSingleton<IDocumentMembershipService, DocumentMembershipService>();
+        services.AddMemoryCache();
+        services.TryAddSingleton<SectionCache>();
+        services.TryAddSingleton<ICounterUpdateService, CounterUpdateService>();
+        services.TryAddSingleton<IWorkCalendarService, WorkCalendarService>();
+        services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
+        services.TryAddSingleton<UserSettingsCache>();
+        services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
     }
 
     /// <summary>
@@ -119,6 +134,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
 
         provider.GetRequiredService<DemandsOrganizationView>();
+        provider.GetRequiredService<UserSettingsCache>().Initialize(CancellationToken.None).GetAwaiter().GetResult();
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {

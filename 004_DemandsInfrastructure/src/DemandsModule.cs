@@ -10,7 +10,9 @@ using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
+using Demands.Services.Licensing;
 using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Registries;
@@ -107,6 +109,19 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
+
+        // Users, profiles and membership; the licence stand-in.
+        services.TryAddScoped<IUserService, UserService>();
+        services.TryAddSingleton<IProfileService, ProfileService>();
+        services.TryAddSingleton<IProfileContextService, ProfileContextService>();
+        services.TryAddSingleton<IDocumentMembershipService, DocumentMembershipService>();
+        services.AddMemoryCache();
+        services.TryAddSingleton<SectionCache>();
+        services.TryAddSingleton<ICounterUpdateService, CounterUpdateService>();
+        services.TryAddSingleton<IWorkCalendarService, WorkCalendarService>();
+        services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
+        services.TryAddSingleton<UserSettingsCache>();
+        services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
     }
 
     /// <summary>
@@ -143,6 +158,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
 
         provider.GetRequiredService<DemandsOrganizationView>();
+        provider.GetRequiredService<UserSettingsCache>().Initialize(CancellationToken.None).GetAwaiter().GetResult();
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {

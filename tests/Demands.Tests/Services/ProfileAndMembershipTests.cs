@@ -6,13 +6,11 @@ using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
-using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Profiles;
 using Demands.Services.Types;
 using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Demands.Tests.Services;
 
@@ -28,27 +26,11 @@ public class ProfileAndMembershipTests : IDisposable
     private static readonly Guid SidorovAppointment = Guid.Parse("40000000-0000-0000-0000-000000000003");
     private static readonly Guid KuznetsovaAppointment = Guid.Parse("40000000-0000-0000-0000-000000000004");
 
-    private readonly ServiceProvider _provider;
-    private readonly IDisposable _jobs;
-    private readonly IServiceScope _operation;
+    private readonly ServicesHost _host = new();
 
-    public ProfileAndMembershipTests()
-    {
-        var services = new ServiceCollection();
-        new DemandsModule(CompositionRootTests.Configuration()).RegisterServices(services);
-        _provider = services.BuildServiceProvider();
-        _jobs = DemandsModule.Start(_provider);
-        _operation = DemandsModule.BeginOperation(_provider, WellKnownApplication.Demands);
-    }
+    public void Dispose() => _host.Dispose();
 
-    public void Dispose()
-    {
-        _operation.Dispose();
-        _jobs.Dispose();
-        _provider.Dispose();
-    }
-
-    private T Get<T>() where T : notnull => _operation.ServiceProvider.GetRequiredService<T>();
+    private T Get<T>() where T : notnull => _host.Get<T>();
 
     private Appointment Appointment(Guid id) => Get<IAppointmentService>().Get(id);
 
@@ -153,7 +135,7 @@ public class ProfileAndMembershipTests : IDisposable
     public void Document_types_to_create_are_refused_by_the_licence()
     {
         var service = new DocumentTypeViewService(
-            _operation.ServiceProvider.GetService<IDocumentTypeProvider>(),
+            Get<IDocumentTypeProvider>(),
             Comparer<DocumentType>.Default,
             Get<Demands.Services.Licensing.ILicenseStatus>());
 

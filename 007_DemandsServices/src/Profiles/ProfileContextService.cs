@@ -39,9 +39,10 @@ public class ProfileContextService(IAppointmentService appointmentService, IOrgR
             permissions.UnionWith(DocumentPermissions);
 
             // The head of a unit, and the role editor in his own unit, keep the lists of the
-            // people under them.
+            // people under them; an assistant works on the documents only.
             var headedOrgUnits = appointmentService.GetOrgUnitSubordinates(appointment.Id);
-            if (headedOrgUnits.Any() || (appointment.OrgUnit != null && orgRelationService.IsRoleEditor(appointment)))
+            var keepsLists = headedOrgUnits.Any() || (appointment.OrgUnit != null && orgRelationService.IsRoleEditor(appointment));
+            if (keepsLists && profile.Type != ProfileType.Assistant)
             {
                 permissions.UnionWith([
                     ProfilePermission.EditAssistants,
@@ -52,7 +53,7 @@ public class ProfileContextService(IAppointmentService appointmentService, IOrgR
                 ]);
             }
 
-            if (appointmentService.IsTopManager(appointment))
+            if (profile.Type != ProfileType.Assistant && appointmentService.IsTopManager(appointment))
             {
                 permissions.Add(ProfilePermission.EditRolesInAllOrgUnits);
             }

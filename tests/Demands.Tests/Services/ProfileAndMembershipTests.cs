@@ -56,6 +56,8 @@ public class ProfileAndMembershipTests : IDisposable
         Assert.Equal(IvanovAppointment, assistant.Appointment.Id);
         Assert.Contains(assistant, Profiles.With(Appointment(IvanovAppointment)));
         Assert.True(ProfileContexts.For(assistant).HasPermission(ProfilePermission.CreateDemand));
+        Assert.False(ProfileContexts.For(assistant).HasPermission(ProfilePermission.EditSubstitutions));
+        Assert.True(ProfileContexts.For(Profile.CreatePersonal(assistant.Appointment)).HasPermission(ProfilePermission.EditSubstitutions));
     }
 
     [Fact]

@@ -10,15 +10,15 @@ using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
-
 using Demands.Services.DocumentParts;
+using Demands.Services.Licensing;
 using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Registries;
 using Demands.Services.Search;
 using Demands.Services.Xml;
-
 using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
@@ -120,6 +120,18 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
         services.TryAddSingleton<IPdfService, PdfService>();
         services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+        // Users, profiles and membership; the licence stand-in.
+        services.TryAddScoped<IUserService, UserService>();
+        services.TryAddSingleton<IProfileService, ProfileService>();
+        services.TryAddSingleton<IProfileContextService, ProfileContextService>();
+        services.TryAddSingleton<IDocumentMembershipService, DocumentMembershipService>();
+        services.AddMemoryCache();
+        services.TryAddSingleton<SectionCache>();
+        services.TryAddSingleton<ICounterUpdateService, CounterUpdateService>();
+        services.TryAddSingleton<IWorkCalendarService, WorkCalendarService>();
+        services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
+        services.TryAddSingleton<UserSettingsCache>();
+        services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
     }
 
     /// <summary>
@@ -156,6 +168,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
 
         provider.GetRequiredService<DemandsOrganizationView>();
+        provider.GetRequiredService<UserSettingsCache>().Initialize(CancellationToken.None).GetAwaiter().GetResult();
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {

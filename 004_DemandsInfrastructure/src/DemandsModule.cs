@@ -1,4 +1,5 @@
 using System.Reflection;
+using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -101,6 +102,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
+        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
     }
 
     /// <summary>

@@ -67,6 +67,19 @@ public class XmlAndAttachmentTests
     }
 
     [Fact]
+    public async Task Two_text_attachments_are_compared()
+    {
+        using var host = new ServicesHost();
+        var attachments = host.Get<IAttachmentService>();
+        var original = (await attachments.Upload("письмо.txt", new MemoryStream(Encoding.UTF8.GetBytes("мама мыла раму")))).ToAttachment();
+        var changed = (await attachments.Upload("письмо.txt", new MemoryStream(Encoding.UTF8.GetBytes("мама мыла окно")))).ToAttachment();
+
+        await using var diff = await attachments.DownloadDiff(new Document { Title = "Письмо" }, original, changed);
+
+        Assert.Contains("<pre>мама мыла <strong>раму</strong><i>окно</i></pre>", await new StreamReader(diff.FileStream).ReadToEndAsync());
+    }
+
+    [Fact]
     public async Task A_pending_job_runs_after_the_save()
     {
         RecordingJobScheduler.Ran = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);

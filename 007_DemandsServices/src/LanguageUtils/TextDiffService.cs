@@ -12,6 +12,7 @@ public class TextDiffService : ITextDiffService
 {
     private const string DeletedTag = "strong";
     private const string InsertedTag = "i";
+    private const long MaxTableSize = 4_000_000;
 
     public string Diff(string oldText, string newText)
     {
@@ -51,6 +52,13 @@ public class TextDiffService : ITextDiffService
     /// </summary>
     private static List<(string Tag, string Text)> DiffMiddle(string oldText, string newText)
     {
+        // Past this size the table would not fit in memory: the middles are then shown as
+        // replaced whole.
+        if ((long)oldText.Length * newText.Length > MaxTableSize)
+        {
+            return [(DeletedTag, oldText), (InsertedTag, newText)];
+        }
+
         // lengths[i, j]: the longest common subsequence of oldText[i..] and newText[j..].
         var lengths = new int[oldText.Length + 1, newText.Length + 1];
         for (var i = oldText.Length - 1; i >= 0; i--)

@@ -51,18 +51,20 @@ public class XmlAndAttachmentTests
     }
 
     [Fact]
-    public async Task A_text_attachment_is_previewed_as_pdf_and_a_banned_one_is_gone()
+    public async Task A_verified_text_attachment_is_a_pdf_with_the_confidence_sheet_and_a_banned_one_is_gone()
     {
         using var host = new ServicesHost();
         var attachments = host.Get<IAttachmentService>();
         var attachment = (await attachments.Upload("заметка.txt", new MemoryStream(Encoding.UTF8.GetBytes("Привет, мир")))).ToAttachment();
 
-        await using var preview = await attachments.Download(attachment, x => x.Verified(new Document { Title = "Заметка" }, addConfidenceSheet: false));
+        var document = new Document { Title = "Заметка" };
+        await using var preview = await attachments.Download(attachment, x => x.Verified(document));
         using var pdf = PdfDocument.Open(((MemoryStream)preview.FileStream).ToArray());
         await attachments.BanAttachment(attachment.Id);
 
         Assert.Equal("заметка.pdf", preview.FileName);
         Assert.Contains("Привет,", pdf.GetPage(1).Text);
+        Assert.Contains(host.Get<IAttachmentVerifier>().BuildConfidenceDocumentSignature(document).ToString(), pdf.GetPage(2).Text);
         Assert.Null(await attachments.TryGetAttachment(attachment.Id));
     }
 
@@ -77,6 +79,21 @@ public class XmlAndAttachmentTests
         await using var diff = await attachments.DownloadDiff(new Document { Title = "Письмо" }, original, changed);
 
         Assert.Contains("<pre>мама мыла <strong>раму</strong><i>окно</i></pre>", await new StreamReader(diff.FileStream).ReadToEndAsync());
+    }
+
+    [Fact]
+    public async Task A_scratch_is_drawn_over_a_converted_picture()
+    {
+        using var host = new ServicesHost();
+        var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+        var converter = host.Get<IFileConverter>();
+
+        var picture = (MemoryStream)converter.ConvertToPdf(new AttachmentFile("скан.png", new MemoryStream(png)));
+        await using var stamped = await host.Get<IScratchOverlayService>().OverlayScratch(png, picture.ToArray());
+        using var pdf = PdfDocument.Open(((MemoryStream)stamped).ToArray());
+
+        Assert.Contains(".png", converter.GetConvertibleExtensions());
+        Assert.Equal(2, pdf.GetPage(1).GetImages().Count());
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Reflection;
+using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -105,6 +106,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
+        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
@@ -120,6 +122,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
         services.TryAddSingleton<IPdfService, PdfService>();
         services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();

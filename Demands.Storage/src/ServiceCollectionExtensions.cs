@@ -43,5 +43,6 @@ public static class ServiceCollectionExtensions
         self.AddSingleton<ISectionDataService, InMemorySectionDataService>();
         self.AddSingleton<ITagDataService, InMemoryTagDataService>();
         self.AddSingleton<IUserSettingsDataService, InMemoryUserSettingsDataService>();
+        self.AddSingleton<IDeclensionDataService, InMemoryDeclensionDataService>();
     }
 }

@@ -36,9 +36,10 @@ public interface IPostNameService
     string GetPostNameWithOrgUnitNumber(Appointment self, DeclensionCase? declensionCase = null);
 
     /// <summary>
-    /// The organisation is added only when addOrganization is true.
+    /// The organisation is added only when addOrganization is true; forceForceAssistant adds whom an
+    /// assistant assists.
     /// </summary>
-    string GetFullPostNameWithOrganization(Appointment self, bool addOrganization = false);
+    string GetFullPostNameWithOrganization(Appointment self, bool addOrganization = false, bool forceForceAssistant = false);
 
     string GetPostNameWithOrganization(Appointment self);
 

@@ -83,6 +83,14 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Declension, gender endings, activity texts, note stickers, post names, document links.
+        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
+        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
+        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
+        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
+        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
+        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
     }
 
     /// <summary>

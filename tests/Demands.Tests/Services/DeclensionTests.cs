@@ -80,6 +80,7 @@ public sealed class DeclensionTests : IDisposable
     [InlineData(TextType.Phrase, "Главный бухгалтер", "главным бухгалтером")]
     [InlineData(TextType.Phrase, "начальник юридического отдела", "начальником юридического отдела")]
     [InlineData(TextType.Phrase, "Бюро пропусков", "Бюро пропусков")]
+    [InlineData(TextType.Phrase, "Заведующая складом", "заведующей складом")]
     public void Names_and_phrases_take_the_endings_of_their_pattern(TextType textType, string text, string instrumental)
     {
         Assert.Equal(instrumental, _declension.Text(textType, text, DeclensionCase.Instrumental));

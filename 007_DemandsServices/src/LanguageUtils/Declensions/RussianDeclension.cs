@@ -87,6 +87,13 @@ internal static class RussianDeclension
                 continue;
             }
 
+            // Причастие управляет творительным падежом ("заведующий складом"): склоняется только оно.
+            if (adjectives.Count > 0 && words[adjectives[^1]].EndsWith("щ" + words[adjectives[^1]][^2..], StringComparison.OrdinalIgnoreCase)
+                && EndsWithAny(word, "ом", "ем", "ой", "ей", "ами", "ями", "ью"))
+            {
+                break;
+            }
+
             // Составное существительное склоняется по частям: инженер-конструктор.
             var parts = words[i].Split('-');
             var head = parts[0].ToLowerInvariant();

@@ -7,10 +7,19 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
+using Demands.Services.Attachments;
+using Demands.Services.Jobs;
+using Demands.Services.LanguageUtils;
+
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
+using Demands.Services.Registries;
 using Demands.Services.Search;
+using Demands.Services.Xml;
+
+using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -83,6 +92,34 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Registries and numbers, document XML, attachments, text diff, pending jobs.
+        services.TryAddSingleton<IRegistryCache, RegistryCache>();
+        services.TryAddSingleton<IRegistryService, RegistryService>();
+        services.TryAddSingleton<DocumentNumberProvider>();
+        services.TryAddSingleton<IDocumentXmlFactoryResolver, DocumentXmlFactoryResolver>();
+        services.TryAddSingleton<ITextDiffService, TextDiffService>();
+        services.TryAddSingleton<IFileConverter, FileConverter>();
+        services.TryAddSingleton<IScratchOverlayService, ScratchOverlayService>();
+        services.TryAddSingleton<IAttachmentVerifier, AttachmentVerifier>();
+        services.TryAddSingleton<ScratchService>();
+        services.TryAddSingleton<IAttachmentService, AttachmentService>();
+        services.TryAddScoped<IJobService, JobService>();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
 
         // Declension, gender endings, activity texts, note stickers, post names, document links.
         services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();

@@ -4,13 +4,11 @@ using Demands.Core.Data.DTO.Changes;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Organization;
-using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Services.Extensions;
 using Demands.Services.LanguageUtils;
 using Demands.Services.LanguageUtils.Declensions;
 using Demands.Services.PostNames;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Demands.Tests.Services;
 
@@ -21,27 +19,18 @@ namespace Demands.Tests.Services;
 [Collection("Service locator")]
 public sealed class DeclensionTests : IDisposable
 {
-    private readonly ServiceProvider _provider;
-    private readonly IDisposable _jobs;
+    private readonly ServicesHost _host = new();
     private readonly IDeclensionService _declension;
 
     public DeclensionTests()
     {
-        var services = new ServiceCollection();
-        new DemandsModule(CompositionRootTests.Configuration()).RegisterServices(services);
-        _provider = services.BuildServiceProvider();
-        _jobs = DemandsModule.Start(_provider);
-        _declension = _provider.GetRequiredService<IDeclensionService>();
+        _declension = _host.Get<IDeclensionService>();
     }
 
-    public void Dispose()
-    {
-        _jobs.Dispose();
-        _provider.Dispose();
-    }
+    public void Dispose() => _host.Dispose();
 
     private Appointment Appointment(int number) =>
-        _provider.GetRequiredService<IAppointmentService>().Get(Guid.Parse($"40000000-0000-0000-0000-00000000000{number}"));
+        _host.Get<IAppointmentService>().Get(Guid.Parse($"40000000-0000-0000-0000-00000000000{number}"));
 
     [Fact]
     public void Full_name_of_an_employee_in_each_case()
@@ -101,7 +90,7 @@ public sealed class DeclensionTests : IDisposable
     public async Task A_saved_correction_is_applied_as_a_declension_rule()
     {
         Assert.Equal("бюро", _declension.Phrase("бюро", DeclensionCase.Genitive));
-        await _provider.GetRequiredService<IChangeDataService>().Save(new ChangeList
+        await _host.Get<IChangeDataService>().Save(new ChangeList
         {
             new SaveDeclensionCorrectionChange
             {
@@ -127,7 +116,7 @@ public sealed class DeclensionTests : IDisposable
         Assert.Equal("юрисконсульту юридического отдела", Appointment(6).GetFullPostNameWithOrgUnitNumbers(DeclensionCase.Dative));
         Assert.Equal("Генеральный директор", Appointment(1).GetFullPostNameWithOrgUnitNumbers());
 
-        var postNames = _provider.GetRequiredService<IPostNameService>();
+        var postNames = _host.Get<IPostNameService>();
         Assert.Equal("Бухгалтер 2 категории бухгалтерии, Ромашка", postNames.GetFullPostNameWithOrganization(Appointment(3), addOrganization: true));
         Assert.Equal("Секретарь, помощник Иванова И.И.", postNames.GetFullPostNameWithOrganization(Appointment(7), forceForceAssistant: true));
         Assert.Null(postNames.GetFullPostNameWithOrganizationOrNull(null));
@@ -136,7 +125,7 @@ public sealed class DeclensionTests : IDisposable
     [Fact]
     public void Gender_endings_and_detection_and_their_errors()
     {
-        var gender = _provider.GetRequiredService<IGenderService>();
+        var gender = _host.Get<IGenderService>();
 
         Assert.Equal("Подписанная вернулась", gender.Change("Подписанн[ая/ый] вернул[ending2]", Gender.Female));
         Assert.Equal("Подписана", gender.Change("Подписан[((а))]", Gender.Female));

@@ -4,11 +4,9 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
-using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Services.LanguageUtils;
 using Demands.Services.NoteStickers;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Demands.Tests.Services;
 
@@ -19,25 +17,12 @@ namespace Demands.Tests.Services;
 [Collection("Service locator")]
 public sealed class NoteStickerTests : IDisposable
 {
-    private readonly ServiceProvider _provider;
-    private readonly IDisposable _jobs;
+    private readonly ServicesHost _host = new();
 
-    public NoteStickerTests()
-    {
-        var services = new ServiceCollection();
-        new DemandsModule(CompositionRootTests.Configuration()).RegisterServices(services);
-        _provider = services.BuildServiceProvider();
-        _jobs = DemandsModule.Start(_provider);
-    }
-
-    public void Dispose()
-    {
-        _jobs.Dispose();
-        _provider.Dispose();
-    }
+    public void Dispose() => _host.Dispose();
 
     private Appointment Appointment(int number) =>
-        _provider.GetRequiredService<IAppointmentService>().Get(Guid.Parse($"40000000-0000-0000-0000-00000000000{number}"));
+        _host.Get<IAppointmentService>().Get(Guid.Parse($"40000000-0000-0000-0000-00000000000{number}"));
 
     private Profile Profile(int number) => Core.Model.Profiles.Profile.CreatePersonal(Appointment(number));
 
@@ -68,7 +53,7 @@ public sealed class NoteStickerTests : IDisposable
             (Profile(4), new RevokeDocumentCommand { Comment = "Раньше" }),
             (Profile(1), new RevokeDocumentCommand { Comment = "Не актуален" }));
 
-        var sticker = _provider.GetRequiredService<INoteStickerService>().Get(document, Profile(2));
+        var sticker = _host.Get<INoteStickerService>().Get(document, Profile(2));
 
         Assert.Equal("Иванов И.И. отозвал документ.", sticker!.Text);
         Assert.Equal("Не актуален", sticker.Parameters);
@@ -79,7 +64,7 @@ public sealed class NoteStickerTests : IDisposable
     [Fact]
     public void The_text_agrees_with_the_author_and_addresses_the_reader()
     {
-        var stickers = _provider.GetRequiredService<INoteStickerService>();
+        var stickers = _host.Get<INoteStickerService>();
 
         Assert.Equal("Кузнецова Е.В. отозвала документ.", stickers.Get(WithHistory((Profile(4), new RevokeDocumentCommand())), Profile(1))!.Text);
         Assert.Equal("Вы отозвали документ.", stickers.Get(WithHistory((Profile(4), new RevokeDocumentCommand())), Profile(4))!.Text);
@@ -90,7 +75,7 @@ public sealed class NoteStickerTests : IDisposable
     [Fact]
     public void Templates_name_actors_in_their_cases_with_gender_endings()
     {
-        var engine = _provider.GetRequiredService<IActivityTextEngine>();
+        var engine = _host.Get<IActivityTextEngine>();
         var ivanov = Appointment(1).Employee;
         var smirnov = Appointment(6).Employee;
 

@@ -83,6 +83,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<DocumentMiscService>();
     }
 
     /// <summary>

@@ -36,6 +36,22 @@ public static class ProfileExtensions
         }
     }
 
+    /// <summary>
+    /// Keeps the profiles that pass the predicate; when any is dropped, the reason is added to
+    /// reasons (once). The result is a list, so reading it again adds nothing more.
+    /// </summary>
+    public static List<Profile> FilterWithReason(this IEnumerable<Profile> self, Func<Profile, bool> predicate, List<string> reasons, string reason)
+    {
+        var profiles = self.ToList();
+        var kept = profiles.Where(predicate).ToList();
+        if (kept.Count < profiles.Count && !reasons.Contains(reason))
+        {
+            reasons.Add(reason);
+        }
+
+        return kept;
+    }
+
     public static bool CanAccess(this Profile profile, Document document)
     {
         // _Никто_ не видит удалённые документы.

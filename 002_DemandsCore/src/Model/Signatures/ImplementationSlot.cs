@@ -27,6 +27,11 @@ namespace Demands.Core.Model.Signatures
         public List<ImplementationDelegation> Delegations { get; internal set; }
 
         public DeadlinePostponement? DeadlinePostponement { get; set; }
+
+        /// <summary>
+        /// The document's verification slots that check this slot (one per verifier).
+        /// </summary>
+        public IEnumerable<VerificationSlot> Verification => Document.Verification.Where(x => x.ImplementationSlot == this);
         
         /// <summary>
         /// Shallow copy with its own PreviousSlots and Delegations lists, so adding or removing on

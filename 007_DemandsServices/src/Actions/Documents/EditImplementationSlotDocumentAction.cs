@@ -60,7 +60,7 @@ public class EditImplementationSlotDocumentAction : DocumentAction<EditImplement
             throw new ValidationException();
         }
 
-        // Only slots without an initiator can be edited; the same rule limits which blanks are
+        // Only slots without an initiating receiver slot can be edited; the same rule limits which blanks are
         // offered.
         if (!GetEditableSlots(args.Document).Contains(args.Slot))
         {
@@ -117,6 +117,8 @@ public class EditImplementationSlotDocumentAction : DocumentAction<EditImplement
 
     protected virtual IEnumerable<ImplementationSlot> GetEditableSlots(Document document)
     {
-        return document.Implementation.Where(x => x.Initiator == null);
+        // A slot that a receiver's approval slot initiated (ParentSlot) follows that slot and is
+        // not edited on its own.
+        return document.Implementation.Where(x => x.ParentSlot == null);
     }
 }

@@ -65,13 +65,13 @@ namespace Demands.Services.Actions.Documents
 
         /// <summary>
         /// Returns completed slots that failed verification, either as a whole or through a
-        /// verifier slot held by the slot's own owner.
+        /// verification slot held by the slot's own owner (each verification slot is one verifier's).
         /// </summary>
         protected virtual IEnumerable<ImplementationSlot> GetReturnableSlots(Document document)
         {
             var implementationSlots = document.Implementation.Where(x => x.ImplementationState == ImplementationState.Completed && x.Verification.Any(v => v.VerificationState == VerificationState.FailVerified))
                                                        .Where(x => x.Verification.Where(v => v.VerificationState == VerificationState.FailVerified).Select(v => v.ImplementationSlot)
-                                                                  .Concat(x.Verification.SelectMany(v => v.Slots.Where(s => s.Verifier == x.Owner && s.SlotState == VerificationSlotState.FailVerified).Select(s => v.ImplementationSlot)))
+                                                                  .Concat(x.Verification.Where(v => v.Owner == x.Owner && v.VerificationState == VerificationState.FailVerified).Select(v => v.ImplementationSlot))
                                                                   .Contains(x));
             return implementationSlots;
         }

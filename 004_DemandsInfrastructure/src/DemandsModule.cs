@@ -1,4 +1,5 @@
 using System.Reflection;
+using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -7,10 +8,19 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
+using Demands.Services.Attachments;
+using Demands.Services.Jobs;
+using Demands.Services.LanguageUtils;
+using Demands.Services.DocumentParts;
+using Demands.Services.Licensing;
 using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
+using Demands.Services.Registries;
 using Demands.Services.Search;
+using Demands.Services.Xml;
+using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -83,9 +93,50 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
-        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+
+        // Registries and numbers, document XML, attachments, text diff, pending jobs.
+        services.TryAddSingleton<IRegistryCache, RegistryCache>();
+        services.TryAddSingleton<IRegistryService, RegistryService>();
+        services.TryAddSingleton<DocumentNumberProvider>();
+        services.TryAddSingleton<IDocumentXmlFactoryResolver, DocumentXmlFactoryResolver>();
+        services.TryAddSingleton<ITextDiffService, TextDiffService>();
+        services.TryAddSingleton<IFileConverter, FileConverter>();
+        services.TryAddSingleton<IScratchOverlayService, ScratchOverlayService>();
+        services.TryAddSingleton<IAttachmentVerifier, AttachmentVerifier>();
+        services.TryAddSingleton<ScratchService>();
+        services.TryAddSingleton<IAttachmentService, AttachmentService>();
+        services.TryAddScoped<IJobService, JobService>();
+        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
         services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
         services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
+        // Users, profiles and membership; the licence stand-in.
+        services.TryAddScoped<IUserService, UserService>();
+        services.TryAddSingleton<IProfileService, ProfileService>();
+        services.TryAddSingleton<IProfileContextService, ProfileContextService>();
+        services.TryAddSingleton<IDocumentMembershipService, DocumentMembershipService>();
+        services.AddMemoryCache();
+        services.TryAddSingleton<SectionCache>();
+        services.TryAddSingleton<ICounterUpdateService, CounterUpdateService>();
+        services.TryAddSingleton<IWorkCalendarService, WorkCalendarService>();
+        services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
+        services.TryAddSingleton<UserSettingsCache>();
+        services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+
+        // 007 document profiles: the profile a document is opened with, acquaintance progress, holders.
         services.TryAddSingleton<DocumentMiscService>();
     }
 
@@ -123,6 +174,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
 
         provider.GetRequiredService<DemandsOrganizationView>();
+        provider.GetRequiredService<UserSettingsCache>().Initialize(CancellationToken.None).GetAwaiter().GetResult();
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {

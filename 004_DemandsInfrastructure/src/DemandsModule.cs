@@ -11,6 +11,7 @@ using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
 using Demands.Services.Licensing;
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Profiles;
 using Demands.Services.Public;
@@ -18,6 +19,8 @@ using Demands.Services.Public.Extensions;
 using Demands.Services.Registries;
 using Demands.Services.Search;
 using Demands.Services.Xml;
+
+using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -91,12 +94,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
 
-        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
-        services.TryAddSingleton<IDocumentService, DocumentService>();
-        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
-
         // Registries and numbers, document XML, attachments, text diff, pending jobs.
         services.TryAddSingleton<IRegistryCache, RegistryCache>();
         services.TryAddSingleton<IRegistryService, RegistryService>();
@@ -122,6 +119,21 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
     }
 
     /// <summary>

@@ -123,8 +123,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
 
         // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
         services.TryAddSingleton<DocumentPartResolver>();
@@ -142,6 +140,11 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
         services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
         services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
+
+        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<DocumentMiscService>();
     }
 
     /// <summary>

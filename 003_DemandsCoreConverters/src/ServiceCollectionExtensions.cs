@@ -10,10 +10,16 @@ using Demands.Core.Data.DTO.Commands;
 using Demands.Core.Model.Commands;
 using Demands.DTO;
 using Demands.DTO.Command;
+using Demands.DTO.DocumentDetails;
+using Demands.Application.View.DTO.DocumentDetails;
+using Demands.Core.Model;
+using Demands.Core.Model.Documents;
 using Demands.Printing.DinkToDPF.DTO;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using System;
+using System.Linq;
+using System.Reflection;
 using ViewDTO = Demands.Application.View.DTO.ViewDTO;
 using CommandViewDTO = Demands.Application.View.DTO.Command.DocumentCommandViewDTO;
 
@@ -98,5 +104,37 @@ namespace Demands.Core.Converters
 
 		public static void RegisterAutomapperConfiguration<TAutomapperConfiguration>(this IServiceCollection self) where TAutomapperConfiguration : class, IAutomapperConfiguration =>
 			self.AddSingleton<IAutomapperConfiguration, TAutomapperConfiguration>();
+
+		/// <summary>
+		/// The model's objects whose members map by name and need no converter class of their own,
+		/// with the enums that the view DTOs show as <c>EnumValueViewDTO</c>.
+		/// </summary>
+		public static void AddModelConverters(this IServiceCollection self)
+		{
+			self.RegisterDataAutomapping<Tag, TagDataDTO>();
+			self.RegisterViewAutomapping<DocumentInfo, DocumentInfoViewDTO>();
+			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
+			self.TryAddEnumViewAutomapping<SecurityClassification>();
+			self.RegisterApiAutomapping<Document, DocumentApiDTO>();
+			self.RegisterApiAutomapping<Document, DocumentDetailsApiDTO>();
+		}
+
+		/// <summary>
+		/// Every converter and mapping configuration class of the assembly (not abstract, not open
+		/// generic, made without arguments): one instance each, registered under both interfaces as
+		/// the helpers above do, so the mapper is built from the converter that converts.
+		/// </summary>
+		public static void AddConverters(this IServiceCollection self, Assembly assembly) =>
+			assembly.GetTypes()
+				.Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false } && x.GetConstructor(Type.EmptyTypes) != null)
+				.Where(x => typeof(IAutomapperConfiguration).IsAssignableFrom(x) || typeof(IDTOConverter).IsAssignableFrom(x))
+				.Select(Activator.CreateInstance)
+				.ForEach(x =>
+				{
+					if (x is IAutomapperConfiguration configuration)
+						self.AddSingleton(configuration);
+					if (x is IDTOConverter converter)
+						self.AddSingleton(converter);
+				});
 	}
 }

@@ -3,6 +3,7 @@ using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
 using Demands.Core;
+using Demands.Core.Converters;
 using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
@@ -12,6 +13,7 @@ using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Search;
 using Demands.Storage;
+using Ganss.Xss;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -83,6 +85,12 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // Converters (003): the model's converters by name (every part's converter classes come with AddInfrastructureServices), the registry that finds them by mark, the field service.
+        services.AddModelConverters();
+        services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
+        services.TryAddSingleton<IDocumentFieldService, DocumentFieldService>();
+        services.TryAddSingleton<IHtmlSanitizer>(new HtmlSanitizer());
     }
 
     /// <summary>
@@ -100,7 +108,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     }
 
     /// <summary>
-    /// What the host calls once the provider is built: the service locator answers from it (from the
+    /// What the host calls once the provider is built: the mapper is built from every registered
+    /// mapping configuration, the service locator answers from it (from the
     /// current operation's scope inside <see cref="BeginOperation"/>), the org-structure stand-in
     /// reads the configured data file, the organization view is built, the search indexes open, the
     /// seed data is seeded and the recurring jobs are scheduled. Dispose the returned job server to
@@ -109,6 +118,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     public static IDisposable Start(IServiceProvider provider)
     {
         _root = provider;
+        Mapper.Initialize(cfg => provider.GetServices<IAutomapperConfiguration>().ForEach(x => x.Configure(cfg)));
         Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetRequiredService(type);
         Common.Service.GetInstances = type => (CurrentOperation.Value ?? _root).GetServices(type);
 

@@ -2,8 +2,8 @@ using System;
 using AutoMapper;
 using Demands.Core.Data.DTO;
 using Demands.Core.Model.Documents;
-using Demands.Core.Public.Converters;
 using Demands.Storage;
+using Mapper = Demands.Storage.Mapper;
 
 namespace Demands.Core.Converters.Data;
 
@@ -13,7 +13,7 @@ namespace Demands.Core.Converters.Data;
 /// </summary>
 public class AutomapperDataDTOConverter<TEntity, TDataDTO> : IDTOConverter, IAutomapperConfiguration where TDataDTO : DataDTO
 {
-	public DTOConverterMark Mark { get; }
+	public DTOConverterMark Mark { get; } = DTOConverterMark.Data;
 
 	public object ConvertToDTO(object entity) => Mapper.Map<TDataDTO>(entity);
 

@@ -2,7 +2,6 @@ using System;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Employees;
 using Demands.Core.Converters.Public.DocumentFields;
-using Demands.Core.Model.Documents.Fields;
 using Demands.Core.Model.Organization;
 
 namespace Demands.Core.Converters.DocumentFields

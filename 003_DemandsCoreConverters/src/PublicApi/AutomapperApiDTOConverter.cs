@@ -6,10 +6,6 @@ using Demands.Core.Model.Profiles;
 using Demands.DTO;
 using Demands.Services;
 using Demands.Services.Types;
-using Demands.Core.Model.Demands;
-using Demands.Services.OrderDelivery;
-using Demands.Services.Printing.View;
-using Demands.Services.View;
 
 namespace Demands.Core.Converters.PublicApi
 {

@@ -4,6 +4,7 @@ using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Services;
 using Demands.Storage;
+using Mapper = Demands.Storage.Mapper;
 using System;
 using Profile = Demands.Core.Model.Profiles.Profile;
 

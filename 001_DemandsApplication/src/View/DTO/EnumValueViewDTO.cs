@@ -19,6 +19,7 @@ namespace Demands.Application.View.DTO
             public static readonly IReadOnlyDictionary<T, EnumValueViewDTO> All =
                 System.Enum.GetValues(typeof(T))
                     .Cast<T>()
+                    .Distinct()
                     .ToDictionary(x => x, x => new EnumValueViewDTO { Name = x.GetDisplayName(),  Value = x.ToString() });
         }
 

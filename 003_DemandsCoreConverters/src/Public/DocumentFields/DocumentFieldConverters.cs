@@ -13,7 +13,6 @@ using Demands.Core.Model.Contractors;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.DTO;
-using Demands.Printing.Public.Extensions;
 
 namespace Demands.Core.Converters.Public.DocumentFields
 {

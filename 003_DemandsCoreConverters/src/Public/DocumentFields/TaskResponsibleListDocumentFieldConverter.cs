@@ -4,7 +4,6 @@ using System.Linq;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Data.DTO.Commands.Documents;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Public.Converters;
 using Demands.DTO.Command;
 using Demands.Storage;
 

@@ -5,7 +5,6 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Services;
 using Demands.DTO.Command;
 using System.Linq;
 

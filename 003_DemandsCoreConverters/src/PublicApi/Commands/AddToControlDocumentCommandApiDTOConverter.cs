@@ -1,9 +1,7 @@
 using AutoMapper;
-using Demands.Core.Converters.PublicApi.Signatures;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Signatures;
-using Demands.Core.Services;
 using Demands.DTO.Command;
 
 namespace Demands.Core.Converters.PublicApi.Commands

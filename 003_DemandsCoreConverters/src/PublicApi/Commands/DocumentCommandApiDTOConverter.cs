@@ -1,10 +1,8 @@
 using AutoMapper;
-using Demands.Core.Converters.PublicApi.Entity;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
-using Demands.Core.Services;
 using Demands.DTO.Command;
 
 namespace Demands.Core.Converters.PublicApi.Commands

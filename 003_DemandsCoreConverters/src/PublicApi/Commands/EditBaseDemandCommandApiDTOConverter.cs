@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using AutoMapper;
+using Ganss.Xss;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Organization;

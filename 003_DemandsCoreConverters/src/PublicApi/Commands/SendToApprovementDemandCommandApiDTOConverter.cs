@@ -1,5 +1,4 @@
 using Demands.Application.Public;
-using Demands.Application.Public.Commands;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.DTO.Command;

@@ -7,7 +7,6 @@ using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.Employees;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
-using Demands.Core.Model.Employees;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
@@ -30,13 +29,13 @@ namespace Demands.Core.Converters.View.Commands
 
 			// Null-conditional access lets a command with no document or type still map, leaving
 			// the identifiers null.
-			config.ForMember(x => x.DocumentId, x => x.MapFrom(c => c.Document?.Id));
-			config.ForMember(x => x.DocumentTypeId, x => x.MapFrom(c => c.Document?.Type?.Id));
+			config.ForMember(x => x.DocumentId, x => x.MapFrom((c, _) => c.Document?.Id));
+			config.ForMember(x => x.DocumentTypeId, x => x.MapFrom((c, _) => c.Document?.Type?.Id));
 			// Validation results are filled later, not taken from the command.
 			config.ForMember(x => x.ValidationResult, x => x.Ignore());
 			config.ForMember(x => x.CommandTitle, x => x.MapFrom(GetTitle));
 			config.ForMember(x => x.DisplayBehavior, x => x.MapFrom(GetDisplayBehavior));
-			config.ForMember(x => x.ProfileId, x => x.MapFrom(c => c.Profile?.Id));
+			config.ForMember(x => x.ProfileId, x => x.MapFrom((c, _) => c.Profile?.Id));
 		}
 
 		protected override void ConfigureFromDTO(

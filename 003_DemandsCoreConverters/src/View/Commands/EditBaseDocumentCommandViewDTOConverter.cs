@@ -1,6 +1,6 @@
 using System;
 using AutoMapper;
-using Demands.Application.Public.Service;
+using Ganss.Xss;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.Signatures;

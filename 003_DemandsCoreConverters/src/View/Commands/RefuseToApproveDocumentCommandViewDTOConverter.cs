@@ -1,10 +1,8 @@
 using AutoMapper;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
-using Demands.Application.View.DTO.ScratchLists;
 using Demands.Core;
 using Demands.Core.Converters.View;
-using Demands.Core.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 

@@ -1,7 +1,6 @@
 using AutoMapper;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Documents;
-using Demands.Application.View.DTO.ScratchLists;
 using Demands.Core.Converters.View;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;

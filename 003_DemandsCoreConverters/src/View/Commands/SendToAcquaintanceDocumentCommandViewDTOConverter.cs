@@ -1,7 +1,6 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
-using Demands.Core.Model.Complex;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
 using Demands.Services;

@@ -73,7 +73,7 @@ namespace Demands.Core.Converters.View.Commands
         {
 
             // Null when there is no document, leaving the flag unset on the screen.
-            return command.Document is null ? null : command.Document.Type.AutoImplementBehavior == DocumentTypes.AutoImplementBehavior.Disabled;
+            return command.Document is null ? null : command.Document.Type.AutoImplementBehavior == Model.DocumentTypes.AutoImplementBehavior.Disabled;
         }
 
         /// <summary>

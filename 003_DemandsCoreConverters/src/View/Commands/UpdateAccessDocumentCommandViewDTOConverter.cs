@@ -3,7 +3,6 @@ using System.Linq;
 using AutoMapper;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Employees;
-using Demands.Application.ViewDTOConverter;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 

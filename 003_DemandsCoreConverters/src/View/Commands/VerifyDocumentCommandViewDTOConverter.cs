@@ -1,10 +1,8 @@
 using AutoMapper;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Application.View.DTO.Command.Documents;
-using Demands.Application.ViewDTOConverter;
 using Demands.Services;
 using Demands.Core.Model.Signatures;
-using Demands.Application.View.DTO.Organization;
 
 namespace Demands.Core.Converters.View.Commands
 {

@@ -1,7 +1,6 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Push;
 using Demands.Services.Jobs.Push;
-using Demands.Services.MessageSender.Providers;
 
 namespace Demands.Core.Converters.View.Push
 {

@@ -1,5 +1,6 @@
 using System.Reflection;
 using Demands.Application.Extensions;
+using Demands.Core.Converters;
 using Demands.Infrastructure.DataSeeding;
 using Demands.Infrastructure.Patches;
 using Demands.Infrastructure.Search.Documents.Components;
@@ -31,6 +32,7 @@ public static class ServiceCollectionExtensions
         self.AddMigrationPatches(assembly);
         self.AddDeclensionRules(assembly);
         self.AddDocumentXmlFactories(assembly);
+        self.AddConverters(assembly);
     }
 
     internal static void AddTokenDefinitionCustomizers(this IServiceCollection self, Assembly assembly)

@@ -1,3 +1,7 @@
+using AutoMapper;
+using Demands.Core.Data.DTO.Commands.Documents;
+using Demands.Core.Model.Commands.Documents;
+
 namespace Demands.Core.Converters.Data.Commands.Documents;
 
 /// <summary>

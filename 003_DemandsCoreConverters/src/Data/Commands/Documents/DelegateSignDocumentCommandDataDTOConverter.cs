@@ -1,17 +1,18 @@
+using AutoMapper;
+using Demands.Core.Data.DTO.Commands.Documents;
+using Demands.Core.Model.Commands.Documents;
+
 namespace Demands.Core.Converters.Data.Commands.Documents;
 
 public class DelegateSignDocumentCommandDataDTOConverter : DocumentCommandDataDTOConverter<DelegateSignDocumentCommand, DelegateSignDocumentCommandDataDTO>
 {
 	/// <summary>
-	/// Builds both directions in one map: the signer goes out as its identifier and comes back
-	/// through Organization.GetAppointment.
+	/// Both directions come from the base, so its ignores and the hooks below run: the signer goes
+	/// out as its identifier and comes back through Organization.
 	/// </summary>
 	public override void Configure(MapperConfigurationExpression config)
 	{
-		config.CreateMap<DelegateSignDocumentCommand, DelegateSignDocumentCommandDataDTO>()
-			.ForMember(x => x.SignerAppointmentId, x => x.MapFrom((c, _) => c.Signer.Id))
-			.ReverseMap()
-			.ForMember(x => x.Signer, x => x.MapFrom((c, _) => Organization.GetAppointment(c.SignerAppointmentId)));
+		base.Configure(config);
 	}
 
 	protected override void ConfigureToDTO(IMappingExpression<DelegateSignDocumentCommand, DelegateSignDocumentCommandDataDTO> config)

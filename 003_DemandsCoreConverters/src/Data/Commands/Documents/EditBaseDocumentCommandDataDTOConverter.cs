@@ -7,7 +7,6 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Services.Types;
-using Demands.Services.Workflow;
 
 namespace Demands.Core.Converters.Data.Commands.Documents;
 

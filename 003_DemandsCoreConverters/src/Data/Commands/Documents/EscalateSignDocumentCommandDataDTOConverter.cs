@@ -1,5 +1,4 @@
 using AutoMapper;
-using Demands.Core.Data.DTO.Commands.Abstractions;
 using Demands.Core.Data.DTO.Commands.Documents;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Organization;

@@ -1,6 +1,5 @@
 using System.Linq;
 using AutoMapper;
-using Demands.Core.Data.DTO.Commands.Abstractions;
 using Demands.Core.Data.DTO.Commands.Documents;
 using Demands.Core.Model.Commands.Documents;
 

@@ -5,7 +5,6 @@ using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
 
-using static Demands.Core.Model.WellKnown;
 
 namespace Demands.Core.Converters.Data.Commands.Documents;
 

@@ -4,6 +4,7 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Actions.Documents;
 using Demands.Services.Actions.Errands;
@@ -75,6 +76,22 @@ public class DocumentTypeFactoryTests
         var (profile, reasons) = misc.GetProfile(document, [user, substitute], relations, substitutions);
         Assert.Equal(user, profile);
         Assert.Equal(["Нет доступа к конфиденциальным документам замещаемого"], reasons);
+    }
+
+    [Fact]
+    public void Edit_offers_the_slots_no_receiver_slot_initiated_and_return_to_work_the_failed_ones()
+    {
+        var document = new Document();
+        var author = Profile.CreatePersonal(NewAppointment());
+        var fromReceiver = document.AddImplementationSlot(document.AddReceiverApprovementSlot(NewAppointment(), 1));
+        var failed = document.AddImplementationSlotIgnoringPurpose(new DocumentImplementor { Appointment = NewAppointment(), Verifier = NewAppointment() });
+        var verified = document.AddImplementationSlotIgnoringPurpose(new DocumentImplementor { Appointment = NewAppointment(), Verifier = NewAppointment() });
+        fromReceiver.ImplementationState = failed.ImplementationState = verified.ImplementationState = ImplementationState.Completed;
+        failed.GetVerificationSlot().VerificationState = VerificationState.FailVerified;
+        verified.GetVerificationSlot().VerificationState = VerificationState.Verified;
+
+        Assert.Equal([failed, verified], new EditImplementationSlotDocumentAction().CreateBlanks(document, author).Select(x => x.Slot));
+        Assert.Equal([failed], new ReturnToWorkDocumentAction().CreateBlanks(document, author).Select(x => x.Slot));
     }
 
     private static Appointment NewAppointment()

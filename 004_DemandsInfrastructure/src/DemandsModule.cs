@@ -4,6 +4,7 @@ using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
 using Demands.Core;
+using Demands.Core.Converters;
 using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
@@ -11,8 +12,8 @@ using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
-using Demands.Services.DocumentParts;
 using Demands.Services.Licensing;
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Profiles;
 using Demands.Services.Public;
@@ -22,6 +23,7 @@ using Demands.Services.Search;
 using Demands.Services.Xml;
 using Demands.Services.Templates;
 using Demands.Storage;
+using Ganss.Xss;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -111,8 +113,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
 
         // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
         services.TryAddSingleton<DocumentPartResolver>();
@@ -143,6 +143,17 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
         services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
         services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
+
+        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<DocumentMiscService>();
+
+        // Converters (003): the model's converters by name (every part's converter classes come with AddInfrastructureServices), the registry that finds them by mark, the field service.
+        services.AddModelConverters();
+        services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
+        services.TryAddSingleton<IDocumentFieldService, DocumentFieldService>();
+        services.TryAddSingleton<IHtmlSanitizer>(new HtmlSanitizer());
     }
 
     /// <summary>
@@ -160,7 +171,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     }
 
     /// <summary>
-    /// What the host calls once the provider is built: the service locator answers from it (from the
+    /// What the host calls once the provider is built: the mapper is built from every registered
+    /// mapping configuration, the service locator answers from it (from the
     /// current operation's scope inside <see cref="BeginOperation"/>), the org-structure stand-in
     /// reads the configured data file, the organization view is built, the search indexes open, the
     /// seed data is seeded and the recurring jobs are scheduled. Dispose the returned job server to
@@ -169,6 +181,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     public static IDisposable Start(IServiceProvider provider)
     {
         _root = provider;
+        Mapper.Initialize(cfg => provider.GetServices<IAutomapperConfiguration>().ForEach(x => x.Configure(cfg)));
         Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetRequiredService(type);
         Common.Service.GetInstances = type => (CurrentOperation.Value ?? _root).GetServices(type);
 

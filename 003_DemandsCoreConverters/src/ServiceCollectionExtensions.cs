@@ -117,6 +117,7 @@ namespace Demands.Core.Converters
 			self.TryAddEnumViewAutomapping<SecurityClassification>();
 			self.RegisterApiAutomapping<Document, DocumentApiDTO>();
 			self.RegisterApiAutomapping<Document, DocumentDetailsApiDTO>();
+			self.RegisterApiAutomapping<Attachment, AttachmentApiDTO>();
 		}
 
 		/// <summary>

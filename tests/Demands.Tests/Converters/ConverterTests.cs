@@ -9,6 +9,7 @@ using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Core.Model.DocumentTypes;
 using Microsoft.Extensions.DependencyInjection;
+using Solo.Plugin.Module.DocumentFields;
 
 namespace Demands.Tests.Converters;
 
@@ -72,6 +73,7 @@ public class ConverterTests
         Assert.Equal(SecurityClassification.Internal, fields.ConvertFromDataDTO(typeId, data)["classification"]);
         Assert.Equal(SecurityClassification.Internal, fields.ConvertFromViewDTO(typeId, view)["classification"]);
         Assert.IsType<string>(api["classification"]);
+        Assert.Equal(3, ((EnumValueViewDTO)view["classification"]).PossibleValues.Length);
         Assert.Equal(SecurityClassification.Internal, fields.ConvertFromApiDTO(typeId, api)["classification"]);
         Assert.Equal("текст", data["note"]);
         Assert.Equal(typeof(EnumValueViewDTO), fields.GetViewDTOType(typeId, "classification"));
@@ -92,30 +94,12 @@ public class ConverterTests
     });
 
     /// <summary>
-    /// The field converters an add-on gives for every document type.
+    /// The field converters an add-on gives for every document type: the plug-in's (009) enum field.
     /// </summary>
     private sealed class FieldProvider : IDocumentFieldConverterProvider
     {
         public Guid? DocumentTypeId => null;
 
-        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["classification"] = new ClassificationFieldConverter() };
+        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["classification"] = new EnumDocumentFieldConverter<SecurityClassification>() };
     }
-}
-
-/// <summary>
-/// An add-on's field of the classification enum: stored as its number, shown with its display name,
-/// given to the API by name.
-/// </summary>
-internal sealed class ClassificationFieldConverter : IDocumentFieldConverter
-{
-    public bool DisableViewConvert => false;
-    public bool DisableApiConvert => false;
-    public Type ViewDTOType => typeof(EnumValueViewDTO);
-
-    public string ToDataDTO(object value) => value == null ? null : ((int)value).ToString();
-    public object FromDataDTO(string value) => value == null ? null : (SecurityClassification)int.Parse(value);
-    public object ToViewDTO(object value) => value == null ? null : EnumValueViewDTO.Get((SecurityClassification)value);
-    public object FromViewDTO(object value) => value == null ? null : Enum.Parse<SecurityClassification>(((EnumValueViewDTO)value).Value);
-    public object ToApiDTO(object value) => value?.ToString();
-    public object FromApiDTO(object value) => value == null ? null : Enum.Parse<SecurityClassification>((string)value);
 }

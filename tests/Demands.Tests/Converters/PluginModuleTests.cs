@@ -9,6 +9,7 @@ using Demands.Core.Model;
 using Demands.Infrastructure;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Solo.Plugin.Module.DocumentFields;
 using Solo.Plugin.Infrastructure;
 
 namespace Demands.Tests.Converters;
@@ -32,12 +33,13 @@ public class PluginModuleTests
 
         var view = new Tag { Id = Guid.NewGuid(), Text = "срочно" }.ToViewDTO();
         var fields = Service<IDocumentFieldService>.GetInstance();
-        var values = new Dictionary<string, object> { ["grade"] = SecurityClassification.Internal };
+        var values = new Dictionary<string, object> { ["labels"] = new List<string> { "а", "б" } };
 
         Assert.Equal("#срочно", view.Text);
         Assert.True(view.CanEdit);
-        Assert.Equal("1", fields.ConvertToDataDTO(AddOnFieldProvider.TypeId, values)["grade"]);
-        Assert.Equal("Internal", fields.ConvertToDataDTO(Guid.NewGuid(), values)["grade"]);
+        var data = fields.ConvertToDataDTO(AddOnFieldProvider.TypeId, values);
+        Assert.Equal(["а", "б"], (List<string>)fields.ConvertFromDataDTO(AddOnFieldProvider.TypeId, data)["labels"]);
+        Assert.Equal(typeof(string), fields.GetViewDTOType(Guid.NewGuid(), "labels"));
         Assert.Equal(typeof(AddOnInfrastructureModule).Assembly, provider.GetRequiredService<AddOnInfrastructureModule.Marker>().Assembly);
     }
 
@@ -70,6 +72,6 @@ public class PluginModuleTests
 
         public Guid? DocumentTypeId => TypeId;
 
-        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["grade"] = new ClassificationFieldConverter() };
+        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["labels"] = new StringListDocumentFieldConverter() };
     }
 }

@@ -49,7 +49,7 @@ public abstract class EnumDocumentFieldConverter<T> : DocumentFieldConverter
 
         // Every member of T is listed with its display name so the screen can offer all choices
         // alongside the current one.
-        var possibleValues = Enum.GetValues(typeof(T)).Cast<T>()
+        var possibleValues = Enum.GetValues(typeof(T)).Cast<T>().Distinct()
             .Select(x => new EnumValueViewDTO { Name = x.GetDisplayName<T>(), Value = x.ToString() }).ToArray();
         return new EnumValueViewDTO
         {

@@ -36,7 +36,7 @@ public abstract class EnumListDocumentFieldConverter<T> : DocumentFieldConverter
     public override object ToViewDTO(object value)
     {
         // The choice list is built once and shared by every item, rather than rebuilt per element.
-        var possibleValues = Enum.GetValues(typeof(T)).Cast<T>()
+        var possibleValues = Enum.GetValues(typeof(T)).Cast<T>().Distinct()
             .Select(x => new EnumValueViewDTO { Name = x.GetDisplayName<T>(), Value = x.ToString() }).ToArray();
         return ((List<T>)value).Select(x =>
                 new EnumValueViewDTO

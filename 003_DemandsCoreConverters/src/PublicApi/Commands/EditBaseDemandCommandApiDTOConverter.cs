@@ -5,7 +5,10 @@ using Ganss.Xss;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Organization;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model.Signatures;
 using Demands.DTO.Command;
+using Demands.DTO.DocumentDetails;
 using Demands.Services;
 
 namespace Demands.Core.Converters.PublicApi.Commands
@@ -29,6 +32,23 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.ForMember(x => x.InnerChiefApproverAppointmentId, x => x.MapFrom(c => c.InnerChiefApprover.Appointment.Id));
             config.ForMember(x => x.RatifierAppointmentId, x => x.MapFrom(c => c.Ratifier.Appointment.Id));
             config.ForMember(x => x.CustomFields, x => x.MapFrom(c => DocumentFieldService.ConvertToApiDTO(c.DocumentType.Id, c.CustomFields)));
+            // Approvers, receivers and implementors go out as their appointments' ids.
+            config.ForMember(x => x.InnerEmployeeApprovers, x => x.MapFrom((c, _) => c.InnerEmployeeApprovers.Select(a => a.Appointment.Id).ToList()));
+            config.ForMember(x => x.OuterApprovers, x => x.MapFrom((c, _) => c.OuterApprovers.Select(a => a.Appointment.Id).ToList()));
+            config.ForMember(x => x.Receivers, x => x.MapFrom((c, _) => c.Receivers.Select(a => a.Appointment.Id).ToList()));
+            config.ForMember(x => x.Implementors, x => x.MapFrom((c, _) => c.Implementors.Select(a => a.Appointment.Id).ToList()));
+            config.ForMember(x => x.AcquaintanceDistribution, x => x.MapFrom((c, _) => new AcquaintanceDistributionApiDTO
+            {
+                Appointments = c.AcquaintanceDistribution.Appointments.Select(a => a.Id).ToList(),
+                OrgUnits = c.AcquaintanceDistribution.OrgUnits.Select(o => o.Id).ToList()
+            }));
+            config.ForMember(x => x.CommandDelegation, x => x.MapFrom((c, _) => c.CommandDelegation == null ? null : new DocumentCommandDelegationApiDTO
+            {
+                EmpowermentSlotId = c.CommandDelegation.EmpowermentSlotId,
+                GranterAppointmentId = c.CommandDelegation.Granter.Id,
+                ReceiverProfileId = c.CommandDelegation.ReceiverProfile.Id,
+                GrantTime = c.CommandDelegation.GrantTime
+            }));
         }
 
         protected override void ConfigureFromDTO(IMappingExpression<TApiDTO, TCommand> config)
@@ -43,6 +63,18 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.ForMember(x => x.CustomFields, x => x.MapFrom((c,_) => DocumentFieldService.ConvertFromApiDTO(c.DocumentType.Id, c.CustomFields)));
             config.ForMember(x => x.AccessBehavior, x => x.Ignore());
             config.ForMember(x => x.SecurityClassification, x => x.Ignore());
+            // Ids come back as approvers of each purpose and as new implementors; a delegation is
+            // never taken from the API.
+            config.ForMember(x => x.InnerEmployeeApprovers, x => x.MapFrom((c, _) => c.InnerEmployeeApprovers.Select(id => ToDocumentApprover(id, ApprovementPurpose.InnerEmployeeApproving)).ToList()));
+            config.ForMember(x => x.OuterApprovers, x => x.MapFrom((c, _) => c.OuterApprovers.Select(id => ToDocumentApprover(id, ApprovementPurpose.OuterApproving)).ToList()));
+            config.ForMember(x => x.Receivers, x => x.MapFrom((c, _) => c.Receivers.Select(id => ToDocumentApprover(id, ApprovementPurpose.ReceiverApproving)).ToList()));
+            config.ForMember(x => x.Implementors, x => x.MapFrom((c, _) => c.Implementors.Select(ToDocumentImplementor).ToList()));
+            config.ForMember(x => x.AcquaintanceDistribution, x => x.MapFrom((c, _) => new AcquaintanceDistribution
+            {
+                Appointments = c.AcquaintanceDistribution.Appointments.Select(id => Organization.ToAppointment(id)).ToList(),
+                OrgUnits = c.AcquaintanceDistribution.OrgUnits.Select(id => Organization.ToOrgUnit(id)).ToList()
+            }));
+            config.ForMember(x => x.CommandDelegation, x => x.Ignore());
             // Text is sanitised on the way in, so stored HTML can differ from what the client
             // sent.
             config.ForMember(x => x.Text, x => x.MapFrom((c, _) => HtmlSanitizer.Sanitize(c.Text)));

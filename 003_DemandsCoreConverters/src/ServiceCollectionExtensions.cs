@@ -8,6 +8,8 @@ using Demands.Core.Converters.View.Commands;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Commands;
 using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Application.View.DTO.Command.Documents;
 using Demands.DTO;
 using Demands.DTO.Command;
 using Demands.DTO.DocumentDetails;
@@ -106,8 +108,9 @@ namespace Demands.Core.Converters
 			self.AddSingleton<IAutomapperConfiguration, TAutomapperConfiguration>();
 
 		/// <summary>
-		/// The model's objects whose members map by name and need no converter class of their own,
-		/// with the enums that the view DTOs show as <c>EnumValueViewDTO</c>.
+		/// The model's objects and commands whose members map by name or through a shared converter
+		/// and need no converter class of their own, with the enums that the view DTOs show as
+		/// <c>EnumValueViewDTO</c>.
 		/// </summary>
 		public static void AddModelConverters(this IServiceCollection self)
 		{
@@ -118,6 +121,34 @@ namespace Demands.Core.Converters
 			self.RegisterApiAutomapping<Document, DocumentApiDTO>();
 			self.RegisterApiAutomapping<Document, DocumentDetailsApiDTO>();
 			self.RegisterApiAutomapping<Attachment, AttachmentApiDTO>();
+
+			// The commands whose screen form the shared command converters map: a leaf converter closed
+			// over the command's own view DTO, or the base one.
+			self.RegisterCommandViewAutomapping(new AcceptDocumentCommandViewDTOConverter<AcceptDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping(new AddImplementationDocumentCommandViewDTOConverter<AddImplementationDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping(new ImplementDocumentCommandViewDTOConverter<ImplementDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping(new MarkAsReadyForImplementDocumentCommandViewDTOConverter<MarkAsReadyForImplementDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping(new RejectDocumentCommandViewDTOConverter<RejectDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping(new SetImplementationDocumentCommandViewDTOConverter<SetImplementationDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping(new SetOneselfResponsibleDocumentCommandViewDTOConverter<SetOneselfResponsibleDocumentCommandViewDTO>());
+			self.RegisterCommandViewAutomapping<AddAttachmentsDocumentCommand, AddAttachmentsDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<AttachScannedDocumentCommand, AttachScannedDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<BackToCoordinationDocumentCommand, BackToCoordinationDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<BackToWorkDocumentCommand, BackToWorkDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<DeleteDocumentCommand, DeleteDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<EditAcquaintanceCommentDocumentCommand, EditAcquaintanceCommentDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<EditTextStatusDocumentCommand, EditTextStatusDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<FinishCoordinationDocumentCommand, FinishCoordinationDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<PreapproveDocumentCommand, PreapproveDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<PrerejectDocumentCommand, PrerejectDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RefuseToImplementResponsibilityDocumentCommand, RefuseToImplementResponsibilityDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RevertAcceptDocumentCommand, RevertAcceptDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RevertEditDocumentCommand, RevertEditDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RevertRefuseToApproveDocumentCommand, RevertRefuseToApproveDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RevertRejectDocumentCommand, RevertRejectDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RevokeDocumentCommand, RevokeDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<UnsetOneselfImplementorDocumentCommand, UnsetOneselfImplementorDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<EditAcquaintanceDistributionCommand, EditAcquaintanceDistributionCommandViewDTO>();
 		}
 
 		/// <summary>

@@ -3,7 +3,9 @@ using Demands.Application.View.DTO;
 using Demands.Core;
 using Demands.Core.Converters;
 using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
+using Demands.Application.View.DTO.Command.Documents;
 using Demands.DTO.DocumentDetails;
 using Demands.Infrastructure;
 using Demands.Services;
@@ -55,6 +57,24 @@ public class ConverterTests
         Assert.Equal("ООО «Ромашка»", receiver.Name);
         Assert.Equal("Иванов И.И.", receiver.BossName);
         Assert.IsType<DocumentApiDTO>(api);
+        return 0;
+    });
+
+    [Fact]
+    public void Command_goes_to_its_view_DTO_and_back_onto_the_document() => Run(() =>
+    {
+        var document = new Document { Id = Guid.NewGuid(), Type = new DocumentType { Id = Guid.NewGuid(), Name = "Служебная записка" } };
+        var command = new RevokeDocumentCommand { Id = Guid.NewGuid(), Document = document, Comment = "Отозван автором" };
+
+        var view = command.ToViewDTO<RevokeDocumentCommandViewDTO>();
+        var back = (RevokeDocumentCommand)view.FromViewDTO(document);
+
+        Assert.Equal(document.Id, view.DocumentId);
+        Assert.Equal(document.Type.Id, view.DocumentTypeId);
+        Assert.Equal("Отозван автором", view.Comment);
+        Assert.Equal(command.Id, back.Id);
+        Assert.Equal(command.Comment, back.Comment);
+        Assert.Same(document, back.Document);
         return 0;
     });
 

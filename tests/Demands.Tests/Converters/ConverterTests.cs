@@ -10,6 +10,9 @@ using Demands.DTO.DocumentDetails;
 using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Core.Model.DocumentTypes;
+using Demands.Core.Model.Profiles;
+using Demands.Core.Data.Extensions;
+using Demands.Services.Types;
 using Microsoft.Extensions.DependencyInjection;
 using Solo.Plugin.Module.DocumentFields;
 
@@ -57,6 +60,35 @@ public class ConverterTests
         Assert.Equal("ООО «Ромашка»", receiver.Name);
         Assert.Equal("Иванов И.И.", receiver.BossName);
         Assert.IsType<DocumentApiDTO>(api);
+        return 0;
+    });
+
+    [Fact]
+    public void Document_goes_to_its_data_DTO_and_back_as_its_type_model() => Run(() =>
+    {
+        var type = new DocumentType { Id = Guid.NewGuid(), Name = "Поручение", ModelType = typeof(Errand) };
+        Service<IDocumentTypeProvider>.GetInstance().Update(type);
+        var document = new Errand { Id = Guid.NewGuid() };
+        document.Title = "Служебная записка";
+        document.Type = type;
+        document.Number = new DocumentNumber("2503", 7);
+        document.CreateDate = new DateTime(2025, 3, 1);
+        document.AuthorProfile = Profile.CreatePersonal(Service<IAppointmentService>.GetInstance().Get(new Guid("40000000-0000-0000-0000-000000000001")));
+        document.Versions[Guid.NewGuid()] = new DateOnly(2025, 3, 2);
+        document.AcquaintanceDistribution.OrgUnits.Add(Service<IOrgUnitService>.GetInstance().GetRoot());
+
+        var data = document.ToDataDTO();
+        var back = data.FromDataDTO();
+
+        Assert.Equal(type.Id, data.TypeId);
+        Assert.Equal(document.Number.ToString(), data.Number);
+        Assert.IsType<Errand>(back);
+        Assert.Same(type, back.Type);
+        Assert.Equal("Служебная записка", back.Title);
+        Assert.Equal(document.Number.ToString(), back.Number!.ToString());
+        Assert.Equal(document.AuthorProfile.Id, back.AuthorProfile!.Id);
+        Assert.Equal(document.Versions, back.Versions);
+        Assert.Equal("ООО «Ромашка»", Assert.Single(back.AcquaintanceDistribution.OrgUnits).Name);
         return 0;
     });
 

@@ -1,4 +1,5 @@
 using System.Reflection;
+using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -107,6 +108,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
+        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
@@ -122,6 +124,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
         services.TryAddSingleton<IPdfService, PdfService>();
         services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();
@@ -134,6 +137,14 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+
+        // Declension, gender endings, activity texts, note stickers, post names, document links.
+        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
+        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
+        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
+        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
+        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
+        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
 
         // Converters (003): the model's converters by name (every part's converter classes come with AddInfrastructureServices), the registry that finds them by mark, the field service.
         services.AddModelConverters();

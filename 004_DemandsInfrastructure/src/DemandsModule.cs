@@ -124,6 +124,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddSingleton<Core.Data.Interfaces.ProfileHistoryPatchService>();
 
         // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
         services.TryAddSingleton<DocumentPartResolver>();

@@ -168,6 +168,7 @@ public class DocumentService : IDocumentService
         await RunOperation(async () =>
         {
             var cached = Track(document);
+            var original = cached.Original ??= document.ToDataDTO();
             var historyItem = new DocumentHistoryItem
             {
                 Profile = command.Profile,
@@ -184,7 +185,7 @@ public class DocumentService : IDocumentService
 
             // The snapshot of the history item is the document as the operation read it, which is
             // also the original the save compares the changed document with.
-            DocumentStorage.SaveHistoryItem(cached.Original ?? document.ToDataDTO(), historyItem);
+            DocumentStorage.SaveHistoryItem(original, historyItem);
             cached.Changed = true;
         });
     }
@@ -235,14 +236,14 @@ public class DocumentService : IDocumentService
     }
 
     /// <summary>
-    /// The document becomes the operation's copy (a document not read in this operation has no
-    /// stored original, as a new one).
+    /// The document becomes the operation's copy; one not read in this operation is taken as it is
+    /// now for its original.
     /// </summary>
     private static CachedDocument Track(Document document)
     {
         if (!Cache.TryGetValue(document.Id, out var cached) || !ReferenceEquals(cached.Document, document))
         {
-            cached = new CachedDocument(document, null);
+            cached = new CachedDocument(document, document.ToDataDTO());
             Cache[document.Id] = cached;
         }
 

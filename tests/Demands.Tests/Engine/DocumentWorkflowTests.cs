@@ -28,6 +28,7 @@ public class DocumentWorkflowTests : IDisposable
 {
     private static readonly Guid Ivanov = new("40000000-0000-0000-0000-000000000001");
     private static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");
+    private static readonly Guid Sidorov = new("40000000-0000-0000-0000-000000000003");
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
@@ -155,6 +156,20 @@ public class DocumentWorkflowTests : IDisposable
     }
 
     [Fact]
+    public async Task The_receiver_sets_a_responsible_and_dates_his_task()
+    {
+        var document = await Execute<SetResponsiblesDocumentCommand>(await Approved(), Petrova,
+            x => x.Responsibles.Add(new SetResponsiblesDocumentCommand.Responsible { Appointment = Personal(Sidorov).Appointment }));
+        var delegation = Assert.Single(document.Implementation.Single(x => x.Owner.Id == Petrova).Delegations);
+        Assert.Equal((Sidorov, Petrova), (delegation.Signer.Id, delegation.Granter.Id));
+
+        document = await Execute<SetDeadlineDocumentCommand>(document, Petrova, x => x.NewDeadline = new DateTime(2027, 1, 15, 18, 0, 0));
+
+        Assert.Equal(new DateTime(2027, 1, 15), delegation.Deadline);
+        Assert.Equal([typeof(SetResponsiblesDocumentCommand), typeof(SetDeadlineDocumentCommand)], document.History.TakeLast(2).Select(x => x.Command.GetType()));
+    }
+
+    [Fact]
     public async Task An_approver_sends_the_demand_to_acquaintance_and_the_listener_acquaints()
     {
         var document = await Execute<SendToAcquaintanceDocumentCommand>(await Approved(), Petrova,
@@ -173,6 +188,40 @@ public class DocumentWorkflowTests : IDisposable
         var document = await Execute<RevokeDocumentCommand>(await Sent(), Smirnov, x => x.Comment = "Отпала необходимость");
 
         Assert.Equal(DocumentState.Revoked, (await Stored(document)).State);
+    }
+
+    [Fact]
+    public async Task A_transaction_saves_its_commands_once_at_its_end()
+    {
+        var document = await NewDemand();
+
+        await Documents.ExecuteTransaction(document.Id, async () =>
+        {
+            await Documents.ExecuteCommand(Documents.GetCommandsBlanksFor<EditDocumentCommand>(document, Personal(Smirnov)).Single());
+            Assert.Equal(1, (await Stored(document)).History.Count);
+            await Documents.ExecuteCommand(Documents.GetCommandsBlanksFor<SendToApprovementDocumentCommand>(document, Personal(Smirnov)).Single());
+            return document;
+        });
+
+        var stored = await Stored(document);
+        Assert.Equal((DocumentState.OnApprovement, 3), (stored.State, stored.History.Count));
+    }
+
+    [Fact]
+    public async Task A_failed_transaction_saves_nothing()
+    {
+        var document = await NewDemand();
+
+        await Assert.ThrowsAsync<ValidationException>(() => Documents.ExecuteTransaction(document.Id, async () =>
+        {
+            var edit = Documents.GetCommandsBlanksFor<EditDocumentCommand>(document, Personal(Smirnov)).Single();
+            edit.Title = "Другая тема";
+            await Documents.ExecuteCommand(edit);
+            throw new ValidationException("Сверка уже проведена");
+        }));
+
+        var stored = await Stored(document);
+        Assert.Equal(("О сверке расчётов", 1), (stored.Title, stored.History.Count));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Reflection;
+using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -107,6 +108,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
+        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();

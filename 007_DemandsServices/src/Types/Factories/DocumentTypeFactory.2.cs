@@ -95,6 +95,12 @@ namespace Demands.Services.Types.Factories
 		public virtual string PrintingTemplate => nameof(DocumentTemplate);
 
 		/// <summary>
+		/// The parts the type's documents are printed with (see DocumentPartResolver): the print
+		/// template, whose view is named by PrintingTemplate, and the approval list.
+		/// </summary>
+		public virtual IEnumerable<Type> PartTypes => [typeof(DocumentTemplate), typeof(ApprovementListTemplate)];
+
+		/// <summary>
 		/// Three days: a deadline at noon on the 10th gives an offset point at noon on the 7th.
 		/// </summary>
 		public virtual TimeSpan PredeadlineOffset => TimeSpan.FromDays(3);
@@ -328,6 +334,7 @@ namespace Demands.Services.Types.Factories
 				ViewScope = ViewScope?.ToList() ?? new List<Guid>(),
 				CoordinationBehaviour = CoordinationBehaviour,
 				PrintingTemplate = PrintingTemplate,
+				Parts = new DocumentTypePartProvider(PartTypes),
 				GetDocumentTypeHint = doc => GetDocumentTypeHint((TDocument) doc),
 				PredeadlineOffset = PredeadlineOffset,
 			    IncreaseAttentionToNotifications = IncreaseAttentionToNotifications,

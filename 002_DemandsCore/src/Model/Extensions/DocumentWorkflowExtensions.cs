@@ -398,6 +398,15 @@ public static class DocumentWorkflowExtensions
         self.GetAllAttachments().FirstOrDefault(x => x.Id == attachmentId);
 
     /// <summary>
+    /// The document's attachments (nested included) and, with withDeleted, also those that only
+    /// its earlier versions had, as kept in its diff snapshots.
+    /// </summary>
+    public static IReadOnlyList<Attachment> GetAllAttachments(this Document self, bool withDeleted) =>
+        withDeleted
+            ? self.GetAllAttachments().Concat(self.DiffSnapshots.SelectMany(x => x.GetAllAttachments())).DistinctBy(x => x.Id).ToList()
+            : self.GetAllAttachments();
+
+    /// <summary>
     /// The latest diff snapshot kept for any of the holders: the document as those holders last saw
     /// it before an edit; null when none was kept for them.
     /// </summary>

@@ -1,4 +1,5 @@
 using System.Reflection;
+using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -7,12 +8,17 @@ using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
+using Demands.Services.Attachments;
 using Demands.Services.DocumentParts;
+using Demands.Services.Jobs;
+using Demands.Services.LanguageUtils;
 using Demands.Services.OrgStructure;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
+using Demands.Services.Registries;
 using Demands.Services.Search;
 using Demands.Services.Templates;
+using Demands.Services.Xml;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -94,6 +100,20 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
         services.TryAddSingleton<IPdfService, PdfService>();
         services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
+        // Registries and numbers, document XML, attachments, text diff, pending jobs.
+        services.TryAddSingleton<IRegistryCache, RegistryCache>();
+        services.TryAddSingleton<IRegistryService, RegistryService>();
+        services.TryAddSingleton<DocumentNumberProvider>();
+        services.TryAddSingleton<IDocumentXmlFactoryResolver, DocumentXmlFactoryResolver>();
+        services.TryAddSingleton<ITextDiffService, TextDiffService>();
+        services.TryAddSingleton<IFileConverter, FileConverter>();
+        services.TryAddSingleton<IScratchOverlayService, ScratchOverlayService>();
+        services.TryAddSingleton<IAttachmentVerifier, AttachmentVerifier>();
+        services.TryAddSingleton<ScratchService>();
+        services.TryAddSingleton<IAttachmentService, AttachmentService>();
+        services.TryAddScoped<IJobService, JobService>();
+        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
     }
 
     /// <summary>

@@ -12,7 +12,9 @@ using Demands.Services.Attachments;
 using Demands.Services.DocumentParts;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
+using Demands.Services.Licensing;
 using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
 using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Registries;
@@ -101,6 +103,12 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IPdfService, PdfService>();
         services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
 
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
         // Registries and numbers, document XML, attachments, text diff, pending jobs.
         services.TryAddSingleton<IRegistryCache, RegistryCache>();
         services.TryAddSingleton<IRegistryService, RegistryService>();
@@ -114,6 +122,19 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
         services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
+
+        // Users, profiles and membership; the licence stand-in.
+        services.TryAddScoped<IUserService, UserService>();
+        services.TryAddSingleton<IProfileService, ProfileService>();
+        services.TryAddSingleton<IProfileContextService, ProfileContextService>();
+        services.TryAddSingleton<IDocumentMembershipService, DocumentMembershipService>();
+        services.AddMemoryCache();
+        services.TryAddSingleton<SectionCache>();
+        services.TryAddSingleton<ICounterUpdateService, CounterUpdateService>();
+        services.TryAddSingleton<IWorkCalendarService, WorkCalendarService>();
+        services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
+        services.TryAddSingleton<UserSettingsCache>();
+        services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
     }
 
     /// <summary>
@@ -150,6 +171,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
 
         provider.GetRequiredService<DemandsOrganizationView>();
+        provider.GetRequiredService<UserSettingsCache>().Initialize(CancellationToken.None).GetAwaiter().GetResult();
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {

@@ -1,5 +1,4 @@
 using System.Reflection;
-using Demands.Application;
 using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
@@ -9,9 +8,9 @@ using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
 using Demands.Services;
 using Demands.Services.Attachments;
-using Demands.Services.DocumentParts;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
+using Demands.Services.DocumentParts;
 using Demands.Services.Licensing;
 using Demands.Services.OrgStructure;
 using Demands.Services.Profiles;
@@ -19,8 +18,8 @@ using Demands.Services.Public;
 using Demands.Services.Public.Extensions;
 using Demands.Services.Registries;
 using Demands.Services.Search;
-using Demands.Services.Templates;
 using Demands.Services.Xml;
+using Demands.Services.Templates;
 using Demands.Storage;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -94,21 +93,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
 
-        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
-        services.TryAddSingleton<DocumentPartResolver>();
-        services.TryAddTransient<ApprovementListTemplate>();
-        services.TryAddSingleton<Templates.RazorViewRenderer>();
-        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
-        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
-        services.TryAddSingleton<IPdfService, PdfService>();
-        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
-
-        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
-        services.TryAddSingleton<IDocumentService, DocumentService>();
-        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
-
         // Registries and numbers, document XML, attachments, text diff, pending jobs.
         services.TryAddSingleton<IRegistryCache, RegistryCache>();
         services.TryAddSingleton<IRegistryService, RegistryService>();
@@ -121,8 +105,21 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ScratchService>();
         services.TryAddSingleton<IAttachmentService, AttachmentService>();
         services.TryAddScoped<IJobService, JobService>();
-        services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();

@@ -83,6 +83,18 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IDiscussionService, DiscussionService>();
         services.TryAddSingleton<RequestPipelineResolver>();
         services.TryAddSingleton<IDocumentCommandDraftService, DocumentCommandDraftService>();
+
+        // 001 Application: the view and public services (View, Public/View, Public/Api: *Service) by their class
+        // and their interfaces, the contractors' catalog, the search the API reads.
+        foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
+                     && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
+        {
+            services.TryAddScoped(type);
+            type.GetInterfaces().Where(x => x.Namespace?.StartsWith("Demands.Application") == true)
+                .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
+        }
+        services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
+        services.TryAddSingleton<DocumentSearchService>();
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using Demands.Core.Model.Organization;
 using Demands.Core.Model.Organization.OrgGroups;
 using Demands.Services.Extensions;
 
-using Services = Demands.Core;
 using Demands.Services.PostNames;
 using Demands.Services;
 using Demands.Core.Model.Extensions;
@@ -20,8 +19,8 @@ namespace Demands.Application.Autocompletes
         /// the current instance.
         /// </summary>
         static User User => UserService.User;
-        static IUserService UserService => Services.Service<IUserService>.GetInstance();
-        static IPostNameService PostNameService => Services.Service<IPostNameService>.GetInstance();
+        static IUserService UserService => Core.Service<IUserService>.GetInstance();
+        static IPostNameService PostNameService => Core.Service<IPostNameService>.GetInstance();
 
         public static AutocompleteItem<WorkSchedule> ToAutocompleteItem(this WorkSchedule self)
         {
@@ -64,7 +63,7 @@ namespace Demands.Application.Autocompletes
             return new(self)
             {
                 Title = self.Employee.GetFullName(),
-                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, forceForceAssistant: true),
+                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, addOrganization: true),
                 ImageUrl = UserService.GetAvatarUrlOf(self.Employee)
             };
         }
@@ -74,7 +73,7 @@ namespace Demands.Application.Autocompletes
             return new(self)
             {
                 Title = self.Employee.GetFullName(),
-                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, forceForceAssistant: true),
+                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, addOrganization: true),
                 ImageUrl = UserService.GetAvatarUrlOf(self.Employee)
             };
         }
@@ -104,7 +103,7 @@ namespace Demands.Application.Autocompletes
             return new(self)
             {
                 Title = self.GetFullName(),
-                Subtitle = subtitle ?? self.MainAppointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, forceForceAssistant: true)),
+                Subtitle = subtitle ?? self.MainAppointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, addOrganization: true)),
                 ImageUrl = UserService.GetAvatarUrlOf(self)
             };
         }
@@ -128,7 +127,7 @@ namespace Demands.Application.Autocompletes
                     return new(self)
                     {
                         Title = self.Employee.GetFullName(),
-                        Subtitle = appointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, forceForceAssistant: true)),
+                        Subtitle = appointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, addOrganization: true)),
                         ImageUrl = UserService.GetAvatarUrlOf(self.Employee)
                     };
 

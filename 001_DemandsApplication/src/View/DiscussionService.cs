@@ -30,7 +30,7 @@ namespace Demands.Application.View
             return GetAccessible(details).Sum(x => x.AttachmentsCount);
         }
 
-        private IEnumerable<DiscussionMessageInfo> GetAccessible(DocumentDetails details)
+        public IEnumerable<DiscussionMessageInfo> GetAccessible(DocumentDetails details)
         {
             var profile = userService.User.Profile;
             var appointment = profile.Appointment;

@@ -15,5 +15,10 @@ namespace Demands.Application.View
         int CountOfUnread(DocumentDetails details);
 
         int CountOfAttachments(DocumentDetails details);
+
+        /// <summary>
+        /// The messages of the document that the current profile can see, oldest first.
+        /// </summary>
+        IEnumerable<Core.Model.Discussion.DiscussionMessageInfo> GetAccessible(DocumentDetails details);
     }
 }

@@ -1,6 +1,7 @@
 using Demands.Core.Model.Organization;
 using Demands.Core.Model;
 using Demands.Services;
+using Demands.Services.Extensions;
 
 namespace Demands.Application.Autocompletes.OrgUnitsOrAppointments;
 

@@ -1,3 +1,6 @@
+using Demands.Core.Model;
+using Demands.DTO.DocumentDetails;
+
 namespace Demands.DTO.Command;
 
 /// <summary>
@@ -18,4 +21,27 @@ public abstract class EditBaseDemandCommandApiDTO : DocumentCommandApiDTO
     public Guid? RatifierAppointmentId { get; set; }
 
     public Dictionary<string, object> CustomFields { get; set; } = new();
+
+    public List<AttachmentApiDTO> Attachments { get; set; } = [];
+
+    /// <summary>
+    /// The empowerment under which the command is given for another profile; null when the
+    /// profile acts for itself.
+    /// </summary>
+    public DocumentCommandDelegationApiDTO CommandDelegation { get; set; }
+
+    /// <summary>
+    /// Appointment ids of the implementors.
+    /// </summary>
+    public List<Guid> Implementors { get; set; } = [];
+
+    public List<DocumentApproverApiDTO> InnerEmployeeApprovers { get; set; } = [];
+
+    public List<DocumentApproverApiDTO> OuterApprovers { get; set; } = [];
+
+    public List<DocumentApproverApiDTO> Receivers { get; set; } = [];
+
+    public SecurityClassification SecurityClassification { get; set; }
+
+    public AcquaintanceDistributionApiDTO AcquaintanceDistribution { get; set; } = new();
 }

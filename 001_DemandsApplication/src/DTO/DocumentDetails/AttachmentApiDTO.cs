@@ -2,4 +2,9 @@ namespace Demands.DTO.DocumentDetails;
 
 public class AttachmentApiDTO : ApiDTO
 {
+    public Guid Id { get; set; }
+
+    public string FileName { get; set; }
+
+    public long FileSize { get; set; }
 }

@@ -56,7 +56,7 @@ namespace Demands.Application.View.CommandHandlers
                     select appointment).ToList();
             }
 
-            var acquaintanceAppointments = DocumentService.GetActionFor<SendToAcquaintanceDocumentCommand>(document, command.Profile).GetAppointmentsToAcquaint(command);
+            var acquaintanceAppointments = ((ISendToAcquaintanceDocumentAction)DocumentService.GetActionFor<SendToAcquaintanceDocumentCommand>(document, command.Profile)).GetAppointmentsToAcquaint(command);
 
             // The send runs only when it adds someone and keeps the total under 1250; otherwise it
             // is skipped without an error, and the later steps still run.

@@ -89,7 +89,7 @@ namespace Demands.Application.View.CommandHandlers
         /// </summary>
         private AcquaintanceWithDocumentCommandViewDTO? GetAcquaintanceWith(SetOneselfImplementorDocumentCommand parentCommand)
         {
-            var command = parentCommand.CreateNestedCommand2<AcquaintanceWithDocumentCommand>(null);
+            var command = (AcquaintanceWithDocumentCommand)parentCommand.CreateNestedCommand2<AcquaintanceWithDocumentCommand>(null);
 
             if (command != null)
             {

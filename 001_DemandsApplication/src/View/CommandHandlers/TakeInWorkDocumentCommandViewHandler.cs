@@ -162,7 +162,7 @@ namespace Demands.Application.View.CommandHandlers
         /// </summary>
         protected AcquaintanceWithDocumentCommandViewDTO? GetAcquaintanceWith(TakeInWorkDocumentCommand parentCommand)
         {
-            var command = parentCommand.CreateNestedCommand2<AcquaintanceWithDocumentCommand>(null);
+            var command = (AcquaintanceWithDocumentCommand)parentCommand.CreateNestedCommand2<AcquaintanceWithDocumentCommand>(null);
 
             if (command != null)
             {

@@ -113,7 +113,7 @@ namespace Demands.Application.View.CommandHandlers
 		{
 			// A null nested command means acknowledgement is not offered, so the draft gets no
 			// such step.
-			var command = parentCommand.CreateNestedCommand2<AcquaintanceWithDocumentCommand>();
+			var command = (AcquaintanceWithDocumentCommand)parentCommand.CreateNestedCommand2<AcquaintanceWithDocumentCommand>();
 			if (command == null)
 				return null;
 

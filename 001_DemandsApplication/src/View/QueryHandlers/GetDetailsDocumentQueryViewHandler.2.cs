@@ -19,14 +19,8 @@ using Demands.Core.Model.Signatures;
 using Demands.Request;
 using Demands.Services;
 using DocumentState = Demands.Core.Model.DocumentState;
-using DocumentAttachment = Demands.Core.Model.Documents.DocumentAttachment;
-using FileInfo = Demands.Core.Model.Storage.FileInfo;
 using IDocumentService = Demands.Services.IDocumentService;
 using IDocumentTextFormatter = Demands.Services.IDocumentTextFormatter;
-using IListFilterService = Demands.Services.IListFilterService;
-using ILogger = Demands.Core.Common.Logging.ILogger;
-using Person = Demands.Core.Model.Person.Person;
-using ReferenceId = Demands.Core.Model.ReferenceId;
 
 namespace Demands.Application.View.QueryHandlers
 {

@@ -12,9 +12,6 @@ using Demands.Core;
 using Demands.Core.Model.Commands;
 using Demands.Request;
 using IDocumentService = Demands.Services.IDocumentService;
-using INomenclatureService = Demands.Services.INomenclatureService;
-using Person = Demands.Core.Model.Person.Person;
-using ReferenceId = Demands.Core.Model.ReferenceId;
 
 namespace Demands.Application.View.QueryHandlers
 {

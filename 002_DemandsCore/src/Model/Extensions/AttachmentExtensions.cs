@@ -124,6 +124,11 @@ namespace Demands.Core.Model.Extensions
         {
             return ImageExtensions.Contains(fileExtension.ToLower());
         }
+
+        public static bool IsImage(this IAttachment self)
+        {
+            return ImageExtensions.Any(self.HasExtension);
+        }
         
         public static bool IsTiff(this IAttachment self)
         {

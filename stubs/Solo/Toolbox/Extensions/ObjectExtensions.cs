@@ -9,6 +9,12 @@ public static class ObjectExtensions
     public static TResult Let<T, TResult>(this T value, Func<T, TResult> func) => func(value);
 
     /// <summary>
+    /// The same as <see cref="Let{T, TResult}"/>: the result of <paramref name="func"/> applied to the value
+    /// (after <c>?.</c>, only for a value that is not null).
+    /// </summary>
+    public static TResult With<T, TResult>(this T value, Func<T, TResult> func) => func(value);
+
+    /// <summary>
     /// The count followed by the noun in the Russian plural form it takes: <paramref name="one"/> for
     /// 1, 21, 31...; <paramref name="few"/> for 2-4, 22-24...; <paramref name="many"/> for the rest
     /// (the few form when no many form is given). For example 2 and ("задачу", "задачи") give "2 задачи".

@@ -77,10 +77,10 @@ public abstract class DownloadAttachmentQueryViewHandler<TDocument> : DownloadAt
 
     protected virtual Dictionary<Attachment, DownloadAttachmentQueryViewDTO> GetDraftByAttachment(TDocument document, Profile profile)
     {
-        // Deleted attachments are included and duplicates by id collapse to the first, so
+        // Nested attachments are included and duplicates by id collapse to the first, so
         // ToDictionary gets unique keys.
         var attachments = document
-            .GetAllAttachments(withDeleted: true)
+            .GetAllAttachments(includeNested: true)
             .DistinctBy(x => x.Id)
             .ToList();
         

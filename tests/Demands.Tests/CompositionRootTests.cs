@@ -18,7 +18,7 @@ namespace Demands.Tests;
 [Collection("Service locator")]
 public class CompositionRootTests
 {
-    private static IConfiguration Configuration()
+    internal static IConfiguration Configuration()
     {
         var dir = new DirectoryInfo(AppContext.BaseDirectory);
         while (!File.Exists(Path.Combine(dir!.FullName, "example", "orgstructure.json")))

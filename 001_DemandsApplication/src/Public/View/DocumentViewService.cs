@@ -30,7 +30,7 @@ namespace Demands.Application.Public.View
         IDocumentDataService documentDataService,
         DocumentRequestViewService documentRequestViewService) : BaseService, IDocumentViewService
     {
-        private static ICounterUpdateService CounterUpdateService => Service<ICounterUpdateService>.GetInstance();
+        private static ICounterUpdateService CounterUpdateService => Core.Service<ICounterUpdateService>.GetInstance();
 
         public async Task<ProfileViewDTO> GetOperationProfile(Guid documentId)
         {

@@ -77,10 +77,10 @@ public abstract class DownloadAttachmentQueryViewHandler<TDocument> : DownloadAt
 
     protected virtual Dictionary<Attachment, DownloadAttachmentQueryViewDTO> GetDraftByAttachment(TDocument document, Profile profile)
     {
-        // Nested attachments are included and duplicates by id collapse to the first, so
+        // Deleted attachments are included and duplicates by id collapse to the first, so
         // ToDictionary gets unique keys.
         var attachments = document
-            .GetAllAttachments(includeNested: true)
+            .GetAllAttachments(withDeleted: true)
             .DistinctBy(x => x.Id)
             .ToList();
         

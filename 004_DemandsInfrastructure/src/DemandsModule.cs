@@ -144,6 +144,11 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
         services.TryAddSingleton<DocumentSearchService>();
+
+        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<DocumentMiscService>();
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using Demands.Application.Requests;
 using Demands.Application.View;
 using Demands.Common;
 using Demands.Core;
+using Demands.Core.Converters;
 using Demands.Core.Model;
 using Demands.Infrastructure.Public.Extensions;
 using Demands.Printing.DinkToDPF;
@@ -22,6 +23,7 @@ using Demands.Services.Search;
 using Demands.Services.Xml;
 using Demands.Services.Templates;
 using Demands.Storage;
+using Ganss.Xss;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -135,6 +137,29 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+
+        // 001 Application: the view and public services (View, Public/View, Public/Api: *Service) by their class
+        // and their interfaces, the contractors' catalog, the search the API reads.
+        foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
+                     && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
+        {
+            services.TryAddScoped(type);
+            type.GetInterfaces().Where(x => x.Namespace?.StartsWith("Demands.Application") == true)
+                .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
+        }
+        services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
+        services.TryAddSingleton<DocumentSearchService>();
+
+        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<DocumentMiscService>();
+
+        // Converters (003): the model's converters by name (every part's converter classes come with AddInfrastructureServices), the registry that finds them by mark, the field service.
+        services.AddModelConverters();
+        services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
+        services.TryAddSingleton<IDocumentFieldService, DocumentFieldService>();
+        services.TryAddSingleton<IHtmlSanitizer>(new HtmlSanitizer());
     }
 
     /// <summary>
@@ -152,7 +177,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     }
 
     /// <summary>
-    /// What the host calls once the provider is built: the service locator answers from it (from the
+    /// What the host calls once the provider is built: the mapper is built from every registered
+    /// mapping configuration, the service locator answers from it (from the
     /// current operation's scope inside <see cref="BeginOperation"/>), the org-structure stand-in
     /// reads the configured data file, the organization view is built, the search indexes open, the
     /// seed data is seeded and the recurring jobs are scheduled. Dispose the returned job server to
@@ -161,6 +187,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
     public static IDisposable Start(IServiceProvider provider)
     {
         _root = provider;
+        Mapper.Initialize(cfg => provider.GetServices<IAutomapperConfiguration>().ForEach(x => x.Configure(cfg)));
         Common.Service.GetInstance = type => (CurrentOperation.Value ?? _root).GetRequiredService(type);
         Common.Service.GetInstances = type => (CurrentOperation.Value ?? _root).GetServices(type);
 

@@ -5,6 +5,7 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Services;
 using Demands.Services.Exceptions;
+using Demands.Services.Extensions;
 using Demands.Services.Types;
 using System.ComponentModel.DataAnnotations;
 

@@ -12,8 +12,8 @@ using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
-using Demands.Services.DocumentParts;
 using Demands.Services.Licensing;
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Profiles;
 using Demands.Services.Public;
@@ -110,21 +110,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IJobService, JobService>();
         services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
-        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
-        services.TryAddSingleton<IDocumentService, DocumentService>();
-        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
-
-        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
-        services.TryAddSingleton<DocumentPartResolver>();
-        services.TryAddTransient<ApprovementListTemplate>();
-        services.TryAddSingleton<Templates.RazorViewRenderer>();
-        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
-        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
-        services.TryAddSingleton<IPdfService, PdfService>();
-        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
-
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();
@@ -149,6 +134,27 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
         services.TryAddSingleton<DocumentSearchService>();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
+        // Declension, gender endings, activity texts, note stickers, post names, document links.
+        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
+        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
+        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
+        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
+        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
+        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
 
         // 007 document types: the list builders each type factory fills (one each), and the document profile service
         services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();

@@ -136,6 +136,11 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+        // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
+        services.TryAddScoped<DocumentSearchService>();
+        services.TryAddScoped<AdminViewService>();
+        services.TryAddSingleton<IEmailService, EmailService>();
+        services.AddHttpClient();
 
         // Converters (003): the model's converters by name (every part's converter classes come with AddInfrastructureServices), the registry that finds them by mark, the field service.
         services.AddModelConverters();

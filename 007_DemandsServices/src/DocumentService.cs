@@ -250,8 +250,8 @@ public class DocumentService : IDocumentService
     }
 
     /// <summary>
-    /// The outermost run saves: each changed document goes into the change list, the list is saved,
-    /// then the queued jobs are scheduled. A failed run leaves nothing of its own to save later.
+    /// The outermost run saves: each changed document goes into the change list (and its search
+    /// index entry is queued to be rebuilt), the list is saved, then the queued jobs are scheduled. A failed run leaves nothing of its own to save later.
     /// </summary>
     private static async Task RunOperation(Func<Task> work)
     {
@@ -285,6 +285,7 @@ public class DocumentService : IDocumentService
         foreach (var cached in Cache.Values.Where(x => x.Changed))
         {
             DocumentStorage.Update(cached.Document);
+            PendingJobs.AddDocumentTokensChangedJob(cached.Document);
             cached.Changed = false;
         }
 

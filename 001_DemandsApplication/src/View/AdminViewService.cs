@@ -134,6 +134,7 @@ public class AdminViewService : BaseService
         // Reads bypassing the cache so the job gets the current stored tokens; the job only runs
         // once changes are saved.
         PendingJobs.AddDocumentTokensChangedJob(await _documentService.GetBypassCache(id));
+        await Core.Service<IJobService>.GetInstance().SchedulePendingJobs();
         await ChangeStorage.SaveChanges();
     }
 

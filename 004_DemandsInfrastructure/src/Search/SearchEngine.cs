@@ -6,6 +6,7 @@ using Demands.Infrastructure.Search.Documents;
 using Demands.Infrastructure.Search.Documents.Components;
 using Demands.Infrastructure.Search.Documents.Customization;
 using Demands.Infrastructure.Search.Extensions;
+using Demands.Services.Search;
 using Salazki.SearchEngine;
 using Query = Salazki.SearchEngine.Query;
 using Token = Demands.Core.Model.Search.Token;
@@ -24,6 +25,7 @@ public class SearchEngine : ISearchEngine
 	private readonly IDocumentListItemFactory _listItemFactory;
 	private readonly ITokenFactory _tokens;
 	private readonly Dictionary<string, TokenDefinitionCustomizer> _customizers;
+	private readonly TokenDefinitionProvider _tokenDefinitions;
 
 	public SearchEngine(
 		ISearchIndexProvider indexes,
@@ -31,8 +33,10 @@ public class SearchEngine : ISearchEngine
 		ITokensToQueryConverter queryConverter,
 		IDocumentListItemFactory listItemFactory,
 		ITokenFactory tokens,
-		IEnumerable<TokenDefinitionCustomizer> customizers)
+		IEnumerable<TokenDefinitionCustomizer> customizers,
+		TokenDefinitionProvider tokenDefinitions)
 	{
+		_tokenDefinitions = tokenDefinitions;
 		_indexes = indexes;
 		_definition = definition;
 		_queryConverter = queryConverter;
@@ -174,14 +178,23 @@ public class SearchEngine : ISearchEngine
 	/// The tokens' query, limited to the documents any of the holders may see; no holders see
 	/// nothing.
 	/// </summary>
-	private Query GetQuery(IEnumerable<IToken> tokens, IEnumerable<Guid> holders)
+	private Query GetQuery(IEnumerable<IToken> tokens, IEnumerable<Guid> holderScope)
 	{
+		var holders = holderScope.Distinct().ToList();
 		var holderQuery = holders
-			.Distinct()
 			.Select(x => Query.Build(doc => doc[DocumentTokensComponentDefinition.Holder.Name].HasTokenWithId(TokenIds.Of(x))))
 			.Aggregate((Query?)null, (q1, q2) => q1 is null ? q2 : q1 | q2);
-		return _queryConverter.GetQuery(tokens) & (holderQuery ?? !Query.Build(doc => doc.Any));
+		return _queryConverter.GetQuery(tokens.SelectMany(x => ForHolders(x, holders))) & (holderQuery ?? !Query.Build(doc => doc.Any));
 	}
+
+	/// <summary>
+	/// A user status is asked of the holders given: the token becomes one per holder (any of them
+	/// having it, or none when negative).
+	/// </summary>
+	private IEnumerable<IToken> ForHolders(IToken token, IReadOnlyCollection<Guid> holders) =>
+		token.Definition == _tokenDefinitions.DocumentUserStatus.Name
+			? holders.Select(x => new Token(DocumentUserStatusComponentDefinition.TokenId(x, token.Id), DocumentUserStatusComponentDefinition.HolderStatus, token.IsNegative, token.Text))
+			: [token];
 
 	private static Token ToToken(TokenDefinition definition, SearchToken token) =>
 		new(token.Id, definition, false, token.StringValue ?? token.Terms.FirstOrDefault());

@@ -74,6 +74,8 @@ public class DocumentTokensComponentDefinition(TokenDefinitionProvider tokenDefi
                 holders.Add(orgUnit.Id);
         }
 
+        // Everyone the access rules count as holding it (ProfileExtensions.CanAccess) finds it too.
+        holders.UnionWith(document.GetHolders().Select(x => x.Id));
         return holders;
     }
 }

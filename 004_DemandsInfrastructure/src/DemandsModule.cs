@@ -189,7 +189,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {
-            return provider.StartInfrastructure().GetAwaiter().GetResult();
+            // A job runs as an operation of its own, not in this one, which ends here.
+            return provider.StartInfrastructure(x => BeginOperation(x, WellKnownApplication.Demands)).GetAwaiter().GetResult();
         }
     }
 

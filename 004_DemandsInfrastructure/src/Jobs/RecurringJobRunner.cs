@@ -12,9 +12,10 @@ namespace Demands.Infrastructure.Jobs;
 public static class RecurringJobRunner
 {
 	/// <summary>
-	/// Dispose the returned server to stop running jobs.
+	/// Dispose the returned server to stop running jobs. Each job runs in the scope beginScope
+	/// begins (a service scope of its own by default).
 	/// </summary>
-	public static BackgroundJobServer Start(IServiceProvider serviceProvider, JobStorage? storage = null)
+	public static BackgroundJobServer Start(IServiceProvider serviceProvider, JobStorage? storage = null, Func<IServiceProvider, IServiceScope>? beginScope = null)
 	{
 		storage ??= new InMemoryStorage();
 		JobStorage.Current = storage;
@@ -30,7 +31,7 @@ public static class RecurringJobRunner
 		var options = new BackgroundJobServerOptions
 		{
 			Queues = [JobQueues.HighPriority, JobQueues.NormalPriority, JobQueues.LowPriority],
-			Activator = new ServiceProviderJobActivator(serviceProvider),
+			Activator = new ServiceProviderJobActivator(serviceProvider, beginScope ?? (x => x.CreateScope())),
 		};
 		return new BackgroundJobServer(options, storage);
 	}
@@ -39,9 +40,9 @@ public static class RecurringJobRunner
 	/// Creates each job in a scope of its own; a job type that is not registered as itself is
 	/// built from the registered services.
 	/// </summary>
-	private sealed class ServiceProviderJobActivator(IServiceProvider serviceProvider) : JobActivator
+	private sealed class ServiceProviderJobActivator(IServiceProvider serviceProvider, Func<IServiceProvider, IServiceScope> beginScope) : JobActivator
 	{
-		public override JobActivatorScope BeginScope(JobActivatorContext context) => new Scope(serviceProvider.CreateScope());
+		public override JobActivatorScope BeginScope(JobActivatorContext context) => new Scope(beginScope(serviceProvider));
 
 		private sealed class Scope(IServiceScope scope) : JobActivatorScope
 		{

@@ -10,6 +10,7 @@ using Demands.Core.Model.Search;
 using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Extensions;
+using Demands.Services.Jobs;
 using Demands.Services.Search;
 using Demands.Tests.Services;
 using Microsoft.Extensions.DependencyInjection;
@@ -109,6 +110,25 @@ public class DocumentSearchTests : IDisposable
         Assert.Equal(1, await Count(SmirnovAppointment, Guid.Parse("9AEDE6D7-C3C1-46DD-89D7-A96BEBD47CE1"), "Отправленные"));
         Assert.Equal(0, await Count(PetrovaAppointment, Guid.Parse("9AEDE6D7-C3C1-46DD-89D7-A96BEBD47CE1"), "Отправленные"));
         Assert.Equal(1, await Count(PetrovaAppointment, WellKnownSection.All.Id, "Все документы"));
+    }
+
+    [Fact]
+    public async Task Tokens_job_run_by_the_job_server_takes_a_document_no_longer_stored_out_of_the_index()
+    {
+        var document = await IndexDocument(new DocumentType { Name = "Служебная записка" });
+        var holders = Personal(PetrovaAppointment).GetHolders();
+        var search = Get<DocumentSearchService>();
+
+        PendingJobs.AddDocumentTokensChangedJob(document);
+        await Get<IJobService>().SchedulePendingJobs();
+
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        while (await search.Count(holders, [], default) > 0 && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(100);
+        }
+
+        Assert.Equal(0, await search.Count(holders, [], default));
     }
 
     [Fact]

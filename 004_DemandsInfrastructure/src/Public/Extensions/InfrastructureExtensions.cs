@@ -45,12 +45,13 @@ public static class InfrastructureExtensions
 
     /// <summary>
     /// Opens the search indexes, seeds the data of Seed/seed.json, schedules the recurring jobs
-    /// and starts the Hangfire server that runs them (dispose it to stop).
+    /// and starts the Hangfire server that runs them (dispose it to stop), each job in the scope
+    /// beginScope begins.
     /// </summary>
-    public static async Task<BackgroundJobServer> StartInfrastructure(this IServiceProvider self, CancellationToken ct = default)
+    public static async Task<BackgroundJobServer> StartInfrastructure(this IServiceProvider self, Func<IServiceProvider, IServiceScope>? beginScope = null, CancellationToken ct = default)
     {
         await self.GetRequiredService<ISearchIndexProvider>().InitializeAsync(self.GetRequiredService<DemandsConfiguration>(), ct);
         await self.GetRequiredService<DataSeedRunner>().Seed(ct);
-        return RecurringJobRunner.Start(self);
+        return RecurringJobRunner.Start(self, beginScope: beginScope);
     }
 }

@@ -124,6 +124,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
         services.TryAddSingleton<IPdfService, PdfService>();
         services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();
@@ -136,6 +137,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+
         // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
         services.TryAddScoped<DocumentSearchService>();
         services.TryAddScoped<AdminViewService>();
@@ -147,6 +149,14 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
         services.TryAddSingleton<IDocumentFieldService, DocumentFieldService>();
         services.TryAddSingleton<IHtmlSanitizer>(new HtmlSanitizer());
+
+        // Declension, gender endings, activity texts, note stickers, post names, document links.
+        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
+        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
+        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
+        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
+        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
+        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
     }
 
     /// <summary>

@@ -97,6 +97,12 @@ public class SearchEngine : ISearchEngine
 		var groups = new List<TokenGroup>();
 		foreach (var definition in definitions)
 		{
+			if (definition.Name == _tokenDefinitions.DocumentUserStatus.Name)
+			{
+				groups.Add(new TokenGroup(definition, GetUserStatusTokens(query, holders.Distinct().ToList()).Take(perGroupCount).ToList()));
+				continue;
+			}
+
 			var info = _definition.GetDefinition(definition.Name);
 			if (info is null || info.IsText)
 			{
@@ -195,6 +201,15 @@ public class SearchEngine : ISearchEngine
 		token.Definition == _tokenDefinitions.DocumentUserStatus.Name
 			? holders.Select(x => new Token(DocumentUserStatusComponentDefinition.TokenId(x, token.Id), DocumentUserStatusComponentDefinition.HolderStatus, token.IsNegative, token.Text))
 			: [token];
+
+	/// <summary>
+	/// The user statuses that any of the holders has in the documents of the query.
+	/// </summary>
+	private IEnumerable<Token> GetUserStatusTokens(Query query, IReadOnlyCollection<Guid> holders) =>
+		Enum.GetValues<DocumentUserStatus>().Distinct()
+			.Where(status => holders.Any(holder => Index.Count(query & Query.Build(doc =>
+				doc[DocumentUserStatusComponentDefinition.HolderStatus.Name].HasTokenWithId(DocumentUserStatusComponentDefinition.TokenId(holder, (long)status)))) > 0))
+			.Select(status => _tokens.Create(_tokenDefinitions.DocumentUserStatus, status));
 
 	private static Token ToToken(TokenDefinition definition, SearchToken token) =>
 		new(token.Id, definition, false, token.StringValue ?? token.Terms.FirstOrDefault());

@@ -110,6 +110,8 @@ public class DocumentSearchTests : IDisposable
         Assert.Equal(1, await Count(SmirnovAppointment, Guid.Parse("9AEDE6D7-C3C1-46DD-89D7-A96BEBD47CE1"), "Отправленные"));
         Assert.Equal(0, await Count(PetrovaAppointment, Guid.Parse("9AEDE6D7-C3C1-46DD-89D7-A96BEBD47CE1"), "Отправленные"));
         Assert.Equal(1, await Count(PetrovaAppointment, WellKnownSection.All.Id, "Все документы"));
+        var suggested = await Get<ISearchEngine>().GetSuggestedTokens(Personal(PetrovaAppointment).GetHolders(), [], [Definitions.DocumentUserStatus], 10);
+        Assert.Equal([(long)DocumentUserStatus.OnSign], suggested.Single().Tokens.Select(x => x.Id));
     }
 
     [Fact]

@@ -147,7 +147,12 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
                 .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
-        services.TryAddSingleton<DocumentSearchService>();
+
+        // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
+        services.TryAddScoped<DocumentSearchService>();
+        services.TryAddScoped<AdminViewService>();
+        services.TryAddSingleton<IEmailService, EmailService>();
+        services.AddHttpClient();
 
         // Declension, gender endings, activity texts, note stickers, post names, document links.
         services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
@@ -209,7 +214,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {
-            return provider.StartInfrastructure().GetAwaiter().GetResult();
+            // A job runs as an operation of its own, not in this one, which ends here.
+            return provider.StartInfrastructure(x => BeginOperation(x, WellKnownApplication.Demands)).GetAwaiter().GetResult();
         }
     }
 

@@ -123,8 +123,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
 
-        // 001 Application: the view and public services (View, Public/View, Public/Api: *Service) by their class
-        // and their interfaces, the contractors' catalog, the search the API reads.
+        // 001 Application: the requests with their handlers and pipelines; the view and public services (View,
+        // Public/View, Public/Api: *Service) by their class and their interfaces, the contractors' catalog, the
+        // order of the types to create, the search the API reads, the HTTP clients the admin service calls.
+        services.AddApplicationServices(typeof(RequestResolver).Assembly);
         foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
                      && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
         {
@@ -133,7 +135,9 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
                 .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
+        services.TryAddSingleton<IComparer<Core.Model.DocumentTypes.DocumentType>, DocumentTypeCategoryComparer>();
         services.TryAddSingleton<DocumentSearchService>();
+        services.AddHttpClient();
 
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();

@@ -1,4 +1,12 @@
+using Demands.Application.Public.Api;
+using Demands.Application.Public.View;
 using Demands.Application.View;
+using Demands.Core.Model.Documents;
+using Demands.Services.Exceptions;
+using Demands.Services.Profiles;
+using Demands.Services.Types.Factories;
+using Demands.Tests.Services;
+using Microsoft.AspNetCore.Http;
 using Demands.Core.Model;
 using Demands.Core.Model.Contractors;
 using Demands.Core.Model.Profiles;
@@ -11,8 +19,8 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Demands.Tests.Application;
 
 /// <summary>
-/// 001's services as the composition root joins them: the contractors' catalog, e-mail, the tags a
-/// profile sees.
+/// 001's services as the composition root joins them: the public API and view services, the
+/// contractors' catalog, e-mail, the tags a profile sees.
 /// </summary>
 [Collection("Service locator")]
 public class PublicServicesTests
@@ -141,5 +149,66 @@ public class PublicServicesTests
         Assert.Equal(documentId, tags.AddTagCommand.DocumentId);
         Assert.NotNull(tags.RemoveTagCommand);
         Assert.Null(provider.GetRequiredService<ITagViewService>().GetTags(new DocumentDetails { Id = documentId, Tags = [details.Tags[0]] }, sidorov).RemoveTagCommand);
+    }
+
+    private static User SignIn(ServicesHost host, string login)
+    {
+        var employee = host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
+        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
+        var user = new User(aggregatedProfile);
+        user.SetOperationProfile(aggregatedProfile.MainProfile);
+        host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
+        return user;
+    }
+
+    [Fact]
+    public void Document_types_are_found_by_a_part_of_their_name()
+    {
+        using var host = new ServicesHost();
+        var service = host.Get<IDocumentTypeApiService>();
+
+        Assert.Equal(["Служебная записка"], service.Search("ЗАПИСК").Select(x => x.Name));
+        Assert.Equal(DemandTypeFactory<Document>.DocumentTypeId, service.Search("записка").Single().Id);
+        Assert.True(service.Search("").Count >= 3);
+    }
+
+    [Fact]
+    public void A_profile_of_each_kind_is_built_for_an_employee_on_an_appointment()
+    {
+        using var host = new ServicesHost();
+        var employees = host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap;
+        var (ivanov, sidorov) = (employees["ivanov"], employees["sidorov"]);
+        var service = host.Get<IProfileApiService>();
+
+        var substitute = service.CreateSubstitute(ivanov.Id, sidorov.MainAppointment.Id);
+
+        Assert.Equal(ProfileType.Substitute, substitute.Type);
+        Assert.Equal((ivanov.Id, sidorov.Id, sidorov.MainAppointment.Id), (substitute.RealEmployeeId, substitute.EmployeeId, substitute.AppointmentId));
+        Assert.Equal(substitute.Id, service.CreateSubstitute(ivanov.Id, sidorov.MainAppointment.Id).Id);
+        Assert.NotEqual(substitute.Id, service.CreateAssistant(ivanov.Id, sidorov.MainAppointment.Id).Id);
+        Assert.Throws<NotFoundException>(() => service.CreatePersonal(Guid.NewGuid(), sidorov.MainAppointment.Id));
+    }
+
+    [Fact]
+    public void The_api_names_the_token_types_it_searches_by()
+    {
+        using var host = new ServicesHost();
+
+        var types = host.Get<IDocumentSearchApiService>().GetTokenTypes();
+
+        Assert.NotEmpty(types);
+        Assert.All(types, x => Assert.False(string.IsNullOrEmpty(x.Name) || string.IsNullOrEmpty(x.DisplayName)));
+    }
+
+    [Fact]
+    public async Task The_document_view_service_refuses_what_it_cannot_find()
+    {
+        using var host = new ServicesHost();
+        var user = SignIn(host, "sidorov");
+        var service = host.Get<IDocumentViewService>();
+
+        await Assert.ThrowsAsync<DocumentNotFoundException>(() => service.GetDocumentId("2501.999"));
+        await Assert.ThrowsAsync<DocumentNotFoundException>(() => service.GetOperationProfile(Guid.NewGuid()));
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => service.Blank(user.ProfileId, Guid.NewGuid()));
     }
 }

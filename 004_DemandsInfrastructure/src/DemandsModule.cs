@@ -146,6 +146,23 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
         services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
 
+        // 001 Application: the view and public services (View, Public/View, Public/Api: *Service) by their class
+        // and their interfaces, the contractors' catalog, the search the API reads.
+        foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
+                     && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
+        {
+            services.TryAddScoped(type);
+            type.GetInterfaces().Where(x => x.Namespace?.StartsWith("Demands.Application") == true)
+                .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
+        }
+        services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
+        services.TryAddSingleton<DocumentSearchService>();
+
+        // 007 document types: the list builders each type factory fills (one each), and the document profile service
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<DocumentMiscService>();
+
         // Converters (003): the model's converters by name (every part's converter classes come with AddInfrastructureServices), the registry that finds them by mark, the field service.
         services.AddModelConverters();
         services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));

@@ -1,3 +1,4 @@
+using Demands.Core.Model;
 using Demands.DTO.DocumentDetails;
 
 namespace Demands.DTO.Command;
@@ -21,26 +22,26 @@ public abstract class EditBaseDemandCommandApiDTO : DocumentCommandApiDTO
 
     public Dictionary<string, object> CustomFields { get; set; } = new();
 
-    public List<AttachmentApiDTO> Attachments { get; set; } = new();
+    public List<AttachmentApiDTO> Attachments { get; set; } = [];
 
+    /// <summary>
+    /// The empowerment under which the command is given for another profile; null when the
+    /// profile acts for itself.
+    /// </summary>
     public DocumentCommandDelegationApiDTO CommandDelegation { get; set; }
 
     /// <summary>
-    /// The appointments, by id, of the approvers, receivers and implementors; approvers are
-    /// approving in the order given.
+    /// Appointment ids of the implementors.
     /// </summary>
-    public List<Guid> InnerEmployeeApprovers { get; set; } = new();
+    public List<Guid> Implementors { get; set; } = [];
 
-    public List<Guid> OuterApprovers { get; set; } = new();
+    public List<DocumentApproverApiDTO> InnerEmployeeApprovers { get; set; } = [];
 
-    public List<Guid> Receivers { get; set; } = new();
+    public List<DocumentApproverApiDTO> OuterApprovers { get; set; } = [];
 
-    public List<Guid> Implementors { get; set; } = new();
+    public List<DocumentApproverApiDTO> Receivers { get; set; } = [];
 
-    /// <summary>
-    /// The name of the security classification.
-    /// </summary>
-    public string SecurityClassification { get; set; }
+    public SecurityClassification SecurityClassification { get; set; }
 
     public AcquaintanceDistributionApiDTO AcquaintanceDistribution { get; set; } = new();
 }

@@ -110,6 +110,21 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IJobService, JobService>();
         services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
+        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();
@@ -138,19 +153,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IComparer<Core.Model.DocumentTypes.DocumentType>, DocumentTypeCategoryComparer>();
         services.TryAddSingleton<DocumentSearchService>();
         services.AddHttpClient();
-
-        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
-        services.TryAddSingleton<IDocumentService, DocumentService>();
-        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-
-        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
-        services.TryAddSingleton<DocumentPartResolver>();
-        services.TryAddTransient<ApprovementListTemplate>();
-        services.TryAddSingleton<Templates.RazorViewRenderer>();
-        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
-        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
-        services.TryAddSingleton<IPdfService, PdfService>();
-        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
 
         // Declension, gender endings, activity texts, note stickers, post names, document links.
         services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();

@@ -3,12 +3,18 @@ using Demands.Application.View.DTO;
 using Demands.Core;
 using Demands.Core.Converters;
 using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
+using Demands.Application.View.DTO.Command.Documents;
 using Demands.DTO.DocumentDetails;
 using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Core.Model.DocumentTypes;
+using Demands.Core.Model.Profiles;
+using Demands.Core.Data.Extensions;
+using Demands.Services.Types;
 using Microsoft.Extensions.DependencyInjection;
+using Solo.Plugin.Module.DocumentFields;
 
 namespace Demands.Tests.Converters;
 
@@ -58,6 +64,53 @@ public class ConverterTests
     });
 
     [Fact]
+    public void Document_goes_to_its_data_DTO_and_back_as_its_type_model() => Run(() =>
+    {
+        var type = new DocumentType { Id = Guid.NewGuid(), Name = "Поручение", ModelType = typeof(Errand) };
+        Service<IDocumentTypeProvider>.GetInstance().Update(type);
+        var document = new Errand { Id = Guid.NewGuid() };
+        document.Title = "Служебная записка";
+        document.Type = type;
+        document.Number = new DocumentNumber("2503", 7);
+        document.CreateDate = new DateTime(2025, 3, 1);
+        document.AuthorProfile = Profile.CreatePersonal(Service<IAppointmentService>.GetInstance().Get(new Guid("40000000-0000-0000-0000-000000000001")));
+        document.Versions[Guid.NewGuid()] = new DateOnly(2025, 3, 2);
+        document.AcquaintanceDistribution.OrgUnits.Add(Service<IOrgUnitService>.GetInstance().GetRoot());
+
+        var data = document.ToDataDTO();
+        var back = data.FromDataDTO();
+
+        Assert.Equal(type.Id, data.TypeId);
+        Assert.Equal(document.Number.ToString(), data.Number);
+        Assert.IsType<Errand>(back);
+        Assert.Same(type, back.Type);
+        Assert.Equal("Служебная записка", back.Title);
+        Assert.Equal(document.Number.ToString(), back.Number!.ToString());
+        Assert.Equal(document.AuthorProfile.Id, back.AuthorProfile!.Id);
+        Assert.Equal(document.Versions, back.Versions);
+        Assert.Equal("ООО «Ромашка»", Assert.Single(back.AcquaintanceDistribution.OrgUnits).Name);
+        return 0;
+    });
+
+    [Fact]
+    public void Command_goes_to_its_view_DTO_and_back_onto_the_document() => Run(() =>
+    {
+        var document = new Document { Id = Guid.NewGuid(), Type = new DocumentType { Id = Guid.NewGuid(), Name = "Служебная записка" } };
+        var command = new RevokeDocumentCommand { Id = Guid.NewGuid(), Document = document, Comment = "Отозван автором" };
+
+        var view = command.ToViewDTO<RevokeDocumentCommandViewDTO>();
+        var back = (RevokeDocumentCommand)view.FromViewDTO(document);
+
+        Assert.Equal(document.Id, view.DocumentId);
+        Assert.Equal(document.Type.Id, view.DocumentTypeId);
+        Assert.Equal("Отозван автором", view.Comment);
+        Assert.Equal(command.Id, back.Id);
+        Assert.Equal(command.Comment, back.Comment);
+        Assert.Same(document, back.Document);
+        return 0;
+    });
+
+    [Fact]
     public void Custom_field_is_converted_to_data_view_and_api_values() => Run(() =>
     {
         var fields = Service<IDocumentFieldService>.GetInstance();
@@ -72,6 +125,7 @@ public class ConverterTests
         Assert.Equal(SecurityClassification.Internal, fields.ConvertFromDataDTO(typeId, data)["classification"]);
         Assert.Equal(SecurityClassification.Internal, fields.ConvertFromViewDTO(typeId, view)["classification"]);
         Assert.IsType<string>(api["classification"]);
+        Assert.Equal(3, ((EnumValueViewDTO)view["classification"]).PossibleValues.Length);
         Assert.Equal(SecurityClassification.Internal, fields.ConvertFromApiDTO(typeId, api)["classification"]);
         Assert.Equal("текст", data["note"]);
         Assert.Equal(typeof(EnumValueViewDTO), fields.GetViewDTOType(typeId, "classification"));
@@ -92,30 +146,12 @@ public class ConverterTests
     });
 
     /// <summary>
-    /// The field converters an add-on gives for every document type.
+    /// The field converters an add-on gives for every document type: the plug-in's (009) enum field.
     /// </summary>
     private sealed class FieldProvider : IDocumentFieldConverterProvider
     {
         public Guid? DocumentTypeId => null;
 
-        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["classification"] = new ClassificationFieldConverter() };
+        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["classification"] = new EnumDocumentFieldConverter<SecurityClassification>() };
     }
-}
-
-/// <summary>
-/// An add-on's field of the classification enum: stored as its number, shown with its display name,
-/// given to the API by name.
-/// </summary>
-internal sealed class ClassificationFieldConverter : IDocumentFieldConverter
-{
-    public bool DisableViewConvert => false;
-    public bool DisableApiConvert => false;
-    public Type ViewDTOType => typeof(EnumValueViewDTO);
-
-    public string ToDataDTO(object value) => value == null ? null : ((int)value).ToString();
-    public object FromDataDTO(string value) => value == null ? null : (SecurityClassification)int.Parse(value);
-    public object ToViewDTO(object value) => value == null ? null : EnumValueViewDTO.Get((SecurityClassification)value);
-    public object FromViewDTO(object value) => value == null ? null : Enum.Parse<SecurityClassification>(((EnumValueViewDTO)value).Value);
-    public object ToApiDTO(object value) => value?.ToString();
-    public object FromApiDTO(object value) => value == null ? null : Enum.Parse<SecurityClassification>((string)value);
 }

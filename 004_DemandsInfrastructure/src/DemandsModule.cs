@@ -113,8 +113,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<Core.Data.Interfaces.ProfileHistoryPatchService>();
 
         // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
         services.TryAddSingleton<DocumentPartResolver>();
@@ -140,7 +139,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         // 001 Application: the requests with their handlers and pipelines; the view and public services (View,
         // Public/View, Public/Api: *Service) by their class and their interfaces, the contractors' catalog, the
-        // order of the types to create, the search the API reads, the HTTP clients the admin service calls.
+        // order of the types to create.
         services.AddApplicationServices(typeof(RequestResolver).Assembly);
         foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
                      && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
@@ -151,7 +150,11 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
         services.TryAddSingleton<IComparer<Core.Model.DocumentTypes.DocumentType>, DocumentTypeCategoryComparer>();
-        services.TryAddSingleton<DocumentSearchService>();
+
+        // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
+        services.TryAddScoped<DocumentSearchService>();
+        services.TryAddScoped<AdminViewService>();
+        services.TryAddSingleton<IEmailService, EmailService>();
         services.AddHttpClient();
 
         // Declension, gender endings, activity texts, note stickers, post names, document links.
@@ -214,7 +217,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {
-            return provider.StartInfrastructure().GetAwaiter().GetResult();
+            // A job runs as an operation of its own, not in this one, which ends here.
+            return provider.StartInfrastructure(x => BeginOperation(x, WellKnownApplication.Demands)).GetAwaiter().GetResult();
         }
     }
 

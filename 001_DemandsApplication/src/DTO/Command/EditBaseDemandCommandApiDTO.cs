@@ -1,4 +1,3 @@
-using Demands.Core.Model;
 using Demands.DTO.DocumentDetails;
 
 namespace Demands.DTO.Command;
@@ -22,26 +21,26 @@ public abstract class EditBaseDemandCommandApiDTO : DocumentCommandApiDTO
 
     public Dictionary<string, object> CustomFields { get; set; } = new();
 
-    public List<AttachmentApiDTO> Attachments { get; set; } = [];
+    public List<AttachmentApiDTO> Attachments { get; set; } = new();
 
-    /// <summary>
-    /// The empowerment under which the command is given for another profile; null when the
-    /// profile acts for itself.
-    /// </summary>
     public DocumentCommandDelegationApiDTO CommandDelegation { get; set; }
 
     /// <summary>
-    /// Appointment ids of the implementors.
+    /// The appointments, by id, of the approvers, receivers and implementors; approvers are
+    /// approving in the order given.
     /// </summary>
-    public List<Guid> Implementors { get; set; } = [];
+    public List<Guid> InnerEmployeeApprovers { get; set; } = new();
 
-    public List<DocumentApproverApiDTO> InnerEmployeeApprovers { get; set; } = [];
+    public List<Guid> OuterApprovers { get; set; } = new();
 
-    public List<DocumentApproverApiDTO> OuterApprovers { get; set; } = [];
+    public List<Guid> Receivers { get; set; } = new();
 
-    public List<DocumentApproverApiDTO> Receivers { get; set; } = [];
+    public List<Guid> Implementors { get; set; } = new();
 
-    public SecurityClassification SecurityClassification { get; set; }
+    /// <summary>
+    /// The name of the security classification.
+    /// </summary>
+    public string SecurityClassification { get; set; }
 
     public AcquaintanceDistributionApiDTO AcquaintanceDistribution { get; set; } = new();
 }

@@ -137,8 +137,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
 
-        // 001 Application: the view and public services (View, Public/View, Public/Api: *Service) by their class
-        // and their interfaces, the contractors' catalog, the search the API reads.
+        // 001 Application: the requests with their handlers and pipelines; the view and public services (View,
+        // Public/View, Public/Api: *Service) by their class and their interfaces, the contractors' catalog, the
+        // order of the types to create.
+        services.AddApplicationServices(typeof(RequestResolver).Assembly);
         foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
                      && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
         {
@@ -147,6 +149,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
                 .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
+        services.TryAddSingleton<IComparer<Core.Model.DocumentTypes.DocumentType>, DocumentTypeCategoryComparer>();
 
         // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
         services.TryAddScoped<DocumentSearchService>();

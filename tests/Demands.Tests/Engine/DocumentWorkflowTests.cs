@@ -10,6 +10,8 @@ using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Exceptions;
+using Demands.Services.Jobs.Push;
+using Demands.Application.View.DTO.Push;
 using Demands.Services.Types;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Services;
@@ -41,6 +43,12 @@ public class DocumentWorkflowTests : IDisposable
             services.AddSingleton<IDTOConverter>(new DocumentDataConverter());
             services.AddSingleton<IDTOConverter>(new HistoryItemDataConverter());
             services.AddSingleton<IDTOConverter>(new ProfileHistoryItemDataConverter());
+        }
+
+        // The same for the message that a push meant for the external services is sent as.
+        if (!services.Any(x => x.ImplementationInstance is IDTOConverter { Mark: DTOConverterMark.Normal } c && c.Type == typeof(DocumentChangedNotificationJob)))
+        {
+            services.AddSingleton<IDTOConverter>(new DocumentChangedMessageConverter());
         }
     });
 
@@ -345,5 +353,34 @@ public class DocumentWorkflowTests : IDisposable
 
         public object ConvertFromDTO(object dto, Document? context = null) =>
             throw new NotSupportedException("История профиля читается только с полным преобразователем");
+    }
+
+    private sealed class DocumentChangedMessageConverter : IDTOConverter
+    {
+        public DTOConverterMark Mark => DTOConverterMark.Normal;
+        public Type Type => typeof(DocumentChangedNotificationJob);
+        public Type DTOType => typeof(DocumentChangedMessageViewDTO);
+
+        public object ConvertToDTO(object obj)
+        {
+            var job = (DocumentChangedNotificationJob)obj;
+            return new DocumentChangedMessageViewDTO
+            {
+                Type = job.Type,
+                ReceiverProfileId = job.ReceiverProfile.Id,
+                ReceiverId = job.ReceiverProfile.RealEmployee.Id,
+                NotifyViaExternalServices = job.NotifyViaExternalServices,
+                NotificationText = job.NotificationText,
+                NotificationTitle = job.NotificationTitle,
+                NotificationIsUrgent = job.NotificationIsUrgent,
+                ProfileHistoryItemId = job.ProfileHistoryItem?.Id,
+                DocumentId = job.Document.Id,
+                DocumentTitle = job.Document.Title,
+                DocumentTypeId = job.Document.Type!.Id
+            };
+        }
+
+        public object ConvertFromDTO(object dto, Document? context = null) =>
+            throw new NotSupportedException("Сообщение не превращается обратно в задание");
     }
 }

@@ -76,15 +76,16 @@ public class DocumentWorkflowTests : IDisposable
         return await Documents.GetDocument(document.Id);
     }
 
-    private async Task<Document> NewDemand()
+    private async Task<Document> NewDemand(params Guid[] receivers)
     {
+        receivers = receivers.Length == 0 ? [Petrova] : receivers;
         var author = Personal(Smirnov);
         var type = _host.Get<IDocumentTypeProvider>().GetType(DemandTypeFactory.DocumentTypeId);
         var document = await Documents.CreateNewDocument(type, author, Guid.NewGuid());
         var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(document, author).Single();
         create.Title = "О сверке расчётов";
         create.Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.";
-        create.Receivers = [new DocumentApprover { Appointment = Personal(Petrova).Appointment, Order = 1 }];
+        create.Receivers = receivers.Select(x => new DocumentApprover { Appointment = Personal(x).Appointment, Order = 1 }).ToList();
         await Documents.ExecuteCommand(create);
         return await Documents.GetDocument(document.Id);
     }
@@ -161,6 +162,21 @@ public class DocumentWorkflowTests : IDisposable
 
         Assert.Equal(ImplementationState.Completed, document.Implementation.Single(x => x.Owner.Id == Petrova).ImplementationState);
         Assert.Equal(DocumentState.Implemented, (await Stored(document)).State);
+    }
+
+    [Fact]
+    public async Task A_receiver_takes_the_demand_in_work_while_another_still_approves()
+    {
+        var document = await Execute<SendToApprovementDocumentCommand>(await NewDemand(Petrova, Ivanov), Smirnov);
+        document = await Execute<AcceptDocumentCommand>(document, Kuznetsova);
+        document = await Execute<AcceptDocumentCommand>(document, Petrova);
+        Assert.Equal(ApprovementState.OnApprovement, SlotOf(document, Ivanov).ApprovementState);
+
+        document = await Execute<TakeInWorkDocumentCommand>(document, Petrova);
+
+        Assert.Equal(ImplementationState.Executed, document.Implementation.Single(x => x.Owner.Id == Petrova).ImplementationState);
+        Assert.Equal(DocumentState.Started, (await Stored(document)).State);
+        Assert.Empty(Documents.GetCommandsBlanksFor<TakeInWorkDocumentCommand>(document, Personal(Petrova)));
     }
 
     [Fact]

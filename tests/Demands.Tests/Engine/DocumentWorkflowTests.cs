@@ -164,19 +164,39 @@ public class DocumentWorkflowTests : IDisposable
         Assert.Equal(DocumentState.Implemented, (await Stored(document)).State);
     }
 
-    [Fact]
-    public async Task A_receiver_takes_the_demand_in_work_while_another_still_approves()
+    /// <summary>
+    /// Sent to Петрова and Иванов; Петрова has accepted and taken it in work, Иванов still approves.
+    /// </summary>
+    private async Task<Document> InWorkWhileIvanovApproves()
     {
         var document = await Execute<SendToApprovementDocumentCommand>(await NewDemand(Petrova, Ivanov), Smirnov);
         document = await Execute<AcceptDocumentCommand>(document, Kuznetsova);
         document = await Execute<AcceptDocumentCommand>(document, Petrova);
         Assert.Equal(ApprovementState.OnApprovement, SlotOf(document, Ivanov).ApprovementState);
+        return await Execute<TakeInWorkDocumentCommand>(document, Petrova);
+    }
 
-        document = await Execute<TakeInWorkDocumentCommand>(document, Petrova);
+    [Fact]
+    public async Task A_receiver_takes_the_demand_in_work_while_another_still_approves()
+    {
+        var document = await InWorkWhileIvanovApproves();
 
         Assert.Equal(ImplementationState.Executed, document.Implementation.Single(x => x.Owner.Id == Petrova).ImplementationState);
         Assert.Equal(DocumentState.Started, (await Stored(document)).State);
         Assert.Empty(Documents.GetCommandsBlanksFor<TakeInWorkDocumentCommand>(document, Personal(Petrova)));
+    }
+
+    [Fact]
+    public async Task The_receiver_in_work_links_an_answer_to_the_request()
+    {
+        var request = await InWorkWhileIvanovApproves();
+        var answer = await NewDemand();
+
+        request = await Execute<SetAnswerDocumentCommand>(request, Petrova, x => x.Answer = answer);
+
+        Assert.Equal(request.Id, answer.Request!.Id);
+        Assert.IsType<SetAnswerDocumentCommand>(request.History.Last().Command);
+        Assert.Equal(request.History.Count, (await Stored(request)).History.Count);
     }
 
     [Fact]

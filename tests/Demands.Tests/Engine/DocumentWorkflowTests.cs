@@ -34,22 +34,18 @@ public class DocumentWorkflowTests : IDisposable
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
+    /// <summary>
+    /// The storage sees the document through these converters, which stand in for the converters
+    /// part's (still growing) maps of the whole document with the stored scalars: state, number,
+    /// title, author, type and the history. The workflow itself is read from the operation's document.
+    /// </summary>
     private readonly ServicesHost _host = new(services =>
     {
-        // Until the converters part maps the whole document and its history items for the storage,
-        // and the profile history, these stand in for them with the stored scalars.
-        if (!services.Any(x => x.ImplementationInstance is IDTOConverter { Mark: DTOConverterMark.Data } c && c.Type == typeof(Document)))
-        {
-            services.AddSingleton<IDTOConverter>(new DocumentDataConverter());
-            services.AddSingleton<IDTOConverter>(new HistoryItemDataConverter());
-            services.AddSingleton<IDTOConverter>(new ProfileHistoryItemDataConverter());
-        }
-
-        // The same for the message that a push meant for the external services is sent as.
-        if (!services.Any(x => x.ImplementationInstance is IDTOConverter { Mark: DTOConverterMark.Normal } c && c.Type == typeof(DocumentChangedNotificationJob)))
-        {
-            services.AddSingleton<IDTOConverter>(new DocumentChangedMessageConverter());
-        }
+        IDTOConverter[] standIns = [new DocumentDataConverter(), new HistoryItemDataConverter(), new ProfileHistoryItemDataConverter(), new DocumentChangedMessageConverter()];
+        services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
+            .ToList()
+            .ForEach(x => services.Remove(x));
+        standIns.ForEach(x => services.AddSingleton(x));
     });
 
     private IDocumentService Documents => _host.Get<IDocumentService>();

@@ -1,11 +1,14 @@
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
-using Demands.Core.Model.DocumentTypes;
-using Demands.Infrastructure;
+using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Signatures;
 using Demands.Printing.DinkToDPF;
 using Demands.Services.DocumentParts;
+using Demands.Services.OrgStructure;
 using Demands.Services.Templates;
-using Microsoft.Extensions.DependencyInjection;
+using Demands.Services.Types;
+using Demands.Services.Types.Factories;
+using Demands.Tests.Services;
 using UglyToad.PdfPig;
 
 namespace Demands.Tests.Printing;
@@ -17,38 +20,21 @@ namespace Demands.Tests.Printing;
 [Collection("Service locator")]
 public sealed class RenderingTests : IDisposable
 {
-    private readonly ServiceProvider _provider;
-    private readonly IDisposable _jobs;
-    private readonly IServiceScope _operation;
+    private readonly ServicesHost _host = new();
 
-    public RenderingTests()
+    public void Dispose() => _host.Dispose();
+
+    private T Get<T>() where T : notnull => _host.Get<T>();
+
+    /// <summary>
+    /// A demand of the type its factory builds, written by Sidorov (бухгалтер 2 категории).
+    /// </summary>
+    private Document Memo() => new()
     {
-        var services = new ServiceCollection();
-        new DemandsModule(CompositionRootTests.Configuration()).RegisterServices(services);
-        _provider = services.BuildServiceProvider();
-        _jobs = DemandsModule.Start(_provider);
-        _operation = DemandsModule.BeginOperation(_provider, WellKnownApplication.Demands);
-    }
-
-    public void Dispose()
-    {
-        _operation.Dispose();
-        _jobs.Dispose();
-        _provider.Dispose();
-    }
-
-    private T Get<T>() => _operation.ServiceProvider.GetRequiredService<T>();
-
-    private static Document Memo() => new()
-    {
-        Type = new DocumentType
-        {
-            Name = "Служебная записка",
-            PrintingTemplate = "DocumentTemplate",
-            Parts = new DocumentTypePartProvider([typeof(DocumentTemplate), typeof(ApprovementListTemplate)])
-        },
+        Type = Get<IDocumentTypeProvider>().GetType(DemandTypeFactory.DocumentTypeId),
         Number = new DocumentNumber("2412", 15),
-        CreateDate = new DateTime(2024, 12, 2),
+        CreateDate = new DateTime(2024, 12, 2, 10, 30, 0),
+        AuthorProfile = Profile.CreatePersonal(Get<DemandsOrganizationView>().DomainLoginEmployeeMap["sidorov"].MainAppointment),
         Title = "О предоставлении отпуска",
         Text = "<p>Прошу предоставить ежегодный отпуск</p>",
         CustomFields = { ["Срок отпуска"] = "14 дней" }
@@ -68,6 +54,7 @@ public sealed class RenderingTests : IDisposable
         Assert.Contains("<h1>О предоставлении отпуска</h1>", html);
         Assert.Contains("<p>Прошу предоставить ежегодный отпуск</p>", html);
         Assert.Contains("Срок отпуска:", html);
+        Assert.Contains("Автор: <span>Бухгалтер 2 категории Сидоров А.П. подписал 02.12.2024</span>", html);
 
         await using var stream = await Get<IDocumentTemplateService>().GetPdfAsync(template);
         using var pdf = Open(stream);
@@ -80,10 +67,18 @@ public sealed class RenderingTests : IDisposable
     public async Task Approvement_list_and_text_templates_render_by_name()
     {
         var memo = Memo();
+        var petrova = Get<DemandsOrganizationView>().DomainLoginEmployeeMap["petrova"].MainAppointment;
+        memo.Approvement.Add(new ApprovementSlot
+        {
+            Document = memo,
+            Owner = petrova,
+            ApprovementState = ApprovementState.Approved,
+            Signature = new Signature { SignerProfile = Profile.CreatePersonal(petrova), Time = new DateTime(2024, 12, 3, 9, 15, 0), Comment = "Не возражаю" }
+        });
 
         await using var stream = await Get<ITemplateRenderer>().GetPDF(Get<DocumentPartResolver>().ResolveApprovementListTemplate(memo));
         using var pdf = Open(stream);
-        Assert.Contains("Лист согласования О предоставлении отпуска", Words(pdf));
+        Assert.Contains("Лист согласования О предоставлении отпуска Главный бухгалтер Петрова М.С. согласовала 03.12.2024 09:15 Не возражаю", Words(pdf));
 
         var text = await Get<ITemplateRenderer>().GetHTML(memo, "DocumentTextTemplate");
         Assert.Equal("<p>Срок отпуска: 14 дней</p>", text.Trim());

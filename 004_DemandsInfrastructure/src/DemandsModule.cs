@@ -12,8 +12,8 @@ using Demands.Services;
 using Demands.Services.Attachments;
 using Demands.Services.Jobs;
 using Demands.Services.LanguageUtils;
-using Demands.Services.DocumentParts;
 using Demands.Services.Licensing;
+using Demands.Services.DocumentParts;
 using Demands.Services.OrgStructure;
 using Demands.Services.Profiles;
 using Demands.Services.Public;
@@ -113,8 +113,7 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
+        services.TryAddSingleton<Core.Data.Interfaces.ProfileHistoryPatchService>();
 
         // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
         services.TryAddSingleton<DocumentPartResolver>();
@@ -148,7 +147,20 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
                 .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
-        services.TryAddSingleton<DocumentSearchService>();
+
+        // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
+        services.TryAddScoped<DocumentSearchService>();
+        services.TryAddScoped<AdminViewService>();
+        services.TryAddSingleton<IEmailService, EmailService>();
+        services.AddHttpClient();
+
+        // Declension, gender endings, activity texts, note stickers, post names, document links.
+        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
+        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
+        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
+        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
+        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
+        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
 
         // 007 document types: the list builders each type factory fills (one each), and the document profile service
         services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
@@ -160,14 +172,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
         services.TryAddSingleton<IDocumentFieldService, DocumentFieldService>();
         services.TryAddSingleton<IHtmlSanitizer>(new HtmlSanitizer());
-
-        // Declension, gender endings, activity texts, note stickers, post names, document links.
-        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
-        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
-        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
-        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
-        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
-        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
     }
 
     /// <summary>
@@ -210,7 +214,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {
-            return provider.StartInfrastructure().GetAwaiter().GetResult();
+            // A job runs as an operation of its own, not in this one, which ends here.
+            return provider.StartInfrastructure(x => BeginOperation(x, WellKnownApplication.Demands)).GetAwaiter().GetResult();
         }
     }
 

@@ -10,6 +10,8 @@ using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Exceptions;
+using Demands.Services.Jobs.Push;
+using Demands.Application.View.DTO.Push;
 using Demands.Services.Types;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Services;
@@ -32,16 +34,18 @@ public class DocumentWorkflowTests : IDisposable
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
+    /// <summary>
+    /// The storage sees the document through these converters, which stand in for the converters
+    /// part's (still growing) maps of the whole document with the stored scalars: state, number,
+    /// title, author, type and the history. The workflow itself is read from the operation's document.
+    /// </summary>
     private readonly ServicesHost _host = new(services =>
     {
-        // Until the converters part maps the whole document and its history items for the storage,
-        // and the profile history, these stand in for them with the stored scalars.
-        if (!services.Any(x => x.ImplementationInstance is IDTOConverter { Mark: DTOConverterMark.Data } c && c.Type == typeof(Document)))
-        {
-            services.AddSingleton<IDTOConverter>(new DocumentDataConverter());
-            services.AddSingleton<IDTOConverter>(new HistoryItemDataConverter());
-            services.AddSingleton<IDTOConverter>(new ProfileHistoryItemDataConverter());
-        }
+        IDTOConverter[] standIns = [new DocumentDataConverter(), new HistoryItemDataConverter(), new ProfileHistoryItemDataConverter(), new DocumentChangedMessageConverter()];
+        services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
+            .ToList()
+            .ForEach(x => services.Remove(x));
+        standIns.ForEach(x => services.AddSingleton(x));
     });
 
     private IDocumentService Documents => _host.Get<IDocumentService>();
@@ -68,15 +72,16 @@ public class DocumentWorkflowTests : IDisposable
         return await Documents.GetDocument(document.Id);
     }
 
-    private async Task<Document> NewDemand()
+    private async Task<Document> NewDemand(params Guid[] receivers)
     {
+        receivers = receivers.Length == 0 ? [Petrova] : receivers;
         var author = Personal(Smirnov);
         var type = _host.Get<IDocumentTypeProvider>().GetType(DemandTypeFactory.DocumentTypeId);
         var document = await Documents.CreateNewDocument(type, author, Guid.NewGuid());
         var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(document, author).Single();
         create.Title = "О сверке расчётов";
         create.Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.";
-        create.Receivers = [new DocumentApprover { Appointment = Personal(Petrova).Appointment, Order = 1 }];
+        create.Receivers = receivers.Select(x => new DocumentApprover { Appointment = Personal(x).Appointment, Order = 1 }).ToList();
         await Documents.ExecuteCommand(create);
         return await Documents.GetDocument(document.Id);
     }
@@ -153,6 +158,41 @@ public class DocumentWorkflowTests : IDisposable
 
         Assert.Equal(ImplementationState.Completed, document.Implementation.Single(x => x.Owner.Id == Petrova).ImplementationState);
         Assert.Equal(DocumentState.Implemented, (await Stored(document)).State);
+    }
+
+    /// <summary>
+    /// Sent to Петрова and Иванов; Петрова has accepted and taken it in work, Иванов still approves.
+    /// </summary>
+    private async Task<Document> InWorkWhileIvanovApproves()
+    {
+        var document = await Execute<SendToApprovementDocumentCommand>(await NewDemand(Petrova, Ivanov), Smirnov);
+        document = await Execute<AcceptDocumentCommand>(document, Kuznetsova);
+        document = await Execute<AcceptDocumentCommand>(document, Petrova);
+        Assert.Equal(ApprovementState.OnApprovement, SlotOf(document, Ivanov).ApprovementState);
+        return await Execute<TakeInWorkDocumentCommand>(document, Petrova);
+    }
+
+    [Fact]
+    public async Task A_receiver_takes_the_demand_in_work_while_another_still_approves()
+    {
+        var document = await InWorkWhileIvanovApproves();
+
+        Assert.Equal(ImplementationState.Executed, document.Implementation.Single(x => x.Owner.Id == Petrova).ImplementationState);
+        Assert.Equal(DocumentState.Started, (await Stored(document)).State);
+        Assert.Empty(Documents.GetCommandsBlanksFor<TakeInWorkDocumentCommand>(document, Personal(Petrova)));
+    }
+
+    [Fact]
+    public async Task The_receiver_in_work_links_an_answer_to_the_request()
+    {
+        var request = await InWorkWhileIvanovApproves();
+        var answer = await NewDemand();
+
+        request = await Execute<SetAnswerDocumentCommand>(request, Petrova, x => x.Answer = answer);
+
+        Assert.Equal(request.Id, answer.Request!.Id);
+        Assert.IsType<SetAnswerDocumentCommand>(request.History.Last().Command);
+        Assert.Equal(request.History.Count, (await Stored(request)).History.Count);
     }
 
     [Fact]
@@ -345,5 +385,34 @@ public class DocumentWorkflowTests : IDisposable
 
         public object ConvertFromDTO(object dto, Document? context = null) =>
             throw new NotSupportedException("История профиля читается только с полным преобразователем");
+    }
+
+    private sealed class DocumentChangedMessageConverter : IDTOConverter
+    {
+        public DTOConverterMark Mark => DTOConverterMark.Normal;
+        public Type Type => typeof(DocumentChangedNotificationJob);
+        public Type DTOType => typeof(DocumentChangedMessageViewDTO);
+
+        public object ConvertToDTO(object obj)
+        {
+            var job = (DocumentChangedNotificationJob)obj;
+            return new DocumentChangedMessageViewDTO
+            {
+                Type = job.Type,
+                ReceiverProfileId = job.ReceiverProfile.Id,
+                ReceiverId = job.ReceiverProfile.RealEmployee.Id,
+                NotifyViaExternalServices = job.NotifyViaExternalServices,
+                NotificationText = job.NotificationText,
+                NotificationTitle = job.NotificationTitle,
+                NotificationIsUrgent = job.NotificationIsUrgent,
+                ProfileHistoryItemId = job.ProfileHistoryItem?.Id,
+                DocumentId = job.Document.Id,
+                DocumentTitle = job.Document.Title,
+                DocumentTypeId = job.Document.Type!.Id
+            };
+        }
+
+        public object ConvertFromDTO(object dto, Document? context = null) =>
+            throw new NotSupportedException("Сообщение не превращается обратно в задание");
     }
 }

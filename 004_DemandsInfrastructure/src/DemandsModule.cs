@@ -110,21 +110,6 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddScoped<IJobService, JobService>();
         services.TryAddSingleton<IExternalNotificationServiceProvider, ExternalNotificationServiceProvider>();
 
-        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
-        services.TryAddSingleton<IDocumentService, DocumentService>();
-        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
-        services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();
-        services.TryAddTransient<Services.Types.DocumentTypeTriggerListBuilder>();
-
-        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
-        services.TryAddSingleton<DocumentPartResolver>();
-        services.TryAddTransient<ApprovementListTemplate>();
-        services.TryAddSingleton<Templates.RazorViewRenderer>();
-        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
-        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
-        services.TryAddSingleton<IPdfService, PdfService>();
-        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
-
         // Users, profiles and membership; the licence stand-in.
         services.TryAddScoped<IUserService, UserService>();
         services.TryAddSingleton<IProfileService, ProfileService>();
@@ -138,16 +123,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<UserSettingsCache>();
         services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
 
-        // Declension, gender endings, activity texts, note stickers, post names, document links.
-        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
-        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
-        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
-        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
-        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
-        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
-
-        // 001 Application: the view and public services (View, Public/View, Public/Api: *Service) by their class
-        // and their interfaces, the contractors' catalog, the search the API reads.
+        // 001 Application: the requests with their handlers and pipelines; the view and public services (View,
+        // Public/View, Public/Api: *Service) by their class and their interfaces, the contractors' catalog, the
+        // order of the types to create, the search the API reads, the HTTP clients the admin service calls.
+        services.AddApplicationServices(typeof(RequestResolver).Assembly);
         foreach (var type in typeof(RequestResolver).Assembly.GetTypes().Where(x => x is { IsClass: true, IsAbstract: false, IsGenericTypeDefinition: false }
                      && x.Name.EndsWith("Service") && x.Namespace is "Demands.Application.View" or "Demands.Application.Public.View" or "Demands.Application.Public.Api"))
         {
@@ -156,7 +135,30 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
                 .ForEach(x => services.TryAddScoped(x, sp => sp.GetRequiredService(type)));
         }
         services.TryAddSingleton<ICatalogService<Core.Model.Contractors.Contractor>, ContractorCatalogService>();
+        services.TryAddSingleton<IComparer<Core.Model.DocumentTypes.DocumentType>, DocumentTypeCategoryComparer>();
         services.TryAddSingleton<DocumentSearchService>();
+        services.AddHttpClient();
+
+        // Document engine: commands run through the types' actions and triggers; the types built by the factories.
+        services.TryAddSingleton<IDocumentService, DocumentService>();
+        services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+
+        // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
+        services.TryAddSingleton<DocumentPartResolver>();
+        services.TryAddTransient<ApprovementListTemplate>();
+        services.TryAddSingleton<Templates.RazorViewRenderer>();
+        services.TryAddSingleton<ITemplateRenderer, Templates.TemplateRenderer>();
+        services.TryAddSingleton<IDocumentTemplateService, Templates.DocumentTemplateService>();
+        services.TryAddSingleton<IPdfService, PdfService>();
+        services.TryAddSingleton<IWatermarkOverlayService, WatermarkOverlayService>();
+
+        // Declension, gender endings, activity texts, note stickers, post names, document links.
+        services.TryAddSingleton<Services.LanguageUtils.Declensions.IDeclensionService, Services.LanguageUtils.Declensions.DeclensionService>();
+        services.TryAddSingleton<Services.LanguageUtils.IGenderService, Services.LanguageUtils.GenderService>();
+        services.TryAddSingleton<Services.LanguageUtils.IActivityTextEngine, Services.LanguageUtils.ActivityTextEngine>();
+        services.TryAddSingleton<Services.NoteStickers.INoteStickerService, Services.NoteStickers.NoteStickerService>();
+        services.TryAddSingleton<Services.PostNames.IPostNameService, Services.PostNames.PostNameService>();
+        services.TryAddSingleton<IDocumentTextFormatter, DocumentTextFormatter>();
 
         // 007 document types: the list builders each type factory fills (one each), and the document profile service
         services.TryAddTransient<Services.Types.DocumentTypeActionListBuilder>();

@@ -142,6 +142,13 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         // Document engine: commands run through the types' actions and triggers; the types built by the factories.
         services.TryAddSingleton<IDocumentService, DocumentService>();
         services.TryAddSingleton<Services.Types.IDocumentTypeProvider, Services.Types.DocumentTypeProvider>();
+        services.TryAddSingleton<Core.Data.Interfaces.ProfileHistoryPatchService>();
+
+        // Search and admin: the document search service; the admin view service and the mail and HTTP clients it uses.
+        services.TryAddScoped<DocumentSearchService>();
+        services.TryAddScoped<AdminViewService>();
+        services.TryAddSingleton<IEmailService, EmailService>();
+        services.AddHttpClient();
 
         // Printing: the print templates (Razor views of 008) rendered to HTML and PDF, PDF files, watermarks.
         services.TryAddSingleton<DocumentPartResolver>();
@@ -212,7 +219,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
 
         using (BeginOperation(provider, WellKnownApplication.Demands))
         {
-            return provider.StartInfrastructure().GetAwaiter().GetResult();
+            // A job runs as an operation of its own, not in this one, which ends here.
+            return provider.StartInfrastructure(x => BeginOperation(x, WellKnownApplication.Demands)).GetAwaiter().GetResult();
         }
     }
 

@@ -41,7 +41,7 @@ public class DocumentWorkflowTests : IDisposable
     /// </summary>
     private readonly ServicesHost _host = new(services =>
     {
-        IDTOConverter[] standIns = [new DocumentDataConverter(), new HistoryItemDataConverter(), new ProfileHistoryItemDataConverter(), new DocumentChangedMessageConverter()];
+        IDTOConverter[] standIns = [new ProfileHistoryItemDataConverter(), new DocumentChangedMessageConverter()];
         services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
             .ToList()
             .ForEach(x => services.Remove(x));
@@ -284,77 +284,6 @@ public class DocumentWorkflowTests : IDisposable
         Assert.Null(Documents.GetActionFor<SendToApprovementDocumentCommand>(document, Personal(Smirnov)));
         await Assert.ThrowsAsync<LackPermissionException>(() => Documents.ExecuteCommand(again));
         Assert.Equal(2, (await Stored(document)).History.Count);
-    }
-
-    /// <summary>
-    /// The document's stored scalars; read back as an empty document of its type.
-    /// </summary>
-    private sealed class DocumentDataConverter : IDTOConverter
-    {
-        public DTOConverterMark Mark => DTOConverterMark.Data;
-        public Type Type => typeof(Document);
-        public Type DTOType => typeof(DocumentDataDTO);
-
-        public object ConvertToDTO(object obj)
-        {
-            var document = (Document)obj;
-            return new DocumentDataDTO
-            {
-                Id = document.Id,
-                Title = document.Title,
-                Text = document.Text,
-                CreateDate = document.CreateDate,
-                Number = document.Number?.ToString(),
-                TypeId = document.Type!.Id,
-                State = document.State,
-                Deadline = document.Deadline,
-                AuthorProfileRealEmployeeId = document.AuthorProfile!.RealEmployee.Id,
-                AuthorProfileType = document.AuthorProfile.Type,
-                AuthorProfileAppointmentId = document.AuthorProfile.Appointment.Id
-            };
-        }
-
-        public object ConvertFromDTO(object dto, Document? context = null)
-        {
-            var data = (DocumentDataDTO)dto;
-            var document = Service<IDocumentTypeProvider>.GetInstance().GetType(data.TypeId).CreateEmptyDocument();
-            document.Id = data.Id;
-            document.Type = Service<IDocumentTypeProvider>.GetInstance().GetType(data.TypeId);
-            document.Title = data.Title;
-            document.Text = data.Text;
-            document.CreateDate = data.CreateDate;
-            document.Number = DocumentNumber.ParseExact(data.Number);
-            document.State = data.State;
-            document.Deadline = data.Deadline;
-            document.AuthorProfile = new Profile(data.AuthorProfileType,
-                Service<IEmployeeService>.GetInstance().GetEmployee(data.AuthorProfileRealEmployeeId),
-                Service<IAppointmentService>.GetInstance().Get(data.AuthorProfileAppointmentId));
-            return document;
-        }
-    }
-
-    private sealed class HistoryItemDataConverter : IDTOConverter
-    {
-        public DTOConverterMark Mark => DTOConverterMark.Data;
-        public Type Type => typeof(DocumentHistoryItem);
-        public Type DTOType => typeof(DocumentHistoryItemDataDTO);
-
-        public object ConvertToDTO(object obj)
-        {
-            var item = (DocumentHistoryItem)obj;
-            return new DocumentHistoryItemDataDTO
-            {
-                Id = item.Id,
-                Date = item.Date,
-                CommandType = item.Command.GetType().Name,
-                ProfileRealEmployeeId = item.Profile.RealEmployee.Id,
-                ProfileType = item.Profile.Type,
-                ProfileAppointmentId = item.Profile.Appointment.Id
-            };
-        }
-
-        public object ConvertFromDTO(object dto, Document? context = null) =>
-            throw new NotSupportedException("История читается из хранилища только с полным преобразователем документа");
     }
 
     private sealed class ProfileHistoryItemDataConverter : IDTOConverter

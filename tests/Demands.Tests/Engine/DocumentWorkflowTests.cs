@@ -41,7 +41,7 @@ public class DocumentWorkflowTests : IDisposable
     /// </summary>
     private readonly ServicesHost _host = new(services =>
     {
-        IDTOConverter[] standIns = [new ProfileHistoryItemDataConverter(), new DocumentChangedMessageConverter()];
+        IDTOConverter[] standIns = [new DocumentChangedMessageConverter()];
         services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
             .ToList()
             .ForEach(x => services.Remove(x));
@@ -284,36 +284,6 @@ public class DocumentWorkflowTests : IDisposable
         Assert.Null(Documents.GetActionFor<SendToApprovementDocumentCommand>(document, Personal(Smirnov)));
         await Assert.ThrowsAsync<LackPermissionException>(() => Documents.ExecuteCommand(again));
         Assert.Equal(2, (await Stored(document)).History.Count);
-    }
-
-    private sealed class ProfileHistoryItemDataConverter : IDTOConverter
-    {
-        public DTOConverterMark Mark => DTOConverterMark.Data;
-        public Type Type => typeof(ProfileHistoryItem);
-        public Type DTOType => typeof(ProfileHistoryItemDataDTO);
-
-        public object ConvertToDTO(object obj)
-        {
-            var item = (ProfileHistoryItem)obj;
-            return new ProfileHistoryItemDataDTO
-            {
-                Id = item.Id,
-                DocumentId = item.DocumentId,
-                Date = item.Date,
-                Subtitle = item.Subtitle,
-                Number = item.Number,
-                Type = item.Type,
-                DocumentTypeId = item.DocumentType?.Id,
-                IsRead = item.IsRead,
-                ReceiverRealEmployeeId = item.Receiver.RealEmployee.Id,
-                ReceiverAppointmentId = item.Receiver.Appointment.Id,
-                ReceiverProfileType = item.Receiver.Type,
-                DocumentHistoryItemId = item.DocumentHistoryItem?.Id
-            };
-        }
-
-        public object ConvertFromDTO(object dto, Document? context = null) =>
-            throw new NotSupportedException("История профиля читается только с полным преобразователем");
     }
 
     private sealed class DocumentChangedMessageConverter : IDTOConverter

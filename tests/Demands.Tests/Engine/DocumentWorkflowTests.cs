@@ -10,8 +10,6 @@ using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Exceptions;
-using Demands.Services.Jobs.Push;
-using Demands.Application.View.DTO.Push;
 using Demands.Services.Types;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Services;
@@ -34,19 +32,7 @@ public class DocumentWorkflowTests : IDisposable
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
-    /// <summary>
-    /// The storage sees the document through these converters, which stand in for the converters
-    /// part's (still growing) maps of the whole document with the stored scalars: state, number,
-    /// title, author, type and the history. The workflow itself is read from the operation's document.
-    /// </summary>
-    private readonly ServicesHost _host = new(services =>
-    {
-        IDTOConverter[] standIns = [new DocumentChangedMessageConverter()];
-        services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
-            .ToList()
-            .ForEach(x => services.Remove(x));
-        standIns.ForEach(x => services.AddSingleton(x));
-    });
+    private readonly ServicesHost _host = new();
 
     private IDocumentService Documents => _host.Get<IDocumentService>();
 
@@ -284,34 +270,5 @@ public class DocumentWorkflowTests : IDisposable
         Assert.Null(Documents.GetActionFor<SendToApprovementDocumentCommand>(document, Personal(Smirnov)));
         await Assert.ThrowsAsync<LackPermissionException>(() => Documents.ExecuteCommand(again));
         Assert.Equal(2, (await Stored(document)).History.Count);
-    }
-
-    private sealed class DocumentChangedMessageConverter : IDTOConverter
-    {
-        public DTOConverterMark Mark => DTOConverterMark.Normal;
-        public Type Type => typeof(DocumentChangedNotificationJob);
-        public Type DTOType => typeof(DocumentChangedMessageViewDTO);
-
-        public object ConvertToDTO(object obj)
-        {
-            var job = (DocumentChangedNotificationJob)obj;
-            return new DocumentChangedMessageViewDTO
-            {
-                Type = job.Type,
-                ReceiverProfileId = job.ReceiverProfile.Id,
-                ReceiverId = job.ReceiverProfile.RealEmployee.Id,
-                NotifyViaExternalServices = job.NotifyViaExternalServices,
-                NotificationText = job.NotificationText,
-                NotificationTitle = job.NotificationTitle,
-                NotificationIsUrgent = job.NotificationIsUrgent,
-                ProfileHistoryItemId = job.ProfileHistoryItem?.Id,
-                DocumentId = job.Document.Id,
-                DocumentTitle = job.Document.Title,
-                DocumentTypeId = job.Document.Type!.Id
-            };
-        }
-
-        public object ConvertFromDTO(object dto, Document? context = null) =>
-            throw new NotSupportedException("Сообщение не превращается обратно в задание");
     }
 }

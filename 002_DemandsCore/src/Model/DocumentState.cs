@@ -43,6 +43,16 @@ namespace Demands.Core.Model
         [Display(Name = "Согласовано")]
         Approved,
 
+        /// <summary>
+        /// The document's own verification, which DownloadDocument refuses; no action here sets them
+        /// (the implementation's verification is the slots' VerificationState).
+        /// </summary>
+        [Display(Name = "На проверке")]
+        Verification,
+
+        [Display(Name = "Проверено")]
+        Verified,
+
         // Aliases: names that other parts use for the states above (same values, nothing new stored).
         [Display(Name = "Черновик")]
         New = Draft, // SendToApprovement checks it: a saved, unsent document
@@ -127,8 +137,6 @@ namespace Demands.Core.Model
         [Display(Name = "На исполнении")]
         Inbox = Implementing, // read by EditAcquaintanceDistribution
         [Display(Name = "На исполнении")]
-        Verification = Implementing, // read by DownloadDocument: verification runs during implementation
-        [Display(Name = "На исполнении")]
         PendingElectronicArchivation = Implementing, // read by deadline checks: deadlines run on approval and implementation
         [Display(Name = "Исполнено")]
         Completed = Implemented, // read by ReturnToWork/BackToWork and others: all tasks done
@@ -140,8 +148,6 @@ namespace Demands.Core.Model
         Finished = Implemented, // read by SetAnswer
         [Display(Name = "Исполнено")]
         Closed = Implemented, // read by DownloadDocument
-        [Display(Name = "Исполнено")]
-        Verified = Implemented, // read by DownloadDocument
         [Display(Name = "Исполнено")]
         Completing = Implemented, // read by EditErrand
         [Display(Name = "Отказано в исполнении")]

@@ -173,8 +173,8 @@ namespace Demands.Application.View.QueryHandlers.Documents
                 watermark == null;
 
             return withScratchOnImage
-                ? attachmentOptionsBuilder.Inline().Scratch(document, null)
-                : attachmentOptionsBuilder;
+                ? attachmentOptionsBuilder
+                : attachmentOptionsBuilder.Inline().Scratch(document, null);
         }
 
         /// <summary>

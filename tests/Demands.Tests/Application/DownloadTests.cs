@@ -1,9 +1,11 @@
 using System.Text;
+using System.Xml.Linq;
 using Demands.Application.View;
 using Demands.Application.View.DTO.Queries;
 using Demands.Application.View.DTO.Queries.Documents;
 using Demands.Core;
 using Demands.Core.Data.DTO;
+using Demands.Core.Data.Interfaces;
 using Demands.Core.Data.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
@@ -16,6 +18,7 @@ using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
 using Demands.Services.Types;
+using Demands.Services.Xml;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Engine;
 using Demands.Tests.Services;
@@ -214,6 +217,40 @@ public class DownloadTests : IDisposable
         var profile = SignIn(Sidorov);
 
         await Assert.ThrowsAsync<LackPermissionException>(() => Execute<DownloadDocumentQueryViewDTO>(document, profile));
+    }
+
+    [Fact]
+    public async Task An_errand_is_numbered_at_its_registration()
+    {
+        var documents = _host.Get<IDocumentService>();
+        var author = Personal(Kuznetsova);
+        var type = _host.Get<IDocumentTypeProvider>().GetType(ErrandTypeFactory.DocumentTypeId);
+        var errand = await documents.CreateNewDocument(type, author, Guid.NewGuid());
+        var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(errand, author).Single();
+        (create.Title, create.Text) = ("О договоре поставки", "Подготовить заключение по договору.");
+        await documents.ExecuteCommand(create);
+        var edit = documents.GetCommandsBlanksFor<EditDocumentCommand>(errand, author).Single();
+        edit.Implementors = [new DocumentImplementor { Appointment = Personal(Smirnov).Appointment }];
+        await documents.ExecuteCommand(edit);
+
+        await documents.ExecuteCommand(documents.GetCommandsBlanksFor<RegisterDocumentCommand>(errand, author).Single());
+
+        errand = await documents.GetDocument(errand.Id);
+        Assert.NotEqual(DocumentNumber.Draft, errand.Number);
+        Assert.Equal(errand.Number!.ToString(), (await _host.Get<IDocumentDataService>().Get(errand.Id)).Number);
+    }
+
+    [Fact]
+    public async Task The_sent_demand_is_exported_as_xml()
+    {
+        var (document, attachment) = await NewDemand();
+        document = await Send(document);
+
+        using var xml = _host.Get<IDocumentXmlFactoryResolver>().Resolve(document).CreateXml(document);
+        var root = XDocument.Load(xml).Root!;
+
+        Assert.Equal((document.Title, document.Number!.ToString()), (root.Element("Title")!.Value, root.Element("Number")!.Value));
+        Assert.Equal(attachment.FileName, root.Element("Attachments")!.Element("Attachment")!.Value);
     }
 
     private sealed class DocumentDetailsDataConverter : IDTOConverter

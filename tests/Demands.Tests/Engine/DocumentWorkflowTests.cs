@@ -39,13 +39,16 @@ public class DocumentWorkflowTests : IDisposable
     /// part's (still growing) maps of the whole document with the stored scalars: state, number,
     /// title, author, type and the history. The workflow itself is read from the operation's document.
     /// </summary>
-    private readonly ServicesHost _host = new(services =>
+    private readonly ServicesHost _host = Host();
+
+    internal static ServicesHost Host(Action<IServiceCollection>? configure = null) => new(services =>
     {
         IDTOConverter[] standIns = [new DocumentDataConverter(), new HistoryItemDataConverter(), new ProfileHistoryItemDataConverter(), new DocumentChangedMessageConverter()];
         services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
             .ToList()
             .ForEach(x => services.Remove(x));
         standIns.ForEach(x => services.AddSingleton(x));
+        configure?.Invoke(services);
     });
 
     private IDocumentService Documents => _host.Get<IDocumentService>();

@@ -53,6 +53,12 @@ namespace Demands.Services.Actions.Documents
 			}
 		}
 
+		protected override void Execute(AddImplementationDocumentCommand args, TDocument document)
+		{
+			// The slots added here are what the access and push triggers of this command read.
+			args.AddedImplementationSlots = args.Implementors.Select(document.AddImplementationSlotIgnoringPurpose).ToList();
+		}
+
 		protected override void FillBlank(AddImplementationDocumentCommand command, TDocument document)
 		{
 			// Reuses an existing draft's Id and implementors, so the command continues that draft

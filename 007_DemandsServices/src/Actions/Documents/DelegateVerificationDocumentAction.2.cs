@@ -79,11 +79,11 @@ namespace Demands.Services.Actions.Documents
         }
 
         /// <summary>
-        /// Always false here, so this action is never offered through the base availability check.
+        /// Offered to the verifiers of a started or pending verification.
         /// </summary>
         protected override bool CanExecute(TDocument document, Profile profile, IProfileContext context)
         {
-            return false;
+            return IsVerifier(document, profile);
         }
 
         private bool IsVerifier(TDocument document, Profile profile)

@@ -18,8 +18,9 @@ namespace Demands.Services.Actions.Documents
     {
         protected override void Execute(RegisterDocumentCommand args, TDocument document)
         {
-            // A number already given (for example a reserved one) is kept.
-            document.Number ??= DemandNumberProvider.GetNewNumber();
+            // A number already given (for example a reserved one) is kept; a draft has none yet.
+            if (document.Number == null || document.Number == DocumentNumber.Draft)
+                document.Number = DemandNumberProvider.GetNewNumber();
             document.CreateDate = SystemTime.Now;
             document.State = DocumentState.OnApprovement;
             // Runs after the state change, using today's date.

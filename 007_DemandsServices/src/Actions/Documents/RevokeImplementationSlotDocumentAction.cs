@@ -26,9 +26,7 @@ namespace Demands.Services.Actions.Documents
 
         protected override bool CanExecute(TDocument document, Profile profile, IProfileContext context)
         {
-            // Always false, so this action is never offered by permission checks, whatever
-            // GetRevokableSlots would return.
-            return false;
+            return GetRevokableSlots(document, profile).Any();
         }
 
         protected override void Validate(RevokeImplementationSlotDocumentCommand args, TDocument document)

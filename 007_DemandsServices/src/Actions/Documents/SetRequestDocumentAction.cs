@@ -9,7 +9,8 @@ using Demands.Core.Model;
 namespace Demands.Services.Actions.Documents
 {
     /// <summary>
-    /// Attaches a request to a document; it is performed by the system and never offered to users.
+    /// Attaches a request to a document; the register and send handlers perform it for the document
+    /// that answers a request.
     /// </summary>
     public abstract class SetRequestDocumentAction<TDocument> : DocumentAction<SetRequestDocumentCommand, TDocument>
         where TDocument : Document
@@ -29,12 +30,6 @@ namespace Demands.Services.Actions.Documents
             if (args.Request.State == DocumentState.Completed)
                 throw new ValidationException();
         }
-
-        protected override bool CanExecute(TDocument document, Profile profile, IProfileContext context)
-        {
-            // Always false, so users never see this action in their list.
-            return false;
-        }   
     }
 
     public sealed class SetRequestDocumentAction : SetRequestDocumentAction<Document>

@@ -156,6 +156,7 @@ namespace Demands.Services.Types.Factories
 				.Add<SendToApprovementDocumentAction>()
 				.Add<TakeInWorkDocumentAction>()
 				.Add<SetAnswerDocumentAction>()
+				.Add<AddImplementationDocumentAction>()
 				.Add<RevertRejectDocumentAction>()
 				.Add<RevertAcceptDocumentAction>()
 				.Add<RevertRefuseToApproveDocumentAction>()

@@ -45,6 +45,7 @@ namespace Demands.Services.Types.Factories
                 .Add<RegisterErrandAction>()
                 .Remove<ResendToApprovementDocumentAction>()
                 .Add<SaveErrandAction>()
+                .Add<SetRequestDocumentAction>()
                 .Override<EditErrandAction>()
                 .Override<CreateErrandAction>()
                 .Override<TakeInWorkErrandAction>()

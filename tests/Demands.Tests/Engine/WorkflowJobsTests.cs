@@ -10,8 +10,6 @@ using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.Jobs;
 using Demands.Services.Jobs.Push;
-using Demands.Services.Profiles;
-using Demands.Services.Search;
 using Demands.Services.Types;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Services;
@@ -195,12 +193,18 @@ public class WorkflowJobsTests : IDisposable
     }
 
     [Fact]
-    public async Task The_author_takes_the_demand_in_control_and_out()
+    public async Task The_author_takes_the_demand_in_control_and_a_task_controller_sets_another()
     {
         var document = await Execute<AddToControlDocumentCommand>(await Approved(), Smirnov);
         Assert.NotEmpty(document.Control);
 
         document = await Execute<RemoveFromControlDocumentCommand>(document, Smirnov);
+
+        var controlled = Implementor(Sidorov, "Свести акты");
+        controlled.Controllers.Add(Appointment(Petrova));
+        var errand = await Execute<SetControllersDocumentCommand>(await Registered(controlled), Petrova,
+            x => x.Controllers = [new SetControllersDocumentCommand.Controller { Appointment = Appointment(Ivanov) }]);
+        Assert.Contains(errand.ImplementationControl, x => x.Owner.Id == Ivanov);
     }
 
     [Fact]
@@ -264,16 +268,12 @@ public class WorkflowJobsTests : IDisposable
     public async Task An_accept_grants_access_and_pushes_history_counters_and_notifications_to_the_author()
     {
         var author = Personal(Smirnov).RealEmployee;
-        var aggregated = _host.Get<IProfileService>().GetMyAggregatedProfiles(author).First();
-        await _host.Get<SectionCache>().Get(aggregated, default);
 
         var document = await Execute<AcceptDocumentCommand>(await Sent(), Kuznetsova);
 
         Assert.Contains(document.AccessList, x => x.ReceiverEmployee.Id == Personal(Petrova).Employee.Id);
         var history = Assert.Single(await _host.Get<IProfileHistoryDataService>().Search(author.Id, true), x => x.DocumentId == document.Id);
-        var unread = (await _host.Get<SectionCache>().Get(aggregated, default))
-            .Single(x => x.Id == WellKnownSection.ProfileHistory.Id).Tabs.Single(x => x.Id == WellKnownSection.ProfileHistory.UnreadHistoryTabId);
-        Assert.Contains(history.Id, unread.AttentionItemIds);
+        Assert.Equal(1, await _host.Get<IProfileHistoryDataService>().CountOfUnread(author.Id));
         Assert.Contains(_scheduled.OfType<DocumentChangedNotificationJob>(), x => x.ReceiverProfile.RealEmployee.Id == author.Id && x.Document.Id == document.Id);
     }
 }

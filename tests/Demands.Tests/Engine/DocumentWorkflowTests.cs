@@ -48,7 +48,13 @@ public class DocumentWorkflowTests : IDisposable
         standIns.ForEach(x => services.AddSingleton(x));
     };
 
-    private readonly ServicesHost _host = new(StandInConverters);
+    private readonly ServicesHost _host = Host();
+
+    internal static ServicesHost Host(Action<IServiceCollection>? configure = null) => new(services =>
+    {
+        StandInConverters(services);
+        configure?.Invoke(services);
+    });
 
     private IDocumentService Documents => _host.Get<IDocumentService>();
 

@@ -32,7 +32,12 @@ public class DocumentWorkflowTests : IDisposable
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
-    private readonly ServicesHost _host = new();
+    private readonly ServicesHost _host = Host();
+
+    /// <summary>
+    /// The composition root as the host starts it, with the test's own registrations after it.
+    /// </summary>
+    internal static ServicesHost Host(Action<IServiceCollection>? configure = null) => new(configure);
 
     private IDocumentService Documents => _host.Get<IDocumentService>();
 

@@ -92,12 +92,12 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 	/// <summary>
 	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
 	/// relations, scratches, coordination, implementation control, verification,
-	/// access list, control seats, corrections, diff snapshots and command drafts.
+	/// control seats, corrections, diff snapshots and command drafts.
 	/// </summary>
 	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
 	{
 		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "ImplementationControl",
-			"Verification", "AccessList", "Control", "Corrections", "DiffSnapshots", "CommandDrafts"];
+			"Verification", "Control", "Corrections", "DiffSnapshots", "CommandDrafts"];
 		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
 		{
 			config.ForMember(name, x => x.Ignore());

@@ -57,7 +57,8 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 
 	/// <summary>
 	/// The slots get their document back, and the implementation slots and delegations their task,
-	/// approvement slot and previous slots, and the listeners their approvement slot, found by the ids stored with them.
+	/// approvement slot and previous slots, the listeners their approvement slot, the verifiers their
+	/// implementation slot and the task controllers their task and granting seat, found by the ids stored with them.
 	/// </summary>
 	private static void LinkSlots(DocumentDataDTO dto, Document document)
 	{
@@ -87,17 +88,29 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 			var delegationDtos = slotDto.Delegations.ToDictionary(x => x.Id);
 			slot.Delegations.ForEach(x => x.Task = delegationDtos[x.Id].TaskId is { } id ? tasks.GetValueOrDefault(id) : null);
 		}
+
+		foreach (var slotDto in dto.Verification)
+		{
+			var slot = document.Verification.Single(x => x.Id == slotDto.Id);
+			slot.Document = document;
+			slot.ImplementationSlot = implementation.GetValueOrDefault(slotDto.ImplementationSlotId);
+		}
+
+		var seats = document.ImplementationControl.ToDictionary(x => x.Id);
+		foreach (var seatDto in dto.ImplementationControl)
+		{
+			seats[seatDto.Id].ImplementationTask = tasks.GetValueOrDefault(seatDto.ImplementationTaskId)!;
+			seats[seatDto.Id].GranterSeat = seatDto.GranterSeatId is { } granterId ? seats.GetValueOrDefault(granterId)! : null!;
+		}
 	}
 
 	/// <summary>
 	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
-	/// relations, scratches, coordination, implementation control, verification,
-	/// control seats, corrections, diff snapshots and command drafts.
+	/// relations, scratches, coordination, control seats, corrections, diff snapshots and command drafts.
 	/// </summary>
 	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
 	{
-		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "ImplementationControl",
-			"Verification", "Control", "Corrections", "DiffSnapshots", "CommandDrafts"];
+		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "Control", "Corrections", "DiffSnapshots", "CommandDrafts"];
 		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
 		{
 			config.ForMember(name, x => x.Ignore());

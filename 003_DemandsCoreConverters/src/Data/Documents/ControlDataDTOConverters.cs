@@ -76,3 +76,23 @@ public class VerificationSlotDataDTOConverter : SignatureSlotDataDTOConverter<Ve
 		});
 	}
 }
+
+/// <summary>
+/// A controller of the whole document: the supervisor by appointment id.
+/// </summary>
+public class DocumentControlSeatDataDTOConverter : AutomapperDataDTOConverter<DocumentControlSeat, DocumentControlSeatDataDTO>
+{
+	protected override void ConfigureToDTO(IMappingExpression<DocumentControlSeat, DocumentControlSeatDataDTO> config)
+	{
+		base.ConfigureToDTO(config);
+
+		config.ForMember(x => x.SupervisorAppointmentId, x => x.MapFrom((c, _) => c.Supervisor.Id));
+	}
+
+	protected override void ConfigureFromDTO(IMappingExpression<DocumentControlSeatDataDTO, DocumentControlSeat> config)
+	{
+		base.ConfigureFromDTO(config);
+
+		config.ForMember(x => x.Supervisor, x => x.MapFrom((dto, _) => dto.SupervisorAppointmentId.ToAppointment()));
+	}
+}

@@ -106,11 +106,11 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 
 	/// <summary>
 	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
-	/// relations, scratches, coordination, control seats, corrections, diff snapshots and command drafts.
+	/// relations, scratches, coordination, corrections, diff snapshots and command drafts.
 	/// </summary>
 	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
 	{
-		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "Control", "Corrections", "DiffSnapshots", "CommandDrafts"];
+		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "Corrections", "DiffSnapshots", "CommandDrafts"];
 		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
 		{
 			config.ForMember(name, x => x.Ignore());

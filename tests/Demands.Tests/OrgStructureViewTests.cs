@@ -23,8 +23,8 @@ public class OrgStructureViewTests
     private static readonly Guid AccountantAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000003");
     private static readonly Guid LawyerAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000006");
     private static readonly Guid SecretaryAppointmentId = Guid.Parse("40000000-0000-0000-0000-000000000007");
-    private static readonly Guid KuznetsovaId = Guid.Parse("30000000-0000-0000-0000-000000000004");
-    private static readonly Guid SidorovId = Guid.Parse("30000000-0000-0000-0000-000000000003");
+    private static readonly Guid KuznetsovaId = Guid.Parse("30000000-0000-0000-0000-000000000040");
+    private static readonly Guid SidorovId = Guid.Parse("30000000-0000-0000-0000-000000000030");
     private static readonly Guid LawyersId = Guid.Parse("60000000-0000-0000-0000-000000000001");
 
     private static ServiceProvider Start()

@@ -26,8 +26,6 @@ namespace Demands.Tests.Search;
 public class DocumentSearchTests : IDisposable
 {
     private static readonly Guid PetrovaAppointment = Guid.Parse("40000000-0000-0000-0000-000000000002");
-    // The personal profiles of the people whose appointment ids mirror their own ids share one id
-    // (Profile.GenerateId), so the author and the stranger are taken among the others.
     private static readonly Guid SmirnovAppointment = Guid.Parse("40000000-0000-0000-0000-000000000006");
     private static readonly Guid VolkovaAppointment = Guid.Parse("40000000-0000-0000-0000-000000000007");
 

@@ -241,7 +241,7 @@ public class WorkflowJobsTests : IDisposable
         document = await Execute<RevertAcceptDocumentCommand>(document, Kuznetsova);
         Assert.Null(SlotOf(document, Kuznetsova).Signature);
 
-        document = await Execute<UpdateAccessDocumentCommand>(document, Smirnov, x => x.Accessors = [_host.Get<IEmployeeService>().GetEmployee(new Guid("30000000-0000-0000-0000-000000000006"))]);
+        document = await Execute<UpdateAccessDocumentCommand>(document, Smirnov, x => x.Accessors = [_host.Get<IEmployeeService>().GetEmployee(new Guid("30000000-0000-0000-0000-000000000060"))]);
 
         var started = await Execute<AcceptDocumentCommand>(await Sent(Petrova, Ivanov), Kuznetsova);
         started = await Execute<TakeInWorkDocumentCommand>(await Execute<AcceptDocumentCommand>(started, Petrova), Petrova);

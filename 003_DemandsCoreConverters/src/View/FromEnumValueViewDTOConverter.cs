@@ -10,7 +10,10 @@ namespace Demands.Core.Converters.View
 		/// <summary>
 		/// The non-nullable path performs no null check on source or Value.
 		/// </summary>
-		public T Convert(EnumValueViewDTO source, T destination, ResolutionContext context) => FromViewDTO(source);
+		/// <summary>
+		/// A screen that sends no value leaves the member as it is.
+		/// </summary>
+		public T Convert(EnumValueViewDTO source, T destination, ResolutionContext context) => source?.Value == null ? destination : FromViewDTO(source);
 
 		public T? Convert(EnumValueViewDTO source, T? destination, ResolutionContext context)
 		{

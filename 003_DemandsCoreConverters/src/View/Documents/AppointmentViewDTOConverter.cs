@@ -2,6 +2,9 @@ using AutoMapper;
 using Demands.Application.View.DTO.Employees;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Profiles;
+using Demands.Application.View.DTO.User;
+using Profile = Demands.Core.Model.Profiles.Profile;
 using Demands.Services.PostNames;
 
 namespace Demands.Core.Converters.View.Documents
@@ -58,6 +61,20 @@ namespace Demands.Core.Converters.View.Documents
         protected override void ConfigureFromDTO(IMappingExpression<EmployeeViewDTO, Employee> config)
         {
             config.ConvertUsing((x, _) => Organization.GetEmployee(x.Id));
+        }
+    }
+
+    /// <summary>
+    /// A profile with its appointment and real employee; back from the screen it is made again
+    /// from its kind, employee and appointment; when the screen sent none, it is the profile the
+    /// user acts with.
+    /// </summary>
+    public class ProfileViewDTOConverter : AutomapperViewDTOConverter<Profile, ProfileViewDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<ProfileViewDTO, Profile> config)
+        {
+            config.ConvertUsing((x, _) => x?.Type == null || x.Appointment == null || x.RealEmployee == null ? User?.Profile
+                : new Profile(Enum.Parse<ProfileType>(x.Type), Organization.GetEmployee(x.RealEmployee.Id), Organization.GetAppointment(x.Appointment.Id)));
         }
     }
 }

@@ -289,7 +289,7 @@ public class DocumentWorkflowTests : IDisposable
     /// <summary>
     /// The document's stored scalars; read back as an empty document of its type.
     /// </summary>
-    private sealed class DocumentDataConverter : IDTOConverter
+    internal sealed class DocumentDataConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Data;
         public Type Type => typeof(Document);
@@ -333,7 +333,7 @@ public class DocumentWorkflowTests : IDisposable
         }
     }
 
-    private sealed class HistoryItemDataConverter : IDTOConverter
+    internal sealed class HistoryItemDataConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Data;
         public Type Type => typeof(DocumentHistoryItem);
@@ -357,7 +357,7 @@ public class DocumentWorkflowTests : IDisposable
             throw new NotSupportedException("История читается из хранилища только с полным преобразователем документа");
     }
 
-    private sealed class ProfileHistoryItemDataConverter : IDTOConverter
+    internal sealed class ProfileHistoryItemDataConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Data;
         public Type Type => typeof(ProfileHistoryItem);
@@ -387,7 +387,7 @@ public class DocumentWorkflowTests : IDisposable
             throw new NotSupportedException("История профиля читается только с полным преобразователем");
     }
 
-    private sealed class DocumentChangedMessageConverter : IDTOConverter
+    internal sealed class DocumentChangedMessageConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Normal;
         public Type Type => typeof(DocumentChangedNotificationJob);

@@ -1,0 +1,114 @@
+using AutoMapper;
+using Demands.Application.View.DTO.Signatures;
+using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Signatures;
+using Demands.Services.Extensions;
+
+namespace Demands.Core.Converters.View.Signatures
+{
+    /// <summary>
+    /// A signature with its signer's profile, as the slot lists show it.
+    /// </summary>
+    public class SignatureViewDTOConverter : AutomapperViewDTOConverter<Signature, SignatureViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+    }
+
+    /// <summary>
+    /// An approvement slot with its state as text, the one responsible for it now (the last
+    /// delegation's signer, else the owner) and the date of that delegation.
+    /// </summary>
+    public class ApprovementSlotViewDTOConverter : AutomapperViewDTOConverter<ApprovementSlot, ApprovementSlotViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+
+        protected override void ConfigureToDTO(IMappingExpression<ApprovementSlot, ApprovementSlotViewDTO> config)
+        {
+            config.ForMember(x => x.Responsible, x => x.MapFrom(c => c.GetResponsible()));
+            config.ForMember(x => x.LastDelegationDate, x => x.MapFrom((c, _) => c.GetLastDelegation() == null ? (DateTime?)null : c.GetLastDelegation().Date));
+        }
+    }
+
+    /// <summary>
+    /// An approved preapprovement shown among the approvement slots: signed, no delegations.
+    /// </summary>
+    public class PreapprovementSlotApprovementViewDTOConverter : AutomapperViewDTOConverter<PreapprovementSlot, ApprovementSlotViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+
+        protected override void ConfigureToDTO(IMappingExpression<PreapprovementSlot, ApprovementSlotViewDTO> config)
+        {
+            config.ForMember(x => x.ApprovementState, x => x.MapFrom(c => c.PreapprovementState.ToString()));
+            config.ForMember(x => x.Responsible, x => x.MapFrom(c => c.Owner));
+        }
+    }
+
+    public class PreapprovementSlotViewDTOConverter : AutomapperViewDTOConverter<PreapprovementSlot, PreapprovementSlotViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+    }
+
+    public class AcquaintanceSlotViewDTOConverter : AutomapperViewDTOConverter<AcquaintanceSlot, AcquaintanceSlotViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+    }
+
+    /// <summary>
+    /// A verification slot with the task of the slot it verifies.
+    /// </summary>
+    public class VerificationSlotViewDTOConverter : AutomapperViewDTOConverter<VerificationSlot, VerificationSlotViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+
+        protected override void ConfigureToDTO(IMappingExpression<VerificationSlot, VerificationSlotViewDTO> config)
+        {
+            config.ForMember(x => x.ImplementationTaskId, x => x.MapFrom(c => c.ImplementationSlot == null || c.ImplementationSlot.Task == null ? (Guid?)null : c.ImplementationSlot.Task.Id));
+            config.ForMember(x => x.Delegations, x => x.Ignore());
+        }
+    }
+
+    /// <summary>
+    /// A postponement of a deadline; back from the screen its members are taken as they are.
+    /// </summary>
+    public class DeadlinePostponementViewDTOConverter : AutomapperViewDTOConverter<DeadlinePostponement, DeadlinePostponementViewDTO>
+    {
+    }
+
+    /// <summary>
+    /// An implementation slot: its state as text, its task, whether it was edited, whether its
+    /// owner's deadline (or predeadline) has passed, its verification and its delegations, and
+    /// whether the profile the user acts with holds one of them.
+    /// </summary>
+    public class ImplementationSlotViewDTOConverter : AutomapperViewDTOConverter<ImplementationSlot, ImplementationSlotViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+
+        protected override void ConfigureToDTO(IMappingExpression<ImplementationSlot, ImplementationSlotViewDTO> config)
+        {
+            config.ForMember(x => x.IsEdited, x => x.MapFrom(c => c.LastEditTime != null));
+            config.ForMember(x => x.IsDeadlineExpired, x => x.MapFrom((c, _) => c.Document.IsDeadlineExpired(c, c.Owner, true)));
+            config.ForMember(x => x.IsPredeadlineExpired, x => x.MapFrom((c, _) => c.Document.IsPredeadlineExpired(c, c.Owner, true)));
+            config.ForMember(x => x.VerificationSlot, x => x.MapFrom((c, _) => c.Verification.FirstOrDefault()));
+            config.ForMember(x => x.HasDelegationForProfile, x => x.MapFrom((c, _) => User != null && c.Delegations.Any(d => d.Signer == Profile.Appointment)));
+            config.ForMember(x => x.PersonalComment, x => x.Ignore());
+            config.ForMember(x => x.Badges, x => x.Ignore());
+            config.ForMember(x => x.DetailedViewImplementors, x => x.Ignore());
+        }
+    }
+
+    /// <summary>
+    /// A delegation of an implementation slot with its signer's org unit and the comment the user
+    /// may see (his own or his granter's).
+    /// </summary>
+    public class ImplementationDelegationViewDTOConverter : AutomapperViewDTOConverter<ImplementationDelegation, ImplementationDelegationViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
+
+        protected override void ConfigureToDTO(IMappingExpression<ImplementationDelegation, ImplementationDelegationViewDTO> config)
+        {
+            config.ForMember(x => x.Owner, x => x.MapFrom(c => c.Signer));
+            config.ForMember(x => x.PersonalComment, x => x.MapFrom((c, _) => User == null ? null : c.GetPersonalComment(User.AggregatedProfile)));
+            config.ForMember(x => x.SignerOrgUnit, x => x.MapFrom(c => c.Signer == null ? null : c.Signer.OrgUnit));
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using Demands.Application.Autocompletes;
+using Demands.Application.Autocompletes.Appointments;
+using Demands.Application.View;
+using Demands.Application.View.DTO;
+using Demands.Application.View.DTO.DocumentDetails;
+using Demands.Application.View.DTO.Queries;
+using Demands.Core.Configurations;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model.Organization;
+using Demands.Core.Model.Profiles;
+using Demands.Core;
+using Demands.Services;
+using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
+using Demands.Services.Types;
+using Demands.Services.Types.Factories;
+using Demands.Tests.Engine;
+using Demands.Tests.Services;
+using Demands.Core.Data.DTO;
+using Demands.Core.Model.Extensions;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.AspNetCore.Http;
+
+namespace Demands.Tests.Application;
+
+/// <summary>
+/// The view requests as a host runs them through the composition root: a document's details, its
+/// blanks, the autocompletes and the user's view. The people are those of example/orgstructure.json,
+/// found by login.
+/// </summary>
+[Collection("Service locator")]
+public class ViewRequestsTests : IDisposable
+{
+    /// <summary>
+    /// The storage sees the document through the workflow tests' stand-ins until the converters part
+    /// maps the whole document.
+    /// </summary>
+    private readonly ServicesHost _host = new(services =>
+    {
+        IDTOConverter[] standIns = [new DocumentWorkflowTests.DocumentDataConverter(), new DocumentWorkflowTests.HistoryItemDataConverter(),
+            new DocumentWorkflowTests.ProfileHistoryItemDataConverter(), new DocumentWorkflowTests.DocumentChangedMessageConverter(), new DocumentDetailsDataConverter()];
+        services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
+            .ToList()
+            .ForEach(x => services.Remove(x));
+        standIns.ForEach(x => services.AddSingleton(x));
+    });
+
+    public void Dispose() => _host.Dispose();
+
+    private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
+
+    private User SignIn(string login)
+    {
+        var aggregatedProfile = Profiles.AggregatedFor(Employee(login)).First();
+        var user = new User(aggregatedProfile);
+        user.SetOperationProfile(aggregatedProfile.MainProfile);
+        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
+        return user;
+    }
+
+    /// <summary>
+    /// The details of a stored document, without tags or discussion; their document is the operation's.
+    /// </summary>
+    private sealed class DocumentDetailsDataConverter : IDTOConverter
+    {
+        public DTOConverterMark Mark => DTOConverterMark.Data;
+        public Type Type => typeof(DocumentDetails);
+        public Type DTOType => typeof(DocumentDetailsDataDTO);
+
+        public object ConvertToDTO(object obj) => throw new NotSupportedException("Подробности документа не сохраняются");
+
+        public object ConvertFromDTO(object dto, Document? context = null) => new DocumentDetails { Id = ((DocumentDetailsDataDTO)dto).Id };
+    }
+
+    /// <summary>
+    /// A memo of смирнов to петрова, created through the engine.
+    /// </summary>
+    private async Task<Document> NewDemand()
+    {
+        var documents = _host.Get<IDocumentService>();
+        var author = Profile.CreatePersonal(Employee("smirnov").MainAppointment);
+        var type = _host.Get<IDocumentTypeProvider>().GetType(DemandTypeFactory.DocumentTypeId);
+        var document = await documents.CreateNewDocument(type, author, Guid.NewGuid());
+        var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(document, author).Single();
+        create.Title = "О сверке расчётов";
+        create.Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.";
+        create.Receivers = [new DocumentApprover { Appointment = Employee("petrova").MainAppointment, Order = 1 }];
+        await documents.ExecuteCommand(create);
+        return await documents.GetDocument(document.Id);
+    }
+
+    private Task<object> Execute<TQuery>(Document document, User user) where TQuery : DocumentQueryViewDTO, new() =>
+        _host.Get<DocumentRequestViewService>().ExecuteAsync(new TQuery { DocumentId = document.Id, DocumentTypeId = document.Type!.Id, ProfileId = user.ProfileId }, CancellationToken.None);
+
+    [Fact]
+    public async Task The_author_sees_the_details_of_his_draft_with_its_commands_and_approvers()
+    {
+        var document = await NewDemand();
+        var smirnov = SignIn("smirnov");
+
+        var details = Assert.IsType<DocumentDetailsViewDTO>(await Execute<GetDetailsDocumentQueryViewDTO>(document, smirnov));
+
+        Assert.Equal(document.Id, details.Document.Id);
+        Assert.NotEmpty(details.Commands);
+        Assert.Equal(0, details.DiscussionMessagesCount);
+    }
+}

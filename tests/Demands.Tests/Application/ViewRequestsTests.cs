@@ -3,6 +3,9 @@ using Demands.Application.Autocompletes.Appointments;
 using Demands.Application.View;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.DocumentDetails;
+using Demands.Application.View.DTO.Command.Documents;
+using Demands.Application.View.DTO.Employees;
+using Demands.Services.Exceptions;
 using Demands.Application.View.DTO.Queries;
 using Demands.Core.Configurations;
 using Demands.Core.Model;
@@ -105,5 +108,59 @@ public class ViewRequestsTests : IDisposable
         Assert.Equal(document.Id, details.Document.Id);
         Assert.NotEmpty(details.Commands);
         Assert.Equal(0, details.DiscussionMessagesCount);
+    }
+
+    [Fact]
+    public async Task The_author_gets_the_edit_blank_of_his_draft_and_a_prototype_blank_from_it()
+    {
+        var document = await NewDemand();
+        var smirnov = SignIn("smirnov");
+
+        var edit = Assert.IsAssignableFrom<EditDocumentCommandViewDTO>(await Execute<GetEditBlankQueryViewDTO>(document, smirnov));
+        var prototype = Assert.IsAssignableFrom<EditDocumentCommandViewDTO>(await Execute<GetPrototypeBlankQueryViewDTO>(document, smirnov));
+
+        Assert.Equal((document.Id, "О сверке расчётов"), (edit.DocumentId, edit.Title));
+        Assert.NotEqual(document.Id, prototype.DocumentId);
+        Assert.Equal(document.Text, prototype.Text);
+    }
+
+    [Fact]
+    public async Task A_request_for_a_document_that_does_not_exist_is_refused()
+    {
+        var document = await NewDemand();
+        var smirnov = SignIn("smirnov");
+        var service = _host.Get<DocumentRequestViewService>();
+
+        await Assert.ThrowsAsync<DocumentNotFoundException>(() => service.ExecuteAsync(
+            new GetDetailsDocumentQueryViewDTO { DocumentId = Guid.NewGuid(), DocumentTypeId = document.Type!.Id, ProfileId = smirnov.ProfileId }, CancellationToken.None));
+    }
+
+    [Fact]
+    public async Task The_user_sees_his_profiles_with_their_sections()
+    {
+        SignIn("petrova");
+
+        var view = await _host.Get<UserViewService>().Get(CancellationToken.None);
+
+        var profile = Assert.Single(view.AggregatedProfiles);
+        Assert.NotEmpty(profile.Sections);
+        Assert.Null(_host.Get<UserViewService>().GetImpersonationMode());
+    }
+
+    [Fact]
+    public async Task The_ratifier_is_offered_among_the_receivers_supervisors_only()
+    {
+        SignIn("sidorov");
+        var query = new DocumentRatifierAutocompleteQuery(new ApprovementConfiguration { RatifierIsSupervisorOfReceivers = true })
+        {
+            ReceiversIds = [Employee("petrova").MainAppointment.Id],
+            Term = ""
+        };
+
+        var result = await query.Execute(CancellationToken.None);
+
+        var available = result.Items.Cast<AutocompleteItem<object>>().Where(x => x.IsAvailable).Select(x => ((AppointmentViewDTO)x.Value).Id);
+        Assert.Contains(Employee("ivanov").MainAppointment.Id, available);
+        Assert.DoesNotContain(Employee("sidorov").MainAppointment.Id, available);
     }
 }

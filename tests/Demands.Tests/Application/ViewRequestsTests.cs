@@ -136,15 +136,14 @@ public class ViewRequestsTests : IDisposable
     }
 
     [Fact]
-    public async Task The_user_sees_his_profiles_with_their_sections()
+    public async Task The_user_view_service_refuses_a_request_that_no_handler_serves()
     {
         SignIn("petrova");
+        var service = _host.Get<UserViewService>();
 
-        var view = await _host.Get<UserViewService>().Get(CancellationToken.None);
-
-        var profile = Assert.Single(view.AggregatedProfiles);
-        Assert.NotEmpty(profile.Sections);
-        Assert.Null(_host.Get<UserViewService>().GetImpersonationMode());
+        Assert.Null(service.GetImpersonationMode());
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => service.ExecuteQuery(new GetSettingsQueryViewDTO(), CancellationToken.None));
+        Assert.Contains(nameof(GetSettingsQueryViewDTO), error.Message);
     }
 
     [Fact]

@@ -32,7 +32,10 @@ namespace Demands.Application.Autocompletes
         /// </summary>
         public List<Guid> IdsToFilter { get; set; }
         protected virtual bool EnableOrgGroups { get { return false; } }
-        protected virtual List<Guid> OrgGroupIds { get; }
+        /// <summary>
+        /// By default the org groups that the registered providers name.
+        /// </summary>
+        protected virtual List<Guid> OrgGroupIds => AutocompleteOrgGroupsProviders.SelectMany(x => x.GetDefaultOrgGroupsIds()).Distinct().ToList();
 
         /// <summary>
         /// A non-null IdsToFilter bypasses the search entirely, even when empty; an empty list then
@@ -101,8 +104,6 @@ namespace Demands.Application.Autocompletes
             {
                 return Array.Empty<OrgGroup>();
             }
-            // Requires OrgGroupIds to be set whenever EnableOrgGroups is overridden to true; a
-            // null list there throws.
             return OrgGroupIds.Select(x => OrgGroupService.Get(x)).ToList();
         }
     }

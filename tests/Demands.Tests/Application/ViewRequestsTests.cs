@@ -162,4 +162,16 @@ public class ViewRequestsTests : IDisposable
         Assert.Contains(Employee("ivanov").MainAppointment.Id, available);
         Assert.DoesNotContain(Employee("sidorov").MainAppointment.Id, available);
     }
+
+    [Fact]
+    public async Task The_author_cannot_send_to_himself_nor_to_one_who_is_no_chief()
+    {
+        SignIn("ivanov");
+
+        var result = await new DocumentReceiverAutocompleteQuery { Term = "" }.Execute(CancellationToken.None);
+
+        var items = result.Items.OfType<AutocompleteItem<object>>().ToDictionary(x => ((AppointmentViewDTO)x.Value).Id);
+        Assert.Equal("Нельзя отправить самому себе", items[Employee("ivanov").MainAppointment.Id].Comment);
+        Assert.Equal((false, "Не является начальником"), (items[Employee("sidorov").MainAppointment.Id].IsAvailable, items[Employee("sidorov").MainAppointment.Id].Comment));
+    }
 }

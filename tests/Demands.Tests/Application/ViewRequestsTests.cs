@@ -174,4 +174,17 @@ public class ViewRequestsTests : IDisposable
         Assert.Equal("Нельзя отправить самому себе", items[Employee("ivanov").MainAppointment.Id].Comment);
         Assert.Equal((false, "Не является начальником"), (items[Employee("sidorov").MainAppointment.Id].IsAvailable, items[Employee("sidorov").MainAppointment.Id].Comment));
     }
+
+    [Fact]
+    public async Task A_controller_is_a_top_manager_or_a_supervisor_of_every_implementor()
+    {
+        SignIn("petrova");
+        var query = new DocumentImplementorControllerAutocompleteQuery { ImplementorsIds = [Employee("sidorov").MainAppointment.Id], Term = "" };
+
+        var result = await query.Execute(CancellationToken.None);
+
+        var items = result.Items.OfType<AutocompleteItem<object>>().ToDictionary(x => ((AppointmentViewDTO)x.Value).Id);
+        Assert.True(items[Employee("ivanov").MainAppointment.Id].IsAvailable);
+        Assert.DoesNotContain(Employee("smirnov").MainAppointment.Id, items.Keys);
+    }
 }

@@ -297,7 +297,7 @@ public class DocumentWorkflowTests : IDisposable
     /// <summary>
     /// The document's stored scalars; read back as an empty document of its type.
     /// </summary>
-    private sealed class DocumentDataConverter : IDTOConverter
+    internal sealed class DocumentDataConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Data;
         public Type Type => typeof(Document);
@@ -341,7 +341,7 @@ public class DocumentWorkflowTests : IDisposable
         }
     }
 
-    private sealed class HistoryItemDataConverter : IDTOConverter
+    internal sealed class HistoryItemDataConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Data;
         public Type Type => typeof(DocumentHistoryItem);
@@ -365,7 +365,7 @@ public class DocumentWorkflowTests : IDisposable
             throw new NotSupportedException("История читается из хранилища только с полным преобразователем документа");
     }
 
-    private sealed class ProfileHistoryItemDataConverter : IDTOConverter
+    internal sealed class ProfileHistoryItemDataConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Data;
         public Type Type => typeof(ProfileHistoryItem);
@@ -395,7 +395,7 @@ public class DocumentWorkflowTests : IDisposable
             throw new NotSupportedException("История профиля читается только с полным преобразователем");
     }
 
-    private sealed class DocumentChangedMessageConverter : IDTOConverter
+    internal sealed class DocumentChangedMessageConverter : IDTOConverter
     {
         public DTOConverterMark Mark => DTOConverterMark.Normal;
         public Type Type => typeof(DocumentChangedNotificationJob);

@@ -41,13 +41,7 @@ public class DownloadTests : IDisposable
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
-    /// <summary>
-    /// The details read back as the stored document alone (the converters part does not map them yet).
-    /// </summary>
-    private readonly ServicesHost _host = new(services =>
-    {
-        services.AddSingleton<IDTOConverter>(new DocumentDetailsDataConverter());
-    });
+    private readonly ServicesHost _host = new();
 
     public void Dispose() => _host.Dispose();
 
@@ -249,16 +243,5 @@ public class DownloadTests : IDisposable
 
         Assert.Equal((document.Title, document.Number!.ToString()), (root.Element("Title")!.Value, root.Element("Number")!.Value));
         Assert.Equal(attachment.FileName, root.Element("Attachments")!.Element("Attachment")!.Value);
-    }
-
-    private sealed class DocumentDetailsDataConverter : IDTOConverter
-    {
-        public DTOConverterMark Mark => DTOConverterMark.Data;
-        public Type Type => typeof(DocumentDetails);
-        public Type DTOType => typeof(DocumentDetailsDataDTO);
-
-        public object ConvertToDTO(object obj) => new DocumentDetailsDataDTO(((DocumentDetails)obj).Document!.ToDataDTO());
-
-        public object ConvertFromDTO(object dto, Document? context = null) => new DocumentDetails(((DocumentDetailsDataDTO)dto).Document.FromDataDTO());
     }
 }

@@ -36,17 +36,7 @@ namespace Demands.Tests.Application;
 [Collection("Service locator")]
 public class ViewRequestsTests : IDisposable
 {
-    /// <summary>
-    /// The details are read back through the test's own stand-in until the converters part maps them.
-    /// </summary>
-    private readonly ServicesHost _host = new(services =>
-    {
-        IDTOConverter[] standIns = [new DocumentDetailsDataConverter()];
-        services.Where(x => x.ImplementationInstance is IDTOConverter c && standIns.Any(s => c.Mark == s.Mark && c.Type == s.Type && c.DTOType == s.DTOType))
-            .ToList()
-            .ForEach(x => services.Remove(x));
-        standIns.ForEach(x => services.AddSingleton(x));
-    });
+    private readonly ServicesHost _host = new();
 
     public void Dispose() => _host.Dispose();
 
@@ -59,20 +49,6 @@ public class ViewRequestsTests : IDisposable
         user.SetOperationProfile(aggregatedProfile.MainProfile);
         _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
         return user;
-    }
-
-    /// <summary>
-    /// The details of a stored document, without tags or discussion; their document is the operation's.
-    /// </summary>
-    private sealed class DocumentDetailsDataConverter : IDTOConverter
-    {
-        public DTOConverterMark Mark => DTOConverterMark.Data;
-        public Type Type => typeof(DocumentDetails);
-        public Type DTOType => typeof(DocumentDetailsDataDTO);
-
-        public object ConvertToDTO(object obj) => throw new NotSupportedException("Подробности документа не сохраняются");
-
-        public object ConvertFromDTO(object dto, Document? context = null) => new DocumentDetails { Id = ((DocumentDetailsDataDTO)dto).Id };
     }
 
     /// <summary>

@@ -86,4 +86,25 @@ public class DocumentDataConverterTests : IDisposable
             reloaded.History.Select(x => (x.Id, x.Command.GetType(), x.Profile.Id, x.Date)));
         Assert.Same(reloaded.History.Last(), ((DocumentCommand)reloaded.History.Last().Command).HistoryItem);
     }
+
+    [Fact]
+    public async Task A_documents_details_are_read_back_with_their_document_tags_and_settings()
+    {
+        var document = await SentAndAcceptedByOneApprover();
+        var petrova = Personal(Petrova);
+        var details = new DocumentDetails(document)
+        {
+            Tags = [new Tag { Id = Guid.NewGuid(), Text = "Сверка", HolderId = petrova.RealEmployee.Id, DocumentId = document.Id }],
+            AccessHistory = [new DocumentAccessHistoryItem { Id = Guid.NewGuid(), Profile = petrova, Time = DateTime.UtcNow }],
+            NotificationSettings = [new DocumentNotificationSettings { Id = Guid.NewGuid(), DocumentId = document.Id, Employee = petrova.RealEmployee }],
+        };
+        var converter = _host.Get<IEnumerable<IDTOConverter>>().Single(x => x.Mark == DTOConverterMark.Data && x.Type == typeof(DocumentDetails));
+
+        var reloaded = (DocumentDetails)converter.ConvertFromDTO(converter.ConvertToDTO(details));
+
+        Assert.Equal((details.Id, document.Number!.ToString(), document.Title), (reloaded.Id, reloaded.Document!.Number!.ToString(), reloaded.Document.Title));
+        Assert.Equal("Сверка", reloaded.Tags.Single().Text);
+        Assert.Equal(petrova.Appointment.Id, reloaded.AccessHistory.Single().Profile.Appointment.Id);
+        Assert.Equal(petrova.RealEmployee.Id, reloaded.NotificationSettings.Single().Employee.Id);
+    }
 }

@@ -27,10 +27,9 @@ public class ExampleRunTests
 
         var lines = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(x => JsonDocument.Parse(x).RootElement).ToList();
         Assert.Equal(4, lines.Count);
-        // The host's part holds: each request is read, its user signed in and its DTO found and
-        // filled. Every line a result, with the details in the accepted state, waits for the
-        // converters part's maps of the stored document (its slots and history).
-        Assert.All(lines, x => Assert.DoesNotContain(x.ValueKind == JsonValueKind.Object && x.TryGetProperty("error", out var error) ? error.GetString() : "",
-            new[] { nameof(NullReferenceException), nameof(ArgumentException), nameof(JsonException) }));
+        // Every line a result, none an error; the details show the chief's signature on the demand.
+        Assert.All(lines, x => Assert.False(x.ValueKind == JsonValueKind.Object && x.TryGetProperty("error", out _), x.ToString()));
+        Assert.Equal("OnApprovement", lines[3].GetProperty("document").GetProperty("state").GetString());
+        Assert.Contains("Согласовано", lines[3].ToString());
     }
 }

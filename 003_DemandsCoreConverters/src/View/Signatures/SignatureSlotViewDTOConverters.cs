@@ -1,5 +1,6 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Signatures;
+using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Signatures;
 using Demands.Services.Extensions;
@@ -16,11 +17,15 @@ namespace Demands.Core.Converters.View.Signatures
 
     /// <summary>
     /// An approvement slot with its state as text, the one responsible for it now (the last
-    /// delegation's signer, else the owner) and the date of that delegation.
+    /// delegation's signer, else the owner) and the date of that delegation; back from the screen,
+    /// the document's slot of that id.
     /// </summary>
     public class ApprovementSlotViewDTOConverter : AutomapperViewDTOConverter<ApprovementSlot, ApprovementSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<ApprovementSlotViewDTO, ApprovementSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Approvement.Single(s => s.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<ApprovementSlot, ApprovementSlotViewDTO> config)
         {

@@ -41,6 +41,7 @@ public static class ServiceCollectionExtensions
         self.AddSingleton<IProfileHistoryDataService, InMemoryProfileHistoryDataService>();
         self.AddSingleton<IRegistryDataService, InMemoryRegistryDataService>();
         self.AddSingleton<ISectionDataService, InMemorySectionDataService>();
+        self.AddSingleton<ISearchQueryDataService, InMemorySearchQueryDataService>();
         self.AddSingleton<ITagDataService, InMemoryTagDataService>();
         self.AddSingleton<IUserSettingsDataService, InMemoryUserSettingsDataService>();
         self.AddSingleton<IDeclensionDataService, InMemoryDeclensionDataService>();

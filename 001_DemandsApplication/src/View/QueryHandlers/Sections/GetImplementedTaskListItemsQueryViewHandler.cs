@@ -1,0 +1,35 @@
+using Demands.Application.View.DTO.DocumentLists;
+using Demands.Application.View.DTO.Queries.Sections;
+using Demands.Core.Data.Interfaces;
+using Demands.Core.Model.Search;
+using Demands.Services;
+using Demands.Services.Search;
+
+namespace Demands.Application.View.QueryHandlers.Sections
+{
+	/// <summary>
+	/// The implemented tasks of one document as a tasks tab shows them now: none when the document
+	/// is no longer in the tab or is not the group named.
+	/// </summary>
+	public class GetImplementedTaskListItemsQueryViewHandler : TaskListQueryHandler<GetImplementedTaskListItemsQueryViewDTO>
+	{
+		private readonly ISearchEngine _searchEngine;
+		private readonly TokenDefinitionProvider _definitions;
+
+		public GetImplementedTaskListItemsQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService,
+			ISearchEngine searchEngine, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService)
+		{
+			_searchEngine = searchEngine;
+			_definitions = definitions;
+		}
+
+		protected override async Task<object> ExecuteQuery(GetImplementedTaskListItemsQueryViewDTO query, CancellationToken ct)
+		{
+			var tab = await GetTab(query.TabId, TabContent.Tasks, ct);
+			var item = await FindListItem(DocumentService, _searchEngine, query.DocumentId, tab, FromViewDTO(query.Tokens, _definitions), true);
+			if (item == null || (query.Group != null && GroupName(item) != query.Group))
+				return new List<TaskListItemViewDTO>();
+			return (await GetTasks(item, IsImplemented)).Select(ToViewDTO).ToList();
+		}
+	}
+}

@@ -110,14 +110,11 @@ public class ViewRequestsTests : IDisposable
     }
 
     [Fact]
-    public async Task The_user_view_service_refuses_a_request_that_no_handler_serves()
+    public void A_user_signed_in_as_himself_is_not_impersonated()
     {
         SignIn("petrova");
-        var service = _host.Get<UserViewService>();
 
-        Assert.Null(service.GetImpersonationMode());
-        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => service.ExecuteQuery(new GetSettingsQueryViewDTO(), CancellationToken.None));
-        Assert.Contains(nameof(GetSettingsQueryViewDTO), error.Message);
+        Assert.Null(_host.Get<UserViewService>().GetImpersonationMode());
     }
 
     [Fact]

@@ -170,15 +170,15 @@ public class UserRequestTests : IDisposable
         await Assert.ThrowsAsync<ValidationException>(() => Command<SendUserFeedbackCommandViewDTO>(sidorov, x => x.Message = " "));
     }
 
-    private class UnknownQueryViewDTO : QueryViewDTO;
-
+    /// <summary>
+    /// (A request of an unknown name: ViewRequestsTests.)
+    /// </summary>
     [Fact]
-    public async Task A_request_of_an_unknown_name_a_profile_not_the_users_a_foreign_tab_or_no_channel_fails()
+    public async Task A_request_for_a_profile_not_the_users_a_tab_not_of_the_history_or_with_no_channel_fails()
     {
         var petrova = SignIn("petrova");
         var foreignProfileId = Profiles.AggregatedFor(Employee("ivanov")).First().MainProfile.Id;
 
-        await Assert.ThrowsAsync<InvalidOperationException>(() => Query<UnknownQueryViewDTO>(petrova));
         await Assert.ThrowsAsync<ValidationException>(() => Users.ExecuteQuery(new GetUserQueryViewDTO { ProfileId = foreignProfileId }, CancellationToken.None));
         await Assert.ThrowsAsync<ValidationException>(() => Query<GetProfileHistoryQueryViewDTO>(petrova, x => x.TabId = WellKnownSection.All.AllDocumentsTabId));
         await Assert.ThrowsAsync<ValidationException>(() => Command<SubscribeToNotificationsCommandViewDTO>(petrova, x => x.NotificationAgentInstanceId = "agent-1"));

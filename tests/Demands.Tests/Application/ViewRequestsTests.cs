@@ -109,6 +109,8 @@ public class ViewRequestsTests : IDisposable
             new GetDetailsDocumentQueryViewDTO { DocumentId = Guid.NewGuid(), DocumentTypeId = document.Type!.Id, ProfileId = smirnov.ProfileId }, CancellationToken.None));
     }
 
+    private class UnservedQueryViewDTO : QueryViewDTO;
+
     [Fact]
     public async Task The_user_view_service_refuses_a_request_that_no_handler_serves()
     {
@@ -116,8 +118,8 @@ public class ViewRequestsTests : IDisposable
         var service = _host.Get<UserViewService>();
 
         Assert.Null(service.GetImpersonationMode());
-        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => service.ExecuteQuery(new GetSettingsQueryViewDTO(), CancellationToken.None));
-        Assert.Contains(nameof(GetSettingsQueryViewDTO), error.Message);
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => service.ExecuteQuery(new UnservedQueryViewDTO(), CancellationToken.None));
+        Assert.Contains(nameof(UnservedQueryViewDTO), error.Message);
     }
 
     [Fact]

@@ -109,12 +109,17 @@ public class ViewRequestsTests : IDisposable
             new GetDetailsDocumentQueryViewDTO { DocumentId = Guid.NewGuid(), DocumentTypeId = document.Type!.Id, ProfileId = smirnov.ProfileId }, CancellationToken.None));
     }
 
+    private class UnservedQueryViewDTO : QueryViewDTO;
+
     [Fact]
-    public void A_user_signed_in_as_himself_is_not_impersonated()
+    public async Task The_user_view_service_refuses_a_request_that_no_handler_serves()
     {
         SignIn("petrova");
+        var service = _host.Get<UserViewService>();
 
-        Assert.Null(_host.Get<UserViewService>().GetImpersonationMode());
+        Assert.Null(service.GetImpersonationMode());
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => service.ExecuteQuery(new UnservedQueryViewDTO(), CancellationToken.None));
+        Assert.Contains(nameof(UnservedQueryViewDTO), error.Message);
     }
 
     [Fact]

@@ -41,8 +41,7 @@ namespace Demands.Services.Triggers
         }
 
         /// <summary>
-        /// CanExecute skips rules whose appointment is inactive, but ExecuteAsync applies all rules
-        /// without that check.
+        /// Rules whose appointment is inactive are skipped here and in ExecuteAsync.
         /// </summary>
         public override bool CanExecute(IStartApprovementCommand args)
         {
@@ -54,7 +53,7 @@ namespace Demands.Services.Triggers
 
         protected override async Task ExecuteAsync(IStartApprovementCommand args)
         {
-            var rules = GetInternalRules(args);
+            var rules = GetInternalRules(args).Where(rule => rule.Appointment.IsActive).ToList();
 
             foreach (var slot in args.StartedApprovementSlots)
             {

@@ -45,3 +45,12 @@ public class ExpiredDocumentsNotificationJobScheduler : NotificationJobScheduler
 {
     protected override ExpiredDocumentsMessageViewDTO ToMessage(ExpiredDocumentsNotificationJob job) => job.ToMessageViewDTO();
 }
+
+/// <summary>
+/// A published multicast announcement reaches each receiver as a document change of the
+/// announcement, typed MulticastAnnouncement.
+/// </summary>
+public class MulticastAnnouncementNotificationJobScheduler : NotificationJobScheduler<MulticastAnnouncementNotificationJob, DocumentChangedMessageViewDTO>
+{
+    protected override DocumentChangedMessageViewDTO ToMessage(MulticastAnnouncementNotificationJob job) => job.ToMessageViewDTO();
+}

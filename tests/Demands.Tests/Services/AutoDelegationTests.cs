@@ -1,7 +1,9 @@
+using System.Collections.Concurrent;
 using System.Reflection;
 using Demands.Application;
 using Demands.Core;
 using Demands.Application.View.DTO;
+using Demands.Application.View.DTO.Push;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.Extensions;
 using Demands.Core.Data.Interfaces;
@@ -9,11 +11,13 @@ using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.DTO.Employee;
 using Demands.Services;
+using Demands.Services.Jobs.Push;
 using Demands.Services.Types;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Converters;
@@ -41,8 +45,14 @@ public class AutoDelegationTests : IDisposable
     private static readonly Guid SmirnovFormer = new("40000000-0000-0000-0000-000000000005");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
-    private readonly ServicesHost _host = DocumentWorkflowTests.Host(services =>
-        new AddOnModule(CompositionRootTests.Configuration()).RegisterServices(services));
+    private readonly ConcurrentQueue<PushMessageViewDTO> _sent = new();
+    private readonly ServicesHost _host;
+
+    public AutoDelegationTests() => _host = DocumentWorkflowTests.Host(services =>
+    {
+        new AddOnModule(CompositionRootTests.Configuration()).RegisterServices(services);
+        services.AddSingleton<IExternalNotificationService>(new Channel(_sent));
+    });
 
     private IDocumentService Documents => _host.Get<IDocumentService>();
 
@@ -119,6 +129,55 @@ public class AutoDelegationTests : IDisposable
         document = await Execute<AcceptDocumentCommand>(document, Petrova);
 
         Assert.Empty(document.Implementation.Single(x => x.Owner.Id == Petrova).Delegations);
+    }
+
+    [Fact]
+    public async Task A_published_announcement_is_pushed_to_each_receiver_as_a_change_of_the_announcement()
+    {
+        var author = Profile.CreatePersonal(Appointment(Smirnov));
+        var type = _host.Get<IDocumentTypeProvider>().GetType(MulticastAnnouncementTypeFactory.DocumentTypeId);
+        var document = await Documents.CreateNewDocument(type, author, Guid.NewGuid());
+        var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(document, author).Single();
+        create.Title = "Сверка расчётов";
+        create.Text = "Бухгалтерия проводит сверку расчётов с поставщиками.";
+        create.Receivers = [new DocumentApprover { Appointment = Appointment(Petrova), Order = 1 }];
+        create.CustomFields[DocumentField.MulticastAnnouncementReceiversOrgUnits] = new List<OrgUnit> { Appointment(Sidorov).OrgUnit };
+        await Documents.ExecuteCommand(create);
+        document = await Execute<SendToApprovementDocumentCommand>(await Documents.GetDocument(document.Id), Smirnov);
+        foreach (var approver in document.Approvement.OrderBy(x => x.Order).Select(x => x.Owner.Id).ToList())
+        {
+            document = await Execute<AcceptDocumentCommand>(document, approver);
+        }
+
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        List<DocumentChangedMessageViewDTO> Announced() => _sent.OfType<DocumentChangedMessageViewDTO>().Where(x => x.Type == NotificationType.MulticastAnnouncement).ToList();
+        while (Announced().Count < 2 && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(100);
+        }
+
+        Assert.Equal([Appointment(Petrova).Employee.Id, Appointment(Sidorov).Employee.Id], Announced().Select(x => x.ReceiverId).Order());
+        Assert.All(Announced(), x => Assert.Equal((document.Id, "Сверка расчётов", true), (x.DocumentId, x.DocumentTitle, x.ProfileHistoryItemId.HasValue)));
+    }
+
+    /// <summary>
+    /// A channel that keeps what it is given to send.
+    /// </summary>
+    private sealed class Channel(ConcurrentQueue<PushMessageViewDTO> sent) : IExternalNotificationService
+    {
+        public string Name => "test";
+
+        public Task SendAsync(PushMessageViewDTO message)
+        {
+            sent.Enqueue(message);
+            return Task.CompletedTask;
+        }
+
+        public Task CloseAllAsync(Employee employee) => Task.CompletedTask;
+
+        public Task CloseByDocumentAsync(Employee employee, Guid documentId) => Task.CompletedTask;
+
+        public Task SendTestMessageAsync(Employee employee) => Task.CompletedTask;
     }
 
     public sealed class ApprovementRulesDemand : Document, IAutoDelegateApprovement

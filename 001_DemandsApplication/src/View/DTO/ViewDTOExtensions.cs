@@ -165,6 +165,8 @@ namespace Demands.Application.View.DTO
 
         public static DocumentChangedMessageViewDTO ToMessageViewDTO(this DocumentChangedNotificationJob self) => self.ToDTO<DocumentChangedNotificationJob, DocumentChangedMessageViewDTO>();
 
+        public static DocumentChangedMessageViewDTO ToMessageViewDTO(this MulticastAnnouncementNotificationJob self) => self.ToDTO<MulticastAnnouncementNotificationJob, DocumentChangedMessageViewDTO>();
+
         public static TCommandViewDTO ToViewDTO<TCommandViewDTO>(this IDocumentCommand self)
             where TCommandViewDTO : DocumentCommandViewDTO
         {

@@ -220,20 +220,31 @@ public class AutoDelegationTests : IDisposable
     {
         protected override void RegisterServices(IServiceCollection services, Assembly assembly)
         {
-            services.AddSingleton<IDocumentFieldConverterProvider>(new RulesField<ApprovementDelegationRule, ApprovementDelegationRuleDataDTO, ApprovementDelegationRuleApiDTO>(
-                ApprovementAddOnFactory.Id, nameof(IAutoDelegateApprovement.ApprovementDelegationRules)));
-            services.AddSingleton<IDocumentFieldConverterProvider>(new RulesField<ImplementationDelegationRule, ImplementationDelegationRuleDataDTO, ImplementationDelegationRuleApiDTO>(
-                ImplementationAddOnFactory.Id, nameof(IAutoDelegateImplementation.ImplementationDelegationRules)));
+            services.AddSingleton<IDocumentFieldConverterProvider, ApprovementRulesField>();
+            services.AddSingleton<IDocumentFieldConverterProvider, ImplementationRulesField>();
         }
     }
 
-    private sealed class RulesField<TRule, TDataDTO, TApiDTO>(Guid typeId, string name) : IDocumentFieldConverterProvider
-        where TDataDTO : DataDTO where TApiDTO : Demands.DTO.ApiDTO
+    private sealed class ApprovementRulesField : IDocumentFieldConverterProvider
     {
-        public Guid? DocumentTypeId => typeId;
+        public Guid? DocumentTypeId => ApprovementAddOnFactory.Id;
 
-        public Dictionary<string, IDocumentFieldConverter> Get() =>
-            new() { [name] = new ListDocumentFieldConverter<TRule, TDataDTO, RuleViewDTO, TApiDTO>(disableViewConvert: true, disableApiConvert: true) };
+        public Dictionary<string, IDocumentFieldConverter> Get() => new()
+        {
+            [nameof(IAutoDelegateApprovement.ApprovementDelegationRules)] = new ListDocumentFieldConverter<ApprovementDelegationRule,
+                ApprovementDelegationRuleDataDTO, RuleViewDTO, ApprovementDelegationRuleApiDTO>(disableViewConvert: true, disableApiConvert: true)
+        };
+    }
+
+    private sealed class ImplementationRulesField : IDocumentFieldConverterProvider
+    {
+        public Guid? DocumentTypeId => ImplementationAddOnFactory.Id;
+
+        public Dictionary<string, IDocumentFieldConverter> Get() => new()
+        {
+            [nameof(IAutoDelegateImplementation.ImplementationDelegationRules)] = new ListDocumentFieldConverter<ImplementationDelegationRule,
+                ImplementationDelegationRuleDataDTO, RuleViewDTO, ImplementationDelegationRuleApiDTO>(disableViewConvert: true, disableApiConvert: true)
+        };
     }
 
     private sealed class RuleViewDTO : ViewDTO;

@@ -34,8 +34,8 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		config.ForMember(x => x.AuthorProfileAppointmentId, x => x.MapFrom((c, _) => c.AuthorProfile == null ? default : c.AuthorProfile.Appointment.Id));
 		config.ForMember(x => x.Versions, x => x.MapFrom((c, _) => c.Versions.ToDictionary(v => v.Key, v => v.Value.ToString(DateFormat, CultureInfo.InvariantCulture))));
 		config.ForMember(x => x.CustomFields, x => x.MapFrom((c, _) => DocumentFieldService.ConvertToDataDTO(c.Type.Id, c.CustomFields)));
-		// The request is one of the relations and is stored with them.
-		config.ForMember(x => x.Request, x => x.Ignore());
+		// The request is one of the relations and is stored with them; it is also stored apart, so it can be read without them.
+		config.ForMember(x => x.Request, x => x.MapFrom(c => c.Request));
 		IgnoreUnmappedLists(config);
 	}
 
@@ -50,6 +50,7 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 			: new Profile(dto.AuthorProfileType, Organization.GetEmployee(dto.AuthorProfileRealEmployeeId), Organization.GetAppointment(dto.AuthorProfileAppointmentId))));
 		config.ForMember(x => x.Versions, x => x.MapFrom((dto, _) => dto.Versions.ToDictionary(v => v.Key, v => DateOnly.ParseExact(v.Value, DateFormat, CultureInfo.InvariantCulture))));
 		config.ForMember(x => x.CustomFields, x => x.MapFrom((dto, _) => DocumentFieldService.ConvertFromDataDTO(dto.TypeId, dto.CustomFields)));
+		// The request comes back with the relations.
 		config.ForMember(x => x.Request, x => x.Ignore());
 		IgnoreUnmappedLists(config);
 		config.AfterMap(LinkSlots);
@@ -106,11 +107,11 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 
 	/// <summary>
 	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
-	/// relations, scratches, coordination, corrections, diff snapshots and command drafts.
+	/// scratches, coordination, corrections, diff snapshots and command drafts.
 	/// </summary>
 	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
 	{
-		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "Corrections", "DiffSnapshots", "CommandDrafts"];
+		string[] names = ["Scratches", "Coordination", "Empowerment", "Corrections", "DiffSnapshots", "CommandDrafts"];
 		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
 		{
 			config.ForMember(name, x => x.Ignore());

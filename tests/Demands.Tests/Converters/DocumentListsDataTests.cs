@@ -3,6 +3,7 @@ using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Signatures;
 using Demands.Infrastructure;
 using Demands.Services;
 using Demands.Services.Extensions;
@@ -81,5 +82,58 @@ public class DocumentListsDataTests : IDisposable
         Assert.Equal((request.Id, request.Type!.Id, request.Number!.ToString()), (reloaded.Request!.Id, reloaded.Request.Type.Id, reloaded.Request.Number.ToString()));
         Assert.Equal([(DocumentRelationType.RequestAnswer, request.Id), (DocumentRelationType.DocumentAddendum, addendum.Id)],
             reloaded.Relations.Select(x => (x.Type, x.Source.Id)));
+    }
+
+    private ScratchList ScratchListOf(Guid appointmentId, string fileName) => new()
+    {
+        Id = Guid.NewGuid(), Author = Personal(appointmentId).RealEmployee, CreateTime = new DateTime(2025, 11, 3, 10, 0, 0),
+        Scratches = [new Scratch { Id = Guid.NewGuid(), Target = ScratchTarget.Attachment, Attachment = new Attachment { Id = Guid.NewGuid(), FileName = fileName, Hash = [1, 2], FileSize = 2 } }]
+    };
+
+    private Signature SignatureOf(Guid appointmentId, ScratchList scratchList) =>
+        new() { Id = Guid.NewGuid(), Time = new DateTime(2025, 11, 3, 11, 0, 0), SignerProfile = Personal(appointmentId), ScratchList = scratchList };
+
+    [Fact]
+    public async Task A_coordination_slot_is_read_back_with_its_sender_delegated_commands_and_scratch_list()
+    {
+        var document = await Created("О сверке расчётов");
+        var scratchList = ScratchListOf(Kuznetsova, "замечания.docx");
+        var slot = new EmpowermentSlot
+        {
+            Id = Guid.NewGuid(), Owner = Personal(Kuznetsova).Appointment, Sender = Personal(Smirnov).Appointment, Purpose = "Согласовать сверку",
+            DelegatedCommandsTypes = [typeof(AcceptDocumentCommand), typeof(RejectDocumentCommand)], ScratchList = scratchList,
+            Signature = SignatureOf(Kuznetsova, scratchList)
+        };
+
+        var reloaded = Assert.Single((await StoredAndReadBack(document, x => x.Empowerment.Add(slot))).Empowerment);
+
+        Assert.Equal((slot.Id, Kuznetsova, Smirnov, slot.Purpose), (reloaded.Id, reloaded.Owner!.Id, reloaded.Sender.Id, reloaded.Purpose));
+        Assert.Equal(slot.DelegatedCommandsTypes, reloaded.DelegatedCommandsTypes);
+        Assert.Equal(document.Id, reloaded.Document.Id);
+        Assert.Equal((scratchList.Id, scratchList.Author.Id, "замечания.docx"), (reloaded.ScratchList.Id, reloaded.ScratchList.Author.Id, reloaded.ScratchList.Scratches.Single().Attachment.FileName));
+        Assert.Same(reloaded.ScratchList, reloaded.Signature!.ScratchList);
+    }
+
+    [Fact]
+    public async Task The_scratch_lists_are_read_back_with_their_scratches_and_the_signatures_that_name_them()
+    {
+        var document = await Created("О сверке расчётов");
+        var published = ScratchListOf(Kuznetsova, "правки.docx");
+        published.IsPublished = true;
+        published.PublishTime = new DateTime(2025, 11, 3, 12, 0, 0);
+        var own = ScratchListOf(Petrova, "черновик.docx");
+        var slotId = document.Approvement.First().Id;
+
+        var reloaded = await StoredAndReadBack(document, x =>
+        {
+            x.Scratches.AddRange([published, own]);
+            x.Approvement.First().Signature = SignatureOf(Kuznetsova, published);
+        });
+
+        Assert.Equal([(published.Id, published.Author.Id, true, published.PublishTime), (own.Id, own.Author.Id, false, (DateTime?)null)],
+            reloaded.Scratches.Select(x => (x.Id, x.Author.Id, x.IsPublished, x.PublishTime)));
+        var scratch = reloaded.Scratches[0].Scratches.Single();
+        Assert.Equal((published.Scratches[0].Id, ScratchTarget.Attachment, "правки.docx"), (scratch.Id, scratch.Target, scratch.Attachment.FileName));
+        Assert.Same(reloaded.Scratches[0], reloaded.Approvement.Single(x => x.Id == slotId).Signature!.ScratchList);
     }
 }

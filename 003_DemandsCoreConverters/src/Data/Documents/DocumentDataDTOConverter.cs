@@ -1,8 +1,10 @@
 using System.Globalization;
 using AutoMapper;
 using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Signatures;
 using Profile = Demands.Core.Model.Profiles.Profile;
 using Demands.Services.Types;
 
@@ -36,6 +38,7 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		config.ForMember(x => x.CustomFields, x => x.MapFrom((c, _) => DocumentFieldService.ConvertToDataDTO(c.Type.Id, c.CustomFields)));
 		// The request is one of the relations and is stored with them; it is also stored apart, so it can be read without them.
 		config.ForMember(x => x.Request, x => x.MapFrom(c => c.Request));
+		config.ForMember(x => x.Coordination, x => x.MapFrom(c => c.Empowerment));
 		IgnoreUnmappedLists(config);
 	}
 
@@ -52,6 +55,7 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		config.ForMember(x => x.CustomFields, x => x.MapFrom((dto, _) => DocumentFieldService.ConvertFromDataDTO(dto.TypeId, dto.CustomFields)));
 		// The request comes back with the relations.
 		config.ForMember(x => x.Request, x => x.Ignore());
+		config.ForMember(x => x.Empowerment, x => x.MapFrom(dto => dto.Coordination));
 		IgnoreUnmappedLists(config);
 		config.AfterMap(LinkSlots);
 	}
@@ -59,7 +63,8 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 	/// <summary>
 	/// The slots get their document back, and the implementation slots and delegations their task,
 	/// approvement slot and previous slots, the listeners their approvement slot, the verifiers their
-	/// implementation slot and the task controllers their task and granting seat, found by the ids stored with them.
+	/// implementation slot, the task controllers their task and granting seat and the signatures their
+	/// scratch list (the document's or a coordination slot's), found by the ids stored with them.
 	/// </summary>
 	private static void LinkSlots(DocumentDataDTO dto, Document document)
 	{
@@ -68,6 +73,8 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 			x.Document = document;
 			x.Preapprovement.ForEach(p => p.Document = document);
 		});
+		document.Empowerment.ForEach(x => x.Document = document);
+		LinkScratchLists(dto, document);
 
 		var approvement = document.Approvement.ToDictionary(x => x.Id);
 		foreach (var slotDto in dto.Acquaintance)
@@ -105,13 +112,29 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		}
 	}
 
+	private static void LinkScratchLists(DocumentDataDTO dto, Document document)
+	{
+		var scratchLists = document.Scratches.Concat(document.Empowerment.Select(x => x.ScratchList))
+			.Where(x => x != null).DistinctBy(x => x.Id).ToDictionary(x => x.Id);
+		document.Empowerment.Where(x => x.ScratchList != null).ForEach(x => x.ScratchList = scratchLists[x.ScratchList.Id]);
+		var signatureDtos = dto.Approvement.Concat<SignatureSlotDataDTO>(dto.Approvement.SelectMany(x => x.Preapprovement))
+			.Concat(dto.Acquaintance).Concat(dto.Implementation).Concat(dto.Verification).Concat(dto.Coordination)
+			.Where(x => x.Signature != null).ToDictionary(x => x.Signature.Id, x => x.Signature);
+		var slots = document.Approvement.Concat<SignatureSlot>(document.Approvement.SelectMany(x => x.Preapprovement))
+			.Concat(document.Acquaintance).Concat(document.Implementation).Concat(document.Verification).Concat(document.Empowerment);
+		foreach (var signature in slots.Select(x => x.Signature).Where(x => x != null))
+		{
+			signature!.ScratchList = signatureDtos[signature.Id].ScratchListId is { } id ? scratchLists.GetValueOrDefault(id) : null;
+		}
+	}
+
 	/// <summary>
 	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
-	/// scratches, coordination, corrections, diff snapshots and command drafts.
+	/// corrections, diff snapshots and command drafts.
 	/// </summary>
 	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
 	{
-		string[] names = ["Scratches", "Coordination", "Empowerment", "Corrections", "DiffSnapshots", "CommandDrafts"];
+		string[] names = ["Corrections", "DiffSnapshots", "CommandDrafts"];
 		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
 		{
 			config.ForMember(name, x => x.Ignore());

@@ -53,18 +53,24 @@ public class DocumentHistoryItemDataDTOConverter : AutomapperDataDTOConverter<Do
 	private static IDTOConverter? GetCommandConverter(Type commandType) =>
 		Converters.GetByObjectType(DTOConverterMark.Data, commandType).FirstOrDefault();
 
-	private static string? ToJson(IDocumentCommand command)
+	internal static string? ToJson(IDocumentCommand command)
 	{
 		var converter = GetCommandConverter(command.GetType());
 		return converter == null ? null : JsonSerializer.Serialize(converter.ConvertToDTO(command), converter.DTOType);
 	}
 
-	private static IDocumentCommand FromJson(string commandType, string? commandJson)
-	{
-		var type = AppDomain.CurrentDomain.GetAssemblies()
+	/// <summary>
+	/// The command type stored by its full name, found among the loaded assemblies.
+	/// </summary>
+	internal static Type GetCommandType(string commandType) =>
+		AppDomain.CurrentDomain.GetAssemblies()
 			.Select(x => x.GetType(commandType))
 			.FirstOrDefault(x => x != null)
-			?? throw new InvalidOperationException($"Неизвестный тип команды в истории документа: {commandType}");
+		?? throw new InvalidOperationException($"Неизвестный тип команды в истории документа: {commandType}");
+
+	internal static IDocumentCommand FromJson(string commandType, string? commandJson)
+	{
+		var type = GetCommandType(commandType);
 		var converter = GetCommandConverter(type);
 
 		return commandJson == null || converter == null

@@ -7,7 +7,8 @@ namespace Demands.Core.Converters.Data.Documents;
 
 /// <summary>
 /// The signature: its signer stored flattened as real employee, profile type and appointment, the
-/// power of attorney by id. The scratch list is stored with the document and only named here.
+/// power of attorney by id. The scratch list is stored with the document (or its coordination slot)
+/// and named here by id; the document converter links it again on load.
 /// </summary>
 public class SignatureDataDTOConverter : AutomapperDataDTOConverter<Signature, SignatureDataDTO>
 {
@@ -143,5 +144,28 @@ public class AcquaintanceSlotDataDTOConverter : SignatureSlotDataDTOConverter<Ac
 
 		config.ForMember(x => x.ParentSlot, x => x.Ignore());
 		config.ForMember(x => x.Sender, x => x.MapFrom((dto, _) => dto.SenderAppointmentId == Guid.Empty ? null : Organization.GetAppointment(dto.SenderAppointmentId)));
+	}
+}
+
+/// <summary>
+/// The coordinator's slot: the sender by appointment id, the delegated commands by their type
+/// names, the slot's own scratch list stored within it.
+/// </summary>
+public class EmpowermentSlotDataDTOConverter : SignatureSlotDataDTOConverter<EmpowermentSlot, EmpowermentSlotDataDTO>
+{
+	protected override void ConfigureToDTO(IMappingExpression<EmpowermentSlot, EmpowermentSlotDataDTO> config)
+	{
+		base.ConfigureToDTO(config);
+
+		config.ForMember(x => x.SenderAppointmentId, x => x.MapFrom((c, _) => c.Sender == null ? Guid.Empty : c.Sender.Id));
+		config.ForMember(x => x.DelegatedCommandsTypes, x => x.MapFrom((c, _) => c.DelegatedCommandsTypes.Select(t => t.FullName).ToList()));
+	}
+
+	protected override void ConfigureFromDTO(IMappingExpression<EmpowermentSlotDataDTO, EmpowermentSlot> config)
+	{
+		base.ConfigureFromDTO(config);
+
+		config.ForMember(x => x.Sender, x => x.MapFrom((dto, _) => dto.SenderAppointmentId == Guid.Empty ? null : Organization.GetAppointment(dto.SenderAppointmentId)));
+		config.ForMember(x => x.DelegatedCommandsTypes, x => x.MapFrom((dto, _) => dto.DelegatedCommandsTypes.Select(DocumentHistoryItemDataDTOConverter.GetCommandType).ToList()));
 	}
 }

@@ -3,6 +3,7 @@ using Demands.Common;
 using Demands.Core;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Changes;
+using Demands.Core.Data.DTO.Commands;
 using Demands.Core.Data.Interfaces;
 using Hangfire;
 using Hangfire.Common;
@@ -119,6 +120,16 @@ public class InMemoryChangeDataService(InMemoryDatabase database, IServiceProvid
                 {
                     // Create and Update both write the whole DTO: Update is also how an upsert is queued.
                     Put(dtoType, dataDTO);
+                }
+
+                if (dataDTO is CommandDraftDataDTO draft && database.Documents.TryGetValue(draft.DocumentId, out var document))
+                {
+                    // A draft is kept in its document's list too, so the document is read with its drafts.
+                    document.CommandDrafts.RemoveAll(x => x.Id == draft.Id);
+                    if (changeType != ChangeType.Delete)
+                    {
+                        document.CommandDrafts.Add(DeepCopy.Of(draft));
+                    }
                 }
                 break;
         }

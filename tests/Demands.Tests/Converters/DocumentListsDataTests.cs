@@ -1,7 +1,13 @@
+using Demands.Application.Requests;
 using Demands.Core;
+using Demands.Core.Data.API;
+using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Discussion;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Discussion;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Signatures;
 using Demands.Infrastructure;
@@ -135,5 +141,73 @@ public class DocumentListsDataTests : IDisposable
         var scratch = reloaded.Scratches[0].Scratches.Single();
         Assert.Equal((published.Scratches[0].Id, ScratchTarget.Attachment, "правки.docx"), (scratch.Id, scratch.Target, scratch.Attachment.FileName));
         Assert.Same(reloaded.Scratches[0], reloaded.Approvement.Single(x => x.Id == slotId).Signature!.ScratchList);
+    }
+
+    [Fact]
+    public async Task The_diff_snapshots_and_the_command_drafts_are_read_back()
+    {
+        var document = await Created("О сверке расчётов");
+        var snapshot = new DocumentDiffSnapshot
+        {
+            Id = Guid.NewGuid(), Text = "Прежний текст", Time = new DateTime(2025, 11, 3, 9, 0, 0), Deadline = new DateTime(2025, 11, 30), Version = 2,
+            HolderIds = [Personal(Petrova).RealEmployee.Id], Attachments = [new Attachment { Id = Guid.NewGuid(), FileName = "акт.pdf", Hash = [3], FileSize = 1 }]
+        };
+        await StoredAndReadBack(document, x => x.DiffSnapshots.Add(snapshot));
+        var draft = Documents.GetCommandsBlanksFor<EditDocumentCommand>(await Documents.GetDocument(document.Id), Personal(Smirnov)).Single();
+        draft.Title = "О сверке расчётов за ноябрь";
+        await _host.Get<IDocumentCommandDraftService>().SaveDraft(draft);
+
+        var reloaded = await StoredAndReadBack(document, _ => { });
+
+        var reloadedSnapshot = Assert.Single(reloaded.DiffSnapshots);
+        Assert.Equal((snapshot.Id, snapshot.Text, snapshot.Time, snapshot.Deadline, snapshot.Version), (reloadedSnapshot.Id, reloadedSnapshot.Text, reloadedSnapshot.Time, reloadedSnapshot.Deadline, reloadedSnapshot.Version));
+        Assert.Equal(snapshot.HolderIds, reloadedSnapshot.HolderIds);
+        Assert.Equal("акт.pdf", reloadedSnapshot.Attachments.Single().FileName);
+        var reloadedDraft = Assert.IsType<EditDocumentCommand>(Assert.Single(reloaded.CommandDrafts));
+        Assert.Equal((draft.Id, "О сверке расчётов за ноябрь", Smirnov), (reloadedDraft.Id, reloadedDraft.Title, reloadedDraft.Profile.Appointment.Id));
+        Assert.Same(reloaded, reloadedDraft.Document);
+        Assert.Equal([reloadedDraft], reloaded.GetCommandDrafts<EditDocumentCommand>(Personal(Smirnov)));
+    }
+
+    [Fact]
+    public async Task The_details_are_read_back_with_the_discussion_its_receivers_and_readers()
+    {
+        var document = await Created("О сверке расчётов");
+        var sender = Personal(Smirnov);
+        var petrova = Personal(Petrova);
+        var root = _host.Get<IOrgUnitService>().GetRoot();
+        var message = new DiscussionMessageDataDTO
+        {
+            Id = Guid.NewGuid(), DocumentId = document.Id, Text = "Прошу уточнить период", CreateTime = DateTime.UtcNow,
+            SenderProfileType = sender.Type, SenderProfileRealEmployeeId = sender.RealEmployee.Id, SenderProfileAppointmentId = sender.Appointment.Id,
+            Receivers =
+            [
+                new() { Id = Guid.NewGuid(), Type = DiscussionMessageReceiverType.Employee, ReceiverId = petrova.RealEmployee.Id },
+                new() { Id = Guid.NewGuid(), Type = DiscussionMessageReceiverType.OrgUnit, ReceiverId = root.Id },
+                new() { Id = Guid.NewGuid(), Type = DiscussionMessageReceiverType.All }
+            ],
+            Attachments = [new AttachmentDataDTO { Id = Guid.NewGuid(), FileName = "период.xlsx" }]
+        };
+        var readout = new DiscussionMessageReadoutDataDTO
+        {
+            Id = Guid.NewGuid(), MessageId = message.Id, ReadDate = DateTime.UtcNow,
+            ReaderProfileType = petrova.Type, ReaderProfileRealEmployeeId = petrova.RealEmployee.Id, ReaderProfileAppointmentId = petrova.Appointment.Id
+        };
+        ChangeStorage.Create(message);
+        ChangeStorage.Create(readout);
+        await ChangeStorage.SaveChanges();
+
+        DocumentDetails details;
+        using (DemandsModule.BeginOperation(_host.Get<IServiceProvider>(), WellKnownApplication.Demands))
+        {
+            details = (await Service<IDocumentService>.GetInstance().GetDetails(document.Id))!;
+        }
+
+        var info = Assert.Single(details.Discussion);
+        Assert.Equal((message.Id, sender.Appointment.Id, 1), (info.Id, info.SenderProfile!.Appointment.Id, info.AttachmentsCount));
+        Assert.Equal([(DiscussionMessageReceiverType.Employee, petrova.RealEmployee.Id), (DiscussionMessageReceiverType.OrgUnit, root.Id), (DiscussionMessageReceiverType.All, (Guid?)null)],
+            info.Receivers.Select(x => (x.Type, x.OrgUnit?.Id ?? x.Employee?.Id)));
+        Assert.Equal([root.Name, "Всем"], info.Receivers.Skip(1).Select(x => x.Name));
+        Assert.Equal(petrova.RealEmployee.Id, info.ReadersEmployees.Single().Id);
     }
 }

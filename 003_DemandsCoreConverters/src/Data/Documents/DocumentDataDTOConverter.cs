@@ -39,7 +39,8 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		// The request is one of the relations and is stored with them; it is also stored apart, so it can be read without them.
 		config.ForMember(x => x.Request, x => x.MapFrom(c => c.Request));
 		config.ForMember(x => x.Coordination, x => x.MapFrom(c => c.Empowerment));
-		IgnoreUnmappedLists(config);
+		// The model holds no corrections of a document: the list stays empty.
+		config.ForMember(x => x.Corrections, x => x.Ignore());
 	}
 
 	protected override void ConfigureFromDTO(IMappingExpression<DocumentDataDTO, Document> config)
@@ -56,7 +57,6 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		// The request comes back with the relations.
 		config.ForMember(x => x.Request, x => x.Ignore());
 		config.ForMember(x => x.Empowerment, x => x.MapFrom(dto => dto.Coordination));
-		IgnoreUnmappedLists(config);
 		config.AfterMap(LinkSlots);
 	}
 
@@ -64,7 +64,8 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 	/// The slots get their document back, and the implementation slots and delegations their task,
 	/// approvement slot and previous slots, the listeners their approvement slot, the verifiers their
 	/// implementation slot, the task controllers their task and granting seat and the signatures their
-	/// scratch list (the document's or a coordination slot's), found by the ids stored with them.
+	/// scratch list (the document's or a coordination slot's), found by the ids stored with them; the
+	/// coordination slots and the command drafts get their document too.
 	/// </summary>
 	private static void LinkSlots(DocumentDataDTO dto, Document document)
 	{
@@ -74,6 +75,7 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 			x.Preapprovement.ForEach(p => p.Document = document);
 		});
 		document.Empowerment.ForEach(x => x.Document = document);
+		document.CommandDrafts.ForEach(x => x.Document = document);
 		LinkScratchLists(dto, document);
 
 		var approvement = document.Approvement.ToDictionary(x => x.Id);
@@ -125,19 +127,6 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		foreach (var signature in slots.Select(x => x.Signature).Where(x => x != null))
 		{
 			signature!.ScratchList = signatureDtos[signature.Id].ScratchListId is { } id ? scratchLists.GetValueOrDefault(id) : null;
-		}
-	}
-
-	/// <summary>
-	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
-	/// corrections, diff snapshots and command drafts.
-	/// </summary>
-	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
-	{
-		string[] names = ["Corrections", "DiffSnapshots", "CommandDrafts"];
-		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
-		{
-			config.ForMember(name, x => x.Ignore());
 		}
 	}
 }

@@ -119,8 +119,6 @@ namespace Demands.Core.Converters
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();
 			self.RegisterApiAutomapping<Document, DocumentApiDTO>();
-			self.RegisterApiAutomapping<Document, DocumentDetailsApiDTO>();
-			self.RegisterApiAutomapping<Attachment, AttachmentApiDTO>();
 
 			// The commands whose screen form the shared command converters map: a leaf converter closed
 			// over the command's own view DTO, or the base one.

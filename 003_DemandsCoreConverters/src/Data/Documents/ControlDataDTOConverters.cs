@@ -20,6 +20,8 @@ public class ImplementationControlSeatDataDTOConverter : AutomapperDataDTOConver
 		config.ForMember(x => x.ImplementationTaskId, x => x.MapFrom((c, _) => c.ImplementationTask == null ? Guid.Empty : c.ImplementationTask.Id));
 		config.ForMember(x => x.GranterSeatId, x => x.MapFrom((c, _) => c.GranterSeat == null ? (Guid?)null : c.GranterSeat.Id));
 		config.ForMember(x => x.CreateTime, x => x.MapFrom((c, _) => c.CreateTime ?? default));
+		// The seat controls a task, not a slot: the task's id is stored.
+		config.ForMember(x => x.ImplementationSlotId, x => x.Ignore());
 	}
 
 	protected override void ConfigureFromDTO(IMappingExpression<ImplementationControlSeatDataDTO, ImplementationControlSeat> config)

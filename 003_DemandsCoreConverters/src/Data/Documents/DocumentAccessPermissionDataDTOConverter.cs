@@ -43,7 +43,11 @@ public class DocumentImplementorDataDTOConfiguration : IAutomapperConfiguration
 			.ForMember(x => x.VerifierResponsibleId, x => x.MapFrom((c, _) => c.VerifierResponsible == null ? (Guid?)null : c.VerifierResponsible.Id))
 			.ForMember(x => x.ControllersIds, x => x.MapFrom((c, _) => c.Controllers.Select(a => a.Id).ToList()))
 			.ForMember(x => x.TaskId, x => x.MapFrom((c, _) => c.Task == null ? (Guid?)null : c.Task.Id))
-			.ForMember(x => x.Attachments, x => x.Ignore());
+			.ForMember(x => x.Attachments, x => x.Ignore())
+			// The task's title, text and number are stored with the task (TaskId).
+			.ForMember(x => x.Title, x => x.Ignore())
+			.ForMember(x => x.Text, x => x.Ignore())
+			.ForMember(x => x.Number, x => x.Ignore());
 		config.CreateMap<DocumentImplementorDataDTO, DocumentImplementor>()
 			.ForMember(x => x.Appointment, x => x.MapFrom((dto, _) => dto.AppointmentId.ToAppointment()))
 			.ForMember(x => x.Verifier, x => x.MapFrom((dto, _) => dto.VerifierId.ToAppointment()))

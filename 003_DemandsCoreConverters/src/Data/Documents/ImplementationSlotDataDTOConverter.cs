@@ -23,7 +23,9 @@ public class ImplementationSlotDataDTOConverter : SignatureSlotDataDTOConverter<
 		config.CreateMap<DeadlinePostponement, DeadlinePostponementDataDTO>()
 			.ForMember(x => x.DecisionMakerAppointmentId, x => x.MapFrom((c, _) => c.DecisionMaker.Id));
 		config.CreateMap<DeadlinePostponementDataDTO, DeadlinePostponement>()
-			.ForMember(x => x.DecisionMaker, x => x.MapFrom((dto, _) => dto.DecisionMakerAppointmentId.ToAppointment()));
+			.ForMember(x => x.DecisionMaker, x => x.MapFrom((dto, _) => dto.DecisionMakerAppointmentId.ToAppointment()))
+			// Nothing sets the proposal date; it has no stored member.
+			.ForMember(x => x.ProposalDate, x => x.Ignore());
 
 		config.CreateMap<ImplementationDelegation, ImplementationDelegationDataDTO>()
 			.ForMember(x => x.GranterAppointmentId, x => x.MapFrom((c, _) => c.Granter.Id))
@@ -31,7 +33,11 @@ public class ImplementationSlotDataDTOConverter : SignatureSlotDataDTOConverter<
 			.ForMember(x => x.SignerOrgUnitId, x => x.MapFrom((c, _) => c.SignerOrgUnit == null ? (Guid?)null : c.SignerOrgUnit.Id))
 			.ForMember(x => x.SignerOrgGroupId, x => x.MapFrom((c, _) => c.SignerOrgGroup == null ? (Guid?)null : c.SignerOrgGroup.Id))
 			.ForMember(x => x.GranterDelegationId, x => x.MapFrom((c, _) => c.GranterDelegation == null ? (Guid?)null : c.GranterDelegation.Id))
-			.ForMember(x => x.TaskId, x => x.MapFrom((c, _) => c.Task == null ? (Guid?)null : c.Task.Id));
+			.ForMember(x => x.TaskId, x => x.MapFrom((c, _) => c.Task == null ? (Guid?)null : c.Task.Id))
+			// The title and text are the task's, stored with it; the model has no right to assign oneself.
+			.ForMember(x => x.Title, x => x.Ignore())
+			.ForMember(x => x.Text, x => x.Ignore())
+			.ForMember(x => x.AllowAssignOneself, x => x.Ignore());
 		config.CreateMap<ImplementationDelegationDataDTO, ImplementationDelegation>()
 			.ForMember(x => x.Granter, x => x.MapFrom((dto, _) => dto.GranterAppointmentId.ToAppointment()))
 			.ForMember(x => x.Signer, x => x.MapFrom((dto, _) => dto.SignerAppointmentId.ToAppointment()))
@@ -50,6 +56,11 @@ public class ImplementationSlotDataDTOConverter : SignatureSlotDataDTOConverter<
 		config.ForMember(x => x.TaskId, x => x.MapFrom((c, _) => c.Task == null ? (Guid?)null : c.Task.Id));
 		config.ForMember(x => x.ParentSlotId, x => x.MapFrom((c, _) => c.ParentSlot == null ? Guid.Empty : c.ParentSlot.Id));
 		config.ForMember(x => x.PreviousSlotsIds, x => x.MapFrom((c, _) => c.PreviousSlots.Select(s => s.Id).ToList()));
+		// What the slot asks for is its task's, stored with the task (TaskId).
+		foreach (var name in new[] { "Title", "Text", "Number", "TextStatus", "Description", "Attachments" })
+		{
+			config.ForMember(name, x => x.Ignore());
+		}
 	}
 
 	protected override void ConfigureFromDTO(IMappingExpression<ImplementationSlotDataDTO, ImplementationSlot> config)
@@ -59,6 +70,8 @@ public class ImplementationSlotDataDTOConverter : SignatureSlotDataDTOConverter<
 		config.ForMember(x => x.Task, x => x.Ignore());
 		config.ForMember(x => x.ParentSlot, x => x.Ignore());
 		config.ForMember(x => x.PreviousSlots, x => x.Ignore());
+		// Read from the document's verification slots.
+		config.ForMember(x => x.Verification, x => x.Ignore());
 		config.AfterMap((dto, slot) =>
 		{
 			var delegations = slot.Delegations.ToDictionary(x => x.Id);
@@ -80,7 +93,8 @@ public class ImplementationTaskDataDTOConverter : AutomapperDataDTOConverter<Imp
 }
 
 /// <summary>
-/// A file of the document, slot or task, member by member; the nested viewer files are not stored.
+/// A file of the document, slot or task, member by member, its name and extension apart from the file
+/// name; the nested viewer files are not stored.
 /// </summary>
 public class AttachmentDataDTOConverter : AutomapperDataDTOConverter<Attachment, AttachmentDataDTO>
 {
@@ -89,6 +103,8 @@ public class AttachmentDataDTOConverter : AutomapperDataDTOConverter<Attachment,
 		base.ConfigureToDTO(config);
 
 		config.ForMember(x => x.NestedAttachments, x => x.Ignore());
+		config.ForMember(x => x.Name, x => x.MapFrom((c, _) => Path.GetFileNameWithoutExtension(c.FileName)));
+		config.ForMember(x => x.Extension, x => x.MapFrom((c, _) => Path.GetExtension(c.FileName)));
 	}
 
 	protected override void ConfigureFromDTO(IMappingExpression<AttachmentDataDTO, Attachment> config)

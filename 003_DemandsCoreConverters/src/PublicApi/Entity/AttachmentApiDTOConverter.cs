@@ -4,10 +4,9 @@ using Demands.DTO.DocumentDetails;
 namespace Demands.Core.Converters.PublicApi.Entity
 {
     /// <summary>
-    /// An attachment goes out as its id, file name and size.
+    /// An attachment goes out as its id, file name and size, and comes back so with the API's commands.
     /// </summary>
     public class AttachmentApiDTOConverter : AutomapperApiDTOConverter<Attachment, AttachmentApiDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
     }
 }

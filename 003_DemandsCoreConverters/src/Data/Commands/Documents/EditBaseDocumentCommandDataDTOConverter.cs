@@ -22,17 +22,6 @@ public abstract class EditBaseDocumentCommandDataDTOConverter<TCommand, TDataDTO
     private static IDocumentTypeProvider DocumentTypeProvider => Service<IDocumentTypeProvider>.GetInstance();
 
     #endregion
-    public override void Configure(MapperConfigurationExpression config)
-    {
-        base.Configure(config);
-            
-        // The reverse map hands the bare AppointmentId to the Appointment member.
-        config.CreateMap<DocumentApprover, DocumentApproverDataDTO>()
-            .ForMember(x => x.AppointmentId, x => x.MapFrom((r, _) => r.Appointment.Id))
-            .ReverseMap()
-            .ForMember(x => x.Appointment, x => x.MapFrom((r, _) => r.AppointmentId));
-    }
-
     protected override void ConfigureToDTO(IMappingExpression<TCommand, TDataDTO> config)
     {
         base.ConfigureToDTO(config);
@@ -97,4 +86,28 @@ public abstract class EditBaseDocumentCommandDataDTOConverter<TCommand, TDataDTO
             .ForEach(x => x.implementor.Task = taskById[x.implementorDto.TaskId!.Value]);
     }
 
+}
+
+/// <summary>
+/// An approver of the edit commands and blueprints: the appointment by id, looked up again on load.
+/// One map for every command that carries approvers.
+/// </summary>
+public class DocumentApproverDataDTOConverter : AutomapperDataDTOConverter<DocumentApprover, DocumentApproverDataDTO>
+{
+    protected override void ConfigureToDTO(IMappingExpression<DocumentApprover, DocumentApproverDataDTO> config)
+    {
+        base.ConfigureToDTO(config);
+
+        config.ForMember(x => x.AppointmentId, x => x.MapFrom((r, _) => r.Appointment.Id));
+    }
+
+    protected override void ConfigureFromDTO(IMappingExpression<DocumentApproverDataDTO, DocumentApprover> config)
+    {
+        base.ConfigureFromDTO(config);
+
+        config.ForMember(x => x.Appointment, x => x.MapFrom((r, _) => r.AppointmentId.ToAppointment()));
+        // Whether the screen may change the approver is decided anew, not stored.
+        config.ForMember(x => x.IsOrderReadOnly, x => x.Ignore());
+        config.ForMember(x => x.IsReadOnly, x => x.Ignore());
+    }
 }

@@ -1,0 +1,39 @@
+using AutoMapper;
+using AutoMapper.Internal;
+using Demands.Core.Converters;
+using Demands.Core.Data.DTO;
+using Demands.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Demands.Tests.Converters;
+
+/// <summary>
+/// AutoMapper's own check over the configuration the composition root builds at start from every
+/// registered mapping configuration.
+/// </summary>
+[Collection("Service locator")]
+public class MapperConfigurationTests
+{
+    private static MapperConfiguration BuiltAtStart()
+    {
+        var services = new ServiceCollection();
+        new DemandsModule(CompositionRootTests.Configuration()).RegisterServices(services);
+        using var provider = services.BuildServiceProvider();
+        var expression = new MapperConfigurationExpression();
+        provider.GetServices<IAutomapperConfiguration>().ForEach(x => x.Configure(expression));
+        return new MapperConfiguration(expression);
+    }
+
+    [Fact]
+    public void Every_map_of_the_stored_forms_is_valid()
+    {
+        var configuration = BuiltAtStart();
+
+        var dataMaps = configuration.Internal().GetAllTypeMaps()
+            .Where(x => typeof(DataDTO).IsAssignableFrom(x.SourceType) || typeof(DataDTO).IsAssignableFrom(x.DestinationType))
+            .ToList();
+
+        Assert.Contains(dataMaps, x => x.DestinationType == typeof(DocumentDataDTO));
+        Assert.All(dataMaps, x => configuration.Internal().AssertConfigurationIsValid(x));
+    }
+}

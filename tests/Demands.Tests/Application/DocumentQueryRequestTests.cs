@@ -1,0 +1,200 @@
+using Demands.Application.View;
+using Demands.Application.View.DTO;
+using Demands.Application.View.DTO.Command.Declensions;
+using Demands.Application.View.DTO.Command.Documents;
+using Demands.Application.View.DTO.Diff;
+using Demands.Application.View.DTO.DocumentDetails;
+using Demands.Application.View.DTO.Queries;
+using Demands.Application.View.DTO.Queries.Declensions;
+using Demands.Core;
+using Demands.Core.Model;
+using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
+using Demands.Core.Model.Organization;
+using Demands.Core.Model.Profiles;
+using Demands.Services;
+using Demands.Services.Exceptions;
+using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
+using Demands.Services.Types;
+using Demands.Services.Types.Factories;
+using Demands.Tests.Services;
+using Microsoft.AspNetCore.Http;
+
+namespace Demands.Tests.Application;
+
+/// <summary>
+/// The declension requests through UserViewService and the document queries that had no handler
+/// (history, diff, answer blank, embedded view, detached signatures) through
+/// DocumentRequestViewService, as the composition root joins them. The people are those of
+/// example/orgstructure.json: смирнов writes to петрова through his chief кузнецова.
+/// </summary>
+[Collection("Service locator")]
+public class DocumentQueryRequestTests : IDisposable
+{
+    private readonly ServicesHost _host = new();
+
+    public void Dispose() => _host.Dispose();
+
+    private IDocumentService Documents => _host.Get<IDocumentService>();
+
+    private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
+
+    private Profile Personal(string login) => Profile.CreatePersonal(Employee(login).MainAppointment);
+
+    private User SignIn(string login, string role = "User")
+    {
+        var aggregatedProfile = Profiles.AggregatedFor(Employee(login)).First();
+        var user = new User(aggregatedProfile);
+        user.SetOperationProfile(aggregatedProfile.MainProfile);
+        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), [role], false);
+        return user;
+    }
+
+    private async Task<Document> Execute<TCommand>(Document document, string login, Action<TCommand>? fill = null)
+        where TCommand : IDocumentCommand
+    {
+        var command = Documents.GetCommandsBlanksFor<TCommand>(document, Personal(login)).First();
+        fill?.Invoke(command);
+        await Documents.ExecuteCommand(command);
+        return await Documents.GetDocument(document.Id);
+    }
+
+    /// <summary>
+    /// A memo of смирнов to петрова (and to иванов when asked), sent to approvement.
+    /// </summary>
+    private async Task<Document> SentDemand(params string[] receivers)
+    {
+        var author = Personal("smirnov");
+        var type = _host.Get<IDocumentTypeProvider>().GetType(DemandTypeFactory.DocumentTypeId);
+        var document = await Documents.CreateNewDocument(type, author, Guid.NewGuid());
+        var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(document, author).Single();
+        create.Title = "О сверке расчётов";
+        create.Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.";
+        create.Receivers = new[] { "petrova" }.Concat(receivers).Select(x => new DocumentApprover { Appointment = Employee(x).MainAppointment, Order = 1 }).ToList();
+        await Documents.ExecuteCommand(create);
+        return await Execute<SendToApprovementDocumentCommand>(await Documents.GetDocument(document.Id), "smirnov");
+    }
+
+    private Task<object> Execute<TQuery>(Document document, User user) where TQuery : DocumentQueryViewDTO, new() =>
+        _host.Get<DocumentRequestViewService>().ExecuteAsync(new TQuery { DocumentId = document.Id, DocumentTypeId = document.Type!.Id, ProfileId = user.ProfileId }, CancellationToken.None);
+
+    private Task<object> Query(QueryViewDTO query, User user)
+    {
+        query.ProfileId = user.ProfileId;
+        return _host.Get<UserViewService>().ExecuteQuery(query, CancellationToken.None);
+    }
+
+    private Task<object> Command(Demands.Application.View.DTO.Command.CommandViewDTO command, User user)
+    {
+        command.ProfileId = user.ProfileId;
+        return _host.Get<UserViewService>().ExecuteCommand(command, CancellationToken.None);
+    }
+
+    [Fact]
+    public async Task A_last_name_is_proposed_in_every_case()
+    {
+        var user = SignIn("petrova");
+
+        var proposal = Assert.IsType<DeclensionCorrectionViewDTO>(await Query(new GetDeclensionProposalQueryViewDTO { TextType = TextType.MaleLastName, Text = " Иванов " }, user));
+
+        Assert.Equal(
+            (Guid.Empty, TextType.MaleLastName, "Иванов", "Иванова", "Иванову", "Иванова", "Ивановым", "Иванове"),
+            (proposal.Id, proposal.TextType, proposal.Nominative, proposal.Genitive, proposal.Dative, proposal.Accusative, proposal.Instrumental, proposal.Prepositional));
+    }
+
+    [Fact]
+    public async Task A_saved_correction_is_listed_and_proposed_until_it_is_removed()
+    {
+        var admin = SignIn("ivanov", "Admin");
+        var correction = new DeclensionCorrectionViewDTO
+        {
+            TextType = TextType.Phrase, Nominative = "Главбух", Genitive = "главбуха ", Dative = "главбуху", Accusative = "главбуха", Instrumental = "главбухом", Prepositional = "главбухе"
+        };
+
+        var saved = Assert.IsType<DeclensionCorrectionViewDTO>(await Command(new SaveDeclensionCorrectionCommandViewDTO { DeclensionCorrection = correction }, admin));
+        var proposal = (DeclensionCorrectionViewDTO)await Query(new GetDeclensionProposalQueryViewDTO { TextType = TextType.Phrase, Text = "Главбух" }, admin);
+
+        Assert.NotEqual(Guid.Empty, saved.Id);
+        Assert.Equal("главбуха", ((DeclensionCorrectionViewDTO)await Query(new GetDeclensionCorrectionQueryViewDTO { DeclensionCorrectionId = saved.Id }, admin)).Genitive);
+        Assert.Equal("главбухом", proposal.Instrumental);
+        Assert.Equal([saved.Id], ((List<DeclensionCorrectionViewDTO>)await Query(new GetAllPhraseDeclensionCorrectionsQueryViewDTO(), admin)).Select(x => x.Id));
+        Assert.Empty((List<DeclensionCorrectionViewDTO>)await Query(new GetAllNamePartDeclensionCorrectionsQueryViewDTO(), admin));
+
+        await Command(new RemoveDeclensionCorrectionCommandViewDTO { DeclensionCorrectionId = saved.Id }, admin);
+
+        Assert.Empty((List<DeclensionCorrectionViewDTO>)await Query(new GetAllPhraseDeclensionCorrectionsQueryViewDTO(), admin));
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => Query(new GetDeclensionCorrectionQueryViewDTO { DeclensionCorrectionId = saved.Id }, admin));
+    }
+
+    [Fact]
+    public async Task Declension_requests_refuse_an_empty_text_an_unknown_correction_and_a_change_by_a_non_administrator()
+    {
+        var user = SignIn("petrova");
+        var correction = new DeclensionCorrectionViewDTO { TextType = TextType.Phrase, Nominative = "Главбух", Genitive = "главбуха" };
+
+        await Assert.ThrowsAsync<ValidationException>(() => Query(new GetDeclensionProposalQueryViewDTO { TextType = TextType.Phrase, Text = " " }, user));
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => Query(new GetDeclensionCorrectionQueryViewDTO { DeclensionCorrectionId = Guid.NewGuid() }, user));
+        await Assert.ThrowsAsync<ValidationException>(() => Command(new SaveDeclensionCorrectionCommandViewDTO { DeclensionCorrection = correction }, user));
+        await Assert.ThrowsAsync<ValidationException>(() => Command(new SaveDeclensionCorrectionCommandViewDTO { DeclensionCorrection = new DeclensionCorrectionViewDTO() }, SignIn("ivanov", "Admin")));
+    }
+
+    [Fact]
+    public async Task After_an_edit_the_approver_sees_the_history_and_what_the_edit_changed()
+    {
+        var document = await Execute<EditDocumentCommand>(await SentDemand(), "smirnov", x => x.Text = "Прошу провести сверку расчётов с поставщиками за декабрь.");
+        var kuznetsova = SignIn("kuznetsova");
+
+        var history = Assert.IsType<List<DocumentHistoryItemViewDTO>>(await Execute<DocumentHistoryQueryViewDTO>(document, kuznetsova));
+        var diff = Assert.IsType<DocumentDiffViewDTO>(await Execute<DocumentDiffQueryViewDTO>(document, kuznetsova));
+        var details = Assert.IsType<DocumentDetailsViewDTO>(await Execute<GetDetailsDocumentQueryViewDTO>(document, kuznetsova));
+
+        Assert.Equal([nameof(CreateDocumentCommand), nameof(SendToApprovementDocumentCommand), nameof(EditDocumentCommand)], history.Select(x => x.CommandName).Take(3));
+        Assert.Equal(Employee("smirnov").MainAppointment.Id, history[2].Profile.Appointment.Id);
+        Assert.Contains("<strong>", diff.Text);
+        Assert.Contains("<i>", diff.Text);
+        Assert.Equal(DiffState.Unchanged, diff.Deadline.State);
+        Assert.Equal(diff.Text, details.Diff.Text);
+    }
+
+    [Fact]
+    public async Task The_receiver_in_work_gets_the_blank_of_an_answer_linked_to_the_request()
+    {
+        var request = await SentDemand("ivanov");
+        request = await Execute<AcceptDocumentCommand>(request, "kuznetsova");
+        request = await Execute<AcceptDocumentCommand>(request, "petrova");
+        request = await Execute<TakeInWorkDocumentCommand>(request, "petrova");
+
+        var blank = Assert.IsAssignableFrom<EditDocumentCommandViewDTO>(await Execute<GetAnswerBlankQueryViewDTO>(request, SignIn("petrova")));
+
+        Assert.Equal(request.Id, blank.Request.Id);
+        Assert.NotEqual(request.Id, blank.DocumentId);
+    }
+
+    [Fact]
+    public async Task The_embedded_view_shows_the_document_with_its_approvement()
+    {
+        var document = await SentDemand();
+
+        var view = Assert.IsType<DocumentEmbeddedViewDTO>(await Execute<GetEmbeddedDocumentViewQueryDTO>(document, SignIn("kuznetsova")));
+
+        Assert.Equal(document.Id, view.Document.Id);
+        Assert.Contains(SignatureSlotListType.Approvement, view.SignatureSlotListTypes);
+        Assert.NotEmpty(view.Approvement);
+    }
+
+    [Fact]
+    public async Task Document_queries_are_refused_to_those_they_are_not_for()
+    {
+        var document = await Execute<EditDocumentCommand>(await SentDemand(), "smirnov", x => x.Text = "Прошу провести сверку.");
+        var smirnov = SignIn("smirnov");
+
+        // The editor has no snapshot of his own edit, the author cannot answer his own request,
+        // and nobody signed the memo digitally.
+        await Assert.ThrowsAsync<ValidationException>(() => Execute<DocumentDiffQueryViewDTO>(document, smirnov));
+        await Assert.ThrowsAsync<ValidationException>(() => Execute<GetAnswerBlankQueryViewDTO>(document, smirnov));
+        await Assert.ThrowsAsync<ValidationException>(() => Execute<DownloadDetachedDigitalSignaturesDocumentQueryViewDTO>(document, smirnov));
+        Assert.Null(((DocumentDetailsViewDTO)await Execute<GetDetailsDocumentQueryViewDTO>(document, smirnov)).Diff);
+    }
+}

@@ -1,11 +1,14 @@
 using Demands.Application.View;
 using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.Command.Declensions;
+using Demands.Application.View.DTO.Command.Discussion;
 using Demands.Application.View.DTO.Command.Documents;
+using Demands.Application.View.DTO.Command.Tags;
 using Demands.Application.View.DTO.Diff;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Queries;
 using Demands.Application.View.DTO.Queries.Declensions;
+using Demands.Application.View.DTO.Queries.Discussion;
 using Demands.Core;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
@@ -196,5 +199,40 @@ public class DocumentQueryRequestTests : IDisposable
         await Assert.ThrowsAsync<ValidationException>(() => Execute<GetAnswerBlankQueryViewDTO>(document, smirnov));
         await Assert.ThrowsAsync<ValidationException>(() => Execute<DownloadDetachedDigitalSignaturesDocumentQueryViewDTO>(document, smirnov));
         Assert.Null(((DocumentDetailsViewDTO)await Execute<GetDetailsDocumentQueryViewDTO>(document, smirnov)).Diff);
+    }
+    [Fact]
+    public async Task An_employee_tags_a_document_for_himself_and_only_he_takes_the_tag_off()
+    {
+        var document = await SentDemand();
+        var smirnov = SignIn("smirnov");
+
+        var tags = Assert.IsType<DocumentTagsViewDTO>(await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = " Сверка " }, smirnov));
+        await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "сверка" }, smirnov);
+        var tag = Assert.Single(tags.Values);
+        var kuznetsova = SignIn("kuznetsova");
+
+        Assert.Equal(("Сверка", true), (tag.Text, tag.CanEdit));
+        Assert.Empty(((DocumentTagsViewDTO)await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "Срочно" }, kuznetsova)).Values.Where(x => x.Id == tag.Id));
+        await Assert.ThrowsAsync<ValidationException>(() => Command(new RemoveTagCommandViewDTO { DocumentId = document.Id, TagId = tag.Id }, kuznetsova));
+        await Assert.ThrowsAsync<ValidationException>(() => Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = " " }, kuznetsova));
+        Assert.Empty(((DocumentTagsViewDTO)await Command(new RemoveTagCommandViewDTO { DocumentId = document.Id, TagId = tag.Id }, SignIn("smirnov"))).Values);
+    }
+
+    /// <summary>
+    /// A message is stored through its data converter, which the storage does not have yet; the
+    /// requests on messages are seen joined and refusing a message that is not there.
+    /// </summary>
+    [Fact]
+    public async Task Discussion_requests_refuse_a_message_that_is_not_there()
+    {
+        var document = await SentDemand();
+        var smirnov = SignIn("smirnov");
+
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => Command(new EditDiscussionMessageCommandViewDTO { MessageId = Guid.NewGuid(), Text = "Акт во вложении" }, smirnov));
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => Command(new DeleteDiscussionMessageCommandViewDTO { MessageId = Guid.NewGuid() }, smirnov));
+        await Assert.ThrowsAsync<EntityNotFoundException>(() => _host.Get<DocumentRequestViewService>().ExecuteAsync(new DownloadDiscussionAttachmentQueryViewDTO
+        {
+            DocumentId = document.Id, DocumentTypeId = document.Type!.Id, ProfileId = smirnov.ProfileId, DiscussionMessageId = Guid.NewGuid(), AttachmentId = Guid.NewGuid(), DownloadMode = "default"
+        }, CancellationToken.None));
     }
 }

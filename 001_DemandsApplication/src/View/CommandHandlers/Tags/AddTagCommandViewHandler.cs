@@ -1,0 +1,41 @@
+using Demands.Application.Requests;
+using Demands.Application.View.DTO.Command.Tags;
+using Demands.Core.Data.API;
+using Demands.Core.Model;
+using Demands.Services;
+using Demands.Services.Exceptions;
+using Demands.Services.Extensions;
+
+namespace Demands.Application.View.CommandHandlers.Tags;
+
+/// <summary>
+/// Puts the employee's own tag on a document he has access to (a tag he already put there is not
+/// doubled) and returns the document's tags as he sees them.
+/// </summary>
+public class AddTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService)
+    : CommandHandler<AddTagCommandViewDTO>
+{
+    public override async Task<object> ExecuteAsync(AddTagCommandViewDTO request, CancellationToken ct)
+    {
+        var text = request.Text?.Trim();
+        if (string.IsNullOrEmpty(text))
+        {
+            throw new ValidationException("Метка не может быть пустой");
+        }
+
+        var user = userService.User;
+        user.SetOperationProfile(request.ProfileId);
+        var document = await documentService.Get(request.DocumentId) ?? throw new DocumentNotFoundException();
+        var profile = document.GetProfileAndEnsureAccess(user);
+
+        var details = await documentService.GetDetails(document.Id);
+        if (!details.Tags.Any(x => x.HolderType == HolderType.Employee && x.HolderId == profile.Employee.Id && string.Equals(x.Text, text, StringComparison.OrdinalIgnoreCase)))
+        {
+            TagStorage.Create(new Tag { Id = Guid.NewGuid(), Text = text, HolderId = profile.Employee.Id, HolderType = HolderType.Employee, DocumentId = document.Id });
+            await ChangeStorage.SaveChanges();
+            details = await documentService.GetDetails(document.Id);
+        }
+
+        return tagViewService.GetTags(details, profile);
+    }
+}

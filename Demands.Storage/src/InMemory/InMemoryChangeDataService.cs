@@ -3,6 +3,7 @@ using Demands.Common;
 using Demands.Core;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Changes;
+using Demands.Core.Data.DTO.Search;
 using Demands.Core.Data.Interfaces;
 using Hangfire;
 using Hangfire.Common;
@@ -98,6 +99,14 @@ public class InMemoryChangeDataService(InMemoryDatabase database, IServiceProvid
                 break;
             case SaveDocumentTypeConfigurationChange configurationChange:
                 Put(typeof(DocumentTypeConfigurationDataDTO), configurationChange.Configuration);
+                break;
+            case EntityChange<SectionDataDTO> sectionChange:
+                var section = sectionChange.DataDTO;
+                var key = (section.Id, section.Profile?.Id ?? section.EmployeeId);
+                if (sectionChange.Type == ChangeType.Delete)
+                    database.Sections.Remove(key);
+                else
+                    database.Sections[key] = DeepCopy.Of(section);
                 break;
             case ScheduleJobChange or ScheduleRecurringJobChange:
                 break;

@@ -1,4 +1,5 @@
 using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Search;
 
 namespace Demands.Storage.InMemory;
 
@@ -25,6 +26,12 @@ public sealed class InMemoryDatabase
     /// Every other entity, by the DTO type its changes were queued under.
     /// </summary>
     internal Dictionary<Type, Dictionary<Guid, EntityDataDTO>> Entities { get; } = new();
+
+    /// <summary>
+    /// The stored sections by id and owner (the profile, or the employee where none is named): the
+    /// sections have well-known ids, and each owner keeps his own.
+    /// </summary>
+    internal Dictionary<(Guid SectionId, Guid OwnerId), SectionDataDTO> Sections { get; } = new();
 
     internal Dictionary<string, int> Numbers { get; } = new();
 

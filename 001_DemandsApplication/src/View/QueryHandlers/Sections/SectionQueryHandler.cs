@@ -101,18 +101,8 @@ namespace Demands.Application.View.QueryHandlers.Sections
 				: searchEngine.ConvertDocumentToListItem(details, tab.SortTokenDefinition, holders);
 		}
 
-		/// <summary>
-		/// The screen's tokens; a token of a definition the search does not know is refused by name.
-		/// </summary>
 		protected static List<Token> FromViewDTO(IEnumerable<TokenViewDTO>? tokens, TokenDefinitionProvider definitions) =>
-			(tokens ?? []).Select(x =>
-			{
-				if (x.Definition == null || definitions.Get(x.Definition.Name) == null)
-					throw new ValidationException($"Неизвестный тип токена \"{x.Definition?.Name}\"");
-				if (!long.TryParse(x.Id, out _))
-					throw new ValidationException($"Неверный токен \"{x.Text}\"");
-				return x.FromViewDTO();
-			}).ToList();
+			SectionTokens.FromViewDTO(tokens, definitions);
 
 		protected static TokenGroupViewDTO ToViewDTO(TokenGroup group, ICollection<Token> excluded) => new()
 		{

@@ -25,9 +25,13 @@ public class MapperConfigurationTests
     }
 
     [Fact]
-    public void Every_map_of_the_stored_forms_is_valid()
+    public void Every_map_of_the_stored_forms_is_valid_and_no_pair_is_mapped_twice()
     {
         var configuration = BuiltAtStart();
+
+        // The whole check still fails on members of the screen's and the API's command maps (their
+        // slots, seats and tasks); it must not fail on a pair of types configured twice.
+        Assert.IsNotType<DuplicateTypeMapConfigurationException>(Record.Exception(configuration.AssertConfigurationIsValid));
 
         var dataMaps = configuration.Internal().GetAllTypeMaps()
             .Where(x => typeof(DataDTO).IsAssignableFrom(x.SourceType) || typeof(DataDTO).IsAssignableFrom(x.DestinationType))

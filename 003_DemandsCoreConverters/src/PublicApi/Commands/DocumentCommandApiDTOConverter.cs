@@ -34,6 +34,8 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.ForMember(x => x.Profile, x => x.Ignore());
             config.ForMember(x => x.Id, x => x.Ignore());
             config.ForMember(x => x.HistoryItem, x => x.Ignore());
+            // The API runs a command on the caller's own behalf; a delegation is not taken from it.
+            config.ForMember(x => x.CommandDelegation, x => x.Ignore());
         }
     }
 }

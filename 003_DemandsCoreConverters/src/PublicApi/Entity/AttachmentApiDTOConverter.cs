@@ -1,3 +1,4 @@
+using AutoMapper;
 using Demands.Core.Model;
 using Demands.DTO.DocumentDetails;
 
@@ -8,5 +9,15 @@ namespace Demands.Core.Converters.PublicApi.Entity
     /// </summary>
     public class AttachmentApiDTOConverter : AutomapperApiDTOConverter<Attachment, AttachmentApiDTO>
     {
+        /// <summary>
+        /// The content's hash and the viewer files belong to the stored file, not to what the API sends.
+        /// </summary>
+        protected override void ConfigureFromDTO(IMappingExpression<AttachmentApiDTO, Attachment> config)
+        {
+            base.ConfigureFromDTO(config);
+
+            config.ForMember(x => x.Hash, x => x.Ignore());
+            config.ForMember(x => x.NestedAttachments, x => x.Ignore());
+        }
     }
 }

@@ -115,7 +115,6 @@ namespace Demands.Core.Converters
 		public static void AddModelConverters(this IServiceCollection self)
 		{
 			self.RegisterDataAutomapping<Tag, TagDataDTO>();
-			self.RegisterViewAutomapping<DocumentInfo, DocumentInfoViewDTO>();
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();
 			self.RegisterApiAutomapping<Document, DocumentApiDTO>();

@@ -12,7 +12,6 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.DTO;
 using Demands.DTO.Command;
-using Demands.DTO.DocumentDetails;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
@@ -117,7 +116,6 @@ namespace Demands.Core.Converters
 			self.RegisterDataAutomapping<Tag, TagDataDTO>();
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();
-			self.RegisterApiAutomapping<Document, DocumentApiDTO>();
 
 			// The commands whose screen form the shared command converters map: a leaf converter closed
 			// over the command's own view DTO, or the base one.

@@ -26,6 +26,9 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.ForMember(x => x.DigitalSerialNumber, x => x.Ignore());
             config.ForMember(x => x.DigitallySignedFileId, x => x.Ignore());
             config.ForMember(x => x.ScratchList, x => x.Ignore());
+            // The slot is the caller's one the action offers; the API form carries no comment.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.Comment, x => x.Ignore());
         }
     }
 }

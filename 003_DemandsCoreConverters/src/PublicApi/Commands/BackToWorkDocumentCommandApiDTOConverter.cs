@@ -16,6 +16,9 @@ namespace Demands.Core.Converters.PublicApi.Commands
             base.ConfigureFromDTO(config);
             // RevokedSlots is never read from the API, so it stays unset after mapping in.
             config.ForMember(x => x.RevokedSlots, x => x.Ignore());
+            // The slot is the caller's one the action offers; the API form carries no comment.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.Comment, x => x.Ignore());
         }
     }
 }

@@ -18,6 +18,11 @@ namespace Demands.Core.Converters.PublicApi.Commands
             // A null SignerAppointmentId maps to a null Signer, so ToAppointment is only called
             // when a value is present.
             config.ForMember(x => x.Signer, x => x.MapFrom((c, _) => c.SignerAppointmentId == null ? null : Organization.ToAppointment(c.SignerAppointmentId.Value)));
+            // The slot and the leave to delegate on the granter's behalf are the action's offer to
+            // the caller; the API form carries no comment.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.AllowDelegateOnBehalfOfGranter, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.AllowDelegateOnBehalfOfGranter ?? false));
+            config.ForMember(x => x.Comment, x => x.Ignore());
         }
 
         protected override void ConfigureToDTO(IMappingExpression<DelegateSignDocumentCommand, DelegateSignDemandCommandApiDTO> config)

@@ -18,6 +18,9 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.ForMember(x => x.NewDelegation, x => x.Ignore());
             // A missing signer id maps to a null signer, not an empty appointment.
             config.ForMember(x => x.Signer, x => x.MapFrom((c, _) => c.SignerAppointmentId == null ? null : Organization.ToAppointment(c.SignerAppointmentId.Value)));
+            // The slot is the caller's one the action offers; the API form carries no comment.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.Comment, x => x.Ignore());
         }
 
         protected override void ConfigureToDTO(IMappingExpression<EscalateSignDocumentCommand, EscalateSignDemandCommandApiDTO> config)

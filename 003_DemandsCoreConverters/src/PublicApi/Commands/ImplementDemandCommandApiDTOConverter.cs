@@ -14,6 +14,9 @@ namespace Demands.Core.Converters.PublicApi.Commands
             // Started slots are ignored here, so a client cannot set them through the API request.
             config.ForMember(x => x.StartedImplementationSlots, x => x.Ignore())
                 .ForMember(x => x.StartedVerificationSlots, x => x.Ignore());
+            // The slot is the caller's one the action offers; the API form carries no comment.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.Comment, x => x.Ignore());
         }
     }
 }

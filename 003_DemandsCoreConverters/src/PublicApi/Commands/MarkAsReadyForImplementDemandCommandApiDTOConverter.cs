@@ -19,5 +19,10 @@ public class MarkAsReadyForImplementDemandCommandApiDTOConverter : DocumentComma
         config
             .ForMember(x => x.RemovedDelegations,
                 x => x.Ignore());
+        // The delegation (and its slot) is the caller's one the action offers; the API form carries
+        // no comment.
+        config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+        config.ForMember(x => x.Delegation, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Delegation));
+        config.ForMember(x => x.Comment, x => x.Ignore());
     }
 }

@@ -15,5 +15,8 @@ public class RefuseToApproveDemandCommandApiDTOConverter : DocumentCommandApiDTO
         // mapped.
         config.ForMember(x => x.StartedApprovementSlots, x => x.Ignore());
         config.ForMember(x => x.StartedImplementationSlots, x => x.Ignore());
+        // The slot is the caller's one the action offers; the API form carries no comment.
+        config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+        config.ForMember(x => x.Comment, x => x.Ignore());
     }
 }

@@ -14,5 +14,8 @@ public class RefuseToImplementDemandCommandApiDTOConverter : DocumentCommandApiD
         base.ConfigureFromDTO(config);
         // StartedImplementationSlots is filled in by the server, so a client cannot supply it.
         config.ForMember(x => x.StartedImplementationSlots, x => x.Ignore());
+        // The slot is the caller's one the action offers; the API form carries no comment.
+        config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+        config.ForMember(x => x.Comment, x => x.Ignore());
     }
 }

@@ -25,5 +25,7 @@ public class RejectDocumentCommandApiDTOConverter : DocumentCommandApiDTOConvert
         // ScratchList is left for the server to set, so API input never provides it.
         config
             .ForMember(x => x.ScratchList, x => x.Ignore());
+        // The slot is the caller's one the action offers.
+        config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
     }
 }

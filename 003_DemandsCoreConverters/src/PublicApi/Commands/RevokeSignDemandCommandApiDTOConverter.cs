@@ -19,6 +19,8 @@ namespace Demands.Core.Converters.PublicApi.Commands
             // Revoked delegations are not supplied by the API caller, so they are ignored rather
             // than mapped.
             config.ForMember(x => x.RevokedDelegations, x => x.Ignore());
+            // The slot is the one of the caller's delegation the action offers.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
         }
 
     }

@@ -16,6 +16,10 @@ namespace Demands.Core.Converters.PublicApi.Commands
             // Started acquaintance slots are filled in by the workflow, so the caller cannot set
             // them.
             config.ForMember(x => x.StartedAcquaintanceSlots, x => x.Ignore());
+            // The approvement slot is the caller's one the action offers; the API form carries no
+            // comment.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.Comment, x => x.Ignore());
 
             // Each appointment identifier becomes an appointment reference; an empty identifier
             // list yields an empty appointment list.

@@ -1,6 +1,7 @@
 using Demands.Application.Public;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.DTO.Command;
 
@@ -24,12 +25,13 @@ namespace Demands.Core.Converters.PublicApi.Commands
             base.ConfigureFromDTO(config);
 
             // Inbound, the coordinator identifier becomes an appointment reference and the scratch
-            // list identifier is mapped directly to the list member; the new slot is left for the
+            // list is the document's list of that identifier; the new slot is left for the
             // workflow.
             config
                 .ForMember(x => x.Coordinator, x => x.MapFrom((c, _) => Organization.ToAppointment(c.CoordinatorAppointmentId)))
                 .ForMember(x => x.NewSlot, x => x.Ignore())
-                .ForMember(x => x.ScratchList, x => x.MapFrom((c, _) => c.ScratchListId));
+                .ForMember(x => x.ScratchList, x => x.MapFrom((c, _, _, ctx) => c.ScratchListId == null ? null
+                    : ((Document)ctx.Items["Document"]).Scratches.FirstOrDefault(s => s.Id == c.ScratchListId)));
         }
     }
 }

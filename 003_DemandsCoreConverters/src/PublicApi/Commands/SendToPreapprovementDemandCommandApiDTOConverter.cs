@@ -31,6 +31,8 @@ namespace Demands.Core.Converters.PublicApi.Commands
             // request may set them.
             config.ForMember(x => x.AddedPreapprovementSlots, x => x.Ignore());
             config.ForMember(x => x.RemovedPreapprovementSlots, x => x.Ignore());
+            // The approvement slot sent from is the caller's one the action offers.
+            config.ForMember(x => x.ApprovementSlot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.ApprovementSlot));
         }
     }
 }

@@ -17,6 +17,9 @@ namespace Demands.Core.Converters.PublicApi.Commands
 			// incoming requests never populate them.
 			config.ForMember(x => x.NewImplementationSlot, x => x.Ignore());
 			config.ForMember(x => x.StartedImplementationSlots, x => x.Ignore());
+			// The API form carries neither a comment nor a deadline: the slot gets none.
+			config.ForMember(x => x.Comment, x => x.Ignore());
+			config.ForMember(x => x.Deadline, x => x.Ignore());
 		}
 	}
 }

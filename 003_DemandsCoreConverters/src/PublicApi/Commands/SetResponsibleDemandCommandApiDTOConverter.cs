@@ -24,6 +24,14 @@ namespace Demands.Core.Converters.PublicApi.Commands
 			config.ForMember(x => x.RemovedDelegations, x => x.Ignore());
 			// The API carries only an appointment id, which becomes an appointment here.
 			config.ForMember(x => x.Responsible, x => x.MapFrom((c, _) => Organization.ToAppointment(c.ResponsibleAppointmentId)));
+			// The slot is the caller's one the action offers; the API form names the responsible
+			// only, so the delegation's terms keep their defaults.
+			config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+			config.ForMember(x => x.AllowImplement, x => x.Ignore());
+			config.ForMember(x => x.AllowDelegateOnBehalfOfGranter, x => x.Ignore());
+			config.ForMember(x => x.AllowAssignOneself, x => x.Ignore());
+			config.ForMember(x => x.Comment, x => x.Ignore());
+			config.ForMember(x => x.Deadline, x => x.Ignore());
 		}
 
 		protected override void ConfigureToDTO(IMappingExpression<SetResponsibleDocumentCommand, SetResponsibleDemandCommandApiDTO> config)

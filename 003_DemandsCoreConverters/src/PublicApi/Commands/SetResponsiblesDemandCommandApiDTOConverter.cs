@@ -33,6 +33,11 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.ForMember(x => x.RemovedDelegations, x => x.Ignore());
             config.ForMember(x => x.IsAutoDelegation, x => x.Ignore());
             config.ForMember(x => x.NewDelegations, x => x.Ignore());
+            // The slot and the granter's delegation are the caller's ones the action offers.
+            config.ForMember(x => x.Slot, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.Slot));
+            config.ForMember(x => x.GranterDelegation, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.GranterDelegation));
+            // The API form does not ask to take the new delegations in work at once.
+            config.ForMember(x => x.AutoImplement, x => x.Ignore());
         }
 
         private void AfterConvertFrom(SetResponsiblesDemandCommandApiDTO.ResponsibleApiDTO dto, SetResponsiblesDocumentCommand.Responsible responsible)

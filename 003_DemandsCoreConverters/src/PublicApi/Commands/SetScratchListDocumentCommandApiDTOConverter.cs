@@ -14,5 +14,12 @@ namespace Demands.Core.Converters.PublicApi.Commands
             config.CreateMap<SetScratchListDocumentCommand.Scratch, SetScratchListDocumentCommandApiDTO.ScratchApiDTO>()
                 .ReverseMap();
         }
+
+        protected override void ConfigureFromDTO(IMappingExpression<SetScratchListDocumentCommandApiDTO, SetScratchListDocumentCommand> config)
+        {
+            base.ConfigureFromDTO(config);
+            // The list is the caller's unpublished one the action offers (a new id when there is none).
+            config.ForMember(x => x.ListId, x => x.MapFrom((c, _, _, ctx) => Blank(c, ctx)?.ListId ?? Guid.NewGuid()));
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Demands.Core.Converters.View.Contractors
     /// A contractor as the screen shows it (the contractor autocomplete, contractor fields): its
     /// names and codes, its address also as one line, its contacts and representatives, and whether
     /// the catalog lacks it as it is (entered or edited by hand). Back from the screen it is made
-    /// again from what the screen sent.
+    /// again from what the screen sent, with the catalog's bank accounts.
     /// </summary>
     public class ContractorViewDTOConverter : AutomapperViewDTOConverter<Contractor, ContractorViewDTO>
     {
@@ -37,6 +37,8 @@ namespace Demands.Core.Converters.View.Contractors
         {
             config.ConstructUsing(x => new Contractor(x.Id));
             config.ForMember(x => x.ModelId, x => x.Ignore());
+            // The screen does not carry the bank accounts: those of the catalog's contractor stay.
+            config.ForMember(x => x.BankAccounts, x => x.MapFrom((c, _) => Contractors.Get(c.Id)?.BankAccounts.ToList() ?? []));
         }
     }
 }

@@ -35,7 +35,8 @@ namespace Demands.Core.Converters.View.Signatures
     }
 
     /// <summary>
-    /// An approved preapprovement shown among the approvement slots: signed, no delegations.
+    /// An approved preapprovement shown among the approvement slots: signed, no delegations (no
+    /// delegation date) and no digital signature asked.
     /// </summary>
     public class PreapprovementSlotApprovementViewDTOConverter : AutomapperViewDTOConverter<PreapprovementSlot, ApprovementSlotViewDTO>
     {
@@ -45,6 +46,8 @@ namespace Demands.Core.Converters.View.Signatures
         {
             config.ForMember(x => x.ApprovementState, x => x.MapFrom(c => c.PreapprovementState.ToString()));
             config.ForMember(x => x.Responsible, x => x.MapFrom(c => c.Owner));
+            config.ForMember(x => x.DigitalSignatureRequired, x => x.Ignore());
+            config.ForMember(x => x.LastDelegationDate, x => x.Ignore());
         }
     }
 
@@ -73,16 +76,22 @@ namespace Demands.Core.Converters.View.Signatures
     }
 
     /// <summary>
-    /// A postponement of a deadline; back from the screen its members are taken as they are.
+    /// A postponement of a deadline; back from the screen its members are taken as they are, its
+    /// times (which the screen does not show) left unset.
     /// </summary>
     public class DeadlinePostponementViewDTOConverter : AutomapperViewDTOConverter<DeadlinePostponement, DeadlinePostponementViewDTO>
     {
+        protected override void ConfigureFromDTO(IMappingExpression<DeadlinePostponementViewDTO, DeadlinePostponement> config)
+        {
+            config.ForMember(x => x.ProposalDate, x => x.Ignore());
+            config.ForMember(x => x.CreateTime, x => x.Ignore());
+        }
     }
 
     /// <summary>
     /// An implementation slot: its state as text, its task, whether it was edited, whether its
     /// owner's deadline (or predeadline) has passed, its verification and its delegations, and
-    /// whether the profile the user acts with holds one of them.
+    /// whether the profile the user acts with holds one of them (and the task of that one).
     /// </summary>
     public class ImplementationSlotViewDTOConverter : AutomapperViewDTOConverter<ImplementationSlot, ImplementationSlotViewDTO>
     {
@@ -95,6 +104,8 @@ namespace Demands.Core.Converters.View.Signatures
             config.ForMember(x => x.IsPredeadlineExpired, x => x.MapFrom((c, _) => c.Document.IsPredeadlineExpired(c, c.Owner, true)));
             config.ForMember(x => x.VerificationSlot, x => x.MapFrom((c, _) => c.Verification.FirstOrDefault()));
             config.ForMember(x => x.HasDelegationForProfile, x => x.MapFrom((c, _) => User != null && c.Delegations.Any(d => d.Signer == Profile.Appointment)));
+            config.ForMember(x => x.PersonnalDelegationTaskId, x => x.MapFrom((c, _) => User == null ? null
+                : c.Delegations.FirstOrDefault(d => d.Signer == Profile.Appointment && d.Task != null)?.Task!.Id));
             config.ForMember(x => x.PersonalComment, x => x.Ignore());
             config.ForMember(x => x.Badges, x => x.Ignore());
             config.ForMember(x => x.DetailedViewImplementors, x => x.Ignore());
@@ -102,8 +113,9 @@ namespace Demands.Core.Converters.View.Signatures
     }
 
     /// <summary>
-    /// A delegation of an implementation slot with its signer's org unit and the comment the user
-    /// may see (his own or his granter's).
+    /// A delegation of an implementation slot with its signer's org unit, the comment the user
+    /// may see (his own or his granter's), its slot's purpose and whether its signer's deadline (or
+    /// predeadline) has passed.
     /// </summary>
     public class ImplementationDelegationViewDTOConverter : AutomapperViewDTOConverter<ImplementationDelegation, ImplementationDelegationViewDTO>
     {
@@ -114,6 +126,11 @@ namespace Demands.Core.Converters.View.Signatures
             config.ForMember(x => x.Owner, x => x.MapFrom(c => c.Signer));
             config.ForMember(x => x.PersonalComment, x => x.MapFrom((c, _) => User == null ? null : c.GetPersonalComment(User.AggregatedProfile)));
             config.ForMember(x => x.SignerOrgUnit, x => x.MapFrom(c => c.Signer == null ? null : c.Signer.OrgUnit));
+            config.ForMember(x => x.Purpose, x => x.MapFrom(c => c.Slot.Purpose));
+            config.ForMember(x => x.IsDeadlineExpired, x => x.MapFrom((c, _) => c.Signer != null && c.Slot.Document.IsDeadlineExpired(c.Slot, c.Signer, true)));
+            config.ForMember(x => x.IsPredeadlineExpired, x => x.MapFrom((c, _) => c.Signer != null && c.Slot.Document.IsPredeadlineExpired(c.Slot, c.Signer, true)));
+            // A delegation is not edited in place: a change replaces it with a new one.
+            config.ForMember(x => x.IsEdited, x => x.Ignore());
         }
     }
 }

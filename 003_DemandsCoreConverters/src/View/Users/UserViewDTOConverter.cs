@@ -31,6 +31,11 @@ namespace Demands.Core.Converters.View.Users
             config.ForMember(x => x.GetOrgGroupRequestsQuery, x => x.MapFrom(c => new GetOrgGroupRequestsQueryViewDTO { ProfileId = c.ProfileId }));
             config.ForMember(x => x.ProductModeBadge, x => x.Ignore());
             config.ForMember(x => x.AppLinks, x => x.Ignore());
+            // The screen's switches are the host's to give; the model has none, so the DTO's
+            // defaults stand (settings shown, no declension fields, no logout button).
+            config.ForMember(x => x.ShowDeclension, x => x.Ignore());
+            config.ForMember(x => x.ShowLogoutButton, x => x.Ignore());
+            config.ForMember(x => x.ShowUserSettings, x => x.Ignore());
         }
     }
 
@@ -47,6 +52,10 @@ namespace Demands.Core.Converters.View.Users
             config.ForMember(x => x.Type, x => x.MapFrom(c => c.MainProfile.Type));
             config.ForMember(x => x.Appointment, x => x.MapFrom(c => c.MainProfile.Appointment));
             config.ForMember(x => x.Sections, x => x.Ignore());
+            // The landing section is set by the user view service with the sections; every
+            // aggregated profile of the user may be chosen (the DTO's default).
+            config.ForMember(x => x.LandingSectionId, x => x.Ignore());
+            config.ForMember(x => x.IsAvailable, x => x.Ignore());
         }
     }
 

@@ -7,6 +7,7 @@ using Demands.Core.Converters.View;
 using Demands.Core.Converters.View.Commands;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Commands;
+using Demands.Core.Data.DTO.Commands.Documents;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Application.View.DTO.Command.Documents;
@@ -115,6 +116,18 @@ namespace Demands.Core.Converters
 		public static void AddModelConverters(this IServiceCollection self)
 		{
 			self.RegisterDataAutomapping<Tag, TagDataDTO>();
+
+			// The implementation commands whose stored form maps by name, so that their slots come
+			// back with the history (the note stickers read them).
+			self.RegisterCommandDataAutomapping<ImplementDocumentCommand, ImplementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<BackToWorkDocumentCommand, BackToWorkDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<ReturnToWorkDocumentCommand, ReturnToWorkDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RefuseToImplementDocumentCommand, RefuseToImplementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<VerifyDocumentCommand, VerifyDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevokeImplementationSlotDocumentCommand, RevokeImplementationSlotDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<MarkAsReadyForImplementDocumentCommand, MarkAsReadyForImplementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<TakeInWorkDocumentCommand, TakeInWorkDocumentCommandDataDTO>();
+
 			self.RegisterViewAutomapping<DocumentInfo, DocumentInfoViewDTO>();
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();

@@ -35,7 +35,7 @@ namespace Demands.Core.Converters.View.Documents
 
     /// <summary>
     /// An org unit with its full name and the name of its boss; back from the screen it is looked
-    /// up by id.
+    /// up by id (none where the screen sent none).
     /// </summary>
     public class OrgUnitViewDTOConverter : AutomapperViewDTOConverter<OrgUnit, OrgUnitViewDTO>
     {
@@ -49,7 +49,7 @@ namespace Demands.Core.Converters.View.Documents
 
         protected override void ConfigureFromDTO(IMappingExpression<OrgUnitViewDTO, OrgUnit> config)
         {
-            config.ConvertUsing((x, _) => Organization.GetOrgUnit(x.Id));
+            config.ConvertUsing((x, _) => x == null ? null : Organization.GetOrgUnit(x.Id));
         }
     }
 

@@ -59,11 +59,15 @@ namespace Demands.Core.Converters.View.Signatures
     }
 
     /// <summary>
-    /// A verification slot with the task of the slot it verifies.
+    /// A verification slot with the task of the slot it verifies; back from the screen, the
+    /// document's slot of that id.
     /// </summary>
     public class VerificationSlotViewDTOConverter : AutomapperViewDTOConverter<VerificationSlot, VerificationSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<VerificationSlotViewDTO, VerificationSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Verification.Single(s => s.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<VerificationSlot, VerificationSlotViewDTO> config)
         {
@@ -82,11 +86,15 @@ namespace Demands.Core.Converters.View.Signatures
     /// <summary>
     /// An implementation slot: its state as text, its task, whether it was edited, whether its
     /// owner's deadline (or predeadline) has passed, its verification and its delegations, and
-    /// whether the profile the user acts with holds one of them.
+    /// whether the profile the user acts with holds one of them; back from the screen, the
+    /// document's slot of that id.
     /// </summary>
     public class ImplementationSlotViewDTOConverter : AutomapperViewDTOConverter<ImplementationSlot, ImplementationSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<ImplementationSlotViewDTO, ImplementationSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Implementation.Single(s => s.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<ImplementationSlot, ImplementationSlotViewDTO> config)
         {

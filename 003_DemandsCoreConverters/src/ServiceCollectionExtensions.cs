@@ -10,6 +10,7 @@ using Demands.Core.Data.DTO.Commands;
 using Demands.Core.Data.DTO.Commands.Documents;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Application.View.DTO.Command;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.DTO;
 using Demands.DTO.Command;
@@ -117,8 +118,8 @@ namespace Demands.Core.Converters
 		{
 			self.RegisterDataAutomapping<Tag, TagDataDTO>();
 
-			// The implementation commands whose stored form maps by name, so that their slots come
-			// back with the history (the note stickers read them).
+			// The implementation, refusal, deadline and acquaintance commands whose stored form maps by
+			// name, so that their slots come back with the history (the note stickers read them).
 			self.RegisterCommandDataAutomapping<ImplementDocumentCommand, ImplementDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<BackToWorkDocumentCommand, BackToWorkDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<ReturnToWorkDocumentCommand, ReturnToWorkDocumentCommandDataDTO>();
@@ -127,6 +128,13 @@ namespace Demands.Core.Converters
 			self.RegisterCommandDataAutomapping<RevokeImplementationSlotDocumentCommand, RevokeImplementationSlotDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<MarkAsReadyForImplementDocumentCommand, MarkAsReadyForImplementDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<TakeInWorkDocumentCommand, TakeInWorkDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RefuseToApproveDocumentCommand, RefuseToApproveDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SetDeadlineDocumentCommand, SetDeadlineDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RequestDeadlinePostponementDocumentCommand, RequestDeadlinePostponementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<AcceptDeadlinePostponementDocumentCommand, AcceptDeadlinePostponementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RejectDeadlinePostponementDocumentCommand, RejectDeadlinePostponementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<AcquaintanceWithDocumentCommand, AcquaintanceWithDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<EditAcquaintanceCommentDocumentCommand, EditAcquaintanceCommentDocumentCommandDataDTO>();
 
 			self.RegisterViewAutomapping<DocumentInfo, DocumentInfoViewDTO>();
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
@@ -162,6 +170,9 @@ namespace Demands.Core.Converters
 			self.RegisterCommandViewAutomapping<RevokeDocumentCommand, RevokeDocumentCommandViewDTO>();
 			self.RegisterCommandViewAutomapping<UnsetOneselfImplementorDocumentCommand, UnsetOneselfImplementorDocumentCommandViewDTO>();
 			self.RegisterCommandViewAutomapping<EditAcquaintanceDistributionCommand, EditAcquaintanceDistributionCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<SetDeadlineDocumentCommand, SetDeadlineDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<AcceptDeadlinePostponementDocumentCommand, AcceptDeadlinePostponementDocumentCommandViewDTO>();
+			self.RegisterCommandViewAutomapping<RejectDeadlinePostponementDocumentCommand, RejectDeadlinePostponementDocumentCommandViewDTO>();
 		}
 
 		/// <summary>

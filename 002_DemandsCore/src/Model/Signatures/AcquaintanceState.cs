@@ -12,7 +12,7 @@ public enum AcquaintanceState
     NotStarted = 2,
 
     // Aliases: names other parts use for the members above (same values).
-    Pending = Started, // set by StartAcquaintance, read by EditAcquaintanceComment
+    Pending = Started, // set by StartAcquaintance
     Done = Acquainted, // read by DiffSnapshotGenerator: the acquaintance is done
     Signed = Acquainted // read by SignatureSlotListViewService
 }

@@ -67,9 +67,10 @@ public class
     private List<Appointment> GetAcquaintanceAppointments(SendToAcquaintanceDocumentCommandViewDTO dto, SendToAcquaintanceDocumentCommand command)
     {
         var appointments = dto.AcquaintanceAppointments.Select(x => Organization.ToAppointment(x.Id)).ToHashSet();
+        var orgUnits = dto.AcquaintanceOrgUnits ?? [];
         (Config.EnableOrgUnitWideAcquaintance
-                ? dto.AcquaintanceOrgUnits.SelectMany(x => AppointmentService.GetByOrgUnit(x.Id)).Where(c => c.IsMain)
-                : dto.AcquaintanceOrgUnits.Select(x => OrgUnitService.Get(x.Id)).Where(x => x.HasBoss).Select(x => x.BossAppointment))
+                ? orgUnits.SelectMany(x => AppointmentService.GetByOrgUnit(x.Id)).Where(c => c.IsMain)
+                : orgUnits.Select(x => OrgUnitService.Get(x.Id)).Where(x => x.HasBoss).Select(x => x.BossAppointment))
             .Where(x => x.IsActive)
             .Where(x => EmployeeService.IsRegistered(x.Employee))
             .ForEach(x => appointments.Add(x));

@@ -1,6 +1,7 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
 
 namespace Demands.Core.Converters.View.Commands
 {
@@ -62,13 +63,13 @@ namespace Demands.Core.Converters.View.Commands
         {
             base.ConfigureFromDTO(config);
             // Removed and new seats are left out because they are not taken from the view, and the
-            // seat is rebuilt from the bare seat id.
+            // seat is the document's seat of the bare seat id.
             config
                 .ForMember(x => x.RemovedSeats, x => x.Ignore())
                 .ForMember(x => x.NewSeats, x => x.Ignore())
                 .ForMember(
                     x => x.Seat,
-                    x => x.MapFrom((c, _) => c.SeatId)
+                    x => x.MapFrom((c, _, _, context) => ((Document)context.Items["Document"]).ImplementationControl.Single(s => s.Id == c.SeatId))
                 );
         }
 

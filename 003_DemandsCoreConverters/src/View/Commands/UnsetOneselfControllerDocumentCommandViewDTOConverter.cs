@@ -2,6 +2,7 @@ using AutoMapper;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
 
 namespace Demands.Core.Converters.View.Commands;
 
@@ -23,8 +24,7 @@ public class UnsetOneselfControllerDocumentCommandViewDTOConverter : DocumentCom
 	protected override void ConfigureFromDTO(IMappingExpression<UnsetOneselfControllerDocumentCommandViewDTO, UnsetOneselfControllerDocumentCommand> config)
 	{
 		base.ConfigureFromDTO(config);
-		// The seat is rebuilt from SeatId alone, relying on a mapping from that identifier to the
-		// seat type.
-		config.ForMember(x => x.Seat, x => x.MapFrom((c, _) => c.SeatId));
+		// The seat is the document's seat of SeatId.
+		config.ForMember(x => x.Seat, x => x.MapFrom((c, _, _, context) => ((Document)context.Items["Document"]).ImplementationControl.Single(s => s.Id == c.SeatId)));
 	}
 }

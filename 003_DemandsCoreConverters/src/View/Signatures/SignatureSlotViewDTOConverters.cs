@@ -18,13 +18,13 @@ namespace Demands.Core.Converters.View.Signatures
     /// <summary>
     /// An approvement slot with its state as text, the one responsible for it now (the last
     /// delegation's signer, else the owner) and the date of that delegation; back from the screen,
-    /// the document's slot of that id.
+    /// the document's slot of that id (none where the screen sent none).
     /// </summary>
     public class ApprovementSlotViewDTOConverter : AutomapperViewDTOConverter<ApprovementSlot, ApprovementSlotViewDTO>
     {
         protected override void ConfigureFromDTO(IMappingExpression<ApprovementSlotViewDTO, ApprovementSlot> config)
         {
-            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Approvement.Single(s => s.Id == x.Id));
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Approvement.Single(s => s.Id == x.Id));
         }
 
         protected override void ConfigureToDTO(IMappingExpression<ApprovementSlot, ApprovementSlotViewDTO> config)
@@ -53,20 +53,27 @@ namespace Demands.Core.Converters.View.Signatures
         protected override bool OnlyConvertToDTO => true;
     }
 
+    /// <summary>
+    /// An acquaintance slot; back from the screen, the document's slot of that id (none where the
+    /// screen sent none).
+    /// </summary>
     public class AcquaintanceSlotViewDTOConverter : AutomapperViewDTOConverter<AcquaintanceSlot, AcquaintanceSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<AcquaintanceSlotViewDTO, AcquaintanceSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Acquaintance.Single(s => s.Id == x.Id));
+        }
     }
 
     /// <summary>
     /// A verification slot with the task of the slot it verifies; back from the screen, the
-    /// document's slot of that id.
+    /// document's slot of that id (none where the screen sent none).
     /// </summary>
     public class VerificationSlotViewDTOConverter : AutomapperViewDTOConverter<VerificationSlot, VerificationSlotViewDTO>
     {
         protected override void ConfigureFromDTO(IMappingExpression<VerificationSlotViewDTO, VerificationSlot> config)
         {
-            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Verification.Single(s => s.Id == x.Id));
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Verification.Single(s => s.Id == x.Id));
         }
 
         protected override void ConfigureToDTO(IMappingExpression<VerificationSlot, VerificationSlotViewDTO> config)
@@ -87,13 +94,13 @@ namespace Demands.Core.Converters.View.Signatures
     /// An implementation slot: its state as text, its task, whether it was edited, whether its
     /// owner's deadline (or predeadline) has passed, its verification and its delegations, and
     /// whether the profile the user acts with holds one of them; back from the screen, the
-    /// document's slot of that id.
+    /// document's slot of that id (none where the screen sent none).
     /// </summary>
     public class ImplementationSlotViewDTOConverter : AutomapperViewDTOConverter<ImplementationSlot, ImplementationSlotViewDTO>
     {
         protected override void ConfigureFromDTO(IMappingExpression<ImplementationSlotViewDTO, ImplementationSlot> config)
         {
-            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Implementation.Single(s => s.Id == x.Id));
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Implementation.Single(s => s.Id == x.Id));
         }
 
         protected override void ConfigureToDTO(IMappingExpression<ImplementationSlot, ImplementationSlotViewDTO> config)
@@ -111,11 +118,16 @@ namespace Demands.Core.Converters.View.Signatures
 
     /// <summary>
     /// A delegation of an implementation slot with its signer's org unit and the comment the user
-    /// may see (his own or his granter's).
+    /// may see (his own or his granter's); back from the screen, the document's delegation of that
+    /// id (none where the screen sent none).
     /// </summary>
     public class ImplementationDelegationViewDTOConverter : AutomapperViewDTOConverter<ImplementationDelegation, ImplementationDelegationViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<ImplementationDelegationViewDTO, ImplementationDelegation> config)
+        {
+            config.ConvertUsing((x, _, context) => x == null ? null
+                : ((Document)context.Items["Document"]).Implementation.SelectMany(s => s.Delegations).Single(d => d.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<ImplementationDelegation, ImplementationDelegationViewDTO> config)
         {

@@ -24,6 +24,11 @@ namespace Demands.Services.Actions.Documents
 			slot.AcquaintanceState = AcquaintanceState.Acquainted;
 		}
 
+		protected override bool CanExecute(TDocument document, Profile profile, IProfileContext context)
+		{
+			return GetSlots(document, profile).Any();
+		}
+
 		protected override void Validate(AcquaintanceWithDocumentCommand args, TDocument document)
 		{
 			if (args.Slot == null)
@@ -38,8 +43,7 @@ namespace Demands.Services.Actions.Documents
 
 		protected override void FillBlank(AcquaintanceWithDocumentCommand command, TDocument document)
 		{
-			// Picks the first matching slot. It is null when none match, and Validate then rejects
-			// the command.
+			// Picks the first matching slot; offered only while one matches.
 			command.Slot = GetSlots(document, command.Profile).FirstOrDefault();
 		}
 

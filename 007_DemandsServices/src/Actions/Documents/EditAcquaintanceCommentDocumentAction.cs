@@ -18,8 +18,8 @@ namespace Demands.Services.Actions.Documents
         }
 
         /// <summary>
-        /// Only published, non-deleted documents where the profile still has a pending
-        /// acknowledgement slot.
+        /// Only published, non-deleted documents where the profile has acquainted, so its slot has
+        /// the signature whose comment is edited.
         /// </summary>
         protected override bool CanExecute(Document document, Profile profile, IProfileContext context)
         {
@@ -43,7 +43,7 @@ namespace Demands.Services.Actions.Documents
         private IEnumerable<AcquaintanceSlot> GetSlots(Document document, Profile profile)
         {
             return document.Acquaintance
-                .Where(x => x.AcquaintanceState == AcquaintanceState.Pending)
+                .Where(x => x.AcquaintanceState == AcquaintanceState.Acquainted)
                 .Where(x => x.Owner == profile.Appointment);
         }
     }

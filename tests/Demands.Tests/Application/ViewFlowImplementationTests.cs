@@ -17,7 +17,9 @@ using Demands.Tests.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Demands.Application.View.DTO.Employees;
+using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
+using Demands.Services.Exceptions;
 
 namespace Demands.Tests.Application;
 
@@ -63,16 +65,16 @@ public class ViewFlowImplementationTests : IDisposable
         return scope.GetRequiredService<DocumentRequestViewService>().ExecuteAsync(request, CancellationToken.None);
     });
 
-    private async Task<DocumentDetailsViewDTO> Details(string login, Guid id) => (DocumentDetailsViewDTO)await Operation(login, (scope, user) =>
+    private async Task<DocumentDetailsViewDTO> Details(string login, Guid id, Guid? typeId = null) => (DocumentDetailsViewDTO)await Operation(login, (scope, user) =>
         scope.GetRequiredService<DocumentRequestViewService>().ExecuteAsync(
-            new GetDetailsDocumentQueryViewDTO { DocumentId = id, DocumentTypeId = DemandType, ProfileId = user.ProfileId }, CancellationToken.None));
+            new GetDetailsDocumentQueryViewDTO { DocumentId = id, DocumentTypeId = typeId ?? DemandType, ProfileId = user.ProfileId }, CancellationToken.None));
 
     /// <summary>
     /// The command as the details offer it to the user, filled and run as a request of its own.
     /// </summary>
-    private async Task<Document> Offered<T>(string login, Guid id, Action<T>? fill = null) where T : DocumentCommandViewDTO
+    private async Task<Document> Offered<T>(string login, Guid id, Action<T>? fill = null, Guid? typeId = null) where T : DocumentCommandViewDTO
     {
-        var commands = (await Details(login, id)).Commands;
+        var commands = (await Details(login, id, typeId)).Commands;
         var command = commands.OfType<T>().FirstOrDefault()
                       ?? throw new InvalidOperationException($"{login}: {typeof(T).Name} не предложена среди {string.Join(", ", commands.Select(x => x.Type))}");
         fill?.Invoke(command);
@@ -80,21 +82,33 @@ public class ViewFlowImplementationTests : IDisposable
         return await Stored(id);
     }
 
+    private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
+
     private Task<Document> Stored(Guid id) => Operation("smirnov", (scope, _) => scope.GetRequiredService<IDocumentService>().GetDocument(id));
 
     /// <summary>
-    /// Смирнов's memo to Петрова written, sent and accepted by Кузнецова and Петрова through the view service.
+    /// Смирнов's memo to the receivers (Петрова if none named) through his chief Кузнецова, written
+    /// through the view service.
     /// </summary>
-    private async Task<Guid> Approved()
+    private async Task<Guid> NewDemand(params Guid[] receivers)
     {
         var id = Guid.NewGuid();
         await Run("smirnov", new EditDocumentCommandViewDTO
         {
             DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
             Title = "О сверке расчётов", Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.",
-            InnerChiefApprover = new() { Appointment = new() { Id = Kuznetsova } },
-            Receivers = [new() { Appointment = new() { Id = Petrova }, Order = 1 }]
+            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
+            Receivers = (receivers.Length == 0 ? [Petrova] : receivers).Select(x => new EditBaseDocumentCommandViewDTO.DocumentApproverViewDTO { Appointment = A(x), Order = 1 }).ToList()
         });
+        return id;
+    }
+
+    /// <summary>
+    /// The memo sent and accepted by Кузнецова and Петрова.
+    /// </summary>
+    private async Task<Guid> Approved(params Guid[] receivers)
+    {
+        var id = await NewDemand(receivers);
         await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
         await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
@@ -107,14 +121,14 @@ public class ViewFlowImplementationTests : IDisposable
 
     /// <summary>
     /// Approved, Петрова has set Сидоров responsible under her, and Смирнов has added Иванов's task
-    /// «Акт сверки», checked by Кузнецова, after Петрова's work.
+    /// «Акт сверки», controlled and checked by Кузнецова, after Петрова's work.
     /// </summary>
     private async Task<Guid> WithAddedTask()
     {
         var id = await Approved();
         await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles.Add(new() { Appointment = A(Sidorov), Deadline = new DateTime(2027, 1, 15) }));
         await Offered<AddImplementationDocumentCommandViewDTO>("smirnov", id, x => x.ImplementationTasks =
-            [new() { Title = "Акт сверки", Text = "Подписать акт сверки", Deadline = new DateTime(2027, 1, 20), Verifier = A(Kuznetsova), Implementors = [new() { Appointment = A(Ivanov) }] }]);
+            [new() { Title = "Акт сверки", Text = "Подписать акт сверки", Deadline = new DateTime(2027, 1, 20), Verifier = A(Kuznetsova), Controllers = [A(Kuznetsova)], Implementors = [new() { Appointment = A(Ivanov) }] }]);
         return id;
     }
 
@@ -153,5 +167,127 @@ public class ViewFlowImplementationTests : IDisposable
         document = await Offered<RevokeImplementationSlotDocumentCommandViewDTO>("kuznetsova", id);
         Assert.Equal(ImplementationState.NotStarted, SlotOf(document, Ivanov).ImplementationState);
         Assert.Empty((await Details("ivanov", id)).Commands.OfType<ImplementDocumentCommandViewDTO>());
+    }
+
+    [Fact]
+    public async Task The_chief_follows_the_memo_and_the_task_controller_hands_her_control_to_a_subordinate()
+    {
+        var id = await WithAddedTask();
+        var document = await Offered<AddToControlDocumentCommandViewDTO>("ivanov", id);
+        Assert.Contains(document.Control, x => x.Supervisor!.Id == Ivanov);
+        document = await Offered<RemoveFromControlDocumentCommandViewDTO>("ivanov", id);
+        Assert.DoesNotContain(document.Control, x => x.Supervisor!.Id == Ivanov);
+
+        // Control is handed on only once the controlled task is in work.
+        Assert.Empty((await Details("kuznetsova", id)).Commands.OfType<SetControllersDocumentCommandViewDTO>());
+        await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        document = await Offered<SetControllersDocumentCommandViewDTO>("kuznetsova", id, x => x.Controllers = [new() { Appointment = A(Smirnov) }]);
+        var seat = document.ImplementationControl.Single(x => x.Owner!.Id == Smirnov);
+        Assert.Equal((Kuznetsova, "Акт сверки"), (seat.GranterSeat!.Owner!.Id, seat.ImplementationTask!.Title));
+
+        document = await Offered<UnsetOneselfControllerDocumentCommandViewDTO>("smirnov", id);
+        Assert.Equal([Kuznetsova], document.ImplementationControl.Select(x => x.Owner!.Id));
+    }
+
+    [Fact]
+    public async Task The_receiver_sends_the_memo_to_acquaintance_and_revokes_one_listener_while_the_other_acquaints()
+    {
+        var id = await Approved();
+        var document = await Offered<SendToAcquaintanceDocumentCommandViewDTO>("petrova", id, x => (x.AcquaintanceAppointments, x.Comment) = ([A(Ivanov), A(Sidorov)], "Для сведения"));
+        Assert.All(document.Acquaintance, x => Assert.Equal((AcquaintanceState.Pending, "Для сведения"), (x.AcquaintanceState, x.Comment)));
+        // Only a listener acquaints, and edits his comment only once he has acquainted.
+        Assert.Empty((await Details("petrova", id)).Commands.OfType<AcquaintanceWithDocumentCommandViewDTO>());
+        Assert.Empty((await Details("ivanov", id)).Commands.OfType<EditAcquaintanceCommentDocumentCommandViewDTO>());
+
+        await Offered<AcquaintanceWithDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Ознакомлен");
+        await Offered<EditAcquaintanceCommentDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Ознакомлен, замечаний нет");
+        await Offered<RevokeAcquaintanceDocumentCommandViewDTO>("petrova", id, x => x.AcquaintanceAppointments = [A(Sidorov)]);
+        document = await Offered<EditAcquaintanceDistributionCommandViewDTO>("smirnov", id, x => x.AcquaintanceDistribution.Appointments = [A(Kuznetsova)]);
+
+        var ivanov = Assert.Single(document.Acquaintance);
+        Assert.Equal((Ivanov, AcquaintanceState.Acquainted, "Ознакомлен, замечаний нет"), (ivanov.Owner!.Id, ivanov.AcquaintanceState, ivanov.Signature!.Comment));
+        Assert.Equal([Kuznetsova], document.AcquaintanceDistribution.Appointments.Select(x => x.Id));
+    }
+
+    [Fact]
+    public async Task The_responsible_asks_to_postpone_his_deadline_and_his_granter_rejects_accepts_and_sets_it()
+    {
+        var id = await Approved();
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles.Add(new() { Appointment = A(Sidorov), Deadline = new DateTime(2027, 1, 15) }));
+        await Offered<RequestDeadlinePostponementDocumentCommandViewDTO>("sidorov", id, x => (x.NewDeadline, x.Comment) = (new DateTime(2027, 2, 1), "Нужны акты поставщиков"));
+        // Only the one the postponement is proposed to decides on it.
+        Assert.Empty((await Details("sidorov", id)).Commands.OfType<AcceptDeadlinePostponementDocumentCommandViewDTO>());
+        var delegation = (await Offered<RejectDeadlinePostponementDocumentCommandViewDTO>("petrova", id, x => x.Comment = "Срок не переносится")).Implementation.Single().Delegations.Single();
+        Assert.Equal((DeadlinePostponementState.Rejected, new DateTime(2027, 1, 15)), (delegation.DeadlinePostponement!.State, delegation.Deadline));
+
+        await Offered<RequestDeadlinePostponementDocumentCommandViewDTO>("sidorov", id, x => (x.NewDeadline, x.Comment) = (new DateTime(2027, 2, 1), "Акты получены не все"));
+        delegation = (await Offered<AcceptDeadlinePostponementDocumentCommandViewDTO>("petrova", id)).Implementation.Single().Delegations.Single();
+        Assert.Equal((DeadlinePostponementState.Accepted, new DateTime(2027, 2, 1)), (delegation.DeadlinePostponement!.State, delegation.Deadline));
+
+        delegation = (await Offered<SetDeadlineDocumentCommandViewDTO>("petrova", id, x => x.NewDeadline = new DateTime(2027, 3, 1))).Implementation.Single().Delegations.Single();
+        Assert.Equal(new DateTime(2027, 3, 1), delegation.Deadline);
+    }
+
+    [Fact]
+    public async Task The_chief_reverts_her_acceptance_rejection_refusal_and_edit_and_keeps_scratches_while_approving()
+    {
+        var id = await NewDemand();
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<RevertAcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<RejectDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Нет основания");
+        Assert.Equal(DocumentState.Rejected, (await Stored(id)).State);
+        await Offered<RevertRejectDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<RefuseToApproveDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Не в моей компетенции");
+        var document = await Offered<RevertRefuseToApproveDocumentCommandViewDTO>("kuznetsova", id);
+        var kuznetsova = document.Approvement.Single(x => x.Owner!.Id == Kuznetsova);
+        Assert.Equal((DocumentState.OnApprovement, null), (document.State, kuznetsova.Signature));
+
+        var edit = (await Details("kuznetsova", id)).Commands.OfType<EditDocumentCommandViewDTO>().Single();
+        edit.Title = "О сверке расчётов за ноябрь";
+        await Operation("kuznetsova", async (scope, _) => await scope.GetRequiredService<DocumentRequestViewService>().SaveCommandDraftAsync(edit));
+        Assert.Single((await Stored(id)).CommandDrafts);
+        document = await Offered<RevertEditDocumentCommandViewDTO>("kuznetsova", id);
+        Assert.Equal(("О сверке расчётов", 0), (document.Title, document.CommandDrafts.Count));
+
+        var scratch = Guid.NewGuid();
+        document = await Offered<SetScratchListDocumentCommandViewDTO>("kuznetsova", id, x => (x.ListId, x.Scratches) = (Guid.NewGuid(), [new() { Id = scratch }]));
+        Assert.Equal(scratch, document.Scratches.Single(x => x.Author.Id == Employee("kuznetsova").Id).Scratches.Single().Id);
+    }
+
+    [Fact]
+    public async Task The_author_opens_his_memo_to_a_colleague_then_revokes_and_deletes_it()
+    {
+        var id = await Approved();
+        var volkova = Employee("volkova");
+        var document = await Offered<UpdateAccessDocumentCommandViewDTO>("smirnov", id, x => x.EditableAccessors = [new() { Id = volkova.Id }]);
+        Assert.Contains(document.AccessList, x => x.ReceiverEmployee == volkova && x.Objective == DocumentAccessObjective.AddedByUser);
+
+        Assert.Equal(DocumentState.Revoked, (await Offered<RevokeDocumentCommandViewDTO>("smirnov", id, x => x.Comment = "Отпала необходимость")).State);
+        Assert.Equal(DocumentState.Deleted, (await Offered<DeleteDocumentCommandViewDTO>("smirnov", id)).State);
+        await Assert.ThrowsAsync<DocumentNotFoundException>(() => Details("smirnov", id));
+    }
+
+    [Fact]
+    public async Task The_receiver_in_work_links_an_answer_and_the_chief_links_his_errand_to_the_request()
+    {
+        var request = await NewDemand(Petrova, Ivanov);
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = request, DocumentTypeId = DemandType });
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", request);
+        await Offered<AcceptDocumentCommandViewDTO>("petrova", request);
+        await Offered<TakeInWorkDocumentCommandViewDTO>("petrova", request);
+        var answer = await NewDemand();
+
+        await Offered<SetAnswerDocumentCommandViewDTO>("petrova", request, x => x.Answer = new() { Id = answer });
+        Assert.Equal(request, (await Stored(answer)).Request!.Id);
+
+        var errand = Guid.NewGuid();
+        await Run("ivanov", new EditDocumentCommandViewDTO
+        {
+            DocumentId = errand, DocumentTypeId = ErrandTypeFactory.DocumentTypeId, DocumentType = new() { Id = ErrandTypeFactory.DocumentTypeId },
+            Title = "Провести сверку", Text = "Сверить расчёты по запросу.", Receivers = [new() { Appointment = A(Petrova), Order = 1 }]
+        });
+        await Offered<SetRequestDocumentCommandViewDTO>("ivanov", errand, x => x.Request = new() { Id = request }, ErrandTypeFactory.DocumentTypeId);
+        Assert.Equal(request, (await Stored(errand)).Request!.Id);
     }
 }

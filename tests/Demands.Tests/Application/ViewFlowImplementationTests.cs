@@ -17,6 +17,7 @@ using Demands.Tests.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Demands.Application.View.DTO.Employees;
+using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
 using Demands.Services.Exceptions;
@@ -170,6 +171,27 @@ public class ViewFlowImplementationTests : IDisposable
     }
 
     [Fact]
+    public async Task The_receiver_takes_the_memo_in_work_early_and_her_responsible_takes_his_part_marks_it_ready_and_refuses_it()
+    {
+        var id = await Approved(Petrova, Ivanov);
+        var document = await Offered<TakeInWorkDocumentCommandViewDTO>("petrova", id);
+        Assert.Equal((ImplementationState.Started, ApprovementState.OnApprovement), (SlotOf(document, Petrova).ImplementationState, document.Approvement.Single(x => x.Owner!.Id == Ivanov).ApprovementState));
+
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles.Add(new() { Appointment = A(Sidorov), Deadline = new DateTime(2027, 1, 15) }));
+        document = await Offered<TakeInWorkResponsibilityDocumentCommandViewDTO>("sidorov", id);
+        Assert.Equal(ImplementationState.Started, SlotOf(document, Petrova).Delegations.Single().ImplementationState);
+        // A responsible who may not implement marks his part ready; his granter returns it to him.
+        Assert.Empty((await Details("sidorov", id)).Commands.OfType<ImplementDocumentCommandViewDTO>());
+        document = await Offered<MarkAsReadyForImplementDocumentCommandViewDTO>("sidorov", id, x => x.Comment = "Сверка с поставщиками проведена");
+        Assert.True(SlotOf(document, Petrova).Delegations.Single().IsReadyForImplement());
+        document = await Offered<ReturnToWorkResponsibilityDocumentCommandViewDTO>("petrova", id, x => x.Comment = "Нет акта с ООО «Лютик»");
+        Assert.False(SlotOf(document, Petrova).Delegations.Single().IsReadyForImplement());
+
+        document = await Offered<RefuseToImplementResponsibilityDocumentCommandViewDTO>("sidorov", id, x => x.Comment = "Акты у другого бухгалтера");
+        Assert.Equal(ImplementationState.Refused, SlotOf(document, Petrova).Delegations.Single().ImplementationState);
+    }
+
+    [Fact]
     public async Task The_chief_follows_the_memo_and_the_task_controller_hands_her_control_to_a_subordinate()
     {
         var id = await WithAddedTask();
@@ -271,10 +293,7 @@ public class ViewFlowImplementationTests : IDisposable
     [Fact]
     public async Task The_receiver_in_work_links_an_answer_and_the_chief_links_his_errand_to_the_request()
     {
-        var request = await NewDemand(Petrova, Ivanov);
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = request, DocumentTypeId = DemandType });
-        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", request);
-        await Offered<AcceptDocumentCommandViewDTO>("petrova", request);
+        var request = await Approved(Petrova, Ivanov);
         await Offered<TakeInWorkDocumentCommandViewDTO>("petrova", request);
         var answer = await NewDemand();
 

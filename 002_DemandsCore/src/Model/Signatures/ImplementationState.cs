@@ -44,7 +44,7 @@ public enum ImplementationState
     [Display(Name = "Ожидание исполнения")]
     Assigned = NotStarted, // set as the default state of a delegation that need not wait (DocumentTypeExtensions)
     [Display(Name = "Ожидание исполнения")]
-    Appointed = NotStarted, // read by TakeInWorkResponsibility: the delegation is not taken yet (set as Assigned)
+    Appointed = Pending, // read by TakeInWorkResponsibility: the delegation waits to be taken in work (its pending ones)
     [Display(Name = "Ожидание исполнения")]
     InProcess = NotStarted, // read by EndImplementation: a next slot that has not started
     [Display(Name = "Ожидание исполнения")]

@@ -12,7 +12,7 @@ namespace Demands.Core.Converters.View.Documents
     /// <summary>
     /// An appointment with its full post name (with the organization where more than one exists),
     /// its org units and its employee. Back from the screen only its id counts: the appointment is
-    /// the org structure's own.
+    /// the org structure's own (none where the screen sent none).
     /// </summary>
     public class AppointmentViewDTOConverter : AutomapperViewDTOConverter<Appointment, AppointmentViewDTO>
     {
@@ -29,7 +29,7 @@ namespace Demands.Core.Converters.View.Documents
 
         protected override void ConfigureFromDTO(IMappingExpression<AppointmentViewDTO, Appointment> config)
         {
-            config.ConvertUsing((x, _) => Organization.GetAppointment(x.Id));
+            config.ConvertUsing((x, _) => x == null ? null : Organization.GetAppointment(x.Id));
         }
     }
 

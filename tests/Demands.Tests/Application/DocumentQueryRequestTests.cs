@@ -14,6 +14,7 @@ using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Services;
@@ -185,6 +186,33 @@ public class DocumentQueryRequestTests : IDisposable
         Assert.Equal(document.Id, view.Document.Id);
         Assert.Contains(SignatureSlotListType.Approvement, view.SignatureSlotListTypes);
         Assert.NotEmpty(view.Approvement);
+    }
+
+    /// <summary>
+    /// The chief's slot asks for a digital signature (nothing in the program sets that yet, so the
+    /// test does), and she accepts with one.
+    /// </summary>
+    [Fact]
+    public async Task The_detached_signatures_given_on_accepting_are_downloaded_as_a_zip()
+    {
+        var document = await SentDemand();
+        var slot = document.Approvement.Single(x => x.Owner.Employee == Employee("kuznetsova"));
+        slot.DigitalSignatureRequired = true;
+        document = await Execute<AcceptDocumentCommand>(document, "kuznetsova", x =>
+        {
+            x.DigitalSignature = Convert.ToBase64String("подпись"u8.ToArray());
+            x.DigitalSerialNumber = "01AB";
+            x.DigitallySignedFileId = Guid.NewGuid();
+        });
+
+        var file = Assert.IsType<AttachmentFile>(await Execute<DownloadDetachedDigitalSignaturesDocumentQueryViewDTO>(document, SignIn("smirnov")));
+
+        using var archive = new System.IO.Compression.ZipArchive(file.FileStream);
+        var entry = Assert.Single(archive.Entries);
+        Assert.Equal($"1 {Employee("kuznetsova").GetLastNameWithInitials()}.sig", entry.Name);
+        using var content = new MemoryStream();
+        await entry.Open().CopyToAsync(content);
+        Assert.Equal("подпись"u8.ToArray(), content.ToArray());
     }
 
     [Fact]

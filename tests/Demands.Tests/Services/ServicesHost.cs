@@ -39,6 +39,11 @@ internal sealed class ServicesHost : IDisposable
 
     public T Get<T>() where T : notnull => _operation.ServiceProvider.GetRequiredService<T>();
 
+    /// <summary>
+    /// Another operation (request) of the host, inside the one begun; dispose it when it ends.
+    /// </summary>
+    public IServiceScope BeginOperation() => DemandsModule.BeginOperation(_provider, Core.Model.WellKnownApplication.Demands);
+
     public void Dispose()
     {
         _operation.Dispose();

@@ -49,6 +49,9 @@ namespace Demands.Core.Converters.View.Commands
 				.MapFrom((_, _, _, ctx) => ctx.Items.GetOrDefault("Document")));
 
 			config.ForMember(x => x.HistoryItem, x => x.Ignore());
+			// The command runs under the profile the user acts with (the request's ProfileId, one of
+			// his own), never under a profile the screen sends.
+			config.ForMember(x => x.Profile, x => x.MapFrom((_, _) => Profile));
 		}
 
 		/// <summary>

@@ -48,9 +48,15 @@ namespace Demands.Core.Converters.View.Signatures
         }
     }
 
+    /// <summary>
+    /// A preapprovement slot; back from the screen, the document's preapprovement slot of that id.
+    /// </summary>
     public class PreapprovementSlotViewDTOConverter : AutomapperViewDTOConverter<PreapprovementSlot, PreapprovementSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<PreapprovementSlotViewDTO, PreapprovementSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Approvement.SelectMany(s => s.Preapprovement).Single(s => s.Id == x.Id));
+        }
     }
 
     public class AcquaintanceSlotViewDTOConverter : AutomapperViewDTOConverter<AcquaintanceSlot, AcquaintanceSlotViewDTO>

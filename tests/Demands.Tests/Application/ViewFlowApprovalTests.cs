@@ -115,6 +115,10 @@ public class ViewFlowApprovalTests : IDisposable
         document = await Run<SaveDocumentCommandViewDTO>("kuznetsova", errand.DocumentId, x => x.EditCommand = errand);
         Assert.Equal(("Подготовить договор", DocumentState.New), (document.Title, document.State));
 
+        var announcement = await Create("smirnov", MulticastAnnouncementTypeFactory.DocumentTypeId, x => (x.Title, x.Text, x.Receivers) = ("О субботнике", "В субботу субботник.", [Approver(Petrova, 1)]));
+        document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", announcement);
+        Assert.Equal(DocumentState.OnApprovement, document.State);
+
     }
 
     private static ApprovementSlot SlotOf(Document document, Guid owner) => document.Approvement.Single(x => x.Owner.Id == owner);

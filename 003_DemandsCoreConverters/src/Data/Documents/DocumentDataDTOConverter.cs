@@ -1,8 +1,10 @@
 using System.Globalization;
 using AutoMapper;
 using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Signatures;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Signatures;
 using Profile = Demands.Core.Model.Profiles.Profile;
 using Demands.Services.Types;
 
@@ -34,9 +36,11 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		config.ForMember(x => x.AuthorProfileAppointmentId, x => x.MapFrom((c, _) => c.AuthorProfile == null ? default : c.AuthorProfile.Appointment.Id));
 		config.ForMember(x => x.Versions, x => x.MapFrom((c, _) => c.Versions.ToDictionary(v => v.Key, v => v.Value.ToString(DateFormat, CultureInfo.InvariantCulture))));
 		config.ForMember(x => x.CustomFields, x => x.MapFrom((c, _) => DocumentFieldService.ConvertToDataDTO(c.Type.Id, c.CustomFields)));
-		// The request is one of the relations and is stored with them.
-		config.ForMember(x => x.Request, x => x.Ignore());
-		IgnoreUnmappedLists(config);
+		// The request is one of the relations and is stored with them; it is also stored apart, so it can be read without them.
+		config.ForMember(x => x.Request, x => x.MapFrom(c => c.Request));
+		config.ForMember(x => x.Coordination, x => x.MapFrom(c => c.Empowerment));
+		// The model holds no corrections of a document: the list stays empty.
+		config.ForMember(x => x.Corrections, x => x.Ignore());
 	}
 
 	protected override void ConfigureFromDTO(IMappingExpression<DocumentDataDTO, Document> config)
@@ -50,15 +54,18 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 			: new Profile(dto.AuthorProfileType, Organization.GetEmployee(dto.AuthorProfileRealEmployeeId), Organization.GetAppointment(dto.AuthorProfileAppointmentId))));
 		config.ForMember(x => x.Versions, x => x.MapFrom((dto, _) => dto.Versions.ToDictionary(v => v.Key, v => DateOnly.ParseExact(v.Value, DateFormat, CultureInfo.InvariantCulture))));
 		config.ForMember(x => x.CustomFields, x => x.MapFrom((dto, _) => DocumentFieldService.ConvertFromDataDTO(dto.TypeId, dto.CustomFields)));
+		// The request comes back with the relations.
 		config.ForMember(x => x.Request, x => x.Ignore());
-		IgnoreUnmappedLists(config);
+		config.ForMember(x => x.Empowerment, x => x.MapFrom(dto => dto.Coordination));
 		config.AfterMap(LinkSlots);
 	}
 
 	/// <summary>
 	/// The slots get their document back, and the implementation slots and delegations their task,
 	/// approvement slot and previous slots, the listeners their approvement slot, the verifiers their
-	/// implementation slot and the task controllers their task and granting seat, found by the ids stored with them.
+	/// implementation slot, the task controllers their task and granting seat and the signatures their
+	/// scratch list (the document's or a coordination slot's), found by the ids stored with them; the
+	/// coordination slots and the command drafts get their document too.
 	/// </summary>
 	private static void LinkSlots(DocumentDataDTO dto, Document document)
 	{
@@ -67,6 +74,9 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 			x.Document = document;
 			x.Preapprovement.ForEach(p => p.Document = document);
 		});
+		document.Empowerment.ForEach(x => x.Document = document);
+		document.CommandDrafts.ForEach(x => x.Document = document);
+		LinkScratchLists(dto, document);
 
 		var approvement = document.Approvement.ToDictionary(x => x.Id);
 		foreach (var slotDto in dto.Acquaintance)
@@ -104,16 +114,19 @@ public class DocumentDataDTOConverter : AutomapperDataDTOConverter<Document, Doc
 		}
 	}
 
-	/// <summary>
-	/// The lists whose item maps are not written yet stay out of the stored form in both ways:
-	/// relations, scratches, coordination, corrections, diff snapshots and command drafts.
-	/// </summary>
-	private static void IgnoreUnmappedLists<TSource, TDestination>(IMappingExpression<TSource, TDestination> config)
+	private static void LinkScratchLists(DocumentDataDTO dto, Document document)
 	{
-		string[] names = ["Relations", "Scratches", "Coordination", "Empowerment", "Corrections", "DiffSnapshots", "CommandDrafts"];
-		foreach (var name in names.Where(x => typeof(TDestination).GetProperty(x) != null))
+		var scratchLists = document.Scratches.Concat(document.Empowerment.Select(x => x.ScratchList))
+			.Where(x => x != null).DistinctBy(x => x.Id).ToDictionary(x => x.Id);
+		document.Empowerment.Where(x => x.ScratchList != null).ForEach(x => x.ScratchList = scratchLists[x.ScratchList.Id]);
+		var signatureDtos = dto.Approvement.Concat<SignatureSlotDataDTO>(dto.Approvement.SelectMany(x => x.Preapprovement))
+			.Concat(dto.Acquaintance).Concat(dto.Implementation).Concat(dto.Verification).Concat(dto.Coordination)
+			.Where(x => x.Signature != null).ToDictionary(x => x.Signature.Id, x => x.Signature);
+		var slots = document.Approvement.Concat<SignatureSlot>(document.Approvement.SelectMany(x => x.Preapprovement))
+			.Concat(document.Acquaintance).Concat(document.Implementation).Concat(document.Verification).Concat(document.Empowerment);
+		foreach (var signature in slots.Select(x => x.Signature).Where(x => x != null))
 		{
-			config.ForMember(name, x => x.Ignore());
+			signature!.ScratchList = signatureDtos[signature.Id].ScratchListId is { } id ? scratchLists.GetValueOrDefault(id) : null;
 		}
 	}
 }

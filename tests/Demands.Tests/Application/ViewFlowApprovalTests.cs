@@ -106,7 +106,13 @@ public class ViewFlowApprovalTests : IDisposable
         var id = await Demand();
         var draft = await As("smirnov", async (service, documents, _) => await service.GetEditDraftAsync(await documents.GetDocument(id)));
         Assert.Equal(("Заявка на бумагу", Kuznetsova), (draft.Title, draft.InnerChiefApprover.Appointment.Id));
-        var document = await Run<EditDocumentCommandViewDTO>("smirnov", id, x => x.Title = "Заявка на бумагу и тонер");
+        // A draft saved in one request is the edit draft of the next, until the edit runs.
+        draft.Title = "Заявка на бумагу и тонер";
+        await As("smirnov", (service, _, user) => { draft.ProfileId = user.ProfileId; return service.SaveCommandDraftAsync(draft); });
+        draft = await As("smirnov", async (service, documents, _) => await service.GetEditDraftAsync(await documents.GetDocument(id)));
+        Assert.Equal("Заявка на бумагу и тонер", draft.Title);
+        await Execute("smirnov", draft);
+        var document = await Stored(id);
         Assert.Equal(("Заявка на бумагу и тонер", DocumentState.New), (document.Title, document.State));
 
         var errand = await Blank("kuznetsova", ErrandTypeFactory.DocumentTypeId);

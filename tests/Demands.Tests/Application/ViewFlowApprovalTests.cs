@@ -101,7 +101,7 @@ public class ViewFlowApprovalTests : IDisposable
     });
 
     [Fact]
-    public async Task Documents_are_created_from_blanks_edited_saved_and_registered()
+    public async Task Documents_are_created_from_blanks_drafted_edited_saved_and_sent()
     {
         var id = await Demand();
         var draft = await As("smirnov", async (service, documents, _) => await service.GetEditDraftAsync(await documents.GetDocument(id)));
@@ -124,7 +124,6 @@ public class ViewFlowApprovalTests : IDisposable
         var announcement = await Create("smirnov", MulticastAnnouncementTypeFactory.DocumentTypeId, x => (x.Title, x.Text, x.Receivers) = ("О субботнике", "В субботу субботник.", [Approver(Petrova, 1)]));
         document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", announcement);
         Assert.Equal(DocumentState.OnApprovement, document.State);
-
     }
 
     private static ApprovementSlot SlotOf(Document document, Guid owner) => document.Approvement.Single(x => x.Owner.Id == owner);
@@ -168,13 +167,15 @@ public class ViewFlowApprovalTests : IDisposable
     }
 
     [Fact]
-    public async Task Preapprovement_coordination_and_added_receivers()
+    public async Task The_chief_sends_her_slot_to_preapprovement_which_is_approved_and_rejected_before_she_accepts()
     {
         var id = await Demand();
         var document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", id);
         document = await Run<SendToPreapprovementDocumentCommandViewDTO>("kuznetsova", id, x => x.Preapprovers = [new() { Appointment = Appointment(Smirnov) }, new() { Appointment = Appointment(Ivanov) }]);
         document = await Run<PreapproveDocumentCommandViewDTO>("smirnov", id, x => x.Comment = "Согласен");
         document = await Run<PrerejectDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Не согласен");
+        Assert.Equal([PreapprovementState.Approved, PreapprovementState.Rejected], SlotOf(document, Kuznetsova).Preapprovement.Select(x => x.PreapprovementState));
         document = await Run<AcceptDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Согласовано");
+        Assert.Equal(ApprovementState.Approved, SlotOf(document, Kuznetsova).ApprovementState);
     }
 }

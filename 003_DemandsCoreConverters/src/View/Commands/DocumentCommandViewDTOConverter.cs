@@ -51,7 +51,7 @@ namespace Demands.Core.Converters.View.Commands
 			config.ForMember(x => x.HistoryItem, x => x.Ignore());
 			// The command runs under the profile the user acts with (the request's ProfileId, one of
 			// his own), never under a profile the screen sends.
-			config.ForMember(x => x.Profile, x => x.MapFrom((_, _) => Profile));
+			config.ForMember(x => x.Profile, x => x.MapFrom((_, _) => User?.Profile));
 		}
 
 		/// <summary>

@@ -167,7 +167,7 @@ public class ViewFlowApprovalTests : IDisposable
     }
 
     [Fact]
-    public async Task The_chief_sends_her_slot_to_preapprovement_which_is_approved_and_rejected_before_she_accepts()
+    public async Task The_chief_sends_her_slot_to_preapprovement_then_accepts_and_the_receiver_adds_another()
     {
         var id = await Demand();
         var document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", id);
@@ -177,5 +177,10 @@ public class ViewFlowApprovalTests : IDisposable
         Assert.Equal([PreapprovementState.Approved, PreapprovementState.Rejected], SlotOf(document, Kuznetsova).Preapprovement.Select(x => x.PreapprovementState));
         document = await Run<AcceptDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Согласовано");
         Assert.Equal(ApprovementState.Approved, SlotOf(document, Kuznetsova).ApprovementState);
+
+        // The receiver reached forwards the demand to one more receiver, who is started beside her.
+        document = await Run<AddReceiversDocumentCommandViewDTO>("petrova", id, x => x.Receivers = [Appointment(Ivanov)]);
+        Assert.Equal((ApprovementState.Started, ApprovementState.Started), (SlotOf(document, Petrova).ApprovementState, SlotOf(document, Ivanov).ApprovementState));
+        await Assert.ThrowsAsync<ValidationException>(() => Run<AddReceiversDocumentCommandViewDTO>("smirnov", id, x => x.Receivers = [Appointment(Ivanov)]));
     }
 }

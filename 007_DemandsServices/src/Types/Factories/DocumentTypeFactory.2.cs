@@ -189,7 +189,8 @@ namespace Demands.Services.Types.Factories
 				.Add<VerifyDocumentAction>()
 				.Add<DelegateVerificationDocumentAction>()
 			    .Add<RevokeImplementationSlotDocumentAction>()
-				.Add<EditApprovementDocumentAction>();
+				.Add<EditApprovementDocumentAction>()
+				.Add<AddReceiversDocumentAction>();
 
 		public virtual DocumentTypeTriggerListBuilder Triggers =>
 			_triggerListBuilder

@@ -167,7 +167,7 @@ public class ViewFlowApprovalTests : IDisposable
     }
 
     [Fact]
-    public async Task The_chief_sends_her_slot_to_preapprovement_then_accepts_and_the_receiver_adds_another()
+    public async Task The_chief_sends_to_preapprovement_and_coordination_then_accepts_and_the_receiver_adds_another()
     {
         var id = await Demand();
         var document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", id);
@@ -175,6 +175,18 @@ public class ViewFlowApprovalTests : IDisposable
         document = await Run<PreapproveDocumentCommandViewDTO>("smirnov", id, x => x.Comment = "Согласен");
         document = await Run<PrerejectDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Не согласен");
         Assert.Equal([PreapprovementState.Approved, PreapprovementState.Rejected], SlotOf(document, Kuznetsova).Preapprovement.Select(x => x.PreapprovementState));
+
+        // She sends it to coordination, takes it back, sends it again; the coordinator finishes, reopens and finishes.
+        document = await Run<SendToCoordinationDocumentCommandViewDTO>("kuznetsova", id, x => x.CoordinatorAppointmentId = Smirnov);
+        document = await Run<RevokeCoordinationDocumentCommandViewDTO>("kuznetsova", id);
+        Assert.Empty(document.Empowerment);
+        document = await Run<SendToCoordinationDocumentCommandViewDTO>("kuznetsova", id, x => x.CoordinatorAppointmentId = Smirnov);
+        document = await Run<FinishCoordinationDocumentCommandViewDTO>("smirnov", id, x => x.Comment = "Замечаний нет");
+        document = await Run<BackToCoordinationDocumentCommandViewDTO>("smirnov", id);
+        Assert.Null(Assert.Single(document.Empowerment).Signature);
+        document = await Run<FinishCoordinationDocumentCommandViewDTO>("smirnov", id, x => x.Comment = "Замечаний нет");
+        Assert.Equal((Kuznetsova, "Замечаний нет", true), (document.Empowerment[0].Sender.Id, document.Empowerment[0].Signature?.Comment, document.Empowerment[0].ScratchList.IsPublished));
+
         document = await Run<AcceptDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Согласовано");
         Assert.Equal(ApprovementState.Approved, SlotOf(document, Kuznetsova).ApprovementState);
 

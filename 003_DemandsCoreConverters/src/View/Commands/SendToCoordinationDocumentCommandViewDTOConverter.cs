@@ -1,6 +1,7 @@
 using AutoMapper;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
 
@@ -15,11 +16,10 @@ public class SendToCoordinationDocumentCommandViewDTOConverter :
         SendToCoordinationDocumentCommandViewDTO> config)
     {
         base.ConfigureToDTO(config);
-        // Only the identifier goes to the screen; a null Coordinator or ScratchList would throw
-        // inside these lambdas.
+        // Only the identifier goes to the screen; a blank names no coordinator nor scratch list yet.
         config.ForMember(x => x.CoordinatorAppointmentId,
-            x => x.MapFrom((c, _) => c.Coordinator.Id));
-        config.ForMember(x => x.ScratchListId, x => x.MapFrom((c, _) => c.ScratchList.Id));
+            x => x.MapFrom((c, _) => c.Coordinator == null ? Guid.Empty : c.Coordinator.Id));
+        config.ForMember(x => x.ScratchListId, x => x.MapFrom((c, _) => c.ScratchList == null ? Guid.Empty : c.ScratchList.Id));
     }
 
     protected override void ConfigureFromDTO(IMappingExpression<SendToCoordinationDocumentCommandViewDTO,
@@ -31,8 +31,10 @@ public class SendToCoordinationDocumentCommandViewDTOConverter :
         config.ForMember(x => x.Coordinator, x => x.MapFrom((c, _) => Organization.ToAppointment(c.CoordinatorAppointmentId)));
         // NewSlot is server-filled and is not taken from user input.
         config.ForMember(x => x.NewSlot, x => x.Ignore());
-        // The list reference comes back from its bare identifier.
-        config.ForMember(x => x.ScratchList, x => x.MapFrom((c, _) => c.ScratchListId));
+        // The list reference comes back from its bare identifier: the document's scratch list of
+        // that id, none when the screen names none.
+        config.ForMember(x => x.ScratchList, x => x.MapFrom((c, _, _, context) =>
+            ((Document)context.Items["Document"]).Scratches.SingleOrDefault(s => s.Id == c.ScratchListId)));
     }
 
 }

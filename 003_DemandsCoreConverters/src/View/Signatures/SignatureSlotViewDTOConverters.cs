@@ -59,6 +59,23 @@ namespace Demands.Core.Converters.View.Signatures
         }
     }
 
+    /// <summary>
+    /// A coordination (empowerment) slot with its sender; back from the screen, the document's slot
+    /// of that id.
+    /// </summary>
+    public class EmpowermentSlotViewDTOConverter : AutomapperViewDTOConverter<EmpowermentSlot, EmpowermentSlotViewDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<EmpowermentSlotViewDTO, EmpowermentSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Empowerment.Single(s => s.Id == x.Id));
+        }
+
+        protected override void ConfigureToDTO(IMappingExpression<EmpowermentSlot, EmpowermentSlotViewDTO> config)
+        {
+            config.ForMember(x => x.ShowFullScratch, x => x.Ignore());
+        }
+    }
+
     public class AcquaintanceSlotViewDTOConverter : AutomapperViewDTOConverter<AcquaintanceSlot, AcquaintanceSlotViewDTO>
     {
         protected override bool OnlyConvertToDTO => true;

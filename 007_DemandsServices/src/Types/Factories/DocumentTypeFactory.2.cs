@@ -190,7 +190,9 @@ namespace Demands.Services.Types.Factories
 				.Add<DelegateVerificationDocumentAction>()
 			    .Add<RevokeImplementationSlotDocumentAction>()
 				.Add<EditApprovementDocumentAction>()
-				.Add<AddReceiversDocumentAction>();
+				.Add<AddReceiversDocumentAction>()
+				.Add<SendToCoordinationDocumentAction>()
+				.Add<RevokeCoordinationDocumentAction>();
 
 		public virtual DocumentTypeTriggerListBuilder Triggers =>
 			_triggerListBuilder

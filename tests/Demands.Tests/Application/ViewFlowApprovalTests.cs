@@ -120,6 +120,8 @@ public class ViewFlowApprovalTests : IDisposable
         await Execute("kuznetsova", errand);
         document = await Run<SaveDocumentCommandViewDTO>("kuznetsova", errand.DocumentId, x => x.EditCommand = errand);
         Assert.Equal(("Подготовить договор", DocumentState.New), (document.Title, document.State));
+        var register = await Offered<RegisterDocumentCommandViewDTO>("kuznetsova", errand.DocumentId);
+        Assert.Equal("Укажите задачи", (await Assert.ThrowsAsync<ValidationException>(() => Execute("kuznetsova", register!))).Message);
 
         var announcement = await Create("smirnov", MulticastAnnouncementTypeFactory.DocumentTypeId, x => (x.Title, x.Text, x.Receivers) = ("О субботнике", "В субботу субботник.", [Approver(Petrova, 1)]));
         document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", announcement);

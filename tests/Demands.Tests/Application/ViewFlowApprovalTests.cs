@@ -101,7 +101,7 @@ public class ViewFlowApprovalTests : IDisposable
     });
 
     [Fact]
-    public async Task Documents_are_created_from_blanks_drafted_edited_saved_and_sent()
+    public async Task Documents_are_created_from_blanks_drafted_edited_saved_registered_and_sent()
     {
         var id = await Demand();
         var draft = await As("smirnov", async (service, documents, _) => await service.GetEditDraftAsync(await documents.GetDocument(id)));
@@ -122,6 +122,10 @@ public class ViewFlowApprovalTests : IDisposable
         Assert.Equal(("Подготовить договор", DocumentState.New), (document.Title, document.State));
         var register = await Offered<RegisterDocumentCommandViewDTO>("kuznetsova", errand.DocumentId);
         Assert.Equal("Укажите задачи", (await Assert.ThrowsAsync<ValidationException>(() => Execute("kuznetsova", register!))).Message);
+        errand.ImplementationTasks = [new() { Title = "Договор", Text = "Подготовить договор поставки", Deadline = new DateTime(2027, 2, 1), Implementors = [new() { Appointment = Appointment(Smirnov) }] }];
+        document = await Run<RegisterDocumentCommandViewDTO>("kuznetsova", errand.DocumentId, x => x.EditCommand = errand);
+        Assert.NotEqual(DocumentNumber.Draft, document.Number);
+        Assert.Equal(Smirnov, Assert.Single(document.Implementation).Owner.Id);
 
         var announcement = await Create("smirnov", MulticastAnnouncementTypeFactory.DocumentTypeId, x => (x.Title, x.Text, x.Receivers) = ("О субботнике", "В субботу субботник.", [Approver(Petrova, 1)]));
         document = await Run<SendToApprovementDocumentCommandViewDTO>("smirnov", announcement);

@@ -136,7 +136,6 @@ namespace Demands.Core.Converters
 			self.RegisterCommandDataAutomapping<AcquaintanceWithDocumentCommand, AcquaintanceWithDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<EditAcquaintanceCommentDocumentCommand, EditAcquaintanceCommentDocumentCommandDataDTO>();
 
-			self.RegisterViewAutomapping<DocumentInfo, DocumentInfoViewDTO>();
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();
 			self.RegisterApiAutomapping<Document, DocumentApiDTO>();

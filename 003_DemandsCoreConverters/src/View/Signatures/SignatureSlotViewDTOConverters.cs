@@ -48,9 +48,32 @@ namespace Demands.Core.Converters.View.Signatures
         }
     }
 
+    /// <summary>
+    /// A preapprovement slot; back from the screen, the document's preapprovement slot of that id.
+    /// </summary>
     public class PreapprovementSlotViewDTOConverter : AutomapperViewDTOConverter<PreapprovementSlot, PreapprovementSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<PreapprovementSlotViewDTO, PreapprovementSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Approvement.SelectMany(s => s.Preapprovement).Single(s => s.Id == x.Id));
+        }
+    }
+
+    /// <summary>
+    /// A coordination (empowerment) slot with its sender; back from the screen, the document's slot
+    /// of that id.
+    /// </summary>
+    public class EmpowermentSlotViewDTOConverter : AutomapperViewDTOConverter<EmpowermentSlot, EmpowermentSlotViewDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<EmpowermentSlotViewDTO, EmpowermentSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Empowerment.Single(s => s.Id == x.Id));
+        }
+
+        protected override void ConfigureToDTO(IMappingExpression<EmpowermentSlot, EmpowermentSlotViewDTO> config)
+        {
+            config.ForMember(x => x.ShowFullScratch, x => x.Ignore());
+        }
     }
 
     /// <summary>

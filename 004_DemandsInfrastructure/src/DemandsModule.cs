@@ -175,6 +175,10 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton(x => new DTOConverter(x.GetServices<IDTOConverter>()));
         services.TryAddSingleton<IDocumentFieldService, DocumentFieldService>();
         services.TryAddSingleton<IHtmlSanitizer>(new HtmlSanitizer());
+
+        // Document type configuration: the control factories of its settings form, one a configuration view type.
+        services.TryAddEnumerable(ServiceDescriptor.Singleton<Application.View.DTO.DocumentTypeConfigurations.IDocumentTypeConfigurationControlFactory,
+            Application.View.DTO.DocumentTypeConfigurations.DocumentTypeConfigurationControlFactory>());
     }
 
     /// <summary>

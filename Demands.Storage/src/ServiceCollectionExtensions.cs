@@ -45,5 +45,6 @@ public static class ServiceCollectionExtensions
         self.AddSingleton<ITagDataService, InMemoryTagDataService>();
         self.AddSingleton<IUserSettingsDataService, InMemoryUserSettingsDataService>();
         self.AddSingleton<IDeclensionDataService, InMemoryDeclensionDataService>();
+        self.AddSingleton<IDocumentTypeConfigurationDataService, InMemoryDocumentTypeConfigurationDataService>();
     }
 }

@@ -18,13 +18,13 @@ namespace Demands.Core.Converters.View.Signatures
     /// <summary>
     /// An approvement slot with its state as text, the one responsible for it now (the last
     /// delegation's signer, else the owner) and the date of that delegation; back from the screen,
-    /// the document's slot of that id.
+    /// the document's slot of that id (none where the screen sent none).
     /// </summary>
     public class ApprovementSlotViewDTOConverter : AutomapperViewDTOConverter<ApprovementSlot, ApprovementSlotViewDTO>
     {
         protected override void ConfigureFromDTO(IMappingExpression<ApprovementSlotViewDTO, ApprovementSlot> config)
         {
-            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Approvement.Single(s => s.Id == x.Id));
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Approvement.Single(s => s.Id == x.Id));
         }
 
         protected override void ConfigureToDTO(IMappingExpression<ApprovementSlot, ApprovementSlotViewDTO> config)
@@ -51,22 +51,56 @@ namespace Demands.Core.Converters.View.Signatures
         }
     }
 
+    /// <summary>
+    /// A preapprovement slot; back from the screen, the document's preapprovement slot of that id.
+    /// </summary>
     public class PreapprovementSlotViewDTOConverter : AutomapperViewDTOConverter<PreapprovementSlot, PreapprovementSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
-    }
-
-    public class AcquaintanceSlotViewDTOConverter : AutomapperViewDTOConverter<AcquaintanceSlot, AcquaintanceSlotViewDTO>
-    {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<PreapprovementSlotViewDTO, PreapprovementSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Approvement.SelectMany(s => s.Preapprovement).Single(s => s.Id == x.Id));
+        }
     }
 
     /// <summary>
-    /// A verification slot with the task of the slot it verifies.
+    /// A coordination (empowerment) slot with its sender; back from the screen, the document's slot
+    /// of that id.
+    /// </summary>
+    public class EmpowermentSlotViewDTOConverter : AutomapperViewDTOConverter<EmpowermentSlot, EmpowermentSlotViewDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<EmpowermentSlotViewDTO, EmpowermentSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => ((Document)context.Items["Document"]).Empowerment.Single(s => s.Id == x.Id));
+        }
+
+        protected override void ConfigureToDTO(IMappingExpression<EmpowermentSlot, EmpowermentSlotViewDTO> config)
+        {
+            config.ForMember(x => x.ShowFullScratch, x => x.Ignore());
+        }
+    }
+
+    /// <summary>
+    /// An acquaintance slot; back from the screen, the document's slot of that id (none where the
+    /// screen sent none).
+    /// </summary>
+    public class AcquaintanceSlotViewDTOConverter : AutomapperViewDTOConverter<AcquaintanceSlot, AcquaintanceSlotViewDTO>
+    {
+        protected override void ConfigureFromDTO(IMappingExpression<AcquaintanceSlotViewDTO, AcquaintanceSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Acquaintance.Single(s => s.Id == x.Id));
+        }
+    }
+
+    /// <summary>
+    /// A verification slot with the task of the slot it verifies; back from the screen, the
+    /// document's slot of that id (none where the screen sent none).
     /// </summary>
     public class VerificationSlotViewDTOConverter : AutomapperViewDTOConverter<VerificationSlot, VerificationSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<VerificationSlotViewDTO, VerificationSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Verification.Single(s => s.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<VerificationSlot, VerificationSlotViewDTO> config)
         {
@@ -91,11 +125,15 @@ namespace Demands.Core.Converters.View.Signatures
     /// <summary>
     /// An implementation slot: its state as text, its task, whether it was edited, whether its
     /// owner's deadline (or predeadline) has passed, its verification and its delegations, and
-    /// whether the profile the user acts with holds one of them (and the task of that one).
+    /// whether the profile the user acts with holds one of them (and the task of that one); back
+    /// from the screen, the document's slot of that id (none where the screen sent none).
     /// </summary>
     public class ImplementationSlotViewDTOConverter : AutomapperViewDTOConverter<ImplementationSlot, ImplementationSlotViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<ImplementationSlotViewDTO, ImplementationSlot> config)
+        {
+            config.ConvertUsing((x, _, context) => x == null ? null : ((Document)context.Items["Document"]).Implementation.Single(s => s.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<ImplementationSlot, ImplementationSlotViewDTO> config)
         {
@@ -115,11 +153,16 @@ namespace Demands.Core.Converters.View.Signatures
     /// <summary>
     /// A delegation of an implementation slot with its signer's org unit, the comment the user
     /// may see (his own or his granter's), its slot's purpose and whether its signer's deadline (or
-    /// predeadline) has passed.
+    /// predeadline) has passed; back from the screen, the document's delegation of that id (none
+    /// where the screen sent none).
     /// </summary>
     public class ImplementationDelegationViewDTOConverter : AutomapperViewDTOConverter<ImplementationDelegation, ImplementationDelegationViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        protected override void ConfigureFromDTO(IMappingExpression<ImplementationDelegationViewDTO, ImplementationDelegation> config)
+        {
+            config.ConvertUsing((x, _, context) => x == null ? null
+                : ((Document)context.Items["Document"]).Implementation.SelectMany(s => s.Delegations).Single(d => d.Id == x.Id));
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<ImplementationDelegation, ImplementationDelegationViewDTO> config)
         {

@@ -189,7 +189,10 @@ namespace Demands.Services.Types.Factories
 				.Add<VerifyDocumentAction>()
 				.Add<DelegateVerificationDocumentAction>()
 			    .Add<RevokeImplementationSlotDocumentAction>()
-				.Add<EditApprovementDocumentAction>();
+				.Add<EditApprovementDocumentAction>()
+				.Add<AddReceiversDocumentAction>()
+				.Add<SendToCoordinationDocumentAction>()
+				.Add<RevokeCoordinationDocumentAction>();
 
 		public virtual DocumentTypeTriggerListBuilder Triggers =>
 			_triggerListBuilder

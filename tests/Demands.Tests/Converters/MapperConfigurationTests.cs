@@ -2,6 +2,7 @@ using AutoMapper;
 using AutoMapper.Internal;
 using Demands.Application.Public.Api;
 using Demands.Application.View.DTO.Command;
+using Demands.Application.View.DTO.Signatures;
 using Demands.Core.Converters;
 using Demands.Core.Data.DTO;
 using Demands.Core.Model;
@@ -55,6 +56,10 @@ public class MapperConfigurationTests
         Assert.All(dataMaps, x => configuration.Internal().AssertConfigurationIsValid(x));
     }
 
+    /// <summary>
+    /// The screen's command maps are a command and its view DTO either way, and the task the screen's
+    /// implementation commands edit back into the model.
+    /// </summary>
     [Fact]
     public void Every_map_but_the_screens_command_maps_is_valid()
     {
@@ -62,6 +67,7 @@ public class MapperConfigurationTests
 
         var maps = configuration.Internal().GetAllTypeMaps()
             .Where(x => !(IsCommand(x.SourceType) && IsCommandView(x.DestinationType) || IsCommandView(x.SourceType) && IsCommand(x.DestinationType)))
+            .Where(x => x.SourceType != typeof(ImplementationTaskEditViewDTO))
             .ToList();
 
         Assert.Contains(maps, x => x.SourceType == typeof(AcceptDemandCommandApiDTO));

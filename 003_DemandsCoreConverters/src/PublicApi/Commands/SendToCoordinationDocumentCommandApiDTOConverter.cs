@@ -13,11 +13,11 @@ namespace Demands.Core.Converters.PublicApi.Commands
         {
             base.ConfigureToDTO(config);
 
-            // Outbound, the coordinator and scratch list are flattened to their identifiers; both
-            // references must be set or the lambdas throw.
+            // Outbound, the coordinator and scratch list are flattened to their identifiers; a blank
+            // has neither yet, which gives an empty coordinator and no scratch list.
             config
-                .ForMember(x => x.CoordinatorAppointmentId, x => x.MapFrom((c, _) => c.Coordinator.Id))
-                .ForMember(x => x.ScratchListId, x => x.MapFrom((c, _) => c.ScratchList.Id));
+                .ForMember(x => x.CoordinatorAppointmentId, x => x.MapFrom(c => c.Coordinator.Id))
+                .ForMember(x => x.ScratchListId, x => x.MapFrom(c => c.ScratchList.Id));
         }
 
         protected override void ConfigureFromDTO(AutoMapper.IMappingExpression<SendToCoordinationDocumentCommandApiDTO, SendToCoordinationDocumentCommand> config)

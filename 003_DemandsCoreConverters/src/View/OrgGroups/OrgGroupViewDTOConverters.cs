@@ -9,7 +9,7 @@ namespace Demands.Core.Converters.View.OrgGroups
     /// <summary>
     /// A group of appointments as the screen shows it (a responsible chosen by group, the group
     /// autocomplete): its names, type, components and the component types it may still take; back
-    /// from the screen it is the stored group of that id.
+    /// from the screen it is the stored group of that id (none where the screen sent none).
     /// </summary>
     public class OrgGroupViewDTOConverter : AutomapperViewDTOConverter<OrgGroup, OrgGroupViewDTO>
     {
@@ -22,7 +22,7 @@ namespace Demands.Core.Converters.View.OrgGroups
 
         protected override void ConfigureFromDTO(IMappingExpression<OrgGroupViewDTO, OrgGroup> config)
         {
-            config.ConvertUsing((x, _) => x.Id.ToOrgGroup());
+            config.ConvertUsing((x, _) => x == null ? null : x.Id.ToOrgGroup());
         }
     }
 

@@ -21,9 +21,10 @@ namespace Demands.Services.Actions.Documents
     {
         protected override bool CanExecute(TDocument document, Profile profile, IProfileContext context)
         {
-            // Only offered while the document is in approval management, approval or concerts; in
-            // any other state the action is hidden.
-            if (!document.State.In(DocumentState.ApprovementManagement, DocumentState.Approvement, DocumentState.Concerts))
+            // Offered while the document is on approval or on implementation (the open tasks below
+            // are started ones, and no type starts slots before its approval ends); in any other
+            // state the action is hidden.
+            if (!document.State.In(DocumentState.ApprovementManagement, DocumentState.Approvement, DocumentState.Concerts, DocumentState.Implementing))
                 return false;
 
             return GetTasks(document, profile).Any();

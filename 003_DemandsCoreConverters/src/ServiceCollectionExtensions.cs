@@ -135,6 +135,10 @@ namespace Demands.Core.Converters
 			self.RegisterCommandDataAutomapping<RejectDeadlinePostponementDocumentCommand, RejectDeadlinePostponementDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<AcquaintanceWithDocumentCommand, AcquaintanceWithDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<EditAcquaintanceCommentDocumentCommand, EditAcquaintanceCommentDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SetOneselfImplementorDocumentCommand, SetOneselfImplementorDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<UnsetOneselfImplementorDocumentCommand, UnsetOneselfImplementorDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SetOneselfResponsibleDocumentCommand, SetOneselfResponsibleDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<UnsetOneselfResponsibleDocumentCommand, UnsetOneselfResponsibleDocumentCommandDataDTO>();
 
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();

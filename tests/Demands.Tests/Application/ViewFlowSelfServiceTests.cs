@@ -155,7 +155,7 @@ public class ViewFlowSelfServiceTests : IDisposable
         await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
         Assert.Empty((await Commands("kuznetsova", id)).OfType<SetOneselfControllerDocumentCommandViewDTO>());
 
-        var document = await Offered<SetOneselfControllerDocumentCommandViewDTO>("petrova", id);
+        var document = await Offered<SetOneselfControllerDocumentCommandViewDTO>("petrova", id, x => x.SetControllersCommand = null!);
         var seat = Assert.Single(document.ImplementationControl);
         Assert.Equal((Petrova, "Акт сверки"), (seat.Owner!.Id, seat.ImplementationTask!.Title));
         Assert.Empty((await Commands("petrova", id)).OfType<SetOneselfControllerDocumentCommandViewDTO>());

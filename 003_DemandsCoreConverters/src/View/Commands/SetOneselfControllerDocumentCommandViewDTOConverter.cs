@@ -24,7 +24,7 @@ namespace Demands.Core.Converters.View.Commands
             // the task id the view sends.
             config
                 .ForMember(x => x.NewSeat, x => x.Ignore())
-                .ForMember(x => x.Task, x => x.MapFrom((c, _) => c.TaskId));
+                .ForMember(x => x.Task, x => x.MapFrom((c, _, _, context) => ((Demands.Core.Model.Documents.Document)context.Items["Document"]).ImplementationTasks.Single(t => t.Id == c.TaskId)));
         }
 
         protected override void ConfigureToDTO(

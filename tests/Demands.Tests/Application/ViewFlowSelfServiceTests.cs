@@ -17,10 +17,7 @@ using Demands.Tests.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Demands.Application.View.DTO.Employees;
-using Demands.Core.Model.Extensions;
-using Demands.Core.Model.Organization;
 using Demands.Core.Model.Signatures;
-using Demands.Services.Exceptions;
 
 namespace Demands.Tests.Application;
 

@@ -1,12 +1,11 @@
 using AutoMapper;
 using AutoMapper.Internal;
 using Demands.Application.Public.Api;
-using Demands.Application.View.DTO.Command;
-using Demands.Application.View.DTO.Signatures;
+using Demands.Application.View.DTO.Command.Documents;
 using Demands.Core.Converters;
 using Demands.Core.Data.DTO;
 using Demands.Core.Model;
-using Demands.Core.Model.Commands;
+using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Signatures;
 using Demands.DTO.Command;
 using Demands.DTO.DocumentDetails;
@@ -39,46 +38,22 @@ public class MapperConfigurationTests
         return new MapperConfiguration(expression);
     }
 
-    [Fact]
-    public void Every_map_of_the_stored_forms_is_valid_and_no_pair_is_mapped_twice()
-    {
-        var configuration = BuiltAtStart();
-
-        // The whole check still fails on members of the screen's command maps (their slots, seats
-        // and tasks); it must not fail on a pair of types configured twice.
-        Assert.IsNotType<DuplicateTypeMapConfigurationException>(Record.Exception(configuration.AssertConfigurationIsValid));
-
-        var dataMaps = configuration.Internal().GetAllTypeMaps()
-            .Where(x => typeof(DataDTO).IsAssignableFrom(x.SourceType) || typeof(DataDTO).IsAssignableFrom(x.DestinationType))
-            .ToList();
-
-        Assert.Contains(dataMaps, x => x.DestinationType == typeof(DocumentDataDTO));
-        Assert.All(dataMaps, x => configuration.Internal().AssertConfigurationIsValid(x));
-    }
-
     /// <summary>
-    /// The screen's command maps are a command and its view DTO either way, and the task the screen's
-    /// implementation commands edit back into the model.
+    /// The stored forms, the screen's commands either way, the API's forms and the users are all in
+    /// it, no pair of types twice; a document goes out to the API only.
     /// </summary>
     [Fact]
-    public void Every_map_but_the_screens_command_maps_is_valid()
+    public void Every_map_is_valid()
     {
         var configuration = BuiltAtStart();
+        var maps = configuration.Internal().GetAllTypeMaps();
 
-        var maps = configuration.Internal().GetAllTypeMaps()
-            .Where(x => !(IsCommand(x.SourceType) && IsCommandView(x.DestinationType) || IsCommandView(x.SourceType) && IsCommand(x.DestinationType)))
-            .Where(x => x.SourceType != typeof(ImplementationTaskEditViewDTO))
-            .ToList();
-
+        Assert.Contains(maps, x => x.DestinationType == typeof(DocumentDataDTO));
+        Assert.Contains(maps, x => x.SourceType == typeof(AcceptDocumentCommandViewDTO) && x.DestinationType == typeof(AcceptDocumentCommand));
         Assert.Contains(maps, x => x.SourceType == typeof(AcceptDemandCommandApiDTO));
         Assert.Contains(maps, x => x.SourceType == typeof(User));
-        Assert.Contains(maps, x => x.SourceType == typeof(ImplementationDelegation));
-        // A document goes out to the API only.
         Assert.DoesNotContain(maps, x => x.SourceType == typeof(DocumentApiDTO));
-        Assert.All(maps, x => configuration.Internal().AssertConfigurationIsValid(x));
-
-        static bool IsCommand(Type type) => typeof(DocumentCommand).IsAssignableFrom(type);
-        static bool IsCommandView(Type type) => typeof(DocumentCommandViewDTO).IsAssignableFrom(type);
+        configuration.AssertConfigurationIsValid();
     }
 
     private static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");

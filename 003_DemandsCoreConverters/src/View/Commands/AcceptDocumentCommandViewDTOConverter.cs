@@ -26,6 +26,8 @@ public class AcceptDocumentCommandViewDTOConverter<TAcceptCommandViewDTO> : Docu
     config
       .ForMember(x => x.DigitalSignatureRequired, x => x.MapFrom((s, _) => s.Slot?.DigitalSignatureRequired))
       .ForMember(x => x.SuggestedComments, x => x.MapFrom((_, _) => Array.Empty<string>()))
+      // The power of attorney is chosen on the screen and only comes back with the command.
+      .ForMember(x => x.Procuration, x => x.Ignore())
       .ForMember(x => x.AddToControlCommand, x => x.Ignore())
       .ForMember(x => x.TakeInWorkCommand, x => x.Ignore())
       .ForMember(x => x.SetResponsiblesCommand, x => x.Ignore());

@@ -3,6 +3,7 @@ using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Core.Model;
 using Demands.Core.Model.DocumentTypes;
+using Demands.Services.Attachments;
 using Demands.Services.Types;
 
 namespace Demands.Core.Converters.View.Documents
@@ -22,11 +23,17 @@ namespace Demands.Core.Converters.View.Documents
     }
 
     /// <summary>
-    /// An attachment by its file name and extension with its nested attachments. Display only.
+    /// An attachment by its file name and extension with its nested attachments; back from the
+    /// screen (a file uploaded or one the document holds) the stored file is looked up by id.
     /// </summary>
     public class AttachmentViewDTOConverter : AutomapperViewDTOConverter<Attachment, AttachmentViewDTO>
     {
-        protected override bool OnlyConvertToDTO => true;
+        private static IAttachmentService AttachmentService => Service<IAttachmentService>.GetInstance();
+
+        protected override void ConfigureFromDTO(IMappingExpression<AttachmentViewDTO, Attachment> config)
+        {
+            config.ConvertUsing((x, _) => AttachmentService.GetAttachment(x.Id).GetAwaiter().GetResult());
+        }
 
         protected override void ConfigureToDTO(IMappingExpression<Attachment, AttachmentViewDTO> config)
         {

@@ -32,7 +32,8 @@ namespace Demands.Core.Converters.View.Documents
 
         protected override void ConfigureFromDTO(IMappingExpression<AttachmentViewDTO, Attachment> config)
         {
-            config.ConvertUsing((x, _) => AttachmentService.GetAttachment(x.Id).GetAwaiter().GetResult());
+            // A command offered blank (a scan not chosen yet) comes back with no attachment.
+            config.ConvertUsing((x, _) => x == null ? null : AttachmentService.GetAttachment(x.Id).GetAwaiter().GetResult());
         }
 
         protected override void ConfigureToDTO(IMappingExpression<Attachment, AttachmentViewDTO> config)

@@ -26,10 +26,11 @@ public class ExampleRunTests
         }
 
         var lines = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(x => JsonDocument.Parse(x).RootElement).ToList();
-        Assert.Equal(4, lines.Count);
+        Assert.Equal(5, lines.Count);
         // Every line a result, none an error; the details show the chief's signature on the demand.
         Assert.All(lines, x => Assert.False(x.ValueKind == JsonValueKind.Object && x.TryGetProperty("error", out _), x.ToString()));
         Assert.Equal("OnApprovement", lines[3].GetProperty("document").GetProperty("state").GetString());
+        Assert.Equal("Enabled", lines[4].GetProperty("notificationBehavior").GetString());
         Assert.Contains("Согласовано", lines[3].ToString());
     }
 }

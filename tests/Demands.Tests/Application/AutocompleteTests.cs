@@ -65,13 +65,7 @@ public class AutocompleteTests : IDisposable
 
     private Appointment Appointment(string login) => Employee(login).MainAppointment!;
 
-    private void SignIn(string login)
-    {
-        var aggregatedProfile = Profiles.AggregatedFor(Employee(login)).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
-    }
+    private void SignIn(string login) => _host.SignIn(login);
 
     private async Task<Document> NewDemand()
     {

@@ -44,14 +44,7 @@ public class DiscussionTests : IDisposable
 
     private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
 
-    private User SignIn(string login, IServiceProvider? operation = null)
-    {
-        var aggregatedProfile = Profiles.AggregatedFor(Employee(login)).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        (operation ?? _host.Get<IServiceProvider>()).GetRequiredService<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
-        return user;
-    }
+    private User SignIn(string login, IServiceProvider? operation = null) => _host.SignIn(login, operation);
 
     /// <summary>
     /// A memo of смирнов to петрова, sent to approvement.

@@ -47,14 +47,7 @@ public class DocumentQueryRequestTests : IDisposable
 
     private Profile Personal(string login) => Profile.CreatePersonal(Employee(login).MainAppointment);
 
-    private User SignIn(string login, string role = "User")
-    {
-        var aggregatedProfile = Profiles.AggregatedFor(Employee(login)).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), [role], false);
-        return user;
-    }
+    private User SignIn(string login, string role = "User") => _host.SignIn(login, roles: [role]);
 
     private async Task<Document> Execute<TCommand>(Document document, string login, Action<TCommand>? fill = null)
         where TCommand : IDocumentCommand

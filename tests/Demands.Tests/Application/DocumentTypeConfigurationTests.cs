@@ -29,15 +29,7 @@ public class DocumentTypeConfigurationTests : IDisposable
 
     public void Dispose() => _host.Dispose();
 
-    private User SignIn(string login, string role = "User")
-    {
-        var employee = _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
-        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), [role], false);
-        return user;
-    }
+    private User SignIn(string login, string role = "User") => _host.SignIn(login, roles: [role]);
 
     private IReadOnlyCollection<SaveDocumentTypeConfigurationCommandViewDTO> Drafts(User user) =>
         _host.Get<SaveDocumentTypeConfigurationCommandViewHandler>().GetDrafts(user.AggregatedProfile.MainProfile);

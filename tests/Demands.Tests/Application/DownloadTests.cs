@@ -47,15 +47,8 @@ public class DownloadTests : IDisposable
 
     private Profile Personal(Guid appointmentId) => Profile.CreatePersonal(_host.Get<IAppointmentService>().Get(appointmentId));
 
-    private Profile SignIn(Guid appointmentId, params string[] roles)
-    {
-        var employee = _host.Get<IAppointmentService>().Get(appointmentId).Employee;
-        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User", .. roles], false);
-        return aggregatedProfile.MainProfile;
-    }
+    private Profile SignIn(Guid appointmentId, params string[] roles) =>
+        _host.SignIn(_host.Get<IAppointmentService>().Get(appointmentId).Employee.DomainLogin!, roles: ["User", .. roles]).AggregatedProfile.MainProfile;
 
     private async Task<(Document, Attachment)> NewDemand(Guid? receiver = null)
     {

@@ -151,15 +151,7 @@ public class PublicServicesTests
         Assert.Null(provider.GetRequiredService<ITagViewService>().GetTags(new DocumentDetails { Id = documentId, Tags = [details.Tags[0]] }, sidorov).RemoveTagCommand);
     }
 
-    private static User SignIn(ServicesHost host, string login)
-    {
-        var employee = host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
-        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
-        return user;
-    }
+    private static User SignIn(ServicesHost host, string login) => host.SignIn(login);
 
     [Fact]
     public void Document_types_are_found_by_a_part_of_their_name()

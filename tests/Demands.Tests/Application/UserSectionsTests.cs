@@ -23,11 +23,7 @@ public class UserSectionsTests : IDisposable
     [Fact]
     public async Task The_user_view_holds_the_sections_of_the_profile_with_their_tabs_and_counter_tabs()
     {
-        var employee = _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap["petrova"];
-        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
+        var aggregatedProfile = _host.SignIn("petrova").AggregatedProfile;
 
         var view = await _host.Get<UserViewService>().Get(CancellationToken.None);
 

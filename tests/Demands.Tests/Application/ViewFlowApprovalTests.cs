@@ -43,10 +43,7 @@ public class ViewFlowApprovalTests : IDisposable
     {
         using var operation = _host.BeginOperation();
         var scope = operation.ServiceProvider;
-        var aggregated = Profiles.AggregatedFor(scope.GetRequiredService<DemandsOrganizationView>().DomainLoginEmployeeMap[login]).First();
-        var user = new User(aggregated);
-        user.SetOperationProfile(aggregated.MainProfile);
-        scope.GetRequiredService<IUserService>().InitializeUserContext(user, new DefaultHttpContext { RequestServices = scope }, ["User"], false);
+        var user = _host.SignIn(login, scope);
         return await run(scope.GetRequiredService<DocumentRequestViewService>(), scope.GetRequiredService<IDocumentService>(), user);
     }
 

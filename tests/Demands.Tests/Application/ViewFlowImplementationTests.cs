@@ -51,11 +51,7 @@ public class ViewFlowImplementationTests : IDisposable
     {
         using var operation = DemandsModule.BeginOperation(_host.Get<IServiceProvider>(), WellKnownApplication.Demands);
         var scope = operation.ServiceProvider;
-        var aggregatedProfile = Profiles.AggregatedFor(scope.GetRequiredService<DemandsOrganizationView>().DomainLoginEmployeeMap[login]).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        scope.GetRequiredService<IUserService>().InitializeUserContext(user, new DefaultHttpContext { RequestServices = scope },
-            scope.GetRequiredService<DemandsConfiguration>().DefaultRoles ?? [], false);
+        var user = _host.SignIn(login, scope, scope.GetRequiredService<DemandsConfiguration>().DefaultRoles ?? []);
         return await step(scope, user);
     }
 

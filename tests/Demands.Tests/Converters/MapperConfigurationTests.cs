@@ -59,14 +59,7 @@ public class MapperConfigurationTests
     private static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
 
-    private static void SignIn(ServicesHost host, string login)
-    {
-        var employee = host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
-        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
-    }
+    private static void SignIn(ServicesHost host, string login) => host.SignIn(login);
 
     /// <summary>
     /// Through the public API service: a memo created and sent by its author, then the accept the

@@ -30,15 +30,7 @@ public class SectionCommandTests : IDisposable
 
     public void Dispose() => _host.Dispose();
 
-    private User SignIn(string login)
-    {
-        var employee = _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
-        var aggregatedProfile = Profiles.AggregatedFor(employee).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
-        return user;
-    }
+    private User SignIn(string login) => _host.SignIn(login);
 
     private Task<object> Query(QueryViewDTO query, User user)
     {

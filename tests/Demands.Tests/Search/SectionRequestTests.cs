@@ -43,14 +43,7 @@ public class SectionRequestTests : IDisposable
 
     private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
 
-    private User SignIn(string login)
-    {
-        var aggregatedProfile = Profiles.AggregatedFor(Employee(login)).First();
-        var user = new User(aggregatedProfile);
-        user.SetOperationProfile(aggregatedProfile.MainProfile);
-        _host.Get<IUserService>().InitializeUserContext(user, new DefaultHttpContext(), ["User"], false);
-        return user;
-    }
+    private User SignIn(string login) => _host.SignIn(login);
 
     private Task<object> Execute(QueryViewDTO query, User user)
     {

@@ -1,5 +1,11 @@
 using Demands.Core;
+using Demands.Core.Model;
+using Demands.Core.Model.Profiles;
 using Demands.Infrastructure;
+using Demands.Services;
+using Demands.Services.OrgStructure;
+using Demands.Services.Profiles;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -43,6 +49,20 @@ internal sealed class ServicesHost : IDisposable
     /// Another operation (request) of the host, inside the one begun; dispose it when it ends.
     /// </summary>
     public IServiceScope BeginOperation() => DemandsModule.BeginOperation(_provider, Core.Model.WellKnownApplication.Demands);
+
+    /// <summary>
+    /// The employee of the login (example/orgstructure.json) signed in on his main profile, as the host
+    /// does per request: in the begun operation or the one given, with the roles given or "User".
+    /// </summary>
+    public User SignIn(string login, IServiceProvider? operation = null, string[]? roles = null)
+    {
+        var scope = operation ?? _operation.ServiceProvider;
+        var aggregatedProfile = Profiles.AggregatedFor(scope.GetRequiredService<DemandsOrganizationView>().DomainLoginEmployeeMap[login]).First();
+        var user = new User(aggregatedProfile);
+        user.SetOperationProfile(aggregatedProfile.MainProfile);
+        scope.GetRequiredService<IUserService>().InitializeUserContext(user, new DefaultHttpContext { RequestServices = scope }, roles ?? ["User"], false);
+        return user;
+    }
 
     public void Dispose()
     {

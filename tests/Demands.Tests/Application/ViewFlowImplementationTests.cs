@@ -31,57 +31,11 @@ namespace Demands.Tests.Application;
 /// writes to Петрова through his chief Кузнецова; Сидоров works under Петрова.
 /// </summary>
 [Collection("Service locator")]
-public class ViewFlowImplementationTests : IDisposable
+public class ViewFlowImplementationTests : ViewFlow
 {
-    private static readonly Guid DemandType = DemandTypeFactory.DocumentTypeId;
-    private static readonly Guid Ivanov = new("40000000-0000-0000-0000-000000000001");
-    private static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");
-    private static readonly Guid Sidorov = new("40000000-0000-0000-0000-000000000003");
-    private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
-    private readonly ServicesHost _host = new();
-
-    public void Dispose() => _host.Dispose();
-
-    /// <summary>
-    /// One request of the host: an operation of its own, the user of the login signed in, the step run in it.
-    /// </summary>
-    private async Task<T> Operation<T>(string login, Func<IServiceProvider, User, Task<T>> step)
-    {
-        using var operation = DemandsModule.BeginOperation(_host.Get<IServiceProvider>(), WellKnownApplication.Demands);
-        var scope = operation.ServiceProvider;
-        var user = _host.SignIn(login, scope, scope.GetRequiredService<DemandsConfiguration>().DefaultRoles ?? []);
-        return await step(scope, user);
-    }
-
-    private Task<object> Run(string login, IDocumentRequestDTO request) => Operation(login, (scope, user) =>
-    {
-        if (request is DocumentCommandViewDTO { ProfileId: var profileId } command && profileId == Guid.Empty)
-            (command.ProfileId, command.Profile) = (user.ProfileId, new ProfileViewDTO { Id = user.ProfileId });
-        return scope.GetRequiredService<DocumentRequestViewService>().ExecuteAsync(request, CancellationToken.None);
-    });
-
-    private async Task<DocumentDetailsViewDTO> Details(string login, Guid id, Guid? typeId = null) => (DocumentDetailsViewDTO)await Operation(login, (scope, user) =>
-        scope.GetRequiredService<DocumentRequestViewService>().ExecuteAsync(
-            new GetDetailsDocumentQueryViewDTO { DocumentId = id, DocumentTypeId = typeId ?? DemandType, ProfileId = user.ProfileId }, CancellationToken.None));
-
-    /// <summary>
-    /// The command as the details offer it to the user, filled and run as a request of its own.
-    /// </summary>
-    private async Task<Document> Offered<T>(string login, Guid id, Action<T>? fill = null, Guid? typeId = null) where T : DocumentCommandViewDTO
-    {
-        var commands = (await Details(login, id, typeId)).Commands;
-        var command = commands.OfType<T>().FirstOrDefault()
-                      ?? throw new InvalidOperationException($"{login}: {typeof(T).Name} не предложена среди {string.Join(", ", commands.Select(x => x.Type))}");
-        fill?.Invoke(command);
-        await Run(login, command);
-        return await Stored(id);
-    }
-
     private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
-
-    private Task<Document> Stored(Guid id) => Operation("smirnov", (scope, _) => scope.GetRequiredService<IDocumentService>().GetDocument(id));
 
     /// <summary>
     /// Смирнов's memo to the receivers (Петрова if none named) through his chief Кузнецова, written
@@ -111,8 +65,6 @@ public class ViewFlowImplementationTests : IDisposable
         await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
         return id;
     }
-
-    private static AppointmentViewDTO A(Guid id) => new() { Id = id };
 
     private static ImplementationSlot SlotOf(Document document, Guid owner) => document.Implementation.Single(x => x.Owner!.Id == owner);
 

@@ -29,49 +29,11 @@ namespace Demands.Tests.Application;
 /// Петрова, chief of Бухгалтерия, where Сидоров works.
 /// </summary>
 [Collection("Service locator")]
-public class ViewFlowSelfServiceTests : IDisposable
+public class ViewFlowSelfServiceTests : ViewFlow
 {
-    private static readonly Guid DemandType = DemandTypeFactory.DocumentTypeId;
-    private static readonly Guid Ivanov = new("40000000-0000-0000-0000-000000000001");
-    private static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");
-    private static readonly Guid Sidorov = new("40000000-0000-0000-0000-000000000003");
-    private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
     private static readonly Guid Accounting = new("10000000-0000-0000-0000-000000000002");
 
-    private readonly ServicesHost _host = new();
-
-    public void Dispose() => _host.Dispose();
-
-    private async Task<T> Operation<T>(string login, Func<IServiceProvider, User, Task<T>> step)
-    {
-        using var operation = DemandsModule.BeginOperation(_host.Get<IServiceProvider>(), WellKnownApplication.Demands);
-        var scope = operation.ServiceProvider;
-        var user = _host.SignIn(login, scope, scope.GetRequiredService<DemandsConfiguration>().DefaultRoles ?? []);
-        return await step(scope, user);
-    }
-
-    private Task<object> Run(string login, IDocumentRequestDTO request) => Operation(login, (scope, user) =>
-    {
-        if (request is DocumentCommandViewDTO { ProfileId: var profileId } command && profileId == Guid.Empty)
-            (command.ProfileId, command.Profile) = (user.ProfileId, new ProfileViewDTO { Id = user.ProfileId });
-        return scope.GetRequiredService<DocumentRequestViewService>().ExecuteAsync(request, CancellationToken.None);
-    });
-
-    private async Task<List<DocumentCommandViewDTO>> Commands(string login, Guid id) => ((DocumentDetailsViewDTO)await Operation(login, (scope, user) =>
-        scope.GetRequiredService<DocumentRequestViewService>().ExecuteAsync(
-            new GetDetailsDocumentQueryViewDTO { DocumentId = id, DocumentTypeId = DemandType, ProfileId = user.ProfileId }, CancellationToken.None))).Commands.ToList();
-
-    private async Task<Document> Offered<T>(string login, Guid id, Action<T>? fill = null) where T : DocumentCommandViewDTO
-    {
-        var commands = await Commands(login, id);
-        var command = commands.OfType<T>().FirstOrDefault()
-                      ?? throw new InvalidOperationException($"{login}: {typeof(T).Name} не предложена среди {string.Join(", ", commands.Select(x => x.Type))}");
-        fill?.Invoke(command);
-        await Run(login, command);
-        return await Stored(id);
-    }
-
-    private Task<Document> Stored(Guid id) => Operation("smirnov", (scope, _) => scope.GetRequiredService<IDocumentService>().GetDocument(id));
+    private async Task<List<DocumentCommandViewDTO>> Commands(string login, Guid id) => (await Details(login, id)).Commands.ToList();
 
     /// <summary>
     /// Смирнов's memo through his chief Кузнецова to the receivers, sent to approvement.
@@ -98,8 +60,6 @@ public class ViewFlowSelfServiceTests : IDisposable
             await Offered<AcceptDocumentCommandViewDTO>(receiver == Petrova ? "petrova" : "ivanov", id);
         return id;
     }
-
-    private static AppointmentViewDTO A(Guid id) => new() { Id = id };
 
     [Fact]
     public async Task The_author_edits_the_task_he_added_but_neither_sets_the_implementation_in_work_nor_edits_a_receivers_slot()

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Demands.Core.Model.Documents;
 using Demands.Request;
 using Demands.Services;
+using Demands.Services.Extensions;
 using Demands.Core;
 
 namespace Demands.Application.Requests
@@ -62,6 +63,9 @@ namespace Demands.Application.Requests
 			TakeViewDTOLock(commandDTO);
 
 			var document = await GetDocumentAsync(commandDTO);
+
+			// As for queries: only a user with access to the document runs a command on it.
+			document.GetProfileAndEnsureAccess(User);
 
 			// The result is always null. Commands report only through exceptions.
 			await ExecuteAsync(commandDTO, document, ct);

@@ -239,6 +239,19 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task One_without_access_to_a_memo_is_refused_a_command_on_it()
+    {
+        var id = Guid.NewGuid();
+        await Run("petrova", new EditDocumentCommandViewDTO
+        {
+            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
+            Title = "Отчёт бухгалтерии", Text = "Квартальный отчёт.", Receivers = [new() { Appointment = A(Ivanov), Order = 1 }]
+        });
+        await Assert.ThrowsAsync<LackPermissionException>(() => Run("smirnov", new UpdateAccessDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType, EditableAccessors = [new() { Id = Employee("smirnov").Id }] }));
+        Assert.Empty((await Stored(id)).AccessList);
+    }
+
+    [Fact]
     public async Task The_receiver_in_work_links_an_answer_and_the_chief_links_his_errand_to_the_request()
     {
         var request = await Approved(Petrova, Ivanov);

@@ -183,6 +183,13 @@ public class DocumentService : IDocumentService
 
             await ExecuteTriggers(document.Type, action, command);
 
+            // The command's saved draft is done with once the command has run.
+            if (document.CommandDrafts.Find(x => x.Id == (command as Entity)?.Id) is { } draft)
+            {
+                document.CommandDrafts.Remove(draft);
+                CommandDraftStorage.Delete(draft);
+            }
+
             // The snapshot of the history item is the document as the operation read it, which is
             // also the original the save compares the changed document with.
             DocumentStorage.SaveHistoryItem(original, historyItem);

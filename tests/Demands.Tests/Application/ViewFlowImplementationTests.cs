@@ -226,6 +226,18 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task The_chiefs_saved_edit_is_gone_once_she_runs_it()
+    {
+        var id = await NewDemand();
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        var edit = (await Details("kuznetsova", id)).Commands.OfType<EditDocumentCommandViewDTO>().Single();
+        edit.Title = "О сверке расчётов за ноябрь";
+        await Operation("kuznetsova", async (scope, _) => await scope.GetRequiredService<DocumentRequestViewService>().SaveCommandDraftAsync(edit));
+        var document = await Offered<EditDocumentCommandViewDTO>("kuznetsova", id);
+        Assert.Equal(("О сверке расчётов за ноябрь", 0), (document.Title, document.CommandDrafts.Count));
+    }
+
+    [Fact]
     public async Task The_author_opens_his_memo_to_a_colleague_then_revokes_and_deletes_it()
     {
         var id = await Approved();

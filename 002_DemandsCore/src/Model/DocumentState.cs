@@ -80,8 +80,8 @@ namespace Demands.Core.Model
         Concerts = Approving, // read by SetOneself*
         [Display(Name = "На согласовании")]
         ApprovementManagement = Approving, // read by SetOneselfController
-        [Display(Name = "На согласовании")]
-        Consideration = Approving, // read by TakeInWorkResponsibility: under consideration
+        [Display(Name = "На исполнении")]
+        Consideration = Implementing, // read by TakeInWorkResponsibility: the document in work
         [Display(Name = "На согласовании")]
         Searching = Approving, // read by DelegateSign: delegating a signature needs a started approval
         [Display(Name = "На согласовании")]

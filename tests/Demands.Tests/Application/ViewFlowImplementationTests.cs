@@ -140,6 +140,15 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task The_responsible_takes_his_part_of_the_memo_in_work()
+    {
+        var id = await Approved();
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles.Add(new() { Appointment = A(Sidorov), Deadline = new DateTime(2027, 1, 15) }));
+        var document = await Offered<TakeInWorkResponsibilityDocumentCommandViewDTO>("sidorov", id);
+        Assert.Equal((DocumentState.Implementing, ImplementationState.Started), (document.State, SlotOf(document, Petrova).Delegations.Single().ImplementationState));
+    }
+
+    [Fact]
     public async Task The_chief_follows_the_memo_and_the_task_controller_hands_her_control_to_a_subordinate()
     {
         var id = await WithAddedTask();

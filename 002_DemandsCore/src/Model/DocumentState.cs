@@ -140,8 +140,8 @@ namespace Demands.Core.Model
         PendingElectronicArchivation = Implementing, // read by deadline checks: deadlines run on approval and implementation
         [Display(Name = "Исполнено")]
         Completed = Implemented, // read by ReturnToWork/BackToWork and others: all tasks done
-        [Display(Name = "Исполнено")]
-        Executed = Implemented, // read by BackToWork
+        [Display(Name = "Отказано в исполнении")]
+        Executed = RefusedToImplement, // read by BackToWork: a refused slot reopens the refused document
         [Display(Name = "Исполнено")]
         Execution = Implemented, // read by DocumentMiscService: completed delegations
         [Display(Name = "Исполнено")]

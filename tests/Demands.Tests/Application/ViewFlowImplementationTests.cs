@@ -119,6 +119,15 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task The_only_receiver_takes_her_refusal_back_and_the_memo_is_in_work_again()
+    {
+        var id = await Approved();
+        Assert.Equal(DocumentState.RefusedToImplement, (await Offered<RefuseToImplementDocumentCommandViewDTO>("petrova", id, x => x.Comment = "Не моё")).State);
+        Assert.Equal(DocumentState.Implementing, (await Offered<BackToWorkDocumentCommandViewDTO>("petrova", id)).State);
+        Assert.Equal(DocumentState.Implemented, (await Offered<ImplementDocumentCommandViewDTO>("petrova", id, x => x.Comment = "Сделано")).State);
+    }
+
+    [Fact]
     public async Task The_receiver_takes_the_memo_in_work_early_and_her_responsible_takes_his_part_marks_it_ready_and_refuses_it()
     {
         var id = await Approved(Petrova, Ivanov);

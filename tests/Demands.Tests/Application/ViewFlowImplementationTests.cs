@@ -158,6 +158,19 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task A_receiver_added_on_approval_implements_once_the_memo_is_approved()
+    {
+        var id = await NewDemand();
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<AddReceiversDocumentCommandViewDTO>("petrova", id, x => x.Receivers = [A(Ivanov)]);
+        await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
+        await Offered<AcceptDocumentCommandViewDTO>("ivanov", id);
+        var document = await Offered<ImplementDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Сделано");
+        Assert.Equal(ImplementationState.Implemented, SlotOf(document, Ivanov).ImplementationState);
+    }
+
+    [Fact]
     public async Task The_chief_follows_the_memo_and_the_task_controller_hands_her_control_to_a_subordinate()
     {
         var id = await WithAddedTask();

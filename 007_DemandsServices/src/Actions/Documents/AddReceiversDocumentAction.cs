@@ -13,7 +13,8 @@ namespace Demands.Services.Actions.Documents;
 /// <summary>
 /// The author, or a receiver the document has reached, adds receivers to a document on approval:
 /// each gets a receiver approvement slot of its own, which the start of approvement starts with
-/// the other receivers (all at once, whatever their order).
+/// the other receivers (all at once, whatever their order), and an implementation slot bound to
+/// it, as an edit's receivers do.
 /// </summary>
 public abstract class AddReceiversDocumentAction<TDocument> :
     DocumentAction<AddReceiversDocumentCommand, TDocument>
@@ -23,6 +24,7 @@ public abstract class AddReceiversDocumentAction<TDocument> :
     {
         var order = document.GetReceiverApprovementSlots().Max(x => (int?)x.Order) ?? 1;
         args.Receivers.ForEach(x => args.NewApprovementSlots.Add(document.AddReceiverApprovementSlot(x, order)));
+        args.NewApprovementSlots.ForEach(x => document.AddImplementationSlot(x));
     }
 
     protected override bool CanExecute(TDocument document, Profile profile, IProfileContext context)

@@ -57,7 +57,7 @@ public class DocumentMembershipService(
 
     public List<Profile> GetDocumentControlScope(Document document) => With(document.Control.Select(x => x.Supervisor));
 
-    public List<Profile> GetDocumentControlSeatScope(DocumentControlSeat seat) => With(seat.Supervisor);
+    public List<Profile> GetDocumentControlSeatScope(DocumentControlSeat? seat) => With(seat?.Supervisor);
 
     public List<Profile> GetImplementationControlScope(ImplementationControlSeat seat) => With(seat.Owner);
 

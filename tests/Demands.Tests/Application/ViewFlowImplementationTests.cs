@@ -176,6 +176,9 @@ public class ViewFlowImplementationTests : ViewFlow
         var id = await WithAddedTask();
         var document = await Offered<AddToControlDocumentCommandViewDTO>("ivanov", id);
         Assert.Contains(document.Control, x => x.Supervisor!.Id == Ivanov);
+        // One who controls nothing removes nothing.
+        document = await Offered<RemoveFromControlDocumentCommandViewDTO>("smirnov", id);
+        Assert.Contains(document.Control, x => x.Supervisor!.Id == Ivanov);
         document = await Offered<RemoveFromControlDocumentCommandViewDTO>("ivanov", id);
         Assert.DoesNotContain(document.Control, x => x.Supervisor!.Id == Ivanov);
 

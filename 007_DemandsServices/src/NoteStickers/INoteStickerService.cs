@@ -10,4 +10,9 @@ public interface INoteStickerService
     /// Nullable because the receiver may have no sticker for the document.
     /// </summary>
     NoteSticker? Get(Document demand, Profile receiver);
+
+    /// <summary>
+    /// The activity text of a profile history item; null when no factory has one for it.
+    /// </summary>
+    string? GetText(ProfileHistoryItem profileHistoryItem);
 }

@@ -23,4 +23,15 @@ public class NoteStickerService(IEnumerable<INoteStickerFactory> factories) : IN
 
         return null;
     }
+
+    /// <summary>
+    /// A discussion item is written by the factory of discussions, any other by the first factory of
+    /// its command that has a text for it.
+    /// </summary>
+    public string? GetText(ProfileHistoryItem profileHistoryItem)
+    {
+        var factory = factories.FirstOrDefault(x => x.CanCreateDiscussionNoteSticker(profileHistoryItem))
+                      ?? factories.FirstOrDefault(x => x.CanCreateNoteSticker(profileHistoryItem));
+        return factory?.CreateNoteStickerText(profileHistoryItem);
+    }
 }

@@ -7,6 +7,7 @@ using Demands.Core.Model.Profiles;
 using Demands.Services.Extensions;
 using Demands.Services.Jobs;
 using Demands.Services.Jobs.Push;
+using Demands.Services.NoteStickers;
 using Demands.Services.Public;
 using Solo.Toolbox.Extensions;
 
@@ -23,6 +24,8 @@ namespace Demands.Services.Triggers
         private ICounterUpdateService CounterUpdateService => Service<ICounterUpdateService>.GetInstance();
 
         private ProfileHistoryPatchService PatchService => Service<ProfileHistoryPatchService>.GetInstance();
+
+        private INoteStickerService NoteStickerService => Service<INoteStickerService>.GetInstance();
 
         protected virtual string NotificationTitle => null;
 
@@ -45,6 +48,7 @@ namespace Demands.Services.Triggers
             // scoped items.
             PatchService.Apply(args.Document, historyItems);
 
+            historyItems.ForEach(x => x.Subtitle = NoteStickerService.GetText(x));
             historyItems.ForEach(ProfileHistoryStorage.Create);
 
             // Except relies on reference equality here, since both lists hold the same item

@@ -12,6 +12,7 @@ using Demands.Services.Extensions;
 using Demands.Services.Jobs;
 using Demands.Services.Jobs.Push;
 using Demands.Services.LanguageUtils;
+using Demands.Services.NoteStickers;
 using Demands.Services.Profiles;
 using Demands.Services.Public;
 using Demands.Services.Triggers.Documents;
@@ -29,6 +30,8 @@ namespace Demands.Services.Triggers.MulticastAnnouncement
         private static ICounterUpdateService CounterUpdateService => Service<ICounterUpdateService>.GetInstance();
 
         private static IActivityTextEngine TextEngine => Service<IActivityTextEngine>.GetInstance();
+
+        private static INoteStickerService NoteStickerService => Service<INoteStickerService>.GetInstance();
 
         public override void Subscribe(IDocumentTriggerSubscriptionBuilder builder)
         {
@@ -49,6 +52,7 @@ namespace Demands.Services.Triggers.MulticastAnnouncement
             foreach (var profile in receiversProfiles)
             {
                 var item = CreateHistoryItem(args, profile);
+                item.Subtitle = NoteStickerService.GetText(item);
                 // The history item is created before the job because the job refers to it.
                 ProfileHistoryStorage.Create(item);
 

@@ -19,6 +19,11 @@ public class DocumentHistoryItemViewDTO : ViewDTO
     public string CommandName { get; set; }
 
     /// <summary>
+    /// The step's activity text for the reader; null when no note is written for it.
+    /// </summary>
+    public string? SubTitle { get; set; }
+
+    /// <summary>
     /// The snapshot of the document stored with this step.
     /// </summary>
     public Guid DocumentSnapshotId { get; set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Demands.Core;
+using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Services.LanguageUtils;
@@ -16,13 +17,14 @@ namespace Demands.Services.NoteStickers.Factories
     {
         protected override Boolean CanCreate(NoteStickerSource<ImplementDocumentCommand> source)
         {
-            return source.Command.Slot.HasMember(source.Receiver.Appointment) || source.Document.HasControlSeat(source.Receiver.Appointment, source.Command.Slot);
+            return source.Command.Slot.HasMember(source.Receiver.Appointment) || source.Document.HasControlSeat(source.Receiver.Appointment, source.Command.Slot) || source.Command.StartedVerificationSlots.Any(x => x.Owner == source.Receiver.Appointment);
         }
         
         protected override bool CanCreateProfileHistoryText(NoteStickerSource<ImplementDocumentCommand> source)
         {
-            // History text is written only for items recorded as this command type.
-            return source.ProfileHistoryItem.Type == nameof(ImplementDocumentCommand);
+            // History text is written only for items recorded as this command type or as the
+            // verification it started.
+            return source.ProfileHistoryItem.Type is nameof(ImplementDocumentCommand) or ProfileHistoryItemType.StartVerificationCommand;
         }
         
         protected override String GetTextTemplate(NoteStickerSource<ImplementDocumentCommand> source)

@@ -1,4 +1,5 @@
 using System.Linq;
+using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
 
 namespace Demands.Services.NoteStickers.Factories;
@@ -11,16 +12,24 @@ public class StartImplementationDocumentNoteStickerFactory : NoteStickerFactory<
 {
     protected override bool CanCreate(NoteStickerSource<IStartImplementationCommand> source)
     {
-        return source.Command.StartedImplementationSlots.Any();
+        return source.Command.StartedImplementationSlots.Any(x => x.Owner == source.Receiver.Appointment);
     }
 
     /// <summary>
-    /// A receiver who owns a started slot is addressed personally; everyone else (members of a
-    /// responsible org unit, for example) gets the general text.
+    /// History text only for the items the start of implementation gave its responsibles.
+    /// </summary>
+    protected override bool CanCreateProfileHistoryText(NoteStickerSource<IStartImplementationCommand> source)
+    {
+        return source.ProfileHistoryItem.Type == ProfileHistoryItemType.StartImplementationCommand;
+    }
+
+    /// <summary>
+    /// A receiver who owns a started slot is addressed personally, unless the command was his own;
+    /// everyone else (members of a responsible org unit, for example) gets the general text.
     /// </summary>
     protected override string GetTextTemplate(NoteStickerSource<IStartImplementationCommand> source)
     {
-        if (source.Command.StartedImplementationSlots.Any(x => x.Owner == source.Receiver.Appointment))
+        if (source.Command.StartedImplementationSlots.Any(x => x.Owner == source.Receiver.Appointment) && source.HistoryItem.Profile.Appointment != source.Receiver.Appointment)
             return "[author] направил[ending] вам документ на исполнение";
 
         return "Документ поступил на исполнение";

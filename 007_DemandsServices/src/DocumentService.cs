@@ -4,6 +4,7 @@ using Demands.Common;
 using Demands.Core;
 using Demands.Core.Data.API;
 using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Changes;
 using Demands.Core.Data.Extensions;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
@@ -12,6 +13,7 @@ using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Profiles;
 using Demands.Services.Exceptions;
 using Demands.Services.Jobs;
+using Demands.Services.Public;
 using Solo.Toolbox.Common;
 
 namespace Demands.Services;
@@ -252,7 +254,8 @@ public class DocumentService : IDocumentService
 
     /// <summary>
     /// The outermost run saves: each changed document goes into the change list (and its search
-    /// index entry is queued to be rebuilt), the list is saved, then the queued jobs are scheduled. A failed run leaves nothing of its own to save later.
+    /// index entry is queued to be rebuilt), the list is saved, the section counters follow each saved
+    /// document, then the queued jobs are scheduled. A failed run leaves nothing of its own to save later.
     /// </summary>
     private static async Task RunOperation(Func<Task> work)
     {
@@ -290,7 +293,19 @@ public class DocumentService : IDocumentService
             cached.Changed = false;
         }
 
+        // The section counters see each saved document as stored before and after the save.
+        var counters = Service<ICounterUpdateService>.GetInstance();
+        var saved = ChangeStorage.PendingChangeLists.SelectMany(x => x).OfType<SaveDocumentChange>().Where(x => x.ChangedDocument != null).ToList();
+        saved.Where(x => !x.IsNew).ForEach(x => counters.OnBeforeUpdateDocument(x.ChangedDocument));
         await ChangeStorage.SaveChanges();
+        foreach (var change in saved)
+        {
+            if (change.IsNew)
+                counters.OnNewDocument(change.ChangedDocument);
+            else
+                counters.OnAfterUpdateDocument(change.ChangedDocument);
+        }
+
         await Service<IJobService>.GetInstance().SchedulePendingJobs();
 
         // What was saved is what the next read compares with.

@@ -13,6 +13,7 @@ using Demands.DTO.Discussion;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
+using Demands.Services.Public;
 
 namespace Demands.Application.Public.Api
 {
@@ -25,7 +26,9 @@ namespace Demands.Application.Public.Api
         IDiscussionService discussionService,
         IDiscussionDataService discussionDataService,
         IOrgUnitService orgUnitService,
-        IEmployeeService employeeService) : BaseService, IDiscussionApiService
+        IEmployeeService employeeService,
+        IDocumentDataService documentDataService,
+        ICounterUpdateService counterUpdateService) : BaseService, IDiscussionApiService
     {
         public async Task<List<DiscussionMessageApiDTO>> Search(DiscussionSearchOptionsApiDTO dto)
         {
@@ -62,8 +65,10 @@ namespace Demands.Application.Public.Api
                 Quote = dto.QuoteId is { } quoteId ? (await discussionDataService.Get(quoteId))?.FromDataDTO() : null
             };
 
+            var before = (await documentDataService.GetDetails(document.Id)).Discussion;
             ChangeStorage.Create(message.ToDataDTO());
             await ChangeStorage.SaveChanges();
+            counterUpdateService.OnDiscussionChanged(document.Id, before, (await documentDataService.GetDetails(document.Id)).Discussion);
             return message.ToApiDTO();
         }
 

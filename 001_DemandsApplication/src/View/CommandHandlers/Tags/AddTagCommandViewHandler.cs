@@ -1,10 +1,12 @@
 using Demands.Application.Requests;
 using Demands.Application.View.DTO.Command.Tags;
 using Demands.Core.Data.API;
+using Demands.Core.Data.Extensions;
 using Demands.Core.Model;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
+using Demands.Services.Public;
 
 namespace Demands.Application.View.CommandHandlers.Tags;
 
@@ -12,7 +14,7 @@ namespace Demands.Application.View.CommandHandlers.Tags;
 /// Puts the employee's own tag on a document he has access to (a tag he already put there is not
 /// doubled) and returns the document's tags as he sees them.
 /// </summary>
-public class AddTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService)
+public class AddTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService, ICounterUpdateService counterUpdateService)
     : CommandHandler<AddTagCommandViewDTO>
 {
     public override async Task<object> ExecuteAsync(AddTagCommandViewDTO request, CancellationToken ct)
@@ -31,9 +33,11 @@ public class AddTagCommandViewHandler(IUserService userService, IDocumentService
         var details = await documentService.GetDetails(document.Id);
         if (!details.Tags.Any(x => x.HolderType == HolderType.Employee && x.HolderId == profile.Employee.Id && string.Equals(x.Text, text, StringComparison.OrdinalIgnoreCase)))
         {
+            var before = details.Tags.Select(x => x.ToDataDTO()).ToList();
             TagStorage.Create(new Tag { Id = Guid.NewGuid(), Text = text, HolderId = profile.Employee.Id, HolderType = HolderType.Employee, DocumentId = document.Id });
             await ChangeStorage.SaveChanges();
             details = await documentService.GetDetails(document.Id);
+            counterUpdateService.OnTagsChanged(document.Id, before, details.Tags.Select(x => x.ToDataDTO()));
         }
 
         return tagViewService.GetTags(details, profile);

@@ -1,10 +1,12 @@
 using Demands.Application.Requests;
 using Demands.Application.View.DTO.Command.Tags;
 using Demands.Core.Data.API;
+using Demands.Core.Data.Extensions;
 using Demands.Core.Model;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
+using Demands.Services.Public;
 
 namespace Demands.Application.View.CommandHandlers.Tags;
 
@@ -12,7 +14,7 @@ namespace Demands.Application.View.CommandHandlers.Tags;
 /// Takes the employee's own tag off a document (the system's tags and other employees' stay) and
 /// returns the document's tags as he sees them.
 /// </summary>
-public class RemoveTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService)
+public class RemoveTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService, ICounterUpdateService counterUpdateService)
     : CommandHandler<RemoveTagCommandViewDTO>
 {
     public override async Task<object> ExecuteAsync(RemoveTagCommandViewDTO request, CancellationToken ct)
@@ -29,9 +31,12 @@ public class RemoveTagCommandViewHandler(IUserService userService, IDocumentServ
             throw new ValidationException("Снять можно только свою метку");
         }
 
+        var before = (await documentService.GetDetails(document.Id)).Tags.Select(x => x.ToDataDTO()).ToList();
         TagStorage.Delete(tag);
         await ChangeStorage.SaveChanges();
 
-        return tagViewService.GetTags(await documentService.GetDetails(document.Id), profile);
+        var details = await documentService.GetDetails(document.Id);
+        counterUpdateService.OnTagsChanged(document.Id, before, details.Tags.Select(x => x.ToDataDTO()));
+        return tagViewService.GetTags(details, profile);
     }
 }

@@ -1,0 +1,97 @@
+using Demands.Application.View;
+using Demands.Application.View.DTO.Command.Documents;
+using Demands.Application.View.DTO.DocumentDetails;
+using Demands.Application.View.DTO.Queries;
+using Demands.Application.View.DTO.Queries.Users;
+using Demands.Application.View.DTO.User;
+using Demands.Services.Search;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Demands.Tests.Application;
+
+/// <summary>
+/// A memo's steps as its people read them on their screens: the activity texts of their profile
+/// history and of the document's history, the note on the document, and the counters of their
+/// sections, which follow each step once the sections are loaded. The people are those of
+/// example/orgstructure.json: Смирнов writes to Петрова through his chief Кузнецова.
+/// </summary>
+[Collection("Service locator")]
+public class ViewFlowHistoryTests : ViewFlow
+{
+    /// <summary>
+    /// Смирнов's memo to Петрова through Кузнецова, sent to approvement.
+    /// </summary>
+    private async Task<Guid> Sent()
+    {
+        var id = Guid.NewGuid();
+        await Run("smirnov", new EditDocumentCommandViewDTO
+        {
+            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
+            Title = "Заявка на бумагу", Text = "Прошу закупить бумагу А4, 10 пачек.",
+            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
+            Receivers = [new() { Appointment = A(Petrova), Order = 1 }]
+        });
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        return id;
+    }
+
+    /// <summary>
+    /// The texts of the user's whole profile history, newest first, as the history section's tab
+    /// of his view reads them through UserViewService.
+    /// </summary>
+    private Task<List<string?>> History(string login) => Operation(login, async (scope, user) =>
+    {
+        var users = scope.GetRequiredService<UserViewService>();
+        var tab = (await users.Get(CancellationToken.None)).AggregatedProfiles.Single(x => x.Id == user.AggregatedProfile.Id).Sections
+            .Single(x => x.Id == WellKnownSection.ProfileHistory.Id).Tabs.Single(x => x.Id != WellKnownSection.ProfileHistory.UnreadHistoryTabId);
+        var items = (List<ProfileHistoryItemViewDTO>)await users.ExecuteQuery(new GetProfileHistoryQueryViewDTO { ProfileId = user.ProfileId, TabId = tab.Id }, CancellationToken.None);
+        return items.Select(x => x.SubTitle).ToList();
+    });
+
+    private Task<int?> OnSignCounter(string login) => Operation(login, async (scope, user) =>
+        (await scope.GetRequiredService<UserViewService>().Get(CancellationToken.None)).AggregatedProfiles.Single(x => x.Id == user.AggregatedProfile.Id).Sections
+            .Single(x => x.Id == WellKnownSection.OnSign.Id).Tabs.Single(x => x.Name == "На подписи").Counter);
+
+    [Fact]
+    public async Task Each_history_item_and_each_step_of_the_document_carries_its_text_for_the_reader()
+    {
+        var id = await Sent();
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+
+        Assert.Equal(["Кузнецова Е.В. согласовала документ.", "Вы отправили документ на согласование"], await History("smirnov"));
+        Assert.Equal("Документ поступил на согласование от Смирнова Д.О.", (await History("kuznetsova")).Last());
+        var steps = (List<DocumentHistoryItemViewDTO>)await Operation("smirnov", (scope, user) => scope.GetRequiredService<DocumentRequestViewService>()
+            .ExecuteAsync(new DocumentHistoryQueryViewDTO { DocumentId = id, DocumentTypeId = DemandType, ProfileId = user.ProfileId }, CancellationToken.None));
+        Assert.Equal(["Вы отредактировали документ", "Вы отправили документ на согласование", "Кузнецова Е.В. согласовала документ."], steps.Take(3).Select(x => x.SubTitle));
+    }
+
+    [Fact]
+    public async Task The_verifier_is_told_the_task_came_to_verification_and_the_author_not_that_it_came_to_implementation()
+    {
+        var id = await Sent();
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
+        await Offered<AddImplementationDocumentCommandViewDTO>("petrova", id, x => x.ImplementationTasks =
+            [new() { Title = "Закупить бумагу", Text = "10 пачек", Deadline = new DateTime(2027, 1, 20), Verifier = A(Ivanov), Implementors = [new() { Appointment = A(Sidorov) }] }]);
+        await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        await Offered<ImplementDocumentCommandViewDTO>("sidorov", id);
+
+        Assert.Equal("Документ поступил на проверку от Сидоров А.П.", (await History("ivanov")).First());
+        Assert.Contains("Петрова М.С. направила вам документ на исполнение", await History("sidorov"));
+        Assert.DoesNotContain(await History("smirnov"), x => x!.Contains("поступил на исполнение"));
+        Assert.DoesNotContain("поступил на исполнение", (await Details("smirnov", id)).NoteSticker?.Text ?? "");
+    }
+
+    [Fact]
+    public async Task The_counter_of_documents_to_sign_follows_the_documents_once_the_sections_are_loaded()
+    {
+        Assert.Null(await OnSignCounter("kuznetsova"));
+
+        var first = await Sent();
+        await Sent();
+        Assert.Equal(2, await OnSignCounter("kuznetsova"));
+
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", first);
+        Assert.Equal(1, await OnSignCounter("kuznetsova"));
+    }
+}

@@ -1,0 +1,94 @@
+using Demands.Application.View.DTO.Command.Documents;
+using Demands.Services.Exceptions;
+using Demands.Services.OrgStructure;
+using Demands.Services.Types.Factories;
+
+namespace Demands.Tests.Application;
+
+/// <summary>
+/// The rules the approval and implementation steps rest on, each seen refusing a request the host
+/// sends through the view service: who may add receivers, who sends to coordination, who registers,
+/// when a slot taken on oneself is given up, and the reason a refusal needs. People of
+/// example/orgstructure.json: Смирнов writes to Петрова through his chief Кузнецова.
+/// </summary>
+[Collection("Service locator")]
+public class ViewFlowRefusalTests : ViewFlow
+{
+    private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
+
+    /// <summary>
+    /// Смирнов's memo to Петрова sent: Кузнецова's chief slot started, Петрова's waiting for it.
+    /// </summary>
+    private async Task<Guid> Sent()
+    {
+        var id = Guid.NewGuid();
+        await Run("smirnov", new EditDocumentCommandViewDTO
+        {
+            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
+            Title = "О сверке расчётов", Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.",
+            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
+            Receivers = [new() { Appointment = A(Petrova), Order = 1 }]
+        });
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        return id;
+    }
+
+    [Fact]
+    public async Task Only_the_author_or_a_started_receiver_adds_receivers()
+    {
+        var id = await Sent();
+        await Assert.ThrowsAsync<LackPermissionException>(() =>
+            Run("kuznetsova", new AddReceiversDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType, Receivers = [A(Ivanov)] }));
+    }
+
+    [Fact]
+    public async Task An_approver_sends_to_coordination_only_from_her_started_slot()
+    {
+        var id = await Sent();
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Assert.ThrowsAsync<LackPermissionException>(() =>
+            Run("kuznetsova", new SendToCoordinationDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType, CoordinatorAppointmentId = Smirnov }));
+    }
+
+    [Fact]
+    public async Task An_errand_is_not_registered_without_the_clerk_permission()
+    {
+        var id = Guid.NewGuid();
+        var errandType = ErrandTypeFactory.DocumentTypeId;
+        await Run("kuznetsova", new EditDocumentCommandViewDTO
+        {
+            DocumentId = id, DocumentTypeId = errandType, DocumentType = new() { Id = errandType },
+            Title = "Подготовить договор", Text = "Подготовить договор поставки бумаги.",
+            ImplementationTasks = [new() { Title = "Договор", Text = "Подготовить договор поставки", Deadline = new DateTime(2027, 2, 1), Implementors = [new() { Appointment = A(Smirnov) }] }]
+        });
+        // Her appointment ends: a profile of an ended appointment holds no permission.
+        _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap["kuznetsova"].Appointments.Single().To = DateTime.Today;
+
+        await Assert.ThrowsAsync<LackPermissionException>(() => Run("kuznetsova", new RegisterDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = errandType }));
+    }
+
+    [Fact]
+    public async Task A_slot_taken_on_oneself_is_not_given_up_once_a_responsible_works_in_it()
+    {
+        var id = await Sent();
+        await Offered<SetOneselfImplementorDocumentCommandViewDTO>("kuznetsova", id, x => x.SetResponsiblesCommand = null!);
+        var unset = (await Details("kuznetsova", id)).Commands.OfType<UnsetOneselfImplementorDocumentCommandViewDTO>().Single();
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("kuznetsova", id, x => x.Responsibles.Add(new() { Appointment = A(Smirnov), Deadline = new DateTime(2027, 1, 15) }));
+
+        await Assert.ThrowsAsync<ValidationException>(() => Run("kuznetsova", unset));
+    }
+
+    [Fact]
+    public async Task Refusing_to_approve_and_prerejecting_need_a_reason()
+    {
+        var id = await Sent();
+        var refusal = await Assert.ThrowsAsync<ValidationException>(() => Offered<RefuseToApproveDocumentCommandViewDTO>("kuznetsova", id));
+        Assert.Equal("Укажите причину отказа", refusal.Message);
+
+        await Offered<SendToPreapprovementDocumentCommandViewDTO>("kuznetsova", id, x => x.Preapprovers = [new() { Appointment = A(Smirnov) }]);
+        var prerejection = await Assert.ThrowsAsync<ValidationException>(() => Offered<PrerejectDocumentCommandViewDTO>("smirnov", id));
+        Assert.Equal("Укажите причину отказа", prerejection.Message);
+    }
+}

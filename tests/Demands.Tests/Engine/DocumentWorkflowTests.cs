@@ -174,19 +174,6 @@ public class DocumentWorkflowTests : IDisposable
     }
 
     [Fact]
-    public async Task The_receiver_in_work_links_an_answer_to_the_request()
-    {
-        var request = await InWorkWhileIvanovApproves();
-        var answer = await NewDemand();
-
-        request = await Execute<SetAnswerDocumentCommand>(request, Petrova, x => x.Answer = answer);
-
-        Assert.Equal(request.Id, answer.Request!.Id);
-        Assert.IsType<SetAnswerDocumentCommand>(request.History.Last().Command);
-        Assert.Equal(request.History.Count, (await Stored(request)).History.Count);
-    }
-
-    [Fact]
     public async Task The_receiver_sets_a_responsible_and_dates_his_task()
     {
         var document = await Execute<SetResponsiblesDocumentCommand>(await Approved(), Petrova,

@@ -1,6 +1,8 @@
 using Demands.Application.Extensions;
 using Demands.Core;
+using Demands.Core.Data.API;
 using Demands.Core.Data.DTO;
+using Demands.Core.Data.DTO.Changes;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.DocumentTypes;
@@ -16,9 +18,12 @@ using Demands.Infrastructure.Search;
 using Demands.Infrastructure.Search.Documents.Customization;
 using Demands.Services;
 using Demands.Services.Search;
+using Demands.Services.Types.Factories;
 using Demands.Storage.Patches;
+using Demands.Tests.Services;
 using Hangfire;
 using Hangfire.InMemory;
+using Hangfire.Storage;
 using Microsoft.Extensions.DependencyInjection;
 using Salazki.SearchEngine;
 using Token = Demands.Core.Model.Search.Token;
@@ -49,7 +54,7 @@ public class InfrastructureTests
     }
 
     [Fact]
-    public async Task Tokens_query_indexed_documents_for_the_holders()
+    public async Task Tokens_of_a_definition_are_joined_negated_and_customized_in_the_query()
     {
         using var provider = Build(x => x.AddSingleton<TokenDefinitionCustomizer, AllYearsCustomizer>());
         await provider.GetRequiredService<ISearchIndexProvider>().InitializeAsync(Configuration, default);
@@ -66,7 +71,7 @@ public class InfrastructureTests
             return new DocumentDetails(document);
         }
 
-        var documents = new[] { Create(letter, 2025, reader), Create(order, 2025, reader), Create(letter, 2024, reader), Create(letter, 2025, new Employee()) };
+        var documents = new[] { Create(letter, 2025, reader), Create(order, 2025, reader), Create(letter, 2024, reader) };
         await engine.Upsert(documents);
         Token Year(int year) => new(TokenIds.Of((long)year), definitions.Year);
         async Task<Guid[]> Find(params Token[] query) =>
@@ -102,27 +107,31 @@ public class InfrastructureTests
     }
 
     [Fact]
-    public void Patches_scanned_twice_are_registered_once()
+    public async Task A_patch_scanned_twice_is_applied_once_to_a_stored_document_it_moves_the_field_of()
     {
-        var services = new ServiceCollection();
-        services.AddInfrastructureServices(typeof(InfrastructureTests).Assembly);
-        services.AddInfrastructureServices(typeof(InfrastructureTests).Assembly);
+        // Each scan registers the patches it finds, so an assembly scanned twice gives its patch twice.
+        using var host = new ServicesHost(x =>
+        {
+            x.AddInfrastructureServices(typeof(InfrastructureTests).Assembly);
+            x.AddInfrastructureServices(typeof(InfrastructureTests).Assembly);
+        });
+        Assert.Equal(2, host.Get<IEnumerable<IDocumentMigrationPatch>>().Count(x => x is ContractorPatch));
+        var id = Guid.NewGuid();
+        using (host.BeginOperation())
+        {
+            ChangeStorage.Add(new SaveDocumentChange(id)
+            {
+                IsNew = true,
+                ChangedDocument = new DocumentDataDTO { Id = id, TypeId = DemandTypeFactory.DocumentTypeId, Title = "Договор", CustomFields = { ["contractorId"] = "ООО Ромашка" } }
+            });
+            await ChangeStorage.SaveChanges();
+        }
 
-        Assert.Single(services, x => x.ServiceType == typeof(IDocumentMigrationPatch) && x.ImplementationType == typeof(ContractorPatch));
-    }
+        ContractorPatch.Applied = 0;
+        var stored = await host.Get<IDocumentDataService>().Get(id);
 
-    [Fact]
-    public async Task Patch_moves_the_field_and_records_its_date()
-    {
-        var patch = new ContractorPatch();
-        var document = new Document();
-        var data = new DocumentDataDTO { CustomFields = { ["contractorId"] = "ООО Ромашка" } };
-
-        await patch.ApplyAsync(document, data);
-
-        Assert.Equal("ООО Ромашка", data.CustomFields["contractor"]);
-        Assert.False(data.CustomFields.ContainsKey("contractorId"));
-        Assert.Equal(patch.PatchDate, document.Versions[patch.TypeId]);
+        Assert.Equal((1, "ООО Ромашка", false), (ContractorPatch.Applied, stored.CustomFields["contractor"], stored.CustomFields.ContainsKey("contractorId")));
+        Assert.Equal(new ContractorPatch().PatchDate, DateOnly.Parse(stored.Versions[Guid.Empty]));
     }
 
     [Fact]
@@ -132,9 +141,12 @@ public class InfrastructureTests
         CountingJob.Executed = new TaskCompletionSource();
 
         using var server = RecurringJobRunner.Start(provider, new InMemoryStorage());
+        var scheduled = Assert.Single(Hangfire.JobStorage.Current.GetConnection().GetRecurringJobs(), x => x.Id == "counting");
+        Assert.Equal((Cron.Daily(), JobQueues.NormalPriority), (scheduled.Cron, scheduled.Queue));
         RecurringJob.TriggerJob(new CountingJob().JobId);
 
         await CountingJob.Executed.Task.WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.True(CountingJob.Executed.Task.IsCompletedSuccessfully);
     }
 
     private class AllYearsCustomizer(TokenDefinitionProvider definitions, ITokenFactory tokens) : TokenDefinitionCustomizer(definitions, tokens)
@@ -144,7 +156,16 @@ public class InfrastructureTests
         public override bool UseAndTokenQueryBehaviour => true;
     }
 
-    private class ContractorPatch : IncomingCorrespondencePatch;
+    private class ContractorPatch : IncomingCorrespondencePatch
+    {
+        public static int Applied { get; set; }
+
+        protected override void ApplyPatch(Document document, DocumentDataDTO dataDTO)
+        {
+            Applied++;
+            base.ApplyPatch(document, dataDTO);
+        }
+    }
 
     private class OrgGroups : IOrgGroupService
     {

@@ -7,7 +7,7 @@ namespace Demands.Infrastructure.Patches;
 public abstract class WorkScheduleDocumentMigrationPatch<TDocument> : DocumentMigrationPatch<TDocument>
     where TDocument : Document
 {
-    public abstract override DateOnly PatchDate { get; }
+    public override DateOnly PatchDate { get; }
 
     /// <summary>
     /// Turns the single break into a one-element Breaks list, then clears the old start and finish

@@ -8,11 +8,11 @@ namespace Demands.Storage.InMemory;
 
 /// <summary>
 /// Reads documents and their snapshots from the in-memory store; every document read passes
-/// through the migration patches it has not had yet.
+/// through the migration patches it has not had yet, each patch once however often it was registered.
 /// </summary>
 public class InMemoryDocumentDataService(InMemoryDatabase database, IEnumerable<IDocumentMigrationPatch> patches) : IDocumentDataService
 {
-    private readonly List<IDocumentMigrationPatch> _patches = patches.OrderBy(x => x.PatchDate).ToList();
+    private readonly List<IDocumentMigrationPatch> _patches = patches.DistinctBy(x => x.GetType()).OrderBy(x => x.PatchDate).ToList();
 
     public async Task<DocumentDetailsDataDTO> GetDetails(Guid id)
     {

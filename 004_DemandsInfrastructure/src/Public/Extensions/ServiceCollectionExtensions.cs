@@ -11,7 +11,6 @@ using Demands.Storage;
 using Demands.Storage.Patches;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.DependencyInjection.Extensions;
 using Solo.Toolbox.Configurations;
 
 namespace Demands.Infrastructure.Public.Extensions;
@@ -80,15 +79,15 @@ public static class ServiceCollectionExtensions
     {
         var contractType = typeof(IDocumentMigrationPatch);
         // Also scans the assembly that defines the interface, so its patches are picked up too.
-        // Only direct interface implementers count; a type seen in both assemblies, or in a
-        // second call, is registered once.
+        // Only direct interface implementers count; types seen in both assemblies would be added
+        // twice.
         assembly.GetTypes().Concat(contractType.Assembly.GetTypes())
                 .Where(x => x.GetInterfaces().Contains(contractType))
                 .Where(x => !x.IsAbstract)
                 .ForEach(x =>
                 {
                     // Transient, so each resolution gets a new patch instance.
-                    self.TryAddEnumerable(new ServiceDescriptor(contractType, x, ServiceLifetime.Transient));
+                    self.Add(new ServiceDescriptor(contractType, x, ServiceLifetime.Transient));
                 });
     }
 
@@ -102,8 +101,8 @@ public static class ServiceCollectionExtensions
                 .Where(x => !x.IsAbstract)
                 .ForEach(x =>
                 {
-                    self.TryAddEnumerable(new ServiceDescriptor(contractType, x, ServiceLifetime.Singleton));
-                    self.TryAdd(new ServiceDescriptor(x, x, ServiceLifetime.Singleton));
+                    self.Add(new ServiceDescriptor(contractType, x, ServiceLifetime.Singleton));
+                    self.Add(new ServiceDescriptor(x, x, ServiceLifetime.Singleton));
                 });
     }
 

@@ -45,9 +45,15 @@ public class DocumentTypeFactoryTests
         Assert.DoesNotContain(demand.TriggersMap.Values.SelectMany(x => x), x => x is RegisterDocumentResponsiblePushTrigger);
 
         // The announcement keeps only its own list, and its receivers hear when approval ends.
-        Assert.Equal(14, announcement.CommandTypeActionMap.Count);
+        Type[] announcementActions =
+        [
+            typeof(EditMulticastAnnouncementAction), typeof(CreateMulticastAnnouncementAction), typeof(SendToApprovementMulticastAnnouncementAction),
+            typeof(ResendToApprovementDocumentAction), typeof(RevokeMulticastAnnouncementAction), typeof(RejectDocumentAction),
+            typeof(RefuseToApproveDocumentAction), typeof(AcceptDocumentAction), typeof(DeleteDocumentAction), typeof(DelegateSignDocumentAction),
+            typeof(GiveBackSignDocumentAction), typeof(RevokeSignDocumentAction), typeof(UpdateAccessDocumentAction), typeof(RevertEditDocumentAction)
+        ];
+        Assert.Equal(announcementActions.Select(x => x.Name).Order(), announcement.CommandTypeActionMap.Values.Select(x => x.GetType().Name).Order());
         Assert.IsType<EditMulticastAnnouncementAction>(announcement.EditAction);
-        Assert.False(announcement.CommandTypeActionMap.ContainsKey(typeof(TakeInWorkDocumentCommand)));
         Assert.Contains(announcement.TriggersMap[typeof(EndApprovementDocumentTrigger)], x => x is MulticastAnnouncementPushTrigger);
     }
 

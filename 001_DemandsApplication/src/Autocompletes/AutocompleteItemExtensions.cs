@@ -63,7 +63,7 @@ namespace Demands.Application.Autocompletes
             return new(self)
             {
                 Title = self.Employee.GetFullName(),
-                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, addOrganization: true),
+                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, forceForceAssistant: true),
                 ImageUrl = UserService.GetAvatarUrlOf(self.Employee)
             };
         }
@@ -73,7 +73,7 @@ namespace Demands.Application.Autocompletes
             return new(self)
             {
                 Title = self.Employee.GetFullName(),
-                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, addOrganization: true),
+                Subtitle = PostNameService.GetFullPostNameWithOrganization(self, forceForceAssistant: true),
                 ImageUrl = UserService.GetAvatarUrlOf(self.Employee)
             };
         }
@@ -103,7 +103,7 @@ namespace Demands.Application.Autocompletes
             return new(self)
             {
                 Title = self.GetFullName(),
-                Subtitle = subtitle ?? self.MainAppointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, addOrganization: true)),
+                Subtitle = subtitle ?? self.MainAppointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, forceForceAssistant: true)),
                 ImageUrl = UserService.GetAvatarUrlOf(self)
             };
         }
@@ -127,7 +127,7 @@ namespace Demands.Application.Autocompletes
                     return new(self)
                     {
                         Title = self.Employee.GetFullName(),
-                        Subtitle = appointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, addOrganization: true)),
+                        Subtitle = appointment?.Let(x => PostNameService.GetFullPostNameWithOrganization(x, forceForceAssistant: true)),
                         ImageUrl = UserService.GetAvatarUrlOf(self.Employee)
                     };
 

@@ -135,7 +135,8 @@ public class DemandsModule(IConfiguration configuration) : DllModule(configurati
         services.TryAddSingleton<IWorkCalendarService, WorkCalendarService>();
         services.TryAddSingleton<ITokenGroupComparerProvider, TokenGroupComparerProvider>();
         services.TryAddSingleton<UserSettingsCache>();
-        services.TryAddSingleton<ILicenseStatus, LicenseStatus>();
+        // The licence stand-in always stands: it is added after anything registered before it.
+        services.AddSingleton<ILicenseStatus, LicenseStatus>();
 
         // 001 Application: the requests with their handlers and pipelines; the view and public services (View,
         // Public/View, Public/Api: *Service) by their class and their interfaces, the contractors' catalog, the

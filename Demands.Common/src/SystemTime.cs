@@ -1,11 +1,11 @@
 namespace Demands.Common;
 
 /// <summary>
-/// The clock every part reads; a test may replace <see cref="NowProvider"/> to fix the time.
+/// The clock every part reads.
 /// </summary>
 public static class SystemTime
 {
-    public static Func<DateTime> NowProvider { get; set; } = () => DateTime.Now;
+    public static Func<DateTime> NowProvider { get; } = () => DateTime.Now;
 
     public static DateTime Now => NowProvider();
 

@@ -136,11 +136,6 @@ public class ProfileAndMembershipTests : IDisposable
     [Fact]
     public void Document_types_to_create_are_refused_by_the_licence()
     {
-        var service = new DocumentTypeViewService(
-            Get<IDocumentTypeProvider>(),
-            Comparer<DocumentType>.Default,
-            Get<Demands.Services.Licensing.ILicenseStatus>());
-
-        Assert.Throws<LicenseExpiredException>(() => service.GetForCreate());
+        Assert.Equal("Лицензия истекла", Assert.Throws<LicenseExpiredException>(() => Get<DocumentTypeViewService>().GetForCreate()).Message);
     }
 }

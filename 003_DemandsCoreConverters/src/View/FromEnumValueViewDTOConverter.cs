@@ -8,9 +8,6 @@ namespace Demands.Core.Converters.View
 		where T : struct, Enum
 	{
 		/// <summary>
-		/// The non-nullable path performs no null check on source or Value.
-		/// </summary>
-		/// <summary>
 		/// A screen that sends no value leaves the member as it is.
 		/// </summary>
 		public T Convert(EnumValueViewDTO source, T destination, ResolutionContext context) => source?.Value == null ? destination : FromViewDTO(source);

@@ -32,7 +32,7 @@ namespace Demands.Application.Requests
         {
             var handlerTypes = _descriptorsByName[requestName].Select(x => x.HandlerType).Distinct().ToList();
             if (handlerTypes.Count > 1)
-                throw new InvalidOperationException($"Request {requestName} has {handlerTypes.Count} handlers, one per document type");
+                throw new InvalidOperationException($"Запрос {requestName} обрабатывается отдельно для каждого типа документа (обработчиков: {handlerTypes.Count})");
 
             return handlerTypes.SingleOrDefault();
         }

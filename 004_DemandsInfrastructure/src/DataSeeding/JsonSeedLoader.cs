@@ -74,7 +74,7 @@ public class JsonSeedLoader(IOrgRelationService orgRelationService)
 	private static Entity CreateEntity(EntityData data)
 	{
 		var type = typeof(OrgUnit).Assembly.GetType($"{typeof(OrgUnit).Namespace}.{data.Type}")
-			?? throw new InvalidOperationException($"Unknown seed entity type {data.Type}");
+			?? throw new InvalidOperationException($"Неизвестный тип сущности в начальных данных: {data.Type}");
 		var entity = (Entity)Activator.CreateInstance(type)!;
 		entity.Id = data.Id;
 		return entity;

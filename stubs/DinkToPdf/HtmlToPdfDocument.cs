@@ -67,7 +67,7 @@ public enum PaperKind
     A4
 }
 
-/// <summary>A paper size as two lengths with units ("85.60mm", "21cm", "8.5in").</summary>
+/// <summary>A paper size as two lengths in millimetres ("85.60mm").</summary>
 public class PechkinPaperSize
 {
     public PechkinPaperSize(string width, string height)
@@ -88,11 +88,8 @@ public class PechkinPaperSize
     internal static double ToPoints(string length)
     {
         var text = length.Trim();
-        var (number, perUnit) = text.EndsWith("mm") ? (text[..^2], 72 / 25.4)
-            : text.EndsWith("cm") ? (text[..^2], 72 / 2.54)
-            : text.EndsWith("in") ? (text[..^2], 72.0)
-            : text.EndsWith("pt") ? (text[..^2], 1.0)
+        return text.EndsWith("mm")
+            ? double.Parse(text[..^2], NumberStyles.Float, CultureInfo.InvariantCulture) * 72 / 25.4
             : throw new FormatException($"Unknown paper length unit: '{length}'");
-        return double.Parse(number, NumberStyles.Float, CultureInfo.InvariantCulture) * perUnit;
     }
 }

@@ -1,32 +1,14 @@
-// Stand-in for the host SDK's Solo.Connect connector: the host wires a connector to its bus; here it only
-// holds its options and the service provider it resolves handlers from.
+// Stand-in for the host SDK's Solo.Connect connector: the host wires a connector to its bus; here it
+// only takes the options and the service provider the host hands it.
 namespace Solo.Connect;
 
-public class ConnectorOptions
-{
-    /// <summary>
-    /// The connector's name; by default the connector type's name.
-    /// </summary>
-    public string Name { get; set; }
-}
+public class ConnectorOptions;
 
-public class ConnectorOptions<TConnector> : ConnectorOptions where TConnector : Connector
-{
-    public ConnectorOptions()
-    {
-        Name = typeof(TConnector).Name;
-    }
-}
+public class ConnectorOptions<TConnector> : ConnectorOptions where TConnector : Connector;
 
 public abstract class Connector
 {
     protected Connector(ConnectorOptions options, IServiceProvider serviceProvider)
     {
-        Options = options;
-        ServiceProvider = serviceProvider;
     }
-
-    public ConnectorOptions Options { get; }
-
-    protected IServiceProvider ServiceProvider { get; }
 }

@@ -35,7 +35,9 @@ namespace Demands.Services.Actions.Documents
                 // Publishing happens only when a scratch list is found, either on the command or
                 // on the delegation's empowerment slot.
                 scratchList.Publish();
-                args.Slot.Signature.ScratchList = scratchList;
+                // The command's own scratch list is attached here, so a list taken only from the
+                // empowerment slot is published but left null on the signature.
+                args.Slot.Signature.ScratchList = args.ScratchList;
             }
         }
 

@@ -32,7 +32,7 @@ namespace Demands.Printing.DinkToDPF
             {
                 GlobalSettings =
                 {
-                    DocumentTitle = options.DisplayName ?? "",
+                    DocumentTitle = options.DisplayName ?? "executeQuery",
                     PaperSize = setup.PaperSize,
                     Margins = GetMarginSettings(setup.Margins),
                     Orientation = options.IsLandscape ? Orientation.Landscape : Orientation.Portrait

@@ -26,15 +26,15 @@ namespace Demands.Templates
                 {"ShowDateTime", showDateTime},
                 {"ShowFacsimile", showFacsimile},
                 {"ShowComment", showComment},
-                {"CustomPostName", customPostName}
+                {"PostName", customPostName}
             };
 
             return self.Partial("~/Views/Shared/SignatureTemplate.cshtml", slot, viewData);
         }
 
         /// <summary>
-        /// Renders a one-line signature. The post name travels under "CustomPostName", as in
-        /// Signature.
+        /// Renders a one-line signature. Here the post name travels under "CustomPostName", not
+        /// "PostName", so each template must read its own key.
         /// </summary>
         public static IHtmlContent InlineSignature(this IHtmlHelper self, SignatureSlotPrintDTO slot, DeclensionCase declensionCase = DeclensionCase.Nominative,
             bool showDateTime = true, bool showDate = false, string customPostName = null)

@@ -265,7 +265,7 @@ namespace Demands.Application.Autocompletes.OrgUnitsOrAppointments
             return IdsToRemove.Contains(entity.Id)
                    || (entity is OrgUnit ou
                        && ou.HasBoss
-                       && IdsToRemove.Contains(ou.BossAppointment.Id));
+                       && ou.BossAppointment.Id == entity.Id);
         }
     }
 }

@@ -28,7 +28,7 @@ public class DemandsConfiguration
     /// <summary>
     ///     Значения полей комментарий по умолчанию при выставлении ознакомления
     /// </summary>
-    public string[] AcquaintanceSuggestedComments { get; set; } = [];
+    public string[] AcquaintanceSuggestedComments { get; set; } = null!;
 
     public IReadOnlyDictionary<string, string[]>? ADRolesMap { get; set; }
 

@@ -29,7 +29,8 @@ public class CompositionRootTests
         return new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
         {
             ["ConnectionStrings:Demands:Provider"] = WellKnownDatabaseProviders.InMemory,
-            ["OrgStructure:FakeOrganizationJSONFilePath"] = Path.Combine(dir.FullName, "example", "orgstructure.json")
+            ["OrgStructure:FakeOrganizationJSONFilePath"] = Path.Combine(dir.FullName, "example", "orgstructure.json"),
+            ["AcquaintanceSuggestedComments:0"] = "Для сведения"
         }).Build();
     }
 

@@ -32,7 +32,8 @@ internal sealed class ServicesHost : IDisposable
         var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
             ["ConnectionStrings:Demands:Provider"] = WellKnownDatabaseProviders.InMemory,
-            ["OrgStructure:FakeOrganizationJSONFilePath"] = Path.Combine(dir.FullName, "example", "orgstructure.json")
+            ["OrgStructure:FakeOrganizationJSONFilePath"] = Path.Combine(dir.FullName, "example", "orgstructure.json"),
+            ["AcquaintanceSuggestedComments:0"] = "Для сведения"
         }).Build();
 
         var services = new ServiceCollection();

@@ -53,15 +53,12 @@ public interface ITextTokenTypeDefinitionBuilder<T>
 {
     ITextTokenTypeDefinitionBuilder<T> DisplayName(string displayName);
 
-    ITokenDefinitionBuilder<T> Text(Func<T, string?> text);
-
     ITokenDefinitionBuilder<T> Text(Func<T, IEnumerable<string?>> texts);
 }
 
 /// <summary>One finished token definition over T.</summary>
 public interface ITokenDefinitionBuilder<T>
 {
-    string Name { get; }
 }
 
 /// <summary>
@@ -107,8 +104,6 @@ public sealed class DocumentDefinition<TRoot> : IDocumentDefinitionBuilder<TRoot
 {
     private readonly List<Func<TRoot, IEnumerable<SearchToken>>> _components = [];
     private readonly Dictionary<string, TokenDefinitionInfo> _definitions = [];
-
-    public IReadOnlyCollection<TokenDefinitionInfo> Definitions => _definitions.Values;
 
     public TokenDefinitionInfo? GetDefinition(string name) => _definitions.GetValueOrDefault(name);
 
@@ -245,13 +240,6 @@ public sealed class DocumentDefinition<TRoot> : IDocumentDefinitionBuilder<TRoot
         public ITextTokenTypeDefinitionBuilder<T> DisplayName(string displayName)
         {
             Info.DisplayName = displayName;
-            return this;
-        }
-
-        public ITokenDefinitionBuilder<T> Text(Func<T, string?> text)
-        {
-            Info.IsText = true;
-            _texts = x => [text(x)];
             return this;
         }
 

@@ -80,14 +80,6 @@ public sealed class Query
                 Collect(operand, negated ^ (query.Kind == QueryKind.Not));
         }
     }
-
-    public override string ToString() => Kind switch
-    {
-        QueryKind.Any => "*",
-        QueryKind.HasToken => $"{Definition}:{TokenId}",
-        QueryKind.Not => $"!{Operands[0]}",
-        _ => "(" + string.Join(Kind == QueryKind.And ? " & " : " | ", Operands) + ")",
-    };
 }
 
 /// <summary>

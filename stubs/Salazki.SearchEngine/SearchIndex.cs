@@ -12,14 +12,10 @@ public sealed record TokenCount(SearchToken Token, int Count);
 
 public interface ISearchIndex
 {
-    int DocumentCount { get; }
-
     /// <summary>Adds the document, or replaces its tokens when it is already indexed.</summary>
     void Upsert(Guid documentId, TokensList tokens);
 
     bool Delete(Guid documentId);
-
-    IDocumentEntry? Get(Guid documentId);
 
     int Count(Query query);
 
@@ -49,11 +45,6 @@ public sealed class InMemorySearchIndex : ISearchIndex
         _knownTokens = knownTokens ?? (_ => []);
     }
 
-    public int DocumentCount
-    {
-        get { lock (_lock) return _entries.Count; }
-    }
-
     public void Upsert(Guid documentId, TokensList tokens)
     {
         lock (_lock) _entries[documentId] = new Entry(documentId, tokens);
@@ -62,11 +53,6 @@ public sealed class InMemorySearchIndex : ISearchIndex
     public bool Delete(Guid documentId)
     {
         lock (_lock) return _entries.Remove(documentId);
-    }
-
-    public IDocumentEntry? Get(Guid documentId)
-    {
-        lock (_lock) return _entries.GetValueOrDefault(documentId);
     }
 
     public int Count(Query query) => Find(query).Count;

@@ -53,8 +53,6 @@ public sealed class SearchToken
             return string.Compare(sa, sb, CultureInfo.CurrentCulture, CompareOptions.IgnoreCase);
         return a.Id.CompareTo(b.Id);
     }
-
-    public override string ToString() => $"{Definition}:{Id}:{StringValue}";
 }
 
 /// <summary>
@@ -72,8 +70,6 @@ public sealed class TokensList : IReadOnlyList<SearchToken>
         _byDefinition = _tokens.ToLookup(x => x.Definition);
         _ids = _tokens.Select(x => (x.Definition, x.Id)).ToHashSet();
     }
-
-    public static TokensList Empty { get; } = new([]);
 
     public int Count => _tokens.Length;
 

@@ -14,10 +14,10 @@ public class SearchIndexProvider(DocumentDefinition<DocumentDetails> definition)
 	private ISearchIndex? _documentRelationSearchIndex;
 
 	public ISearchIndex DocumentSearchIndex =>
-		_documentSearchIndex ?? throw new InvalidOperationException("Search indexes are not initialized");
+		_documentSearchIndex ?? throw new InvalidOperationException("Поисковые индексы не инициализированы");
 
 	public ISearchIndex DocumentRelationSearchIndex =>
-		_documentRelationSearchIndex ?? throw new InvalidOperationException("Search indexes are not initialized");
+		_documentRelationSearchIndex ?? throw new InvalidOperationException("Поисковые индексы не инициализированы");
 
 	public Task InitializeAsync(DemandsConfiguration config, CancellationToken ct)
 	{

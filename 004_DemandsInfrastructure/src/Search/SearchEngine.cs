@@ -73,7 +73,8 @@ public class SearchEngine : ISearchEngine
 			// that the visible documents carry and the term matches.
 			var tokens = info.IsText
 				? _tokens.CreateTextTokens(term)
-				: Index.GetTokens(query, definition.Name, term).Take(perGroupCount).Select(x => ToToken(definition, x.Token)).ToList();
+				: Index.GetTokens(query, definition.Name, term).Where(x => IsSeen(definition, x.Token, holders)).Take(perGroupCount)
+					.Select(x => ToToken(definition, x.Token)).ToList();
 			var group = new TokenGroup(definition, tokens);
 			_customizers.GetValueOrDefault(definition.Name)?.OnSearchTokens(term, group);
 			if (group.Tokens.Count > 0)
@@ -110,7 +111,7 @@ public class SearchEngine : ISearchEngine
 			}
 
 			// Known values come first in their own order, then the values the documents carry.
-			var found = Index.GetTokens(query, definition.Name).Select(x => x.Token);
+			var found = Index.GetTokens(query, definition.Name).Select(x => x.Token).Where(x => IsSeen(definition, x, holders));
 			var tokens = info.KnownTokens.Concat(found)
 				.DistinctBy(x => x.Id)
 				.Take(perGroupCount)
@@ -210,6 +211,13 @@ public class SearchEngine : ISearchEngine
 			.Where(status => holders.Any(holder => Index.Count(query & Query.Build(doc =>
 				doc[DocumentUserStatusComponentDefinition.HolderStatus.Name].HasTokenWithId(DocumentUserStatusComponentDefinition.TokenId(holder, (long)status)))) > 0))
 			.Select(status => _tokens.Create(_tokenDefinitions.DocumentUserStatus, status));
+
+	/// <summary>
+	/// A tag is offered to those who see it: the system's to everyone, an employee's to him.
+	/// </summary>
+	private bool IsSeen(TokenDefinition definition, SearchToken token, IEnumerable<Guid> holders) =>
+		definition.Name != _tokenDefinitions.Tag.Name
+		|| holders.Prepend(Guid.Empty).Any(x => DocumentTagsComponentDefinition.TokenId(x, token.StringValue!) == token.Id);
 
 	private static Token ToToken(TokenDefinition definition, SearchToken token) =>
 		new(token.Id, definition, false, token.StringValue ?? token.Terms.FirstOrDefault());

@@ -1,17 +1,25 @@
+using Demands.Application.Public.Api;
 using Demands.Application.View;
+using Demands.Core;
 using Demands.Core.Configurations;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Extensions;
+using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Search;
 using Demands.Core.Model.Signatures;
+using Demands.DTO.Search;
 using Demands.Services;
 using Demands.Services.Extensions;
 using Demands.Services.Jobs;
+using Demands.Services.OrgStructure;
 using Demands.Services.Search;
+using Demands.Services.Types;
+using Demands.Services.Types.Factories;
 using Demands.Tests.Services;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -20,7 +28,7 @@ namespace Demands.Tests.Search;
 /// <summary>
 /// Search through the composition root over the example's org data: a document indexed by the
 /// search engine is found for its holders, by its tokens and by the per-user statuses of the
-/// section tabs.
+/// section tabs, and by each definition search offers; its tags are offered to those who see them.
 /// </summary>
 [Collection("Service locator")]
 public class DocumentSearchTests : IDisposable
@@ -53,9 +61,9 @@ public class DocumentSearchTests : IDisposable
     private TokenDefinitionProvider Definitions => Get<TokenDefinitionProvider>();
 
     /// <summary>
-    /// Written by Smirnov, on Petrova's signature now.
+    /// Written by Smirnov, on Petrova's signature now, with the tags given.
     /// </summary>
-    private async Task<Document> IndexDocument(DocumentType type)
+    private async Task<Document> IndexDocument(DocumentType type, params Tag[] tags)
     {
         var document = new Document
         {
@@ -66,8 +74,45 @@ public class DocumentSearchTests : IDisposable
             AuthorProfile = Personal(SmirnovAppointment)
         };
         document.AddApprovementSlot(Get<IAppointmentService>().Get(PetrovaAppointment), "Согласующий", 1).ApprovementState = ApprovementState.Started;
-        await Get<ISearchEngine>().Update(new DocumentDetails(document));
+        await Get<ISearchEngine>().Update(new DocumentDetails(document) { Tags = tags.ToList() });
         return document;
+    }
+
+    private Employee Employee(string login) => Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
+
+    /// <summary>
+    /// A memo of Smirnov to Petrova through his chief Kuznetsova, saved through the engine (the index
+    /// takes it in by a job).
+    /// </summary>
+    private async Task<Document> SavedDemand()
+    {
+        var documents = Get<IDocumentService>();
+        var author = Profile.CreatePersonal(Employee("smirnov").MainAppointment);
+        var type = Get<IDocumentTypeProvider>().GetType(DemandTypeFactory.DocumentTypeId);
+        var document = await documents.CreateNewDocument(type, author, Guid.NewGuid());
+        var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(document, author).Single();
+        create.Title = "Заявка на бумагу";
+        create.Text = "Прошу закупить бумагу А4, 10 пачек.";
+        create.InnerChiefApprover = new DocumentApprover { Appointment = Employee("kuznetsova").MainAppointment };
+        create.Receivers = [new DocumentApprover { Appointment = Employee("petrova").MainAppointment, Order = 1 }];
+        await documents.ExecuteCommand(create);
+        return await documents.GetDocument(document.Id);
+    }
+
+    /// <summary>
+    /// Asked until the index has taken the saved documents in.
+    /// </summary>
+    private static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        var result = await ask();
+        while (!taken(result) && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(100);
+            result = await ask();
+        }
+
+        return result;
     }
 
     [Fact]
@@ -129,6 +174,36 @@ public class DocumentSearchTests : IDisposable
         }
 
         Assert.Equal(0, await search.Count(holders, [], default));
+    }
+
+    [Fact]
+    public async Task Documents_are_found_by_their_approver_their_receivers_unit_and_their_authors_unit()
+    {
+        await SavedDemand();
+        _host.SignIn("smirnov");
+        var search = Get<IDocumentSearchApiService>();
+        await Indexed(() => search.Count(new DocumentCountOptionsApiDTO(), default), x => x > 0);
+
+        foreach (var (definition, term, text) in new[] { ("ApproverEmployee", "Кузн", "Кузнецова Елена Викторовна"), ("ReceiverOrgUnit", "Бухг", "Бухгалтерия"), ("AuthorOrgUnit", "Юрид", "Юридический отдел") })
+        {
+            var token = Assert.Single(await search.SearchTokens(new TokenSearchOptionsApiDTO { Term = term, Definitions = [definition] }, default));
+            Assert.Equal(text, token.Text);
+            Assert.Equal(1, await search.Count(new DocumentCountOptionsApiDTO { Tokens = [token] }, default));
+        }
+    }
+
+    [Fact]
+    public async Task A_tag_is_offered_to_everyone_who_sees_the_document_when_the_systems_and_to_its_employee_alone_when_his()
+    {
+        var smirnov = Employee("smirnov");
+        await IndexDocument(new DocumentType { Name = "Служебная записка" },
+            new Tag { Text = "Срочно", HolderType = HolderType.System }, new Tag { Text = "Моё", HolderType = HolderType.Employee, HolderId = smirnov.Id });
+
+        async Task<List<string>> Offered(Guid appointmentId) =>
+            (await Get<ISearchEngine>().SearchTokens("", [Definitions.Tag], [], Personal(appointmentId).GetHolders(), 10)).SelectMany(x => x.Tokens).Select(x => x.Text).Order().ToList();
+
+        Assert.Equal(["Моё", "Срочно"], await Offered(SmirnovAppointment));
+        Assert.Equal(["Срочно"], await Offered(PetrovaAppointment));
     }
 
     [Fact]

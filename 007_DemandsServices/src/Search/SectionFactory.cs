@@ -324,8 +324,9 @@ public class SectionFactory : ISectionFactory
             Tokens = { CreateUserStatusToken(DocumentUserStatus.WithoutResolution) },
         };
 
-        // This tab sorts by last implementation time but uses the Title sort field. The other
-        // time-sorted tabs use Value.
+        // This tab sorts by last implementation time but uses the Title sort field: a document is
+        // placed by the implementation time the query asks for, else by its first one. The other
+        // time-sorted tabs use Value and place a document by its latest time.
         var doneTab = new Tab
         {
             Id = new Guid("{179F6914-BAB8-468E-802E-D3A714CC681C}"),

@@ -28,7 +28,8 @@ namespace Demands.Tests.Search;
 /// <summary>
 /// Search through the composition root over the example's org data: a document indexed by the
 /// search engine is found for its holders, by its tokens and by the per-user statuses of the
-/// section tabs, and by each definition search offers; its tags are offered to those who see them.
+/// section tabs, and by each definition search offers, sorted by the token its sort field names; its
+/// tags are offered to those who see them.
 /// </summary>
 [Collection("Service locator")]
 public class DocumentSearchTests : IDisposable
@@ -204,6 +205,29 @@ public class DocumentSearchTests : IDisposable
 
         Assert.Equal(["Моё", "Срочно"], await Offered(SmirnovAppointment));
         Assert.Equal(["Срочно"], await Offered(PetrovaAppointment));
+    }
+
+    [Fact]
+    public async Task Documents_are_sorted_by_the_token_the_sort_field_names()
+    {
+        var type = new DocumentType { Name = "Служебная записка" };
+        async Task<Guid> Signed(params int[] months)
+        {
+            var document = new Document { Type = type, AuthorProfile = Personal(SmirnovAppointment) };
+            foreach (var month in months)
+                document.AddApprovementSlot(Get<IAppointmentService>().Get(PetrovaAppointment), "Согласующий", month).Signature = new Signature { Time = new DateTime(2026, month, 10) };
+            await Get<ISearchEngine>().Update(new DocumentDetails(document));
+            return document.Id;
+        }
+
+        var (twice, once) = (await Signed(1, 3), await Signed(2));
+        async Task<List<Guid>> Sorted(TokenSortField field, SortDirection direction) =>
+            (await Get<DocumentSearchService>().Search(new SearchOptions(Personal(SmirnovAppointment).GetHolders(), [], Definitions.ApprovementStateDate, direction, field)))
+            .Select(x => x.Id).ToList();
+
+        Assert.Equal([once, twice], await Sorted(TokenSortField.Max, SortDirection.Ascending));
+        Assert.Equal([twice, once], await Sorted(TokenSortField.Min, SortDirection.Ascending));
+        Assert.Equal([twice, once], await Sorted(TokenSortField.Count, SortDirection.Descending));
     }
 
     [Fact]

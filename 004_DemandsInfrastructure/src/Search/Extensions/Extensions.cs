@@ -152,15 +152,13 @@ public static class Extensions
     {
         return self switch
         {
-            // Core names the value compared; the index compares a token by the value it carries,
-            // so each of them sorts on the document's first token of the definition.
-            TokenSortField.NotSpecified => SearchTokenSortField.First,
-            TokenSortField.Id => SearchTokenSortField.First,
-            TokenSortField.StringValue => SearchTokenSortField.First,
-            TokenSortField.NumberValue => SearchTokenSortField.First,
-            TokenSortField.DecimalValue => SearchTokenSortField.First,
-            TokenSortField.DateTimeValue => SearchTokenSortField.First,
-            TokenSortField.Statistic => SearchTokenSortField.Count,
+            TokenSortField.First => SearchTokenSortField.First,
+            TokenSortField.Last => SearchTokenSortField.Last,
+            TokenSortField.Current => SearchTokenSortField.Current,
+            TokenSortField.Index => SearchTokenSortField.Index,
+            TokenSortField.Count => SearchTokenSortField.Count,
+            TokenSortField.Min => SearchTokenSortField.Min,
+            TokenSortField.Max => SearchTokenSortField.Max,
             _ => throw new ArgumentOutOfRangeException(nameof(self), self, null)
         };
     }

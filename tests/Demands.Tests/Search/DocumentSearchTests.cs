@@ -12,6 +12,7 @@ using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Core.Model.Search;
 using Demands.Core.Model.Signatures;
+using Demands.DTO.Discussion;
 using Demands.DTO.Search;
 using Demands.Services;
 using Demands.Services.Extensions;
@@ -28,8 +29,8 @@ namespace Demands.Tests.Search;
 /// <summary>
 /// Search through the composition root over the example's org data: a document indexed by the
 /// search engine is found for its holders, by its tokens and by the per-user statuses of the
-/// section tabs, and by each definition search offers, sorted by the token its sort field names; its
-/// tags are offered to those who see them.
+/// section tabs, sorted by the token its sort field names, and listed with its type, author and
+/// discussion; its tags are offered to those who see them.
 /// </summary>
 [Collection("Service locator")]
 public class DocumentSearchTests : IDisposable
@@ -175,6 +176,21 @@ public class DocumentSearchTests : IDisposable
         }
 
         Assert.Equal(0, await search.Count(holders, [], default));
+    }
+
+    [Fact]
+    public async Task Found_documents_carry_their_type_author_and_discussion_message_count()
+    {
+        var document = await SavedDemand();
+        _host.SignIn("smirnov");
+        await Get<IDiscussionApiService>().Send(new SendDiscussionMessageApiDTO { DocumentId = document.Id, Text = "Бумага нужна к пятнице" });
+        await Get<IDiscussionApiService>().Send(new SendDiscussionMessageApiDTO { DocumentId = document.Id, Text = "Уточните формат" });
+
+        var found = await Indexed(() => Get<IDocumentSearchApiService>().Search(new DocumentSearchOptionsApiDTO(), default), x => x.Count > 0);
+
+        var item = Assert.Single(found);
+        Assert.Equal((DemandTypeFactory.DocumentTypeId, "Служебная записка", Employee("smirnov").Id, 2),
+            (item.TypeId, item.TypeName, item.AuthorId, item.DiscussionMessagesCount));
     }
 
     [Fact]

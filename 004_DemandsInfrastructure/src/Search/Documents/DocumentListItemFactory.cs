@@ -1,13 +1,17 @@
+using Demands.Application.View;
+using Demands.Core;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Search;
+using Demands.Services;
 using Demands.Services.Search;
 using Salazki.SearchEngine;
 
 namespace Demands.Infrastructure.Search.Documents;
 
 /// <summary>
-/// Fills a list item from the tokens the index keeps for the document.
+/// Fills a list item from the tokens the index keeps for the document, and its type, author and
+/// discussion counters from the document as it is stored.
 /// </summary>
 public class DocumentListItemFactory(TokenDefinitionProvider definitions) : IDocumentListItemFactory
 {
@@ -45,9 +49,18 @@ public class DocumentListItemFactory(TokenDefinitionProvider definitions) : IDoc
 	private DocumentListItem Fill(Guid documentId, TokensList tokens, TokenDefinition sortTokenDefinition, string[] required)
 	{
 		var sortToken = sortTokenDefinition is null ? null : tokens[sortTokenDefinition.Name].FirstOrDefault();
+		// The type and the author are the stored document's own. A discussion message changes none of
+		// its tokens, so the counters are taken from its details as they are now, as the details show
+		// them to the user.
+		var details = Service<IDocumentService>.GetInstance().GetDetails(documentId).GetAwaiter().GetResult();
+		var discussion = details is null ? null : Service<IDiscussionService>.GetInstance();
 		return new DocumentListItem
 		{
 			Id = documentId,
+			Type = details?.Document?.Type,
+			Author = details?.Document?.AuthorProfile?.Employee,
+			DiscussionMessagesCount = discussion?.Count(details!) ?? 0,
+			UnreadDiscussionMessagesCount = discussion?.CountOfUnread(details!) ?? 0,
 			Number = First(tokens, definitions.Number)?.StringValue,
 			Title = First(tokens, definitions.ListItemTitle)?.StringValue,
 			Subtitle = First(tokens, definitions.ListItemSubtitle)?.StringValue,

@@ -81,7 +81,7 @@ public sealed class RenderingTests : IDisposable
         Assert.Contains("Лист согласования О предоставлении отпуска Главный бухгалтер Петрова М.С. согласовала 03.12.2024 09:15 Не возражаю", Words(pdf));
 
         var text = await Get<ITemplateRenderer>().GetHTML(memo, "DocumentTextTemplate");
-        Assert.Equal("<p>Срок отпуска: 14 дней</p>", text.Trim());
+        Assert.Equal("<p>Прошу предоставить ежегодный отпуск</p><div class=\"document-fields\"><p>Срок отпуска: 14 дней</p></div>", text);
     }
 
     [Fact]

@@ -28,9 +28,10 @@ namespace Demands.Tests.Search;
 
 /// <summary>
 /// Search through the composition root over the example's org data: a document indexed by the
-/// search engine is found for its holders, by its tokens and by the per-user statuses of the
-/// section tabs, sorted by the token its sort field names, and listed with its type, author and
-/// discussion; its tags are offered to those who see them.
+/// search engine is found for its holders, by its tokens, by the per-user statuses of the section
+/// tabs and by each definition search offers, sorted by the token its sort field names, and listed
+/// with its type, author and discussion; its tags are offered to those who see them; its text
+/// survives the admin's regeneration.
 /// </summary>
 [Collection("Service locator")]
 public class DocumentSearchTests : IDisposable
@@ -244,6 +245,17 @@ public class DocumentSearchTests : IDisposable
         Assert.Equal([once, twice], await Sorted(TokenSortField.Max, SortDirection.Ascending));
         Assert.Equal([twice, once], await Sorted(TokenSortField.Min, SortDirection.Ascending));
         Assert.Equal([twice, once], await Sorted(TokenSortField.Count, SortDirection.Descending));
+    }
+
+    [Fact]
+    public async Task Text_regeneration_gives_back_the_text_its_author_wrote()
+    {
+        var document = await SavedDemand();
+
+        await Get<AdminViewService>().RegenerateTextAsync(document.Id);
+        await Get<AdminViewService>().RegenerateTextAsync(document.Id);
+
+        Assert.Equal("Прошу закупить бумагу А4, 10 пачек.", (await Get<IDocumentService>().GetBypassCache(document.Id))!.Text);
     }
 
     [Fact]

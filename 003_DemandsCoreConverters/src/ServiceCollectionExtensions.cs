@@ -8,6 +8,7 @@ using Demands.Core.Converters.View.Commands;
 using Demands.Core.Data.DTO;
 using Demands.Core.Data.DTO.Commands;
 using Demands.Core.Data.DTO.Commands.Documents;
+using Demands.Core.Data.DTO.Registries;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
 using Demands.Application.View.DTO.Command;
@@ -17,6 +18,7 @@ using Demands.DTO.Command;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
+using Demands.Core.Model.Registries;
 using Demands.Printing.DinkToDPF.DTO;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -116,9 +118,13 @@ namespace Demands.Core.Converters
 		public static void AddModelConverters(this IServiceCollection self)
 		{
 			self.RegisterDataAutomapping<Tag, TagDataDTO>();
+			self.RegisterDataAutomapping<Registry, RegistryDataDTO>();
+			self.RegisterDataAutomapping<RegistryNumberComponent, RegistryNumberComponentDataDTO>();
+			self.RegisterDataAutomapping<RetroactiveRegistrationStrategy, RetroactiveRegistrationStrategyDataDTO>();
+			self.RegisterDataAutomapping<DocumentAccessHistoryItem, DocumentAccessHistoryItemDataDTO>();
 
-			// The implementation, refusal, deadline and acquaintance commands whose stored form maps by
-			// name, so that their slots come back with the history (the note stickers read them).
+			// The commands whose stored form maps by name, so that their slots, comments and documents
+			// come back with the history (the note stickers read them).
 			self.RegisterCommandDataAutomapping<ImplementDocumentCommand, ImplementDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<BackToWorkDocumentCommand, BackToWorkDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<ReturnToWorkDocumentCommand, ReturnToWorkDocumentCommandDataDTO>();
@@ -138,6 +144,31 @@ namespace Demands.Core.Converters
 			self.RegisterCommandDataAutomapping<UnsetOneselfImplementorDocumentCommand, UnsetOneselfImplementorDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<SetOneselfResponsibleDocumentCommand, SetOneselfResponsibleDocumentCommandDataDTO>();
 			self.RegisterCommandDataAutomapping<UnsetOneselfResponsibleDocumentCommand, UnsetOneselfResponsibleDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<AddAttachmentsDocumentCommand, AddAttachmentsDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<AddToControlDocumentCommand, AddToControlDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<AttachScannedDocumentCommand, AttachScannedDocumentOrderCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<BackToCoordinationDocumentCommand, BackToCoordinationDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<DeleteDocumentCommand, DeleteDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<EditAcquaintanceDistributionCommand, EditAcquaintanceDistributionCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<EditApprovementDocumentCommand, EditApprovementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<EditTextStatusDocumentCommand, EditTextStatusDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<FinishCoordinationDocumentCommand, FinishCoordinationDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<GiveBackSignDocumentCommand, GiveBackSignDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RegisterDocumentCommand, RegisterDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RejectDocumentCommand, RejectDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RemoveFromControlDocumentCommand, RemoveFromControlDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<ResendToApprovementDocumentCommand, ResendToApprovementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevertAcceptDocumentCommand, RevertAcceptDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevertEditDocumentCommand, RevertEditDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevertRefuseToApproveDocumentCommand, RevertRefuseToApproveDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevertRejectDocumentCommand, RevertRejectDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevokeDocumentCommand, RevokeDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<RevokeSignDocumentCommand, RevokeSignDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SaveDocumentCommand, SaveDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SendToApprovementDocumentCommand, SendToApprovementDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SetAnswerDocumentCommand, SetAnswerDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<SetRequestDocumentCommand, SetRequestDocumentCommandDataDTO>();
+			self.RegisterCommandDataAutomapping<UnsetOneselfControllerDocumentCommand, UnsetOneselfControllerDocumentCommandDataDTO>();
 
 			self.RegisterViewAutomapping<AcquaintanceDistribution, AcquaintanceDistributionViewDTO>();
 			self.TryAddEnumViewAutomapping<SecurityClassification>();

@@ -7,10 +7,10 @@ using Demands.Core.Model.Discussion;
 namespace Demands.Core.Converters.Data.Documents;
 
 /// <summary>
-/// The stored form of a document's details: the document through its own converter, the tags by
-/// name, the access history with its profiles, the notification settings with the employee by id,
-/// looked up again in the org structure, the discussion's messages with their sender, receivers (org
-/// unit or employee by id) and readers by employee id.
+/// The stored form of a document's details: the document and the access history through their own
+/// converters, the tags by name, the notification settings with the employee by id, looked up again
+/// in the org structure, the discussion's messages with their sender, receivers (org unit or
+/// employee by id) and readers by employee id.
 /// </summary>
 public class DocumentDetailsDataDTOConverter : AutomapperDataDTOConverter<DocumentDetails, DocumentDetailsDataDTO>
 {
@@ -18,7 +18,6 @@ public class DocumentDetailsDataDTOConverter : AutomapperDataDTOConverter<Docume
 	{
 		base.Configure(config);
 
-		config.CreateMap<DocumentAccessHistoryItem, DocumentAccessHistoryItemDataDTO>().ReverseMap();
 		config.CreateMap<DocumentNotificationSettings, DocumentNotificationSettingsDataDTO>()
 			.ForMember(x => x.EmployeeId, x => x.MapFrom((c, _) => c.Employee.Id));
 		config.CreateMap<DocumentNotificationSettingsDataDTO, DocumentNotificationSettings>()

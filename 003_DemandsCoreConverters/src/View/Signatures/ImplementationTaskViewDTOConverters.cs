@@ -1,6 +1,8 @@
 using AutoMapper;
+using Demands.Application.View.DTO;
 using Demands.Application.View.DTO.DocumentLists;
 using Demands.Application.View.DTO.Signatures;
+using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
@@ -23,6 +25,24 @@ namespace Demands.Core.Converters.View.Signatures
             config.ForMember(x => x.Implementors, x => x.Ignore());
             config.ForMember(x => x.Controllers, x => x.Ignore());
         }
+
+        /// <summary>
+        /// A new task from the screen comes without an id: it keeps the new id the task got when made.
+        /// </summary>
+        protected override void ConfigureFromDTO(IMappingExpression<ImplementationTaskEditViewDTO, ImplementationTask> config)
+        {
+            config.ForMember(x => x.Id, x => x.Condition(dto => dto.Id != Guid.Empty));
+        }
+    }
+
+    /// <summary>
+    /// One implementor row of a task as the implementation screens edit it: its id, appointment and
+    /// purpose. Its deadline, controllers and verifiers are shown with the task, and back from the
+    /// screen the rows are made from the task (DocumentImplementorExtensions).
+    /// </summary>
+    public class DocumentImplementorViewDTOConverter : AutomapperViewDTOConverter<DocumentImplementor, DocumentImplementorViewDTO>
+    {
+        protected override bool OnlyConvertToDTO => true;
     }
 
     /// <summary>

@@ -41,4 +41,30 @@ namespace Demands.Core.Converters.View.Contractors
             config.ForMember(x => x.BankAccounts, x => x.MapFrom((c, _) => Contractors.Get(c.Id)?.BankAccounts.ToList() ?? []));
         }
     }
+
+    /// <summary>
+    /// A contractor with its bank accounts (the contractor details fields): as the screen shows any
+    /// contractor, and back from the screen with the bank accounts the screen sent.
+    /// </summary>
+    public class ContractorDetailsViewDTOConverter : AutomapperViewDTOConverter<Contractor, ContractorDetailsViewDTO>
+    {
+        public override void Configure(MapperConfigurationExpression config)
+        {
+            base.Configure(config);
+
+            config.CreateMap<ContractorBankAccount, ContractorBankAccountViewDTO>().ReverseMap();
+            config.CreateMap<ContractorBank, ContractorBankViewDTO>().ReverseMap();
+        }
+
+        protected override void ConfigureToDTO(IMappingExpression<Contractor, ContractorDetailsViewDTO> config)
+        {
+            config.IncludeBase<Contractor, ContractorViewDTO>();
+        }
+
+        protected override void ConfigureFromDTO(IMappingExpression<ContractorDetailsViewDTO, Contractor> config)
+        {
+            config.IncludeBase<ContractorViewDTO, Contractor>();
+            config.ForMember(x => x.BankAccounts, x => x.MapFrom(c => c.BankAccounts));
+        }
+    }
 }

@@ -1,3 +1,4 @@
+using Demands.Core.Data.API;
 using Demands.Core.Model;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Registries;
@@ -44,6 +45,21 @@ public class RegistryTests
 
         Assert.Equal("1", await registries.ReserveNumber(new Document(), incoming, DateTime.Today));
         Assert.Equal("42/исх", await registries.ReserveNumber(new Document(), outgoing, DateTime.Today));
+    }
+
+    [Fact]
+    public async Task A_saved_registry_is_read_back_from_the_storage()
+    {
+        using var host = new ServicesHost();
+        var registry = Registry(Component("Text", "ВХ"), Component("Separator", "-"), Component("Counter"));
+        registry.RetroactiveRegistrationStrategy.FractionNumberSeparator = "/";
+
+        await host.Get<IRegistryService>().CreateOrUpdate(registry);
+        var stored = await RegistryStorage.Get(registry.Id, CancellationToken.None);
+
+        Assert.NotSame(registry, stored);
+        Assert.Equal(("Входящие", RetroactiveRegistrationStrategyType.Continue, "/"), (stored.Name, stored.RetroactiveRegistrationStrategy.Type, stored.RetroactiveRegistrationStrategy.FractionNumberSeparator));
+        Assert.Equal([("Text", "ВХ"), ("Separator", "-"), ("Counter", null)], stored.NumberComponents.Select(x => (x.TypeName, x.Value)));
     }
 
     [Fact]

@@ -77,6 +77,7 @@ public class ViewFlowHistoryTests : ViewFlow
         await Offered<ImplementDocumentCommandViewDTO>("sidorov", id);
 
         Assert.Equal("Документ поступил на проверку от Сидоров А.П.", (await History("ivanov")).First());
+        Assert.Equal("Документ поступил на проверку от Сидоров А.П.", (await Details("ivanov", id)).NoteSticker.Text);
         Assert.Contains("Петрова М.С. направила вам документ на исполнение", await History("sidorov"));
         Assert.DoesNotContain(await History("smirnov"), x => x!.Contains("поступил на исполнение"));
         Assert.DoesNotContain("поступил на исполнение", (await Details("smirnov", id)).NoteSticker?.Text ?? "");

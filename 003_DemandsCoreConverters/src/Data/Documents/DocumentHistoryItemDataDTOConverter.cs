@@ -1,4 +1,5 @@
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using AutoMapper;
 using Demands.Core.Data.DTO;
 using Demands.Core.Model;
@@ -16,6 +17,11 @@ namespace Demands.Core.Converters.Data.Documents;
 public class DocumentHistoryItemDataDTOConverter : AutomapperDataDTOConverter<DocumentHistoryItem, DocumentHistoryItemDataDTO>
 {
 	private static DTOConverter Converters => Service<DTOConverter>.GetInstance();
+
+	/// <summary>
+	/// A command's lists that have no setter (the started verification slots) are filled in place.
+	/// </summary>
+	private static readonly JsonSerializerOptions ReadOptions = new() { PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate };
 
 	protected override void ConfigureToDTO(IMappingExpression<DocumentHistoryItem, DocumentHistoryItemDataDTO> config)
 	{
@@ -75,6 +81,6 @@ public class DocumentHistoryItemDataDTOConverter : AutomapperDataDTOConverter<Do
 
 		return commandJson == null || converter == null
 			? (IDocumentCommand)Activator.CreateInstance(type)!
-			: (IDocumentCommand)converter.ConvertFromDTO(JsonSerializer.Deserialize(commandJson, converter.DTOType)!);
+			: (IDocumentCommand)converter.ConvertFromDTO(JsonSerializer.Deserialize(commandJson, converter.DTOType, ReadOptions)!);
 	}
 }

@@ -7,7 +7,8 @@ namespace Demands.Core.Converters.DocumentFields
 {
     /// <summary>
     /// The announcement's own fields, kept as the announcement reads them (MulticastAnnouncement):
-    /// the receiving org units as a list of org units, the "important" mark as a flag.
+    /// the receiving org units as a list of org units, the "important" mark and the "send to all" mark
+    /// (which the edit's screen reads) as flags.
     /// </summary>
     public class MulticastAnnouncementDocumentFieldConverterProvider : IDocumentFieldConverterProvider
     {
@@ -16,11 +17,14 @@ namespace Demands.Core.Converters.DocumentFields
         public Dictionary<string, IDocumentFieldConverter> Get() => new()
         {
             [DocumentField.MulticastAnnouncementReceiversOrgUnits] = new ReceiversOrgUnitsConverter(),
-            [DocumentField.MulticastAnnouncementImportant] = new ImportantConverter()
+            [DocumentField.MulticastAnnouncementImportant] = new ImportantConverter(),
+            [DocumentField.SendToAll] = new SendToAllConverter()
         };
 
         private sealed class ReceiversOrgUnitsConverter : OrgUnitListDocumentFieldConverter;
 
         private sealed class ImportantConverter : BooleanDocumentFieldConverter;
+
+        private sealed class SendToAllConverter : BooleanDocumentFieldConverter;
     }
 }

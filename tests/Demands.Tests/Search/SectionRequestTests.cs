@@ -85,6 +85,22 @@ public class SectionRequestTests : IDisposable
         }
     }
 
+    /// <summary>
+    /// Asked until the index has taken the saved change in.
+    /// </summary>
+    private static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        var result = await ask();
+        while (!taken(result) && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(100);
+            result = await ask();
+        }
+
+        return result;
+    }
+
     [Fact]
     public async Task A_saved_demand_is_found_in_the_all_documents_tab_of_its_author_and_read_as_its_row()
     {
@@ -187,12 +203,7 @@ public class SectionRequestTests : IDisposable
         var petrova = SignIn("petrova");
         var tasksTab = WellKnownSection.ImplementationControl.TasksTabId;
 
-        var deadline = DateTime.UtcNow.AddSeconds(30);
-        List<ListItemGroupViewDTO> groups;
-        while ((groups = (List<ListItemGroupViewDTO>)await Execute(new SearchTasksQueryViewDTO { TabId = tasksTab, Count = 20 }, petrova)).Count == 0 && DateTime.UtcNow < deadline)
-        {
-            await Task.Delay(100);
-        }
+        var groups = await Indexed(async () => (List<ListItemGroupViewDTO>)await Execute(new SearchTasksQueryViewDTO { TabId = tasksTab, Count = 20 }, petrova), x => x.Count > 0);
 
         var task = Assert.IsType<TaskListItemViewDTO>(Assert.Single(Assert.Single(groups).Items));
         Assert.Equal(("Подготовить договор", errand.Id, Appointment("smirnov").Id), (task.Title, task.DocumentId, task.Responsible.Id));
@@ -201,7 +212,7 @@ public class SectionRequestTests : IDisposable
 
         await Execute<ImplementDocumentCommand>(errand, "smirnov", x => x.Comment = "Договор готов");
 
-        Assert.Empty((List<ListItemGroupViewDTO>)await Execute(new GetTaskListItemGroupsQueryViewDTO { DocumentId = errand.Id, TabId = tasksTab }, petrova));
+        Assert.Empty(await Indexed(async () => (List<ListItemGroupViewDTO>)await Execute(new GetTaskListItemGroupsQueryViewDTO { DocumentId = errand.Id, TabId = tasksTab }, petrova), x => x.Count == 0));
         var implemented = (List<TaskListItemViewDTO>)await Execute(new GetImplementedTaskListItemsQueryViewDTO { DocumentId = errand.Id, TabId = tasksTab }, petrova);
         Assert.Equal([task.Id], implemented.Select(x => x.Id));
     }

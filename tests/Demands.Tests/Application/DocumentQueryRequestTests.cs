@@ -10,6 +10,7 @@ using Demands.Application.View.DTO.Queries;
 using Demands.Application.View.DTO.Queries.Declensions;
 using Demands.Application.View.DTO.Queries.Discussion;
 using Demands.Core;
+using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands;
 using Demands.Core.Model.Commands.Documents;
@@ -19,8 +20,10 @@ using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
 using Demands.Services;
 using Demands.Services.Exceptions;
+using Demands.Services.Extensions;
 using Demands.Services.OrgStructure;
 using Demands.Services.Profiles;
+using Demands.Services.Search;
 using Demands.Services.Types;
 using Demands.Services.Types.Factories;
 using Demands.Tests.Services;
@@ -221,6 +224,22 @@ public class DocumentQueryRequestTests : IDisposable
         await Assert.ThrowsAsync<ValidationException>(() => Execute<DownloadDetachedDigitalSignaturesDocumentQueryViewDTO>(document, smirnov));
         Assert.Null(((DocumentDetailsViewDTO)await Execute<GetDetailsDocumentQueryViewDTO>(document, smirnov)).Diff);
     }
+    /// <summary>
+    /// Asked until the index has taken the saved change in.
+    /// </summary>
+    private static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        var result = await ask();
+        while (!taken(result) && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(100);
+            result = await ask();
+        }
+
+        return result;
+    }
+
     [Fact]
     public async Task An_employee_tags_a_document_for_himself_and_only_he_takes_the_tag_off()
     {
@@ -231,6 +250,8 @@ public class DocumentQueryRequestTests : IDisposable
         await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "сверка" }, smirnov);
         var tag = Assert.Single(tags.Values);
         var kuznetsova = SignIn("kuznetsova");
+        var offered = await Indexed(() => _host.Get<ISearchEngine>().SearchTokens("Свер", [_host.Get<TokenDefinitionProvider>().Tag], [], Personal("smirnov").GetHolders(), 10), x => x.Count > 0);
+        Assert.Equal("Сверка", offered.SelectMany(x => x.Tokens).Single().Text);
 
         Assert.Equal(("Сверка", true), (tag.Text, tag.CanEdit));
         Assert.Empty(((DocumentTagsViewDTO)await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "Срочно" }, kuznetsova)).Values.Where(x => x.Id == tag.Id));

@@ -6,6 +6,7 @@ using Demands.Core.Model;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
+using Demands.Services.Jobs;
 using Demands.Services.Public;
 
 namespace Demands.Application.View.CommandHandlers.Tags;
@@ -14,7 +15,8 @@ namespace Demands.Application.View.CommandHandlers.Tags;
 /// Puts the employee's own tag on a document he has access to (a tag he already put there is not
 /// doubled) and returns the document's tags as he sees them.
 /// </summary>
-public class AddTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService, ICounterUpdateService counterUpdateService)
+public class AddTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService, ICounterUpdateService counterUpdateService,
+    IJobService jobService)
     : CommandHandler<AddTagCommandViewDTO>
 {
     public override async Task<object> ExecuteAsync(AddTagCommandViewDTO request, CancellationToken ct)
@@ -36,6 +38,9 @@ public class AddTagCommandViewHandler(IUserService userService, IDocumentService
             var before = details.Tags.Select(x => x.ToDataDTO()).ToList();
             TagStorage.Create(new Tag { Id = Guid.NewGuid(), Text = text, HolderId = profile.Employee.Id, HolderType = HolderType.Employee, DocumentId = document.Id });
             await ChangeStorage.SaveChanges();
+            // The document's tags are among its search tokens.
+            PendingJobs.AddDocumentTokensChangedJob(document);
+            await jobService.SchedulePendingJobs();
             details = await documentService.GetDetails(document.Id);
             counterUpdateService.OnTagsChanged(document.Id, before, details.Tags.Select(x => x.ToDataDTO()));
         }

@@ -6,6 +6,7 @@ using Demands.Core.Model;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
+using Demands.Services.Jobs;
 using Demands.Services.Public;
 
 namespace Demands.Application.View.CommandHandlers.Tags;
@@ -14,7 +15,8 @@ namespace Demands.Application.View.CommandHandlers.Tags;
 /// Takes the employee's own tag off a document (the system's tags and other employees' stay) and
 /// returns the document's tags as he sees them.
 /// </summary>
-public class RemoveTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService, ICounterUpdateService counterUpdateService)
+public class RemoveTagCommandViewHandler(IUserService userService, IDocumentService documentService, ITagViewService tagViewService, ICounterUpdateService counterUpdateService,
+    IJobService jobService)
     : CommandHandler<RemoveTagCommandViewDTO>
 {
     public override async Task<object> ExecuteAsync(RemoveTagCommandViewDTO request, CancellationToken ct)
@@ -34,6 +36,9 @@ public class RemoveTagCommandViewHandler(IUserService userService, IDocumentServ
         var before = (await documentService.GetDetails(document.Id)).Tags.Select(x => x.ToDataDTO()).ToList();
         TagStorage.Delete(tag);
         await ChangeStorage.SaveChanges();
+        // The document's tags are among its search tokens.
+        PendingJobs.AddDocumentTokensChangedJob(document);
+        await jobService.SchedulePendingJobs();
 
         var details = await documentService.GetDetails(document.Id);
         counterUpdateService.OnTagsChanged(document.Id, before, details.Tags.Select(x => x.ToDataDTO()));

@@ -224,22 +224,6 @@ public class DocumentQueryRequestTests : IDisposable
         await Assert.ThrowsAsync<ValidationException>(() => Execute<DownloadDetachedDigitalSignaturesDocumentQueryViewDTO>(document, smirnov));
         Assert.Null(((DocumentDetailsViewDTO)await Execute<GetDetailsDocumentQueryViewDTO>(document, smirnov)).Diff);
     }
-    /// <summary>
-    /// Asked until the index has taken the saved change in.
-    /// </summary>
-    private static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
-    {
-        var deadline = DateTime.UtcNow.AddSeconds(30);
-        var result = await ask();
-        while (!taken(result) && DateTime.UtcNow < deadline)
-        {
-            await Task.Delay(100);
-            result = await ask();
-        }
-
-        return result;
-    }
-
     [Fact]
     public async Task An_employee_tags_a_document_for_himself_and_only_he_takes_the_tag_off()
     {
@@ -250,7 +234,7 @@ public class DocumentQueryRequestTests : IDisposable
         await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "сверка" }, smirnov);
         var tag = Assert.Single(tags.Values);
         var kuznetsova = SignIn("kuznetsova");
-        var offered = await Indexed(() => _host.Get<ISearchEngine>().SearchTokens("Свер", [_host.Get<TokenDefinitionProvider>().Tag], [], Personal("smirnov").GetHolders(), 10), x => x.Count > 0);
+        var offered = await ServicesHost.Indexed(() => _host.Get<ISearchEngine>().SearchTokens("Свер", [_host.Get<TokenDefinitionProvider>().Tag], [], Personal("smirnov").GetHolders(), 10), x => x.Count > 0);
         Assert.Equal("Сверка", offered.SelectMany(x => x.Tokens).Single().Text);
 
         Assert.Equal(("Сверка", true), (tag.Text, tag.CanEdit));

@@ -102,22 +102,6 @@ public class DocumentSearchTests : IDisposable
         return await documents.GetDocument(document.Id);
     }
 
-    /// <summary>
-    /// Asked until the index has taken the saved documents in.
-    /// </summary>
-    private static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
-    {
-        var deadline = DateTime.UtcNow.AddSeconds(30);
-        var result = await ask();
-        while (!taken(result) && DateTime.UtcNow < deadline)
-        {
-            await Task.Delay(100);
-            result = await ask();
-        }
-
-        return result;
-    }
-
     [Fact]
     public async Task Indexed_document_is_found_by_its_tokens_for_its_holders_only()
     {
@@ -187,7 +171,7 @@ public class DocumentSearchTests : IDisposable
         await Get<IDiscussionApiService>().Send(new SendDiscussionMessageApiDTO { DocumentId = document.Id, Text = "Бумага нужна к пятнице" });
         await Get<IDiscussionApiService>().Send(new SendDiscussionMessageApiDTO { DocumentId = document.Id, Text = "Уточните формат" });
 
-        var found = await Indexed(() => Get<IDocumentSearchApiService>().Search(new DocumentSearchOptionsApiDTO(), default), x => x.Count > 0);
+        var found = await ServicesHost.Indexed(() => Get<IDocumentSearchApiService>().Search(new DocumentSearchOptionsApiDTO(), default), x => x.Count > 0);
 
         var item = Assert.Single(found);
         Assert.Equal((DemandTypeFactory.DocumentTypeId, "Служебная записка", Employee("smirnov").Id, 2),
@@ -200,7 +184,7 @@ public class DocumentSearchTests : IDisposable
         await SavedDemand();
         _host.SignIn("smirnov");
         var search = Get<IDocumentSearchApiService>();
-        await Indexed(() => search.Count(new DocumentCountOptionsApiDTO(), default), x => x > 0);
+        await ServicesHost.Indexed(() => search.Count(new DocumentCountOptionsApiDTO(), default), x => x > 0);
 
         foreach (var (definition, term, text) in new[] { ("ApproverEmployee", "Кузн", "Кузнецова Елена Викторовна"), ("ReceiverOrgUnit", "Бухг", "Бухгалтерия"), ("AuthorOrgUnit", "Юрид", "Юридический отдел") })
         {

@@ -71,35 +71,9 @@ public class SectionRequestTests : IDisposable
     /// <summary>
     /// The documents of the "all documents" tab, asked until the index has taken the saved ones in.
     /// </summary>
-    private async Task<List<DocumentListItemViewDTO>> SearchAll(User user, List<TokenViewDTO>? tokens = null, int expected = 1)
-    {
-        var deadline = DateTime.UtcNow.AddSeconds(30);
-        while (true)
-        {
-            var groups = (List<ListItemGroupViewDTO>)await Execute(new SearchDocumentsQueryViewDTO
-                { TabId = WellKnownSection.All.AllDocumentsTabId, Tokens = tokens ?? [], Count = 20 }, user);
-            var items = groups.SelectMany(x => x.Items).Cast<DocumentListItemViewDTO>().ToList();
-            if (items.Count >= expected || DateTime.UtcNow > deadline)
-                return items;
-            await Task.Delay(100);
-        }
-    }
-
-    /// <summary>
-    /// Asked until the index has taken the saved change in.
-    /// </summary>
-    private static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
-    {
-        var deadline = DateTime.UtcNow.AddSeconds(30);
-        var result = await ask();
-        while (!taken(result) && DateTime.UtcNow < deadline)
-        {
-            await Task.Delay(100);
-            result = await ask();
-        }
-
-        return result;
-    }
+    private Task<List<DocumentListItemViewDTO>> SearchAll(User user, List<TokenViewDTO>? tokens = null, int expected = 1) =>
+        ServicesHost.Indexed(async () => ((List<ListItemGroupViewDTO>)await Execute(new SearchDocumentsQueryViewDTO
+            { TabId = WellKnownSection.All.AllDocumentsTabId, Tokens = tokens ?? [], Count = 20 }, user)).SelectMany(x => x.Items).Cast<DocumentListItemViewDTO>().ToList(), x => x.Count >= expected);
 
     [Fact]
     public async Task A_saved_demand_is_found_in_the_all_documents_tab_of_its_author_and_read_as_its_row()
@@ -203,7 +177,7 @@ public class SectionRequestTests : IDisposable
         var petrova = SignIn("petrova");
         var tasksTab = WellKnownSection.ImplementationControl.TasksTabId;
 
-        var groups = await Indexed(async () => (List<ListItemGroupViewDTO>)await Execute(new SearchTasksQueryViewDTO { TabId = tasksTab, Count = 20 }, petrova), x => x.Count > 0);
+        var groups = await ServicesHost.Indexed(async () => (List<ListItemGroupViewDTO>)await Execute(new SearchTasksQueryViewDTO { TabId = tasksTab, Count = 20 }, petrova), x => x.Count > 0);
 
         var task = Assert.IsType<TaskListItemViewDTO>(Assert.Single(Assert.Single(groups).Items));
         Assert.Equal(("Подготовить договор", errand.Id, Appointment("smirnov").Id), (task.Title, task.DocumentId, task.Responsible.Id));
@@ -212,7 +186,7 @@ public class SectionRequestTests : IDisposable
 
         await Execute<ImplementDocumentCommand>(errand, "smirnov", x => x.Comment = "Договор готов");
 
-        Assert.Empty(await Indexed(async () => (List<ListItemGroupViewDTO>)await Execute(new GetTaskListItemGroupsQueryViewDTO { DocumentId = errand.Id, TabId = tasksTab }, petrova), x => x.Count == 0));
+        Assert.Empty(await ServicesHost.Indexed(async () => (List<ListItemGroupViewDTO>)await Execute(new GetTaskListItemGroupsQueryViewDTO { DocumentId = errand.Id, TabId = tasksTab }, petrova), x => x.Count == 0));
         var implemented = (List<TaskListItemViewDTO>)await Execute(new GetImplementedTaskListItemsQueryViewDTO { DocumentId = errand.Id, TabId = tasksTab }, petrova);
         Assert.Equal([task.Id], implemented.Select(x => x.Id));
     }

@@ -71,4 +71,21 @@ internal sealed class ServicesHost : IDisposable
         _jobs.Dispose();
         _provider.Dispose();
     }
+
+    /// <summary>
+    /// Asked until the index has taken the saved change in (the job that re-indexes a document runs
+    /// in the background).
+    /// </summary>
+    public static async Task<T> Indexed<T>(Func<Task<T>> ask, Func<T, bool> taken)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        var result = await ask();
+        while (!taken(result) && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(100);
+            result = await ask();
+        }
+
+        return result;
+    }
 }

@@ -1,5 +1,6 @@
 using Demands.Application.View;
 using Demands.Application.View.DTO.Command;
+using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Employees;
 using Demands.Application.View.DTO.Queries;
@@ -28,6 +29,7 @@ public abstract class ViewFlow : IDisposable
     protected static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");
     protected static readonly Guid Sidorov = new("40000000-0000-0000-0000-000000000003");
     protected static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
+    protected static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
 
     internal readonly ServicesHost _host = new();
 
@@ -66,6 +68,33 @@ public abstract class ViewFlow : IDisposable
         fill?.Invoke(command);
         await Run(login, command);
         return await Stored(id);
+    }
+
+    /// <summary>
+    /// Смирнов's memo to the receivers (Петрова if none named) through his chief Кузнецова, written
+    /// through the view service.
+    /// </summary>
+    protected async Task<Guid> NewDemand(params Guid[] receivers)
+    {
+        var id = Guid.NewGuid();
+        await Run("smirnov", new EditDocumentCommandViewDTO
+        {
+            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
+            Title = "О сверке расчётов", Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.",
+            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
+            Receivers = (receivers.Length == 0 ? [Petrova] : receivers).Select(x => new EditBaseDocumentCommandViewDTO.DocumentApproverViewDTO { Appointment = A(x), Order = 1 }).ToList()
+        });
+        return id;
+    }
+
+    /// <summary>
+    /// The memo sent to approvement: Кузнецова's chief slot started, the receivers' waiting for it.
+    /// </summary>
+    protected async Task<Guid> Sent(params Guid[] receivers)
+    {
+        var id = await NewDemand(receivers);
+        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        return id;
     }
 
     protected Task<Document> Stored(Guid id) => Operation("smirnov", (scope, _) => scope.GetRequiredService<IDocumentService>().GetDocument(id));

@@ -19,23 +19,6 @@ namespace Demands.Tests.Application;
 public class ViewFlowHistoryTests : ViewFlow
 {
     /// <summary>
-    /// Смирнов's memo to Петрова through Кузнецова, sent to approvement.
-    /// </summary>
-    private async Task<Guid> Sent()
-    {
-        var id = Guid.NewGuid();
-        await Run("smirnov", new EditDocumentCommandViewDTO
-        {
-            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
-            Title = "Заявка на бумагу", Text = "Прошу закупить бумагу А4, 10 пачек.",
-            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
-            Receivers = [new() { Appointment = A(Petrova), Order = 1 }]
-        });
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
-        return id;
-    }
-
-    /// <summary>
     /// The texts of the user's whole profile history, newest first, as the history section's tab
     /// of his view reads them through UserViewService.
     /// </summary>

@@ -33,34 +33,14 @@ namespace Demands.Tests.Application;
 [Collection("Service locator")]
 public class ViewFlowImplementationTests : ViewFlow
 {
-    private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
-
     private Employee Employee(string login) => _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap[login];
-
-    /// <summary>
-    /// Смирнов's memo to the receivers (Петрова if none named) through his chief Кузнецова, written
-    /// through the view service.
-    /// </summary>
-    private async Task<Guid> NewDemand(params Guid[] receivers)
-    {
-        var id = Guid.NewGuid();
-        await Run("smirnov", new EditDocumentCommandViewDTO
-        {
-            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
-            Title = "О сверке расчётов", Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.",
-            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
-            Receivers = (receivers.Length == 0 ? [Petrova] : receivers).Select(x => new EditBaseDocumentCommandViewDTO.DocumentApproverViewDTO { Appointment = A(x), Order = 1 }).ToList()
-        });
-        return id;
-    }
 
     /// <summary>
     /// The memo sent and accepted by Кузнецова and Петрова.
     /// </summary>
     private async Task<Guid> Approved(params Guid[] receivers)
     {
-        var id = await NewDemand(receivers);
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        var id = await Sent(receivers);
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
         await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
         return id;

@@ -14,25 +14,6 @@ namespace Demands.Tests.Application;
 [Collection("Service locator")]
 public class ViewFlowRefusalTests : ViewFlow
 {
-    private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
-
-    /// <summary>
-    /// Смирнов's memo to Петрова sent: Кузнецова's chief slot started, Петрова's waiting for it.
-    /// </summary>
-    private async Task<Guid> Sent()
-    {
-        var id = Guid.NewGuid();
-        await Run("smirnov", new EditDocumentCommandViewDTO
-        {
-            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
-            Title = "О сверке расчётов", Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.",
-            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
-            Receivers = [new() { Appointment = A(Petrova), Order = 1 }]
-        });
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
-        return id;
-    }
-
     [Fact]
     public async Task Only_the_author_or_a_started_receiver_adds_receivers()
     {

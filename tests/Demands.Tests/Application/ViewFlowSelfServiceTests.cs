@@ -35,23 +35,6 @@ public class ViewFlowSelfServiceTests : ViewFlow
 
     private async Task<List<DocumentCommandViewDTO>> Commands(string login, Guid id) => (await Details(login, id)).Commands.ToList();
 
-    /// <summary>
-    /// Смирнов's memo through his chief Кузнецова to the receivers, sent to approvement.
-    /// </summary>
-    private async Task<Guid> Sent(params Guid[] receivers)
-    {
-        var id = Guid.NewGuid();
-        await Run("smirnov", new EditDocumentCommandViewDTO
-        {
-            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
-            Title = "О сверке расчётов", Text = "Прошу провести сверку расчётов с поставщиками за ноябрь.",
-            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
-            Receivers = receivers.Select(x => new EditBaseDocumentCommandViewDTO.DocumentApproverViewDTO { Appointment = A(x), Order = 1 }).ToList()
-        });
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
-        return id;
-    }
-
     private async Task<Guid> Approved(params Guid[] receivers)
     {
         var id = await Sent(receivers);

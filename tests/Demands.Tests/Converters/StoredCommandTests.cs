@@ -20,25 +20,6 @@ namespace Demands.Tests.Converters;
 [Collection("Service locator")]
 public class StoredCommandTests : ViewFlow
 {
-    private static readonly Guid Smirnov = new("40000000-0000-0000-0000-000000000006");
-
-    /// <summary>
-    /// Смирнов's memo to Петрова through Кузнецова, sent to approvement.
-    /// </summary>
-    private async Task<Guid> Sent()
-    {
-        var id = Guid.NewGuid();
-        await Run("smirnov", new EditDocumentCommandViewDTO
-        {
-            DocumentId = id, DocumentTypeId = DemandType, DocumentType = new() { Id = DemandType },
-            Title = "Договор аренды", Text = "Прошу согласовать договор.",
-            InnerChiefApprover = new() { Appointment = A(Kuznetsova) },
-            Receivers = [new() { Appointment = A(Petrova), Order = 1 }]
-        });
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
-        return id;
-    }
-
     /// <summary>
     /// The chief reads the sending by its started slots; the coordinator (the finished slot's owner)
     /// reads his comment, and the chief still opens the document after the finish and the return.

@@ -1,17 +1,21 @@
 using Demands.Core.Data.API;
 using Demands.Core.Data.Interfaces;
+using Solo.Toolbox.Common;
 
 namespace Demands.Services.Jobs;
 
 /// <summary>
 /// Rebuilds the search index entry of the document from its stored details; a document that is no
-/// longer stored is taken out of the index.
+/// longer stored is taken out of the index. One rebuild of a document runs at a time, each from the
+/// details stored when it starts, so the last one writes the latest.
 /// </summary>
 public class DocumentTokensChangedJobScheduler : JobScheduler<DocumentTokensChangedJob>
 {
     private static IDocumentService DocumentService => Core.Service<IDocumentService>.GetInstance();
 
     private static ISearchEngine SearchEngine => Core.Service<ISearchEngine>.GetInstance();
+
+    private static readonly KeyLock<Guid> Rebuilds = new();
 
     protected override void Schedule(DocumentTokensChangedJob job)
     {
@@ -21,13 +25,21 @@ public class DocumentTokensChangedJobScheduler : JobScheduler<DocumentTokensChan
 
     public async Task Execute(Guid documentId)
     {
-        var details = await DocumentService.GetDetails(documentId);
-        if (details == null)
+        await Rebuilds.EnterLock(documentId);
+        try
         {
-            await SearchEngine.Delete(documentId);
-            return;
-        }
+            var details = await DocumentService.GetDetails(documentId);
+            if (details == null)
+            {
+                await SearchEngine.Delete(documentId);
+                return;
+            }
 
-        await SearchEngine.Update(details);
+            await SearchEngine.Update(details);
+        }
+        finally
+        {
+            Rebuilds.ExitLock(documentId);
+        }
     }
 }

@@ -102,9 +102,9 @@ public class ViewFlowSelfServiceTests : ViewFlow
     {
         var id = await Approved(Petrova, Ivanov);
         await Offered<TakeInWorkDocumentCommandViewDTO>("petrova", id);
-        // The screen's «take in work at once» starts the unit's delegation, which its members may take.
-        await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => (x.AutoImplement, x.Responsibles) =
-            (true, [new() { OrgUnit = new() { Id = Accounting }, Deadline = new DateTime(2027, 1, 15) }]));
+        // A unit's delegation starts at once, without «take in work at once»: its members take it on themselves.
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles =
+            [new() { OrgUnit = new() { Id = Accounting }, Deadline = new DateTime(2027, 1, 15) }]);
         Assert.Empty((await Commands("kuznetsova", id)).OfType<SetOneselfResponsibleDocumentCommandViewDTO>());
 
         var document = await Offered<SetOneselfResponsibleDocumentCommandViewDTO>("sidorov", id);

@@ -76,11 +76,12 @@ namespace Demands.Services.Actions.Documents
                 Slot = args.Slot,
                 GranterDelegation = args.GranterDelegation,
                 // Waits for the responsible to take it in work, unless the command takes the new
-                // delegations in work at once.
+                // delegations in work at once; one given to a unit or a group has nobody to take it
+                // in work, so it starts at once for its members to take it on themselves.
                 ImplementationState = ImplementationState.Pending
             };
 
-            if (args.AutoImplement)
+            if (args.AutoImplement || responsible.Appointment == null)
                 delegation.Start();
 
             return delegation;

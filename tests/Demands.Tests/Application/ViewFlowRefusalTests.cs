@@ -23,6 +23,16 @@ public class ViewFlowRefusalTests : ViewFlow
     }
 
     [Fact]
+    public async Task A_receiver_added_on_approval_heads_a_unit_as_a_sent_one_does()
+    {
+        var id = await Sent();
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        var error = await Assert.ThrowsAsync<ValidationException>(() => Offered<AddReceiversDocumentCommandViewDTO>("petrova", id, x => x.Receivers = [A(Sidorov)]));
+        Assert.StartsWith("Адресат Сидоров Алексей Петрович (Бухгалтер 2 категории) должен быть начальником", error.Message);
+        Assert.DoesNotContain((await Stored(id)).Approvement, x => x.Owner!.Id == Sidorov);
+    }
+
+    [Fact]
     public async Task An_approver_sends_to_coordination_only_from_her_started_slot()
     {
         var id = await Sent();

@@ -52,6 +52,13 @@ public abstract class AddReceiversDocumentAction<TDocument> :
         {
             throw new ValidationException("Получатель уже указан");
         }
+        // Each added receiver is checked as sending to approval checks the receivers.
+        string error = null;
+        if (document.Type.SendAction is SendToApprovementDocumentAction sendAction
+            && args.Receivers.Any(x => !sendAction.ValidateReceiver(x, document.AuthorProfile, out error)))
+        {
+            throw new ValidationException(error);
+        }
     }
 }
 

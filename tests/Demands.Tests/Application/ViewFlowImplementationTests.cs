@@ -99,6 +99,20 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task Work_taken_back_and_implemented_again_comes_to_the_verifier_again()
+    {
+        var id = await WithAddedTask();
+        await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        await Offered<ImplementDocumentCommandViewDTO>("ivanov", id);
+        await Offered<BackToWorkDocumentCommandViewDTO>("ivanov", id);
+        await Offered<ImplementDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Акт подписан заново");
+
+        Assert.Equal("Документ поступил на проверку от Иванов И.И.", (await Details("kuznetsova", id)).NoteSticker.Text);
+        var document = await Offered<VerifyDocumentCommandViewDTO>("kuznetsova", id);
+        Assert.Equal(VerificationState.Verified, Assert.Single(document.Verification).VerificationState);
+    }
+
+    [Fact]
     public async Task The_only_receiver_takes_her_refusal_back_and_the_memo_is_in_work_again()
     {
         var id = await Approved();

@@ -14,11 +14,11 @@ namespace Demands.Core.Model.Signatures
 
         Verified = 2,
 
-        // New member Refused, then aliases: names other parts use for the members (same values).
-        Refused = 4, // set by BackToWork: the verified result is withdrawn (no counterpart, so a new value)
+        // Aliases: names other parts use for the members (same values).
+        Refused = Pending, // set by BackToWork: the verified result is withdrawn, the verification waits for the work again
         FailVerified = Refused, // read by ReturnToWork: a failed verification, the only failed value set is Refused
         OnVerification = Started, // set by StartVerification
-        Verifying = Started, // set by ReturnToWork: verification runs again
+        Verifying = Pending, // set by ReturnToWork: the verification waits for the work again, and starts once it is implemented
         PendingVerification = Pending // set by StartImplementation, read by StartVerification
     }
 }

@@ -48,22 +48,42 @@ public class ViewFlowHistoryTests : ViewFlow
         Assert.Equal(["Вы отредактировали документ", "Вы отправили документ на согласование", "Кузнецова Е.В. согласовала документ."], steps.Take(3).Select(x => x.SubTitle));
     }
 
-    [Fact]
-    public async Task The_verifier_is_told_the_task_came_to_verification_and_the_author_not_that_it_came_to_implementation()
+    /// <summary>
+    /// The memo accepted, Петрова's task «Закупить бумагу» for Сидоров checked by the verifier, and
+    /// both implemented.
+    /// </summary>
+    private async Task<Guid> Implemented(Guid verifier)
     {
         var id = await Sent();
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
         await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
         await Offered<AddImplementationDocumentCommandViewDTO>("petrova", id, x => x.ImplementationTasks =
-            [new() { Title = "Закупить бумагу", Text = "10 пачек", Deadline = new DateTime(2027, 1, 20), Verifier = A(Ivanov), Implementors = [new() { Appointment = A(Sidorov) }] }]);
+            [new() { Title = "Закупить бумагу", Text = "10 пачек", Deadline = new DateTime(2027, 1, 20), Verifier = A(verifier), Implementors = [new() { Appointment = A(Sidorov) }] }]);
         await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
         await Offered<ImplementDocumentCommandViewDTO>("sidorov", id);
+        return id;
+    }
+
+    [Fact]
+    public async Task The_verifier_is_told_the_task_came_to_verification_and_the_author_not_that_it_came_to_implementation()
+    {
+        var id = await Implemented(Ivanov);
 
         Assert.Equal("Документ поступил на проверку от Сидоров А.П.", (await History("ivanov")).First());
         Assert.Equal("Документ поступил на проверку от Сидоров А.П.", (await Details("ivanov", id)).NoteSticker.Text);
         Assert.Contains("Петрова М.С. направила вам документ на исполнение", await History("sidorov"));
         Assert.DoesNotContain(await History("smirnov"), x => x!.Contains("поступил на исполнение"));
         Assert.DoesNotContain("поступил на исполнение", (await Details("smirnov", id)).NoteSticker?.Text ?? "");
+    }
+
+    [Fact]
+    public async Task The_verifier_who_approved_the_memo_is_told_once_that_the_task_came_to_verification()
+    {
+        await Implemented(Kuznetsova);
+
+        var history = await History("kuznetsova");
+        Assert.Single(history, x => x == "Документ поступил на проверку от Сидоров А.П.");
+        Assert.Contains("Сидоров А.П. поставил отметку об исполнении.", history);
     }
 
     [Fact]

@@ -47,6 +47,15 @@ namespace Demands.Services.NoteStickers.Factories
             return ProcessTemplate("[0] поставил[e0] отметку об исполнении.", source);
         }
 
+        /// <summary>
+        /// The verifier is told that the task came to verification once, by the item of the
+        /// verification it started; an item of the command itself tells him of the implementation.
+        /// </summary>
+        protected override string GetSimpleTextTemplate(NoteStickerSource<ImplementDocumentCommand> source, ProfileHistoryItem profileHistoryItem) =>
+            profileHistoryItem.Type == ProfileHistoryItemType.StartVerificationCommand
+                ? GetTextTemplate(source)
+                : ProcessTemplate("[0] поставил[e0] отметку об исполнении.", source);
+
         protected override string GetRemark(NoteStickerSource<ImplementDocumentCommand> source)
         {
             return source.Command.Comment;

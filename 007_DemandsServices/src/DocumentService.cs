@@ -94,8 +94,9 @@ public class DocumentService : IDocumentService
     }
 
     /// <summary>
-    /// The draft is built by the type and kept for the operation; it is stored by the create action
-    /// once a command runs on it. The type's create action decides whether the profile may create it.
+    /// The draft is built by the type and kept for the operation; the operation stores it once a
+    /// command runs on it or a command's draft is saved on it. The type's create action decides
+    /// whether the profile may create it.
     /// </summary>
     public Task<Document> CreateNewDocument(DocumentType documentType, Profile profile, Guid documentId)
     {
@@ -148,6 +149,12 @@ public class DocumentService : IDocumentService
             }
         }
     }
+
+    /// <summary>
+    /// What the commands run in the work change is saved once, when it ends, and nothing of it when
+    /// one of them is refused or fails.
+    /// </summary>
+    public Task ExecuteOperation(Func<Task> operation) => RunOperation(operation);
 
     /// <summary>
     /// Validation comes first, then the profile's right to the command in the document's state;
@@ -260,9 +267,10 @@ public class DocumentService : IDocumentService
     }
 
     /// <summary>
-    /// The outermost run saves: each changed document goes into the change list (and its search
-    /// index entry is queued to be rebuilt), the list is saved, the section counters follow each saved
-    /// document, then the queued jobs are scheduled. A failed run leaves nothing of its own to save later.
+    /// The outermost run saves: each changed document, and each created in the operation, goes into
+    /// the change list (and its search index entry is queued to be rebuilt), the list is saved, the
+    /// section counters follow each saved document, then the queued jobs are scheduled. A failed run
+    /// leaves nothing of its own to save later.
     /// </summary>
     private static async Task RunOperation(Func<Task> work)
     {
@@ -293,7 +301,7 @@ public class DocumentService : IDocumentService
             return;
         }
 
-        foreach (var cached in Cache.Values.Where(x => x.Changed))
+        foreach (var cached in Cache.Values.Where(x => x.Changed || x.Original == null))
         {
             DocumentStorage.Update(cached.Document);
             PendingJobs.AddDocumentTokensChangedJob(cached.Document);

@@ -43,6 +43,12 @@ public interface IDocumentService
     Task ExecuteTransaction(Guid documentId, Func<Task<Document>> transaction);
 
     /// <summary>
+    /// Runs the work as one operation: what its commands change is saved together when it ends,
+    /// and nothing of it when one of them is refused.
+    /// </summary>
+    Task ExecuteOperation(Func<Task> operation);
+
+    /// <summary>
     /// Validates and executes the command's action, then the triggers subscribed to it.
     /// </summary>
     Task ExecuteCommand(IDocumentCommand command);

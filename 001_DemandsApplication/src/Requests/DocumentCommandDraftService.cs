@@ -1,14 +1,16 @@
 using Demands.Core.Data.API;
 using Demands.Core.Model.Commands;
+using Demands.Services;
 
 namespace Demands.Application.Requests
 {
     /// <summary>
-    /// Puts the draft into its document's draft list and saves it through the change storage.
+    /// Puts the draft into its document's draft list and saves it as an operation of the document
+    /// service, which also stores a document created for the draft (as a draft, unsent).
     /// </summary>
-    public class DocumentCommandDraftService : IDocumentCommandDraftService
+    public class DocumentCommandDraftService(IDocumentService documentService) : IDocumentCommandDraftService
     {
-        public async Task SaveDraft(IDocumentCommand command)
+        public Task SaveDraft(IDocumentCommand command) => documentService.ExecuteOperation(() =>
         {
             var draft = (DocumentCommand)command;
 
@@ -17,7 +19,7 @@ namespace Demands.Application.Requests
             drafts.Add(draft);
 
             CommandDraftStorage.Upsert(draft);
-            await ChangeStorage.SaveChanges();
-        }
+            return Task.CompletedTask;
+        });
     }
 }

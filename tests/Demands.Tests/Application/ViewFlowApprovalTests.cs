@@ -129,6 +129,20 @@ public class ViewFlowApprovalTests : IDisposable
         Assert.Equal(DocumentState.OnApprovement, document.State);
     }
 
+    /// <summary>
+    /// A draft saved on a blank stores its new document, unsent, and the author finds the draft in it.
+    /// </summary>
+    [Fact]
+    public async Task A_draft_saved_on_a_new_document_is_found_again_by_its_author()
+    {
+        var blank = await Blank("smirnov", DemandTypeFactory.DocumentTypeId);
+        blank.Title = "Заявка на тонер";
+        await As("smirnov", (service, _, user) => { blank.ProfileId = user.ProfileId; return service.SaveCommandDraftAsync(blank); });
+
+        var draft = await As("smirnov", async (service, documents, _) => await service.GetEditDraftAsync(await documents.GetDocument(blank.DocumentId)));
+        Assert.Equal(("Заявка на тонер", DocumentState.New), (draft.Title, (await Stored(blank.DocumentId)).State));
+    }
+
     private static ApprovementSlot SlotOf(Document document, Guid owner) => document.Approvement.Single(x => x.Owner.Id == owner);
 
     [Fact]

@@ -31,21 +31,47 @@ public class ViewFlowRefusalTests : ViewFlow
             Run("kuznetsova", new SendToCoordinationDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType, CoordinatorAppointmentId = Smirnov }));
     }
 
-    [Fact]
-    public async Task An_errand_is_not_registered_without_the_clerk_permission()
+    private static readonly Guid ErrandType = ErrandTypeFactory.DocumentTypeId;
+
+    /// <summary>
+    /// Кузнецова's errand with one task for Смирнов, not registered yet.
+    /// </summary>
+    private async Task<Guid> Errand()
     {
         var id = Guid.NewGuid();
-        var errandType = ErrandTypeFactory.DocumentTypeId;
         await Run("kuznetsova", new EditDocumentCommandViewDTO
         {
-            DocumentId = id, DocumentTypeId = errandType, DocumentType = new() { Id = errandType },
+            DocumentId = id, DocumentTypeId = ErrandType, DocumentType = new() { Id = ErrandType },
             Title = "Подготовить договор", Text = "Подготовить договор поставки бумаги.",
             ImplementationTasks = [new() { Title = "Договор", Text = "Подготовить договор поставки", Deadline = new DateTime(2027, 2, 1), Implementors = [new() { Appointment = A(Smirnov) }] }]
         });
+        return id;
+    }
+
+    [Fact]
+    public async Task An_errand_is_not_registered_without_the_clerk_permission()
+    {
+        var id = await Errand();
         // Her appointment ends: a profile of an ended appointment holds no permission.
         _host.Get<DemandsOrganizationView>().DomainLoginEmployeeMap["kuznetsova"].Appointments.Single().To = DateTime.Today;
 
-        await Assert.ThrowsAsync<LackPermissionException>(() => Run("kuznetsova", new RegisterDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = errandType }));
+        await Assert.ThrowsAsync<LackPermissionException>(() => Run("kuznetsova", new RegisterDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = ErrandType }));
+    }
+
+    /// <summary>
+    /// The register and the edit sent with it are one request: the register refused, the edit that
+    /// took the tasks away is not stored either.
+    /// </summary>
+    [Fact]
+    public async Task A_refused_register_stores_nothing_of_the_edit_sent_with_it()
+    {
+        var id = await Errand();
+        var edit = new EditDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = ErrandType, DocumentType = new() { Id = ErrandType }, Title = "Подготовить договор поставки" };
+        var refusal = await Assert.ThrowsAsync<ValidationException>(() => Offered<RegisterDocumentCommandViewDTO>("kuznetsova", id, x => x.EditCommand = edit, ErrandType));
+        Assert.Equal("Укажите задачи", refusal.Message);
+
+        var details = await Details("kuznetsova", id, ErrandType);
+        Assert.Equal(("Подготовить договор", "Договор"), (details.Document.Title, Assert.Single(details.ImplementationTasks).Title));
     }
 
     [Fact]

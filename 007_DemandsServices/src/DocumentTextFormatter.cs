@@ -7,7 +7,8 @@ namespace Demands.Services;
 /// <summary>
 /// Document numbers in texts ("2403.15") are the links: the linked documents are the stored ones
 /// with those numbers, and a number is rendered as a link to its document's page
-/// (<see cref="DemandsConfiguration.DocumentUrlFormat"/>). Numbers already inside a link are skipped.
+/// (<see cref="DemandsConfiguration.DocumentUrlFormat"/>). Numbers already inside a link are skipped;
+/// a missing text is passed over.
 /// </summary>
 public class DocumentTextFormatter(DemandsConfiguration configuration) : IDocumentTextFormatter
 {
@@ -24,6 +25,11 @@ public class DocumentTextFormatter(DemandsConfiguration configuration) : IDocume
 
     public string FormatLinkedDocuments(string text, IEnumerable<DocumentInfo> references, Guid documentId)
     {
+        if (string.IsNullOrEmpty(text))
+        {
+            return text;
+        }
+
         var byNumber = references
             .Where(x => x.Id != documentId && x.Number != null)
             .GroupBy(x => x.Number.ToString())

@@ -3,6 +3,7 @@ using Demands.Application.View.DTO.Command;
 using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Queries;
+using Demands.Application.View.DTO.Signatures;
 using Demands.Application.View.DTO.User;
 using Demands.Core;
 using Demands.Core.Model;
@@ -78,6 +79,31 @@ public class ViewFlowImplementationTests : ViewFlow
         Assert.Equal(VerificationState.Verified, Assert.Single(document.Verification).VerificationState);
         Assert.Equal((Sidorov, ImplementationState.Implemented), (SlotOf(document, Petrova).Delegations.Single().Signer!.Id, SlotOf(document, Petrova).Delegations.Single().ImplementationState));
         Assert.Empty((await Details("petrova", id)).Commands.OfType<ImplementDocumentCommandViewDTO>());
+    }
+
+    [Fact]
+    public async Task The_details_show_the_delegated_verification_and_the_receivers_delegation_to_her_unit()
+    {
+        var id = await WithAddedTask();
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles.Add(new() { OrgUnit = new() { Id = Employee("petrova").MainAppointment.OrgUnit.Id } }));
+        await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        await Offered<ImplementDocumentCommandViewDTO>("ivanov", id);
+        await Offered<DelegateVerificationDocumentCommandViewDTO>("kuznetsova", id, x => x.Responsible = A(Smirnov));
+
+        var slots = (await Details("kuznetsova", id)).Implementation.Cast<ImplementationSlotViewDTO>().ToList();
+        Assert.Equal(Smirnov, slots.Single(x => x.Owner.Id == Ivanov).VerificationSlot.Delegations.Single().Signer.Id);
+        Assert.Equal("Бухгалтерия", slots.Single(x => x.Owner.Id == Petrova).Delegations.Single(x => x.Signer == null).SignerOrgUnit.Name);
+    }
+
+    [Fact]
+    public async Task A_task_sent_without_text_leaves_the_details_readable()
+    {
+        var id = await Approved();
+        await Offered<AddImplementationDocumentCommandViewDTO>("smirnov", id, x => x.ImplementationTasks =
+            [new() { Title = "Акт сверки", Deadline = new DateTime(2027, 1, 20), Implementors = [new() { Appointment = A(Ivanov) }] }]);
+
+        var task = Assert.Single((await Details("ivanov", id)).ImplementationTasks);
+        Assert.Equal(("Акт сверки", null), (task.Title, task.Text));
     }
 
     [Fact]

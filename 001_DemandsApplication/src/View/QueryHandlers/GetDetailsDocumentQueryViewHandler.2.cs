@@ -197,7 +197,7 @@ namespace Demands.Application.View.QueryHandlers
 			foreach (var task in document.ImplementationTasks)
 			{
 				var dto = task.ToViewDTO();
-				// dto.Text is assumed non-null here. Links to referenced documents are formatted
+				// A task may have no text. Links to referenced documents are formatted
 				// with the current document's id.
 				dto.Text = TextFormatter.FormatLinkedDocuments(dto.Text!, document.GetReferences(), document.Id);
 				dto.ImplementationState = GetTaskImplementationState(task, document).ToString();

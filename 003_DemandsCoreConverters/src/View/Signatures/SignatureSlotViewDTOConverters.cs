@@ -92,8 +92,8 @@ namespace Demands.Core.Converters.View.Signatures
     }
 
     /// <summary>
-    /// A verification slot with the task of the slot it verifies; back from the screen, the
-    /// document's slot of that id (none where the screen sent none).
+    /// A verification slot with the task of the slot it verifies and its delegations; back from the
+    /// screen, the document's slot of that id (none where the screen sent none).
     /// </summary>
     public class VerificationSlotViewDTOConverter : AutomapperViewDTOConverter<VerificationSlot, VerificationSlotViewDTO>
     {
@@ -105,7 +105,6 @@ namespace Demands.Core.Converters.View.Signatures
         protected override void ConfigureToDTO(IMappingExpression<VerificationSlot, VerificationSlotViewDTO> config)
         {
             config.ForMember(x => x.ImplementationTaskId, x => x.MapFrom(c => c.ImplementationSlot == null || c.ImplementationSlot.Task == null ? (Guid?)null : c.ImplementationSlot.Task.Id));
-            config.ForMember(x => x.Delegations, x => x.Ignore());
         }
     }
 
@@ -168,7 +167,6 @@ namespace Demands.Core.Converters.View.Signatures
         {
             config.ForMember(x => x.Owner, x => x.MapFrom(c => c.Signer));
             config.ForMember(x => x.PersonalComment, x => x.MapFrom((c, _) => User == null ? null : c.GetPersonalComment(User.AggregatedProfile)));
-            config.ForMember(x => x.SignerOrgUnit, x => x.MapFrom(c => c.Signer == null ? null : c.Signer.OrgUnit));
             config.ForMember(x => x.Purpose, x => x.MapFrom(c => c.Slot.Purpose));
             config.ForMember(x => x.IsDeadlineExpired, x => x.MapFrom((c, _) => c.Signer != null && c.Slot.Document.IsDeadlineExpired(c.Slot, c.Signer, true)));
             config.ForMember(x => x.IsPredeadlineExpired, x => x.MapFrom((c, _) => c.Signer != null && c.Slot.Document.IsPredeadlineExpired(c.Slot, c.Signer, true)));

@@ -6,6 +6,7 @@ using Demands.Infrastructure.Search.Documents;
 using Demands.Infrastructure.Search.Documents.Components;
 using Demands.Infrastructure.Search.Documents.Customization;
 using Demands.Infrastructure.Search.Extensions;
+using Demands.Services;
 using Demands.Services.Search;
 using Salazki.SearchEngine;
 using Query = Salazki.SearchEngine.Query;
@@ -73,7 +74,7 @@ public class SearchEngine : ISearchEngine
 			// that the visible documents carry and the term matches.
 			var tokens = info.IsText
 				? _tokens.CreateTextTokens(term)
-				: Index.GetTokens(query, definition.Name, term).Where(x => IsSeen(definition, x.Token, holders)).Take(perGroupCount)
+				: Index.GetTokens(query, definition.Name, term).Where(x => IsSeen(definition, x.Token)).Take(perGroupCount)
 					.Select(x => ToToken(definition, x.Token)).ToList();
 			var group = new TokenGroup(definition, tokens);
 			_customizers.GetValueOrDefault(definition.Name)?.OnSearchTokens(term, group);
@@ -111,7 +112,7 @@ public class SearchEngine : ISearchEngine
 			}
 
 			// Known values come first in their own order, then the values the documents carry.
-			var found = Index.GetTokens(query, definition.Name).Select(x => x.Token).Where(x => IsSeen(definition, x, holders));
+			var found = Index.GetTokens(query, definition.Name).Select(x => x.Token).Where(x => IsSeen(definition, x));
 			var tokens = info.KnownTokens.Concat(found)
 				.DistinctBy(x => x.Id)
 				.Take(perGroupCount)
@@ -213,11 +214,16 @@ public class SearchEngine : ISearchEngine
 			.Select(status => _tokens.Create(_tokenDefinitions.DocumentUserStatus, status));
 
 	/// <summary>
-	/// A tag is offered to those who see it: the system's to everyone, an employee's to him.
+	/// A tag is offered to those who see it: the system's to everyone, an employee's to him alone (the
+	/// employee of one of the user's profiles, as TagViewService shows it), not to a chief whose
+	/// holders include him.
 	/// </summary>
-	private bool IsSeen(TokenDefinition definition, SearchToken token, IEnumerable<Guid> holders) =>
+	private bool IsSeen(TokenDefinition definition, SearchToken token) =>
 		definition.Name != _tokenDefinitions.Tag.Name
-		|| holders.Prepend(Guid.Empty).Any(x => DocumentTagsComponentDefinition.TokenId(x, token.StringValue!) == token.Id);
+		|| TagHolders.Prepend(Guid.Empty).Any(x => DocumentTagsComponentDefinition.TokenId(x, token.StringValue!) == token.Id);
+
+	private static IEnumerable<Guid> TagHolders =>
+		Core.Service<IUserService>.GetInstance().User?.AggregatedProfile.Profiles.Select(x => x.Employee.Id) ?? [];
 
 	private static Token ToToken(TokenDefinition definition, SearchToken token) =>
 		new(token.Id, definition, false, token.StringValue ?? token.Terms.FirstOrDefault());

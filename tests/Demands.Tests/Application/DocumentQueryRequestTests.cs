@@ -9,6 +9,8 @@ using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Queries;
 using Demands.Application.View.DTO.Queries.Declensions;
 using Demands.Application.View.DTO.Queries.Discussion;
+using Demands.Application.View.DTO.Queries.Sections;
+using Demands.Application.View.DTO.Search;
 using Demands.Core;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
@@ -233,15 +235,27 @@ public class DocumentQueryRequestTests : IDisposable
         var tags = Assert.IsType<DocumentTagsViewDTO>(await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = " Сверка " }, smirnov));
         await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "сверка" }, smirnov);
         var tag = Assert.Single(tags.Values);
-        var kuznetsova = SignIn("kuznetsova");
         var offered = await ServicesHost.Indexed(() => _host.Get<ISearchEngine>().SearchTokens("Свер", [_host.Get<TokenDefinitionProvider>().Tag], [], Personal("smirnov").GetHolders(), 10), x => x.Count > 0);
         Assert.Equal("Сверка", offered.SelectMany(x => x.Tokens).Single().Text);
+        var kuznetsova = SignIn("kuznetsova");
 
         Assert.Equal(("Сверка", true), (tag.Text, tag.CanEdit));
         Assert.Empty(((DocumentTagsViewDTO)await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "Срочно" }, kuznetsova)).Values.Where(x => x.Id == tag.Id));
         await Assert.ThrowsAsync<ValidationException>(() => Command(new RemoveTagCommandViewDTO { DocumentId = document.Id, TagId = tag.Id }, kuznetsova));
         await Assert.ThrowsAsync<ValidationException>(() => Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = " " }, kuznetsova));
         Assert.Empty(((DocumentTagsViewDTO)await Command(new RemoveTagCommandViewDTO { DocumentId = document.Id, TagId = tag.Id }, SignIn("smirnov"))).Values);
+    }
+
+    [Fact]
+    public async Task An_employees_tag_is_offered_in_search_to_him_and_not_to_his_chief()
+    {
+        var document = await SentDemand();
+        await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "Срочно" }, SignIn("smirnov"));
+
+        async Task<List<string>> Offered(string login) => ((List<TokenGroupViewDTO>)await Query(new SearchTokensQueryViewDTO { Term = "Сроч", SelectedTokens = [] }, SignIn(login)))
+            .Where(x => x.Definition.Name == "Tag").SelectMany(x => x.Tokens).Select(x => x.Text).ToList();
+        Assert.Equal(["Срочно"], await ServicesHost.Indexed(() => Offered("smirnov"), x => x.Count > 0));
+        Assert.Empty(await Offered("kuznetsova"));
     }
 
     /// <summary>

@@ -201,11 +201,14 @@ public class DocumentSearchTests : IDisposable
         await IndexDocument(new DocumentType { Name = "Служебная записка" },
             new Tag { Text = "Срочно", HolderType = HolderType.System }, new Tag { Text = "Моё", HolderType = HolderType.Employee, HolderId = smirnov.Id });
 
-        async Task<List<string>> Offered(Guid appointmentId) =>
-            (await Get<ISearchEngine>().SearchTokens("", [Definitions.Tag], [], Personal(appointmentId).GetHolders(), 10)).SelectMany(x => x.Tokens).Select(x => x.Text).Order().ToList();
+        async Task<List<string>> Offered(string login, Guid appointmentId)
+        {
+            _host.SignIn(login);
+            return (await Get<ISearchEngine>().SearchTokens("", [Definitions.Tag], [], Personal(appointmentId).GetHolders(), 10)).SelectMany(x => x.Tokens).Select(x => x.Text).Order().ToList();
+        }
 
-        Assert.Equal(["Моё", "Срочно"], await Offered(SmirnovAppointment));
-        Assert.Equal(["Срочно"], await Offered(PetrovaAppointment));
+        Assert.Equal(["Моё", "Срочно"], await Offered("smirnov", SmirnovAppointment));
+        Assert.Equal(["Срочно"], await Offered("petrova", PetrovaAppointment));
     }
 
     [Fact]

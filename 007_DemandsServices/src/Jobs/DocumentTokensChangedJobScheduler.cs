@@ -1,5 +1,6 @@
 using Demands.Core.Data.API;
 using Demands.Core.Data.Interfaces;
+using Demands.Services.Public;
 using Solo.Toolbox.Common;
 
 namespace Demands.Services.Jobs;
@@ -7,13 +8,16 @@ namespace Demands.Services.Jobs;
 /// <summary>
 /// Rebuilds the search index entry of the document from its stored details; a document that is no
 /// longer stored is taken out of the index. One rebuild of a document runs at a time, each from the
-/// details stored when it starts, so the last one writes the latest.
+/// details stored when it starts, so the last one writes the latest; then the section counters follow
+/// what the index has taken in.
 /// </summary>
 public class DocumentTokensChangedJobScheduler : JobScheduler<DocumentTokensChangedJob>
 {
     private static IDocumentService DocumentService => Core.Service<IDocumentService>.GetInstance();
 
     private static ISearchEngine SearchEngine => Core.Service<ISearchEngine>.GetInstance();
+
+    private static ICounterUpdateService Counters => Core.Service<ICounterUpdateService>.GetInstance();
 
     private static readonly KeyLock<Guid> Rebuilds = new();
 
@@ -32,10 +36,13 @@ public class DocumentTokensChangedJobScheduler : JobScheduler<DocumentTokensChan
             if (details == null)
             {
                 await SearchEngine.Delete(documentId);
-                return;
+            }
+            else
+            {
+                await SearchEngine.Update(details);
             }
 
-            await SearchEngine.Update(details);
+            Counters.OnDocumentIndexed(documentId);
         }
         finally
         {

@@ -18,7 +18,8 @@ namespace Demands.Services.Public;
 /// Keeps the counters of the cached sections (<see cref="SectionCache"/>) up to date: the unread
 /// history tab from the profile history items, the counted document tabs by checking the changed
 /// document against each tab's tokens for every aggregated profile that takes part in it. Sections
-/// not in the cache are left alone: they are counted afresh when loaded.
+/// not in the cache are left alone: they are counted afresh when loaded, from the search index, so
+/// the document is checked again once the index has taken its change in.
 /// </summary>
 public class CounterUpdateService(
     SectionCache sectionCache,
@@ -31,6 +32,12 @@ public class CounterUpdateService(
     /// </summary>
     private readonly ConcurrentDictionary<Guid, List<Appointment>> _membersBeforeUpdate = new();
 
+    /// <summary>
+    /// The appointments that took part in a document before its saved updates, until the index has
+    /// taken them in: a section loaded from the index meanwhile may count the document as it was.
+    /// </summary>
+    private readonly ConcurrentDictionary<Guid, List<Appointment>> _membersBeforeIndexed = new();
+
     public void OnBeforeUpdateDocument(DocumentDataDTO document)
     {
         _membersBeforeUpdate[document.Id] = GetMembers(LoadDetails(document.Id));
@@ -41,7 +48,14 @@ public class CounterUpdateService(
     public void OnAfterUpdateDocument(DocumentDataDTO document)
     {
         _membersBeforeUpdate.TryRemove(document.Id, out var before);
+        _membersBeforeIndexed.AddOrUpdate(document.Id, before ?? [], (_, members) => [.. members, .. before ?? []]);
         Recount(document.Id, before);
+    }
+
+    public void OnDocumentIndexed(Guid documentId)
+    {
+        _membersBeforeIndexed.TryRemove(documentId, out var before);
+        Recount(documentId, before);
     }
 
     public void OnDiscussionChanged(Guid documentId, IEnumerable<DiscussionMessageInfoDataDTO> beforeUpdate, IEnumerable<DiscussionMessageInfoDataDTO> afterUpdate)

@@ -20,6 +20,12 @@ public interface ICounterUpdateService
     void OnAfterUpdateDocument(DocumentDataDTO document);
 
     /// <summary>
+    /// Call once the search index has taken the document's saved changes in, so the sections loaded
+    /// from the index before that follow them.
+    /// </summary>
+    void OnDocumentIndexed(Guid documentId);
+
+    /// <summary>
     /// Counters are recomputed from the message lists before and after the change.
     /// </summary>
     void OnDiscussionChanged(Guid documentId, IEnumerable<DiscussionMessageInfoDataDTO> beforeUpdate, IEnumerable<DiscussionMessageInfoDataDTO> afterUpdate);

@@ -4,7 +4,11 @@ using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Queries;
 using Demands.Application.View.DTO.Queries.Users;
 using Demands.Application.View.DTO.User;
+using Demands.Core.Data.Interfaces;
+using Demands.Core.Model;
+using Demands.Services.Extensions;
 using Demands.Services.Search;
+using Demands.Tests.Services;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Demands.Tests.Application;
@@ -77,5 +81,23 @@ public class ViewFlowHistoryTests : ViewFlow
 
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", first);
         Assert.Equal(1, await OnSignCounter("kuznetsova"));
+    }
+
+    [Fact]
+    public async Task The_counter_first_loaded_before_the_index_took_a_memo_in_follows_it_once_taken_in()
+    {
+        await Sent();
+        var second = await Sent();
+        var engine = _host.Get<ISearchEngine>();
+        var onSign = _host.Get<ITokenFactory>().Create(_host.Get<TokenDefinitionProvider>().DocumentUserStatus, DocumentUserStatus.OnSign);
+        var holders = await Operation("kuznetsova", (_, user) => Task.FromResult(user.AggregatedProfile.GetHolders()));
+        await ServicesHost.Indexed(() => engine.CountDocuments([onSign], holders), x => x == 2);
+
+        // Her sections first loaded while the index has not taken the second memo in.
+        await engine.Delete(second);
+        Assert.Equal(1, await OnSignCounter("kuznetsova"));
+        await Operation("ivanov", async (scope, _) => { await scope.GetRequiredService<AdminViewService>().UpdateSearchIndexAsync(second); return second; });
+
+        Assert.Equal(2, await ServicesHost.Indexed(() => OnSignCounter("kuznetsova"), x => x == 2));
     }
 }

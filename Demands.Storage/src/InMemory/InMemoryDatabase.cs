@@ -5,7 +5,8 @@ namespace Demands.Storage.InMemory;
 
 /// <summary>
 /// The data of the in-memory provider, keyed by ids. All access goes under <see cref="SyncRoot"/>;
-/// values are copied in and out, so the store only changes through IChangeDataService.Save.
+/// values are copied in and out, so the store only changes through IChangeDataService.Save and the
+/// migration patches that a document read applies (see InMemoryDocumentDataService).
 /// </summary>
 public sealed class InMemoryDatabase
 {

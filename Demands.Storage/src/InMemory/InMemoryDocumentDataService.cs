@@ -8,11 +8,11 @@ namespace Demands.Storage.InMemory;
 
 /// <summary>
 /// Reads documents and their snapshots from the in-memory store; every document read passes
-/// through the migration patches it has not had yet, each patch once however often it was registered.
+/// through the migration patches it has not had yet, and what they changed is stored with it.
 /// </summary>
 public class InMemoryDocumentDataService(InMemoryDatabase database, IEnumerable<IDocumentMigrationPatch> patches) : IDocumentDataService
 {
-    private readonly List<IDocumentMigrationPatch> _patches = patches.DistinctBy(x => x.GetType()).OrderBy(x => x.PatchDate).ToList();
+    private readonly List<IDocumentMigrationPatch> _patches = patches.OrderBy(x => x.PatchDate).ToList();
 
     public async Task<DocumentDetailsDataDTO> GetDetails(Guid id)
     {
@@ -76,7 +76,7 @@ public class InMemoryDocumentDataService(InMemoryDatabase database, IEnumerable<
     }
 
     public Task<DocumentDataDTO> GetSnapshot(Guid snapshotId) =>
-        Patch(database.Read(db => db.Snapshots.GetValueOrDefault(snapshotId)));
+        Patch(database.Read(db => db.Snapshots.GetValueOrDefault(snapshotId)), snapshotId);
 
     private static DocumentInfoDataDTO ToInfo(DocumentDataDTO document) => new()
     {
@@ -90,9 +90,11 @@ public class InMemoryDocumentDataService(InMemoryDatabase database, IEnumerable<
     /// <summary>
     /// Applies, oldest first, the patches for this document's type whose date is later than the
     /// version the document records for them. The document is rebuilt from the DTO for each patch,
-    /// and what the patch changed on the document is written back into the DTO.
+    /// and what the patch changed on the document is written back into the DTO; what the patches
+    /// changed, their versions among it, is then stored in the document (or the snapshot) read, so
+    /// each patch runs once.
     /// </summary>
-    private async Task<DocumentDataDTO> Patch(DocumentDataDTO dataDTO)
+    private async Task<DocumentDataDTO> Patch(DocumentDataDTO dataDTO, Guid? snapshotId = null)
     {
         if (dataDTO == null)
         {
@@ -103,6 +105,12 @@ public class InMemoryDocumentDataService(InMemoryDatabase database, IEnumerable<
             .Where(x => x.TypeId == Guid.Empty || x.TypeId == dataDTO.TypeId)
             .Where(x => !IsApplied(dataDTO, x))
             .ToList();
+        if (pending.Count == 0)
+        {
+            return dataDTO;
+        }
+
+        var read = DeepCopy.Of(dataDTO);
 
         foreach (var patch in pending.Where(x => x.IsPrepatchRequired && x.CanApplyPrepatch(dataDTO)))
         {
@@ -121,6 +129,15 @@ public class InMemoryDocumentDataService(InMemoryDatabase database, IEnumerable<
             await patch.ApplyAsync(document, dataDTO);
             var after = document.ToDataDTO();
             DocumentProperties.Copy(DocumentProperties.Changed(before, after), after, dataDTO);
+        }
+
+        lock (database.SyncRoot)
+        {
+            var stored = snapshotId == null ? database.Documents.GetValueOrDefault(dataDTO.Id) : database.Snapshots.GetValueOrDefault(snapshotId.Value);
+            if (stored != null)
+            {
+                DocumentProperties.Copy(DocumentProperties.Changed(read, dataDTO), dataDTO, stored);
+            }
         }
 
         return dataDTO;

@@ -146,7 +146,6 @@ public class InfrastructureTests
         RecurringJob.TriggerJob(new CountingJob().JobId);
 
         await CountingJob.Executed.Task.WaitAsync(TimeSpan.FromSeconds(30));
-        Assert.True(CountingJob.Executed.Task.IsCompletedSuccessfully);
     }
 
     private class AllYearsCustomizer(TokenDefinitionProvider definitions, ITokenFactory tokens) : TokenDefinitionCustomizer(definitions, tokens)

@@ -30,7 +30,7 @@ namespace Demands.Application.Requests
 
             var descriptor = Nearest(_descriptors.Where(x => x.RequestType == requestType), modelType);
             if (descriptor == null)
-                throw new InvalidOperationException($"No handler of {request.RequestName} for {modelType.Name}");
+                throw new InvalidOperationException($"Запрос {request.RequestName} не обрабатывается для документов {modelType.Name}");
 
             return descriptor.HandlerType;
         }

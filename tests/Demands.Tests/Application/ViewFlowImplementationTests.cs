@@ -140,8 +140,7 @@ public class ViewFlowImplementationTests : ViewFlow
     [Fact]
     public async Task A_receiver_added_on_approval_implements_once_the_memo_is_approved()
     {
-        var id = await NewDemand();
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        var id = await Sent();
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
         await Offered<AddReceiversDocumentCommandViewDTO>("petrova", id, x => x.Receivers = [A(Ivanov)]);
         await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
@@ -215,8 +214,7 @@ public class ViewFlowImplementationTests : ViewFlow
     [Fact]
     public async Task The_chief_reverts_her_acceptance_rejection_refusal_and_edit_and_keeps_scratches_while_approving()
     {
-        var id = await NewDemand();
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        var id = await Sent();
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
         await Offered<RevertAcceptDocumentCommandViewDTO>("kuznetsova", id);
         await Offered<RejectDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Нет основания");
@@ -242,8 +240,7 @@ public class ViewFlowImplementationTests : ViewFlow
     [Fact]
     public async Task The_chiefs_saved_edit_is_gone_once_she_runs_it()
     {
-        var id = await NewDemand();
-        await Run("smirnov", new SendToApprovementDocumentCommandViewDTO { DocumentId = id, DocumentTypeId = DemandType });
+        var id = await Sent();
         var edit = (await Details("kuznetsova", id)).Commands.OfType<EditDocumentCommandViewDTO>().Single();
         edit.Title = "О сверке расчётов за ноябрь";
         await Operation("kuznetsova", async (scope, _) => await scope.GetRequiredService<DocumentRequestViewService>().SaveCommandDraftAsync(edit));

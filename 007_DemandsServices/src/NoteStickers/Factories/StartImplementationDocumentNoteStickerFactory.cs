@@ -24,12 +24,12 @@ public class StartImplementationDocumentNoteStickerFactory : NoteStickerFactory<
     }
 
     /// <summary>
-    /// A receiver who owns a started slot is addressed personally, unless the command was his own;
-    /// everyone else (members of a responsible org unit, for example) gets the general text.
+    /// The owner of a started slot, the only receiver CanCreate gives the note, is addressed
+    /// personally; any other receiver of the history text gets the general one.
     /// </summary>
     protected override string GetTextTemplate(NoteStickerSource<IStartImplementationCommand> source)
     {
-        if (source.Command.StartedImplementationSlots.Any(x => x.Owner == source.Receiver.Appointment) && source.HistoryItem.Profile.Appointment != source.Receiver.Appointment)
+        if (source.Command.StartedImplementationSlots.Any(x => x.Owner == source.Receiver.Appointment))
             return "[author] направил[ending] вам документ на исполнение";
 
         return "Документ поступил на исполнение";

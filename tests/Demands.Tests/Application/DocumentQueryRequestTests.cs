@@ -18,6 +18,7 @@ using Demands.Core.Model.Documents;
 using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Search;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.Extensions;
@@ -229,19 +230,24 @@ public class DocumentQueryRequestTests : IDisposable
     {
         var document = await SentDemand();
         var smirnov = SignIn("smirnov");
+        var (search, definitions) = (_host.Get<ISearchEngine>(), _host.Get<TokenDefinitionProvider>());
+        Task<List<TokenGroup>> Offered() => search.SearchTokens("Свер", [definitions.Tag], [], Personal("smirnov").GetHolders(), 10);
+        // The send's own re-index is taken in first, so that only the tag's brings the tag in.
+        await ServicesHost.Indexed(() => search.CountDocuments([_host.Get<ITokenFactory>().Create(definitions.DocumentState, DocumentState.OnApprovement)], Personal("smirnov").GetHolders()), x => x > 0);
 
         var tags = Assert.IsType<DocumentTagsViewDTO>(await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = " Сверка " }, smirnov));
         await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "сверка" }, smirnov);
         var tag = Assert.Single(tags.Values);
-        var kuznetsova = SignIn("kuznetsova");
-        var offered = await ServicesHost.Indexed(() => _host.Get<ISearchEngine>().SearchTokens("Свер", [_host.Get<TokenDefinitionProvider>().Tag], [], Personal("smirnov").GetHolders(), 10), x => x.Count > 0);
+        var offered = await ServicesHost.Indexed(Offered, x => x.Count > 0);
         Assert.Equal("Сверка", offered.SelectMany(x => x.Tokens).Single().Text);
+        var kuznetsova = SignIn("kuznetsova");
 
         Assert.Equal(("Сверка", true), (tag.Text, tag.CanEdit));
         Assert.Empty(((DocumentTagsViewDTO)await Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = "Срочно" }, kuznetsova)).Values.Where(x => x.Id == tag.Id));
         await Assert.ThrowsAsync<ValidationException>(() => Command(new RemoveTagCommandViewDTO { DocumentId = document.Id, TagId = tag.Id }, kuznetsova));
         await Assert.ThrowsAsync<ValidationException>(() => Command(new AddTagCommandViewDTO { DocumentId = document.Id, Text = " " }, kuznetsova));
         Assert.Empty(((DocumentTagsViewDTO)await Command(new RemoveTagCommandViewDTO { DocumentId = document.Id, TagId = tag.Id }, SignIn("smirnov"))).Values);
+        Assert.Empty(await ServicesHost.Indexed(Offered, x => x.Count == 0));
     }
 
     /// <summary>

@@ -5,6 +5,7 @@ using Demands.Core.Configurations;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
 using Demands.Core.Model.Commands.Documents;
+using Demands.Core.Model.Contractors;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.DocumentTypes;
 using Demands.Core.Model.Extensions;
@@ -195,6 +196,31 @@ public class DocumentSearchTests : IDisposable
     }
 
     [Fact]
+    public async Task An_announcement_is_found_by_the_units_it_is_sent_to_its_implementor_its_access_granter_and_its_fields()
+    {
+        var document = new MulticastAnnouncement
+        {
+            Type = new DocumentType { Name = "Объявление" }, AuthorProfile = Personal(SmirnovAppointment), SecurityClassificationNumber = "ДСП-17",
+            ReceiversOrgUnits = [Employee("petrova").MainAppointment.OrgUnit],
+            CustomFields = { [DocumentField.ReferenceNumber] = "ИСХ-204", [DocumentField.PurchasingId] = "ЗК-0815", [DocumentField.Contractor] = new Contractor(Guid.NewGuid()) { ShortName = "ООО «Лютик»" } }
+        };
+        document.AddImplementationSlotIgnoringPurpose(new DocumentImplementor { Appointment = Employee("sidorov").MainAppointment });
+        document.AccessList.Add(new DocumentAccessPermission { Granter = Employee("kuznetsova"), ReceiverEmployee = Employee("volkova") });
+        await Get<ISearchEngine>().Update(new DocumentDetails(document));
+        _host.SignIn("smirnov");
+        var search = Get<IDocumentSearchApiService>();
+
+        foreach (var (definition, term, text) in new[] { ("ReceiverOrgUnit", "Бухг", "Бухгалтерия"), ("ImplementorEmployee", "Сидор", "Сидоров Алексей Петрович"),
+                     ("AccessGranterEmployee", "Кузн", "Кузнецова Елена Викторовна"), ("SecurityClassificationNumber", "ДСП", "ДСП-17"), ("ReferenceNumber", "ИСХ", "ИСХ-204"),
+                     ("PurchasingId", "ЗК", "ЗК-0815"), ("Contractor", "ООО", "ООО «Лютик»") })
+        {
+            var token = Assert.Single(await search.SearchTokens(new TokenSearchOptionsApiDTO { Term = term, Definitions = [definition] }, default));
+            Assert.Equal(text, token.Text);
+            Assert.Equal(1, await search.Count(new DocumentCountOptionsApiDTO { Tokens = [token] }, default));
+        }
+    }
+
+    [Fact]
     public async Task A_tag_is_offered_to_everyone_who_sees_the_document_when_the_systems_and_to_its_employee_alone_when_his()
     {
         var smirnov = Employee("smirnov");
@@ -240,6 +266,23 @@ public class DocumentSearchTests : IDisposable
         await Get<AdminViewService>().RegenerateTextAsync(document.Id);
 
         Assert.Equal("Прошу закупить бумагу А4, 10 пачек.", (await Get<IDocumentService>().GetBypassCache(document.Id))!.Text);
+    }
+
+    [Fact]
+    public async Task Text_regeneration_of_an_errand_gives_its_deadline_once_after_its_text()
+    {
+        var author = Profile.CreatePersonal(Employee("kuznetsova").MainAppointment);
+        var type = Get<IDocumentTypeProvider>().GetType(ErrandTypeFactory.DocumentTypeId);
+        var errand = await Get<IDocumentService>().CreateNewDocument(type, author, Guid.NewGuid());
+        var create = (CreateDocumentCommand)type.CreateAction.CreateBlanks(errand, author).Single();
+        (create.Title, create.Text, create.Deadline) = ("Подготовить договор", "<p>Подготовить договор поставки.</p>", new DateTime(2027, 2, 1));
+        await Get<IDocumentService>().ExecuteCommand(create);
+
+        await Get<AdminViewService>().RegenerateTextAsync(errand.Id);
+        await Get<AdminViewService>().RegenerateTextAsync(errand.Id);
+
+        Assert.Equal("<p>Подготовить договор поставки.</p><div class=\"document-fields\"><p>Срок исполнения: 01.02.2027</p></div>",
+            (await Get<IDocumentService>().GetBypassCache(errand.Id))!.Text);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using Demands.Application.Public.Api;
 using Demands.Application.View;
 using Demands.Application.View.DTO.DocumentLists;
 using Demands.Application.View.DTO.Queries;
@@ -15,6 +16,7 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
+using Demands.DTO.Discussion;
 using Demands.Services;
 using Demands.Services.Exceptions;
 using Demands.Services.OrgStructure;
@@ -88,6 +90,17 @@ public class SectionRequestTests : IDisposable
         var row = Assert.IsType<DocumentListItemViewDTO>(await Execute(new GetDocumentListItemQueryViewDTO
             { DocumentId = document.Id, TabId = WellKnownSection.All.AllDocumentsTabId }, smirnov));
         Assert.Equal(item.Icon.Text, row.Icon.Text);
+    }
+
+    [Fact]
+    public async Task A_row_counts_the_discussion_messages_its_reader_has_not_read()
+    {
+        var document = await NewDemand();
+        var smirnov = SignIn("smirnov");
+        await _host.Get<IDiscussionApiService>().Send(new SendDiscussionMessageApiDTO { DocumentId = document.Id, Text = "Акты сверки во вложении" });
+
+        Assert.Contains(AdaptiveStatusViewDTO.DiscussionMessages(1), Assert.Single(await SearchAll(smirnov)).Statuses);
+        Assert.Contains(AdaptiveStatusViewDTO.UnreadDiscussionMessages(1), Assert.Single(await SearchAll(SignIn("petrova"))).Statuses);
     }
 
     [Fact]

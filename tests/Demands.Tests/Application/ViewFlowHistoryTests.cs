@@ -1,8 +1,14 @@
 using Demands.Application.View;
+using Demands.Application.View.DTO.Command;
 using Demands.Application.View.DTO.Command.Documents;
+using Demands.Application.View.DTO.Command.Tags;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Queries;
+using Demands.Application.View.DTO.Queries.Sections;
 using Demands.Application.View.DTO.Queries.Users;
+using Demands.Application.View.DTO.Search;
+using Demands.Application.Public.Api;
+using Demands.DTO.Discussion;
 using Demands.Application.View.DTO.User;
 using Demands.Core.Data.Interfaces;
 using Demands.Core.Model;
@@ -119,5 +125,35 @@ public class ViewFlowHistoryTests : ViewFlow
         await Operation("ivanov", async (scope, _) => { await scope.GetRequiredService<AdminViewService>().UpdateSearchIndexAsync(second); return second; });
 
         Assert.Equal(2, await ServicesHost.Indexed(() => OnSignCounter("kuznetsova"), x => x == 2));
+    }
+
+    /// <summary>
+    /// Her sections loaded while the index has not taken three memos in: the second counts once a
+    /// discussion message changes it, the third once Смирнов takes his tag off it, the fourth once he
+    /// puts one on it, each before the index takes the change in.
+    /// </summary>
+    [Fact]
+    public async Task The_counter_first_loaded_before_the_index_took_memos_in_follows_a_discussion_message_and_tags()
+    {
+        await Sent();
+        var (second, third, fourth) = (await Sent(), await Sent(), await Sent());
+        var engine = _host.Get<ISearchEngine>();
+        var onSign = _host.Get<ITokenFactory>().Create(_host.Get<TokenDefinitionProvider>().DocumentUserStatus, DocumentUserStatus.OnSign);
+        var holders = await Operation("kuznetsova", (_, user) => Task.FromResult(user.AggregatedProfile.GetHolders()));
+        await ServicesHost.Indexed(() => engine.CountDocuments([onSign], holders), x => x == 4);
+        var profile = await Operation("smirnov", (_, user) => Task.FromResult(user.ProfileId));
+        Task<object> Smirnov(CommandViewDTO command) => Operation("smirnov", (scope, _) => scope.GetRequiredService<UserViewService>().ExecuteCommand(command, CancellationToken.None));
+        var tag = Assert.Single(((DocumentTagsViewDTO)await Smirnov(new AddTagCommandViewDTO { DocumentId = third, Text = "Сверка", ProfileId = profile })).Values);
+        await ServicesHost.Indexed(() => Operation("smirnov", (scope, _) => scope.GetRequiredService<UserViewService>().ExecuteQuery(new SearchTokensQueryViewDTO { Term = "Свер", SelectedTokens = [], ProfileId = profile }, CancellationToken.None)),
+            x => ((List<TokenGroupViewDTO>)x).Any(g => g.Tokens.Any(t => t.Text == "Сверка")));
+        await Task.WhenAll(engine.Delete(second), engine.Delete(third), engine.Delete(fourth));
+        Assert.Equal(1, await OnSignCounter("kuznetsova"));
+
+        await Operation("smirnov", (scope, _) => scope.GetRequiredService<IDiscussionApiService>().Send(new SendDiscussionMessageApiDTO { DocumentId = second, Text = "Акт во вложении" }));
+        Assert.Equal(2, await OnSignCounter("kuznetsova"));
+        await Smirnov(new RemoveTagCommandViewDTO { DocumentId = third, TagId = tag.Id, ProfileId = profile });
+        Assert.Equal(3, await OnSignCounter("kuznetsova"));
+        await Smirnov(new AddTagCommandViewDTO { DocumentId = fourth, Text = "Сверка", ProfileId = profile });
+        Assert.Equal(4, await OnSignCounter("kuznetsova"));
     }
 }

@@ -15,7 +15,8 @@ public sealed class UnsetOneselfImplementorDocumentAction : UnsetOneselfImplemen
 
 /// <summary>
 /// Lets a profile give up the slot it took on itself (no receiver slot behind it, no task set by
-/// anyone) while nothing has been signed or delegated on it.
+/// anyone) while it is not yet done (a slot is signed only as it is done) and nothing has been
+/// delegated on it.
 /// </summary>
 public abstract class UnsetOneselfImplementorDocumentAction<TDocument> : DocumentAction<UnsetOneselfImplementorDocumentCommand, TDocument>
 	where TDocument : Document
@@ -52,7 +53,7 @@ public abstract class UnsetOneselfImplementorDocumentAction<TDocument> : Documen
 		return document.Implementation
 			.Where(x => x.Owner == profile.Appointment)
 			.Where(x => x.ParentSlot == null && x.Task == null)
-			.Where(x => x.Signature == null && x.Delegations.Count == 0)
+			.Where(x => x.Delegations.Count == 0)
 			.Where(x => x.ImplementationState.In(ImplementationState.NotStarted, ImplementationState.Started));
 	}
 }

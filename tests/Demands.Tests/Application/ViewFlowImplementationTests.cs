@@ -139,6 +139,22 @@ public class ViewFlowImplementationTests : ViewFlow
     }
 
     [Fact]
+    public async Task Work_returned_by_the_verifier_and_implemented_again_comes_to_her_again()
+    {
+        var id = await WithAddedTask();
+        await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        await Offered<ImplementDocumentCommandViewDTO>("ivanov", id);
+        var document = await Offered<ReturnToWorkDocumentCommandViewDTO>("kuznetsova", id, x => x.Comment = "Нет подписи поставщика");
+        Assert.Equal(ImplementationState.Working, SlotOf(document, Ivanov).ImplementationState);
+
+        Assert.Equal("Кузнецова Е.В. вернула документ вам на исполнение.", (await Details("ivanov", id)).NoteSticker.Text);
+        await Offered<ImplementDocumentCommandViewDTO>("ivanov", id, x => x.Comment = "Подпись получена");
+        var details = await Details("kuznetsova", id);
+        Assert.Equal("Документ поступил на проверку от Иванов И.И.", details.NoteSticker.Text);
+        Assert.Single(details.Commands.OfType<VerifyDocumentCommandViewDTO>());
+    }
+
+    [Fact]
     public async Task The_only_receiver_takes_her_refusal_back_and_the_memo_is_in_work_again()
     {
         var id = await Approved();

@@ -16,7 +16,7 @@ namespace Demands.Core.Model.Signatures
 
         // Aliases: names other parts use for the members (same values).
         Refused = Pending, // set by BackToWork: the verified result is withdrawn, the verification waits for the work again
-        FailVerified = Refused, // read by ReturnToWork: a failed verification, the only failed value set is Refused
+        FailVerified = OnVerification, // read by ReturnToWork: the verifier fails the running verification by returning the work
         OnVerification = Started, // set by StartVerification
         Verifying = Pending, // set by ReturnToWork: the verification waits for the work again, and starts once it is implemented
         PendingVerification = Pending // set by StartImplementation, read by StartVerification

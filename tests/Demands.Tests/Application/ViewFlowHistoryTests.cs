@@ -4,15 +4,11 @@ using Demands.Application.View.DTO.Command.Documents;
 using Demands.Application.View.DTO.Command.Tags;
 using Demands.Application.View.DTO.DocumentDetails;
 using Demands.Application.View.DTO.Queries;
-using Demands.Application.View.DTO.Queries.Sections;
 using Demands.Application.View.DTO.Queries.Users;
-using Demands.Application.View.DTO.Search;
 using Demands.Application.Public.Api;
 using Demands.DTO.Discussion;
 using Demands.Application.View.DTO.User;
 using Demands.Core.Data.Interfaces;
-using Demands.Core.Model;
-using Demands.Services.Extensions;
 using Demands.Services.Search;
 using Demands.Tests.Services;
 using Microsoft.Extensions.DependencyInjection;
@@ -115,9 +111,7 @@ public class ViewFlowHistoryTests : ViewFlow
         await Sent();
         var second = await Sent();
         var engine = _host.Get<ISearchEngine>();
-        var onSign = _host.Get<ITokenFactory>().Create(_host.Get<TokenDefinitionProvider>().DocumentUserStatus, DocumentUserStatus.OnSign);
-        var holders = await Operation("kuznetsova", (_, user) => Task.FromResult(user.AggregatedProfile.GetHolders()));
-        await ServicesHost.Indexed(() => engine.CountDocuments([onSign], holders), x => x == 2);
+        await ServicesHost.JobsRun();
 
         // Her sections first loaded while the index has not taken the second memo in.
         await engine.Delete(second);
@@ -138,14 +132,10 @@ public class ViewFlowHistoryTests : ViewFlow
         await Sent();
         var (second, third, fourth) = (await Sent(), await Sent(), await Sent());
         var engine = _host.Get<ISearchEngine>();
-        var onSign = _host.Get<ITokenFactory>().Create(_host.Get<TokenDefinitionProvider>().DocumentUserStatus, DocumentUserStatus.OnSign);
-        var holders = await Operation("kuznetsova", (_, user) => Task.FromResult(user.AggregatedProfile.GetHolders()));
-        await ServicesHost.Indexed(() => engine.CountDocuments([onSign], holders), x => x == 4);
         var profile = await Operation("smirnov", (_, user) => Task.FromResult(user.ProfileId));
         Task<object> Smirnov(CommandViewDTO command) => Operation("smirnov", (scope, _) => scope.GetRequiredService<UserViewService>().ExecuteCommand(command, CancellationToken.None));
         var tag = Assert.Single(((DocumentTagsViewDTO)await Smirnov(new AddTagCommandViewDTO { DocumentId = third, Text = "Сверка", ProfileId = profile })).Values);
-        await ServicesHost.Indexed(() => Operation("smirnov", (scope, _) => scope.GetRequiredService<UserViewService>().ExecuteQuery(new SearchTokensQueryViewDTO { Term = "Свер", SelectedTokens = [], ProfileId = profile }, CancellationToken.None)),
-            x => ((List<TokenGroupViewDTO>)x).Any(g => g.Tokens.Any(t => t.Text == "Сверка")));
+        await ServicesHost.JobsRun();
         await Task.WhenAll(engine.Delete(second), engine.Delete(third), engine.Delete(fourth));
         Assert.Equal(1, await OnSignCounter("kuznetsova"));
 

@@ -88,4 +88,11 @@ internal sealed class ServicesHost : IDisposable
 
         return result;
     }
+
+    /// <summary>
+    /// Waits until the background jobs queued so far, and those they queue, have run (the job server
+    /// counts a job enqueued until a worker has it processing, and processing until it has run).
+    /// </summary>
+    public static Task JobsRun() => Indexed(() => Task.FromResult(Hangfire.JobStorage.Current.GetMonitoringApi().GetStatistics()),
+        x => x.Enqueued + x.Processing + x.Awaiting == 0);
 }

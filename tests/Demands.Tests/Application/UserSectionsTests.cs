@@ -1,5 +1,8 @@
 using Demands.Application.View;
 using Demands.Application.View.DTO.Command.Documents;
+using Demands.Application.View.DTO.DocumentLists;
+using Demands.Application.View.DTO.Queries;
+using Demands.Application.View.DTO.Queries.Sections;
 using Demands.Core.Model;
 using Demands.Services.Search;
 using Demands.Services;
@@ -57,5 +60,83 @@ public class UserSectionsTests : ViewFlow
         await Offered<EditDocumentCommandViewDTO>("kuznetsova", id, x => x.ImplementationTasks = Errand(Ivanov).ImplementationTasks, type);
 
         Assert.Null(await InWork("smirnov"));
+    }
+
+    private static readonly Guid OnSignTab = new("7141CF13-543E-4364-8251-2B1DEBC24B82");
+    private static readonly Guid SignDelegatedTab = new("9D9EBE57-CA47-493D-BCBF-6E889C717213");
+    private static readonly Guid InWorkTab = new("E17A3111-680A-4B75-9DCD-BE3A7687E236");
+    private static readonly Guid WorkDelegatedTab = new("937E2BB6-D717-4C39-A6AC-019BD55A65C8");
+
+    /// <summary>
+    /// The items of the user's tab once the index has taken the steps before in, and the tab's counter
+    /// as his view shows it.
+    /// </summary>
+    private async Task<(List<IListItemViewDTO> Items, int? Counter)> Tab(string login, Guid tabId, QueryViewDTO? search = null)
+    {
+        await ServicesHost.JobsRun();
+        return await Operation(login, async (scope, user) =>
+        {
+            var users = scope.GetRequiredService<UserViewService>();
+            search ??= new SearchDocumentsQueryViewDTO { TabId = tabId, Count = 20 };
+            search.ProfileId = user.ProfileId;
+            var groups = (List<ListItemGroupViewDTO>)await users.ExecuteQuery(search, CancellationToken.None);
+            var tab = (await users.Get(CancellationToken.None)).AggregatedProfiles.Single(x => x.Id == user.AggregatedProfile.Id).Sections.SelectMany(x => x.Tabs).Single(x => x.Id == tabId);
+            return (groups.SelectMany(x => x.Items).ToList(), tab.Counter);
+        });
+    }
+
+    /// <summary>
+    /// The one document a tab lists.
+    /// </summary>
+    private static Guid Only(List<IListItemViewDTO> items) => ((DocumentListItemViewDTO)Assert.Single(items)).Id;
+
+    [Fact]
+    public async Task A_signing_delegated_is_listed_among_the_granters_delegated_and_on_the_delegates_sign()
+    {
+        var id = await Sent();
+        Assert.Equal((0, null), ((await Tab("kuznetsova", SignDelegatedTab)).Items.Count, (await Tab("smirnov", OnSignTab)).Counter));
+
+        await Offered<DelegateSignDocumentCommandViewDTO>("kuznetsova", id, x => x.Signer = A(Smirnov));
+
+        var (delegated, onSign) = (await Tab("kuznetsova", SignDelegatedTab), await Tab("smirnov", OnSignTab));
+        Assert.Equal((id, 1, id, 1), (Only(delegated.Items), delegated.Counter, Only(onSign.Items), onSign.Counter));
+    }
+
+    [Fact]
+    public async Task A_responsibility_is_listed_among_the_granters_delegated_and_once_taken_in_the_delegates_work()
+    {
+        var id = await Sent(Ivanov);
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<AcceptDocumentCommandViewDTO>("ivanov", id);
+        Assert.Null((await Tab("ivanov", WorkDelegatedTab)).Counter);
+
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("ivanov", id, x => x.Responsibles.Add(new() { Appointment = A(Kuznetsova), Deadline = new DateTime(2027, 1, 15) }));
+        var delegated = await Tab("ivanov", WorkDelegatedTab);
+        Assert.Equal((id, 1), (Only(delegated.Items), delegated.Counter));
+        Assert.Empty((await Tab("kuznetsova", InWorkTab)).Items);
+
+        await Offered<TakeInWorkResponsibilityDocumentCommandViewDTO>("kuznetsova", id);
+        var inWork = await Tab("kuznetsova", InWorkTab);
+        Assert.Equal((id, 1), (Only(inWork.Items), inWork.Counter));
+    }
+
+    [Fact]
+    public async Task The_controller_finds_the_implemented_of_her_two_tasks_among_the_finished_ones()
+    {
+        var id = await Sent();
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<AcceptDocumentCommandViewDTO>("petrova", id);
+        await Offered<AddImplementationDocumentCommandViewDTO>("smirnov", id, x => x.ImplementationTasks =
+        [
+            new() { Title = "Пересчёт", Text = "Пересчитать остатки", Deadline = new DateTime(2027, 1, 20), Controllers = [A(Kuznetsova)], Implementors = [new() { Appointment = A(Sidorov) }] },
+            new() { Title = "Ведомость", Text = "Составить ведомость", Deadline = new DateTime(2027, 1, 25), Controllers = [A(Kuznetsova)], Implementors = [new() { Appointment = A(Ivanov) }] }
+        ]);
+        await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        await Offered<ImplementDocumentCommandViewDTO>("sidorov", id);
+
+        var finished = WellKnownSection.ImplementationControl.ImplementedTasksTabId;
+        var tasks = (await Tab("kuznetsova", finished, new SearchImplementedTasksQueryViewDTO { TabId = finished, Count = 20 })).Items.Cast<TaskListItemViewDTO>();
+        Assert.Contains(tasks, x => x.Title == "Пересчёт");
+        Assert.DoesNotContain(tasks, x => x.Title == "Ведомость");
     }
 }

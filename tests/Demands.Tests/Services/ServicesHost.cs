@@ -94,5 +94,5 @@ internal sealed class ServicesHost : IDisposable
     /// counts a job enqueued until a worker has it processing, and processing until it has run).
     /// </summary>
     public static Task JobsRun() => Indexed(() => Task.FromResult(Hangfire.JobStorage.Current.GetMonitoringApi().GetStatistics()),
-        x => x.Enqueued + x.Processing + x.Awaiting == 0);
+        x => x.Enqueued + x.Processing == 0);
 }

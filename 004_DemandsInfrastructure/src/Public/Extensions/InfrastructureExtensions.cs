@@ -6,6 +6,7 @@ using Demands.Infrastructure.Jobs;
 using Demands.Infrastructure.Search;
 using Demands.Infrastructure.Search.Documents;
 using Demands.Infrastructure.Search.Documents.Components;
+using Demands.Services;
 using Demands.Services.Search;
 using Hangfire;
 using Microsoft.Extensions.DependencyInjection;
@@ -28,6 +29,8 @@ public static class InfrastructureExtensions
     public static IServiceCollection AddInfrastructure(this IServiceCollection self)
     {
         self.TryAddSingleton<TokenDefinitionProvider>();
+        // The per-user statuses are indexed from the document lists it computes.
+        self.TryAddSingleton<DocumentMiscService>();
         self.TryAddSingleton(sp =>
         {
             var definition = new DocumentDefinition<DocumentDetails>();

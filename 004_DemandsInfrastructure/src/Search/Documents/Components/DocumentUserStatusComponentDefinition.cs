@@ -4,6 +4,7 @@ using Demands.Core.Model.Extensions;
 using Demands.Core.Model.Search;
 using Demands.Core.Model.Signatures;
 using Demands.Infrastructure.Search.Extensions;
+using Demands.Services;
 using Demands.Services.Search;
 using Salazki.SearchEngine;
 
@@ -14,7 +15,7 @@ namespace Demands.Infrastructure.Search.Documents.Components;
 /// holder, so a status token of a query is matched for the holders the query is made for (see
 /// <see cref="SearchEngine"/>).
 /// </summary>
-public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider tokenDefinitions) : DocumentComponentDefinition(tokenDefinitions)
+public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider tokenDefinitions, DocumentMiscService documentMiscService) : DocumentComponentDefinition(tokenDefinitions)
 {
     public static readonly TokenDefinition HolderStatus = new("HolderStatus", "Статус документа у владельца");
 
@@ -31,15 +32,17 @@ public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider token
             .Get(x => x.Document!)
             .Tokens(t =>
             [
-                t.Token(HolderStatus).Values(GetStatuses).String(x => Key(x.Holder, (long)x.Status)),
+                t.Token(HolderStatus).Values(x => GetStatuses(x).Distinct()).String(x => Key(x.Holder, (long)x.Status)),
             ])
             .Build(this);
     }
 
     /// <summary>
-    /// The author's statuses go to his profile and appointment, a slot's to its owner's appointment.
+    /// The author's statuses go to his profile and appointment, a slot's to the appointments of its
+    /// members (its owner and delegates); the delegated and finished controlled lists to the holders
+    /// DocumentMiscService gives.
     /// </summary>
-    private static IEnumerable<(Guid Holder, DocumentUserStatus Status)> GetStatuses(Document document)
+    private IEnumerable<(Guid Holder, DocumentUserStatus Status)> GetStatuses(Document document)
     {
         if (document.State == DocumentState.Removed)
         {
@@ -61,7 +64,8 @@ public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider token
         foreach (var slot in document.Approvement.Where(x => x.Owner != null))
         {
             if (slot.ApprovementState == ApprovementState.Started)
-                yield return (slot.Owner!.Id, DocumentUserStatus.OnSign);
+                foreach (var member in slot.GetMembers().Where(x => x != null))
+                    yield return (member.Id, DocumentUserStatus.OnSign);
             else if (slot.ApprovementState is ApprovementState.Approved or ApprovementState.Refused or ApprovementState.Rejected)
                 yield return (slot.Owner!.Id, DocumentUserStatus.Signed);
         }
@@ -85,6 +89,26 @@ public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider token
                     yield return (slot.Owner!.Id, DocumentUserStatus.Implemented);
                     break;
             }
+
+            // A responsibility in work is its delegate's as a started slot is its owner's; its
+            // granter has delegated the work while it waits or is in work.
+            foreach (var delegation in slot.Delegations.Where(x => x.ImplementationState.In(ImplementationState.Pending, ImplementationState.Started)))
+            {
+                if (delegation.IsAssignedToAppointment() && delegation.ImplementationState == ImplementationState.Started)
+                    yield return (delegation.Signer!.Id, DocumentUserStatus.InWork);
+                yield return (delegation.Granter.Id, DocumentUserStatus.InWorkDelegated);
+            }
+        }
+
+        foreach (var holder in documentMiscService.GetOnSignDelegatedListHolders(document))
+        {
+            yield return (holder.Id, DocumentUserStatus.OnSignDelegated);
+        }
+
+        foreach (var holder in documentMiscService.GetCompletedImplementationSlotsUnderControl(document).SelectMany(x => x.holders)
+                     .Concat(documentMiscService.GetCompletedImplementationDelegationsUnderControl(document).SelectMany(x => x.holders)))
+        {
+            yield return (holder, DocumentUserStatus.ImplementationControlFinished);
         }
 
         foreach (var seat in document.ImplementationControl.Where(x => x.Owner != null))

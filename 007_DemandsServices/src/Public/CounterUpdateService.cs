@@ -11,6 +11,7 @@ using Demands.Core.Model.Search;
 using Demands.Services.Extensions;
 using Demands.Services.Profiles;
 using Demands.Services.Search;
+using Solo.Toolbox.Common;
 
 namespace Demands.Services.Public;
 
@@ -37,6 +38,12 @@ public class CounterUpdateService(
     /// taken them in: a section loaded from the index meanwhile may count the document as it was.
     /// </summary>
     private readonly ConcurrentDictionary<Guid, List<Appointment>> _membersBeforeIndexed = new();
+
+    /// <summary>
+    /// One recount of a document at a time, each from the details stored when it starts, so that the
+    /// last one counts the document as it is (a save's and the index job's recounts may overlap).
+    /// </summary>
+    private readonly KeyLock<Guid> _recounts = new();
 
     public void OnBeforeUpdateDocument(DocumentDataDTO document)
     {
@@ -118,16 +125,24 @@ public class CounterUpdateService(
     /// </summary>
     private void Recount(Guid documentId, IEnumerable<Appointment> membersBefore = null)
     {
-        var details = LoadDetails(documentId);
-        var appointments = GetMembers(details).Concat(membersBefore ?? []).DistinctBy(x => x.Id);
-        var profiles = appointments.SelectMany(profileService.GetAggregatedProfilesWithMe).DistinctBy(x => x.Id).ToList();
-        foreach (var profile in profiles)
+        _recounts.EnterLock(documentId).GetAwaiter().GetResult();
+        try
         {
-            var holders = profile.GetHolders();
-            sectionCache.Update(profile, sections => sections
-                .SelectMany(x => x.Tabs)
-                .Where(x => x.Content == TabContent.Documents && x.CounterStrategy == TabCounterStrategy.AttentionItems)
-                .ForEach(tab => Recount(tab, documentId, details, holders))).GetAwaiter().GetResult();
+            var details = LoadDetails(documentId);
+            var appointments = GetMembers(details).Concat(membersBefore ?? []).DistinctBy(x => x.Id);
+            var profiles = appointments.SelectMany(profileService.GetAggregatedProfilesWithMe).DistinctBy(x => x.Id).ToList();
+            foreach (var profile in profiles)
+            {
+                var holders = profile.GetHolders();
+                sectionCache.Update(profile, sections => sections
+                    .SelectMany(x => x.Tabs)
+                    .Where(x => x.Content == TabContent.Documents && x.CounterStrategy == TabCounterStrategy.AttentionItems)
+                    .ForEach(tab => Recount(tab, documentId, details, holders))).GetAwaiter().GetResult();
+            }
+        }
+        finally
+        {
+            _recounts.ExitLock(documentId);
         }
     }
 

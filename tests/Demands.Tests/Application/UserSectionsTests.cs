@@ -120,8 +120,19 @@ public class UserSectionsTests : ViewFlow
         Assert.Equal((id, 1), (Only(inWork.Items), inWork.Counter));
     }
 
+    private static readonly (Guid Open, Guid Finished) ControlTabs =
+        (WellKnownSection.ImplementationControl.TasksTabId, WellKnownSection.ImplementationControl.ImplementedTasksTabId);
+
+    /// <summary>
+    /// The task rows of one of the user's control tabs.
+    /// </summary>
+    private async Task<List<TaskListItemViewDTO>> Tasks(string login, Guid tabId) =>
+        (await Tab(login, tabId, tabId == ControlTabs.Open
+            ? new SearchTasksQueryViewDTO { TabId = tabId, Count = 20 }
+            : new SearchImplementedTasksQueryViewDTO { TabId = tabId, Count = 20 })).Items.Cast<TaskListItemViewDTO>().ToList();
+
     [Fact]
-    public async Task The_controller_finds_the_implemented_of_her_two_tasks_among_the_finished_ones()
+    public async Task The_controller_finds_her_task_among_the_open_and_once_implemented_among_the_finished_ones()
     {
         var id = await Sent();
         await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
@@ -129,14 +140,27 @@ public class UserSectionsTests : ViewFlow
         await Offered<AddImplementationDocumentCommandViewDTO>("smirnov", id, x => x.ImplementationTasks =
         [
             new() { Title = "Пересчёт", Text = "Пересчитать остатки", Deadline = new DateTime(2027, 1, 20), Controllers = [A(Kuznetsova)], Implementors = [new() { Appointment = A(Sidorov) }] },
-            new() { Title = "Ведомость", Text = "Составить ведомость", Deadline = new DateTime(2027, 1, 25), Controllers = [A(Kuznetsova)], Implementors = [new() { Appointment = A(Ivanov) }] }
+            new() { Title = "Ведомость", Text = "Составить ведомость", Deadline = new DateTime(2027, 1, 25), Controllers = [A(Ivanov)], Implementors = [new() { Appointment = A(Smirnov) }] }
         ]);
         await Offered<ImplementDocumentCommandViewDTO>("petrova", id);
+        Assert.Equal(["Пересчёт"], (await Tasks("kuznetsova", ControlTabs.Open)).Select(x => x.Title));
+
         await Offered<ImplementDocumentCommandViewDTO>("sidorov", id);
 
-        var finished = WellKnownSection.ImplementationControl.ImplementedTasksTabId;
-        var tasks = (await Tab("kuznetsova", finished, new SearchImplementedTasksQueryViewDTO { TabId = finished, Count = 20 })).Items.Cast<TaskListItemViewDTO>();
-        Assert.Contains(tasks, x => x.Title == "Пересчёт");
-        Assert.DoesNotContain(tasks, x => x.Title == "Ведомость");
+        Assert.Equal(["Пересчёт"], (await Tasks("kuznetsova", ControlTabs.Finished)).Select(x => x.Title));
+        Assert.Empty(await Tasks("kuznetsova", ControlTabs.Open));
+    }
+
+    [Fact]
+    public async Task A_responsibility_given_with_a_deadline_and_taken_in_work_is_a_task_of_the_granters_control()
+    {
+        var id = await Sent(Ivanov);
+        await Offered<AcceptDocumentCommandViewDTO>("kuznetsova", id);
+        await Offered<AcceptDocumentCommandViewDTO>("ivanov", id);
+        await Offered<SetResponsiblesDocumentCommandViewDTO>("ivanov", id, x => x.Responsibles.Add(new() { Appointment = A(Kuznetsova), Deadline = new DateTime(2027, 1, 15) }));
+
+        await Offered<TakeInWorkResponsibilityDocumentCommandViewDTO>("kuznetsova", id);
+
+        Assert.Equal(Kuznetsova, Assert.Single(await Tasks("ivanov", ControlTabs.Open)).Responsible!.Id);
     }
 }

@@ -16,8 +16,8 @@ namespace Demands.Application.View.QueryHandlers.Sections
 		private readonly ISearchEngine _searchEngine;
 		private readonly TokenDefinitionProvider _definitions;
 
-		public GetImplementedTaskListItemsQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService,
-			ISearchEngine searchEngine, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService)
+		public GetImplementedTaskListItemsQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService, DocumentMiscService documentMiscService,
+			ISearchEngine searchEngine, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService, documentMiscService)
 		{
 			_searchEngine = searchEngine;
 			_definitions = definitions;
@@ -29,7 +29,7 @@ namespace Demands.Application.View.QueryHandlers.Sections
 			var item = await FindListItem(DocumentService, _searchEngine, query.DocumentId, tab, FromViewDTO(query.Tokens, _definitions), true);
 			if (item == null || (query.Group != null && GroupName(item) != query.Group))
 				return new List<TaskListItemViewDTO>();
-			return (await GetTasks(item, IsImplemented)).Select(ToViewDTO).ToList();
+			return (await GetTasks(item, implemented: true)).Select(ToViewDTO).ToList();
 		}
 	}
 }

@@ -16,8 +16,8 @@ namespace Demands.Application.View.QueryHandlers.Sections
 		private readonly ISearchEngine _searchEngine;
 		private readonly TokenDefinitionProvider _definitions;
 
-		public GetTaskListItemGroupsQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService,
-			ISearchEngine searchEngine, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService)
+		public GetTaskListItemGroupsQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService, DocumentMiscService documentMiscService,
+			ISearchEngine searchEngine, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService, documentMiscService)
 		{
 			_searchEngine = searchEngine;
 			_definitions = definitions;
@@ -27,7 +27,7 @@ namespace Demands.Application.View.QueryHandlers.Sections
 		{
 			var tab = await GetTab(query.TabId, TabContent.Tasks, ct);
 			var item = await FindListItem(DocumentService, _searchEngine, query.DocumentId, tab, FromViewDTO(query.Tokens, _definitions), true);
-			return item == null ? new List<ListItemGroupViewDTO>() : await GetGroups([item], query.Group, IsOpen);
+			return item == null ? new List<ListItemGroupViewDTO>() : await GetGroups([item], query.Group, implemented: false);
 		}
 	}
 }

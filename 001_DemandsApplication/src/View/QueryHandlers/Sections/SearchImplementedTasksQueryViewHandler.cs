@@ -13,8 +13,8 @@ namespace Demands.Application.View.QueryHandlers.Sections
 		private readonly DocumentSearchService _searchService;
 		private readonly TokenDefinitionProvider _definitions;
 
-		public SearchImplementedTasksQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService,
-			DocumentSearchService searchService, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService)
+		public SearchImplementedTasksQueryViewHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService, DocumentMiscService documentMiscService,
+			DocumentSearchService searchService, TokenDefinitionProvider definitions) : base(userService, sectionCache, documentService, documentMiscService)
 		{
 			_searchService = searchService;
 			_definitions = definitions;
@@ -25,7 +25,7 @@ namespace Demands.Application.View.QueryHandlers.Sections
 			CheckPage(query.Skip, query.Count);
 			var tab = await GetTab(query.TabId, TabContent.Tasks, ct);
 			var items = await _searchService.GetWithTasks(ToSearchOptions(tab, FromViewDTO(query.Tokens, _definitions), query.Skip, query.Count), ct);
-			return await GetGroups(items, query.Group, IsImplemented);
+			return await GetGroups(items, query.Group, implemented: true);
 		}
 	}
 }

@@ -11,19 +11,22 @@ using Demands.Services.Search;
 namespace Demands.Application.View.QueryHandlers.Sections
 {
 	/// <summary>
-	/// A query over the task tabs: the tasks are the implementation slots of the documents the tab
-	/// finds, grouped by document (the group is named by the document's number, else its title).
-	/// Open tasks are those not revoked and not yet implemented (or refused) and verified;
-	/// implemented ones are the rest but revoked.
+	/// A query over the task tabs: the tasks are the implementation slots and delegations of the
+	/// documents the tab finds that are under the control of the user's holders, as
+	/// DocumentMiscService gives them, grouped by document (the group is named by the document's
+	/// number, else its title). Open tasks are those in progress, not revoked and not yet implemented
+	/// (or refused) and verified; implemented ones are those completed.
 	/// </summary>
 	public abstract class TaskListQueryHandler<TQuery> : SectionQueryHandler<TQuery> where TQuery : QueryViewDTO, new()
 	{
 		protected readonly IDocumentService DocumentService;
+		protected readonly DocumentMiscService DocumentMiscService;
 
-		protected TaskListQueryHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService)
+		protected TaskListQueryHandler(IUserService userService, SectionCache sectionCache, IDocumentService documentService, DocumentMiscService documentMiscService)
 			: base(userService, sectionCache)
 		{
 			DocumentService = documentService;
+			DocumentMiscService = documentMiscService;
 		}
 
 		protected static bool IsOpen(TaskListItem task) => task.ImplementationState != ImplementationState.Revoked && !task.IsVerified();
@@ -32,19 +35,33 @@ namespace Demands.Application.View.QueryHandlers.Sections
 
 		protected static string GroupName(DocumentListItem item) => item.Number ?? item.Title ?? item.Id.ToString();
 
-		protected async Task<List<TaskListItem>> GetTasks(DocumentListItem item, Func<TaskListItem, bool> filter) =>
-			(await DocumentService.GetDocument(item.Id)).ToTaskListItems(item).Where(filter).ToList();
+		protected async Task<List<TaskListItem>> GetTasks(DocumentListItem item, bool implemented)
+		{
+			var document = await DocumentService.GetDocument(item.Id);
+			var holders = Holders;
+			var slots = implemented
+				? DocumentMiscService.GetCompletedImplementationSlotsUnderControl(document)
+				: DocumentMiscService.GetInProgressImplementationSlotsUnderControl(document);
+			var delegations = implemented
+				? DocumentMiscService.GetCompletedImplementationDelegationsUnderControl(document)
+				: DocumentMiscService.GetInProgressImplementationDelegationsUnderControl(document);
+			return slots.Where(x => x.holders.Intersect(holders).Any()).Select(x => x.slot.ToTaskListItem(item))
+				.Concat(delegations.Where(x => x.holders.Intersect(holders).Any())
+					.Select(x => x.delegation.ToTaskListItem(DocumentMiscService.GetUnderControlDeadline(x.delegation), item)))
+				.Where(implemented ? IsImplemented : IsOpen)
+				.ToList();
+		}
 
 		/// <summary>
 		/// One group per document that has tasks of the kind asked for; with a group named, that
 		/// group only.
 		/// </summary>
-		protected async Task<List<ListItemGroupViewDTO>> GetGroups(IEnumerable<DocumentListItem> items, string? group, Func<TaskListItem, bool> filter)
+		protected async Task<List<ListItemGroupViewDTO>> GetGroups(IEnumerable<DocumentListItem> items, string? group, bool implemented)
 		{
 			var groups = new List<ListItemGroupViewDTO>();
 			foreach (var item in items.Where(x => group == null || GroupName(x) == group))
 			{
-				var tasks = await GetTasks(item, filter);
+				var tasks = await GetTasks(item, implemented);
 				if (tasks.Count > 0)
 				{
 					groups.Add(new ListItemGroupViewDTO { Name = GroupName(item), SortOrder = item.SortOrder, Items = tasks.Select(ToViewDTO).ToList() });

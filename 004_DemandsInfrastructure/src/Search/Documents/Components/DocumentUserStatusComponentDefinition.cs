@@ -39,8 +39,8 @@ public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider token
 
     /// <summary>
     /// The author's statuses go to his profile and appointment, a slot's to the appointments of its
-    /// members (its owner and delegates); the delegated and finished controlled lists to the holders
-    /// DocumentMiscService gives.
+    /// members (its owner and delegates); the delegated and controlled lists to the holders
+    /// DocumentMiscService gives besides the control seats' owners.
     /// </summary>
     private IEnumerable<(Guid Holder, DocumentUserStatus Status)> GetStatuses(Document document)
     {
@@ -114,6 +114,11 @@ public class DocumentUserStatusComponentDefinition(TokenDefinitionProvider token
         foreach (var seat in document.ImplementationControl.Where(x => x.Owner != null))
         {
             yield return (seat.Owner.Id, DocumentUserStatus.OnImplementationControl);
+        }
+
+        foreach (var holder in documentMiscService.GetUnderControlHolders(document))
+        {
+            yield return (holder, DocumentUserStatus.OnImplementationControl);
         }
     }
 }

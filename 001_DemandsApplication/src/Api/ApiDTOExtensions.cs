@@ -215,6 +215,8 @@ namespace Demands.Application.Api
                 ProfileId = self.ProfileId,
                 RatifierAppointmentId = self.RatifierAppointmentId,
                 Receivers = self.Receivers,
+                SecurityClassification = self.SecurityClassification,
+                AcquaintanceDistribution = self.AcquaintanceDistribution,
             };
         }
 

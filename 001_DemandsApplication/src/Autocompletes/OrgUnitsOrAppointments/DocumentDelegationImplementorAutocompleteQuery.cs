@@ -265,7 +265,7 @@ namespace Demands.Application.Autocompletes.OrgUnitsOrAppointments
             return IdsToRemove.Contains(entity.Id)
                    || (entity is OrgUnit ou
                        && ou.HasBoss
-                       && ou.BossAppointment.Id == entity.Id);
+                       && IdsToRemove.Contains(ou.BossAppointment.Id));
         }
     }
 }

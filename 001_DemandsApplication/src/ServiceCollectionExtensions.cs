@@ -152,7 +152,10 @@ namespace Demands.Application
                     // may differ for a handler implementing only one of them.
                     if (x.HandlerType.GetInterfaces().Contains(typeof(IDocumentRequestHandler)))
                     {
-                        self.Add(new ServiceDescriptor(typeof(DocumentRequestDescriptor), x));
+                        if (x is DocumentRequestDescriptor)
+                        {
+                            self.Add(new ServiceDescriptor(typeof(DocumentRequestDescriptor), x));
+                        }
                         self.Add(new ServiceDescriptor(typeof(IDocumentRequestHandler), x.HandlerType, ServiceLifetime.Scoped));
                     }
                 });

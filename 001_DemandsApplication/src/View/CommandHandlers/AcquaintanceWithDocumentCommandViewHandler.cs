@@ -107,7 +107,7 @@ public class AcquaintanceWithDocumentCommandViewHandler(
         if (viewDTO.SetResponsiblesCommand != null)
         {
             command.AcquaintanceAppointments = command.AcquaintanceAppointments
-                .Where(x => viewDTO.SetResponsiblesCommand.Responsibles.All(r => r.Appointment.Id != x.Id))
+                .Where(x => viewDTO.SetResponsiblesCommand.Responsibles.All(r => r.Appointment == null || r.Appointment.Id != x.Id))
                 .ToList();
         }
 

@@ -85,7 +85,7 @@ namespace Demands.Application.View.QueryHandlers
 				.ToList();
 			var commands = drafts.OfType<DocumentCommandViewDTO>().ToList();
 			// Above 1200 acquaintance entries, the send-to-acquaintance command is not offered.
-			if (document.Acquaintance.Count > 1200)
+			if (GetAcquaintanceCount(document) > 1200)
 			{
 				commands = commands
 					.Where(x => !(x is SendToAcquaintanceDocumentCommandViewDTO))

@@ -21,9 +21,9 @@ public static class BussinessTransactionContext
     {
         var value = Context.GetOrDefault<T>(key);
 
-        // A stored value equal to the type's default is indistinguishable from a missing one here,
-        // and a reference type that is absent will be added.
-        if (value == null)
+        // A stored null is treated the same as a missing value here,
+        // and a key that is absent will be added.
+        if (value == null || !Context.Has(key))
         {
             value = defaultValue;
             Context.Set(key, value);

@@ -48,7 +48,8 @@ public static class DocumentStorage
 
     /// <summary>
     /// Moves the pending change, with its IsNew flag, original and history, into the top change
-    /// list. It is removed from the pending list, so a later Update for the same Id falls back to
+    /// list, merging it into any change already there for the same document. It is removed from
+    /// the pending list, so a later Update for the same Id falls back to
     /// GetOrAddChange.
     /// </summary>
     public static void Update(DocumentDataDTO updatedDocumentDto)
@@ -62,7 +63,25 @@ public static class DocumentStorage
         }
         else
         {
-            ChangeStorage.ChangeList.Add(change);
+            var existing = ChangeStorage.ChangeList.OfType<SaveDocumentChange>().SingleOrDefault(x => x.DocumentId == updatedDocumentDto.Id);
+            if (existing == null)
+            {
+                ChangeStorage.ChangeList.Add(change);
+            }
+            else
+            {
+                existing.IsNew |= change.IsNew;
+                existing.OriginalDocument ??= change.OriginalDocument;
+                foreach (var item in change.DocumentHistory)
+                {
+                    existing.DocumentHistory.Add(item);
+                }
+                foreach (var snapshot in change.DocumentSnapshots)
+                {
+                    existing.DocumentSnapshots.Add(snapshot);
+                }
+                change = existing;
+            }
         }
 
         change.ChangedDocument = updatedDocumentDto;            

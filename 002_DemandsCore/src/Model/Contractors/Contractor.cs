@@ -56,9 +56,9 @@ namespace Demands.Core.Model.Contractors
             if (PrimaryStateRegistrationNumber != other.PrimaryStateRegistrationNumber)
                 return false;
 
-            // The comparison goes through Address, so a contractor whose Address is null throws
-            // here instead of returning false.
-            if (!Address.Equals(other.Address))
+            // The comparison goes through Address when it is set, and two null addresses count as
+            // equal.
+            if (Address == null ? other.Address != null : !Address.Equals(other.Address))
                 return false;
 
             // Contacts, representatives and bank accounts are compared with the ListEquals

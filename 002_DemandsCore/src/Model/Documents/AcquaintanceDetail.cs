@@ -9,7 +9,7 @@ namespace Demands.Core.Model.Documents;
 public class AcquaintanceDetail
 {
     public bool HasAcquaintanceSlots => StartedAcquaintanceSlots.Count != 0;
-    public bool IsEmpty => !IsAcquaintancing && HasAcquaintanceSlots;
+    public bool IsEmpty => !IsAcquaintancing && !HasAcquaintanceSlots;
     /// <summary>
     /// A null Progress matches neither IsAcquaintancing nor IsAcquaintanceFinished, so both are
     /// false.

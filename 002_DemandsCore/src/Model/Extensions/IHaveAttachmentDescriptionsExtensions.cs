@@ -24,10 +24,12 @@ public static class IHaveAttachmentDescriptionsExtensions
             description.AttachmentId = args.AttachmentId;
             description.Name = args.Name;
             description.Description = args.Description;
-            description.SecurityClassificationNumberingMode = args.SecurityClassificationNumberingMode;
+            description.SecurityClassificationNumberingMode = document.SecurityClassification == SecurityClassification.None
+                ? SecurityClassificationNumberingMode.None
+                : args.SecurityClassificationNumberingMode;
             // A number is stored only in Manual mode; None and Automatic clear it, and any other
             // mode value throws.
-            description.SecurityClassificationNumber = args.SecurityClassificationNumberingMode switch
+            description.SecurityClassificationNumber = description.SecurityClassificationNumberingMode switch
             {
                 SecurityClassificationNumberingMode.Manual => args.SecurityClassificationNumber,
                 SecurityClassificationNumberingMode.None => null,
@@ -37,7 +39,8 @@ public static class IHaveAttachmentDescriptionsExtensions
         }
 
         // These rules change the incoming descriptions, which happens after existing ones were
-        // updated, so they reach only the newly added descriptions below. An unclassified document
+        // updated, so they reach only the newly added descriptions below; the loop above applies the
+        // same outcome to existing ones. An unclassified document
         // forces mode None and no number on them.
         if (document.SecurityClassification == SecurityClassification.None)
         {

@@ -97,7 +97,7 @@ public class Procuration : Entity
     public bool IsActive => IssueDate <= SystemTime.Today
                             && !IsExpired
                             && !RevocationDate.HasValue
-                            && !DeactivationTime.HasValue;
+                            && !(DeactivationTime <= SystemTime.Now);
 
     /// <summary>
     /// Машиночитаемая доверенность (содержит список полномочий)

@@ -115,11 +115,13 @@ public class TimePeriod : ValueObject, IEquatable<TimePeriod>, IComparable<TimeP
         }
 
         var section1 = ToComparablePeriod(this);
-        var section2 = ToComparablePeriod(other, other.StartTime < StartTime);
+        var section2 = ToComparablePeriod(other);
+        var section3 = ToComparablePeriod(other, other.StartTime < StartTime);
 
         // The bounds are strict, so periods that only touch, such as 12:00–13:00 and 13:00–14:00,
         // do not intersect.
-        return section1.StartDate < section2.FinishDate && section1.FinishDate > section2.StartDate;
+        return (section1.StartDate < section2.FinishDate && section1.FinishDate > section2.StartDate) ||
+               (section1.StartDate < section3.FinishDate && section1.FinishDate > section3.StartDate);
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using Solo.Toolbox.Extensions;
 
 namespace Demands.Core;
 
@@ -28,7 +27,7 @@ public class StaticBusinessTransactionContext : IBusinessTransactionContext
         return new Scope(outer);
     }
 
-    public T GetOrDefault<T>(string key) => (T)_items.GetOrDefault(key);
+    public T GetOrDefault<T>(string key) => _items.TryGetValue(key, out var value) ? (T)value : default;
 
     public bool Has(string key) => _items.ContainsKey(key);
 

@@ -6,18 +6,6 @@ namespace Demands.Core.Converters.Data.Commands.Documents;
 
 public class DelegateSignDocumentCommandDataDTOConverter : DocumentCommandDataDTOConverter<DelegateSignDocumentCommand, DelegateSignDocumentCommandDataDTO>
 {
-	/// <summary>
-	/// Builds both directions in one map: the signer goes out as its identifier and comes back
-	/// through Organization.GetAppointment.
-	/// </summary>
-	public override void Configure(MapperConfigurationExpression config)
-	{
-		config.CreateMap<DelegateSignDocumentCommand, DelegateSignDocumentCommandDataDTO>()
-			.ForMember(x => x.SignerAppointmentId, x => x.MapFrom((c, _) => c.Signer.Id))
-			.ReverseMap()
-			.ForMember(x => x.Signer, x => x.MapFrom((c, _) => Organization.GetAppointment(c.SignerAppointmentId)));
-	}
-
 	protected override void ConfigureToDTO(IMappingExpression<DelegateSignDocumentCommand, DelegateSignDocumentCommandDataDTO> config)
 	{
 		base.ConfigureToDTO(config);

@@ -36,11 +36,19 @@ namespace Demands.Core.Converters.DocumentFields
 
         public override object ToViewDTO(object value)
         {
+            if (value == null)
+            {
+                return null;
+            }
             return ((List<Core.Model.Organization.Employee>)value).Select(x => x.ToDetailsViewDTO()).ToList();
         }
 
         public override object FromViewDTO(object value)
         {
+            if (value == null)
+            {
+                return null;
+            }
             // Only the Id of each screen entry is used; other fields the screen sends are ignored.
             return ((List<EmployeeDetailsViewDTO>)value).Select(x => Organization.GetEmployee(x.Id)).ToList();
         }

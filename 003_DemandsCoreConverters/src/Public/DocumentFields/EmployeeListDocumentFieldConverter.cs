@@ -49,11 +49,21 @@ public abstract class EmployeeListDocumentFieldConverter : DocumentFieldConverte
 
     public override object ToViewDTO(object value)
     {
+        if (value == null)
+        {
+            return null;
+        }
+
         return ((List<Employee>)value).Select(x => x.ToViewDTO()).ToList();
     }
 
     public override object FromViewDTO(object value)
     {
+        if (value == null)
+        {
+            return null;
+        }
+
         // View input is resolved with GetEmployee, a different lookup from the ToEmployee used for
         // stored and API input.
         return ((List<EmployeeViewDTO>)value).Select(x => Organization.GetEmployee(x.Id)).ToList();

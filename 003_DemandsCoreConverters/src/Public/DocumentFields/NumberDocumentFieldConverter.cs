@@ -47,8 +47,7 @@ public abstract class NumberDocumentFieldConverter : DocumentFieldConverter
 
     public override object FromApiDTO(object value)
     {
-        // Convert.ToInt32 accepts numeric types and numeric strings, and turns null into 0 rather
-        // than null.
-        return Convert.ToInt32(value);
+        // Convert.ToInt32 accepts numeric types and numeric strings; null stays null.
+        return value != null ? Convert.ToInt32(value) : null;
     }
 }

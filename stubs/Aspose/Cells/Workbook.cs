@@ -41,9 +41,18 @@ public class Worksheet
 
 public class Cells
 {
-    internal Cells(IXLWorksheet sheet) => Rows = new RowCollection(sheet);
+    private readonly IXLWorksheet _sheet;
+
+    internal Cells(IXLWorksheet sheet)
+    {
+        _sheet = sheet;
+        Rows = new RowCollection(sheet);
+    }
 
     public RowCollection Rows { get; }
+
+    /// <summary>The zero-based index of the last row holding data, or -1 on an empty sheet.</summary>
+    public int MaxDataRow => (_sheet.LastRowUsed()?.RowNumber() ?? 0) - 1;
 }
 
 public class RowCollection
@@ -51,9 +60,6 @@ public class RowCollection
     private readonly IXLWorksheet _sheet;
 
     internal RowCollection(IXLWorksheet sheet) => _sheet = sheet;
-
-    /// <summary>Rows from the first one up to the last used one, blank rows between them included.</summary>
-    public int Count => _sheet.LastRowUsed()?.RowNumber() ?? 0;
 
     public Row this[int index] => new(_sheet.Row(index + 1));
 }

@@ -48,8 +48,8 @@ public class ExcelSource<T> where T : class
 
         var result = new List<T>();
 
-        // Every row in the sheet's row collection is passed to the parser, including a header row.
-        for (var row = 0; row < cells.Rows.Count; row++)
+        // Every row up to the last one holding data is passed to the parser, including a header row.
+        for (var row = 0; row <= cells.MaxDataRow; row++)
         {
             if (TryParse(cells.Rows[row], out var entry))
             {

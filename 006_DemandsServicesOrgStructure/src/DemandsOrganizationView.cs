@@ -55,8 +55,7 @@ public class DemandsOrganizationView
     public ConcurrentDictionary<Guid, IReadOnlyCollection<IOrgRelation>> PrincipalIdsRelationsMap { get; internal set; }
 
     /// <summary>
-    /// Not assigned in the constructor, so it stays null until set internally; UpdateRelations
-    /// throws if it is still null.
+    /// Assigned an empty map in the constructor; may be replaced internally.
     /// </summary>
     public ConcurrentDictionary<Guid, IReadOnlyCollection<IOrgRelation>> TypeIdsRelationsMap { get; internal set; }
 
@@ -79,6 +78,7 @@ public class DemandsOrganizationView
         RelationTypes = new ConcurrentDictionary<Guid, OrgRelationType>();
         DependentIdsRelationsMap = new ConcurrentDictionary<Guid, IReadOnlyCollection<IOrgRelation>>();
         PrincipalIdsRelationsMap = new ConcurrentDictionary<Guid, IReadOnlyCollection<IOrgRelation>>();
+        TypeIdsRelationsMap = new ConcurrentDictionary<Guid, IReadOnlyCollection<IOrgRelation>>();
         ProcurationById = new ConcurrentDictionary<Guid, Procuration>();
         ProcurationsByNumber = new ConcurrentDictionary<string, IReadOnlyCollection<Procuration>>();
     }

@@ -91,9 +91,8 @@ public abstract class EditBaseDocumentAction<TCommand> : DocumentAction<TCommand
         command.InnerEmployeeApprovers = document.GetInnerEmployeesApprovementSlots()
             .Select(x => x.ToDocumentApprover()).ToList();
         command.OuterApprovers = document.GetOuterApprovementSlots().Select(x => x.ToDocumentApprover()).ToList();
-        // Unlike the chief approver, no null-conditional here: the ratifier slot is read as always
-        // present.
-        command.Ratifier = document.GetRatifierApprovementSlot().ToDocumentApprover();
+        // Like the chief approver, the ratifier slot may be absent, so it is read null-conditionally.
+        command.Ratifier = document.GetRatifierApprovementSlot()?.ToDocumentApprover();
         command.Receivers = document.GetReceiverApprovementSlots().Select(x => x.ToDocumentApprover()).ToList();
         command.CustomFields = new Dictionary<string, object>(document.CustomFields);
     }

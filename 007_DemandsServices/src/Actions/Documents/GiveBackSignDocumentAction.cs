@@ -21,9 +21,9 @@ public abstract class GiveBackSignDocumentAction<TDocument> :
 {
     protected override void Execute(GiveBackSignDocumentCommand args, TDocument document)
     {
-        // Single throws when the user holds zero or several delegations on the slot. GetSlots only
-        // checks the last delegation, so a slot may still reach this point with duplicates.
-        var delegation = args.Slot.Delegations.Single(x => x.Signer == args.Profile.Appointment);
+        // GetSlots only checks the last delegation, so the user may hold several delegations on the
+        // slot; the last one is the one being given back.
+        var delegation = args.Slot.GetLastDelegation();
         args.Slot.Delegations.Remove(delegation);
         args.ReturnedDelegation = delegation;
     }

@@ -112,7 +112,7 @@ namespace Demands.Services.Extensions
 
 			// The prefix is skipped when a '№' is already present. Replace affects every
 			// occurrence of the number text, including any inside other words.
-			if (addNumberPrefix && self.Number is not null && !str.Contains('№'))
+			if (addNumberPrefix && !string.IsNullOrEmpty(self.Number) && !str.Contains('№'))
 			{
 				str = str.Replace(self.Number, "№ " + self.Number);
 			}

@@ -4,6 +4,7 @@ using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Core.Model.Organization;
 using Demands.Core.Model.Profiles;
+using Demands.Core.Model.Signatures;
 using Demands.Services;
 using Demands.Services.LanguageUtils;
 using Demands.Services.NoteStickers;
@@ -70,6 +71,17 @@ public sealed class NoteStickerTests : IDisposable
         Assert.Equal("Вы отозвали документ.", stickers.Get(WithHistory((Profile(4), new RevokeDocumentCommand())), Profile(4))!.Text);
         Assert.Null(stickers.Get(WithHistory((Profile(4), new DocumentCommand())), Profile(1)));
         Assert.Null(stickers.Get(new Document(), Profile(1)));
+    }
+
+    [Fact]
+    public void An_escalation_reads_to_the_new_signer_as_his_and_to_the_granter_as_her_own()
+    {
+        var delegation = new ApprovementDelegation { Granter = Appointment(4), Signer = Appointment(1), Date = new DateTime(2026, 12, 1) };
+        var document = WithHistory((Profile(4), new EscalateSignDocumentCommand { Signer = Appointment(1), NewDelegation = delegation }));
+        var stickers = _host.Get<INoteStickerService>();
+
+        Assert.Equal("Кузнецова Е.В. эскалировала вам рассмотрение документа.", stickers.Get(document, Profile(1))!.Text);
+        Assert.Equal("Вы эскалировали рассмотрение документа Иванову И.И.", stickers.Get(document, Profile(4))!.Text);
     }
 
     [Fact]

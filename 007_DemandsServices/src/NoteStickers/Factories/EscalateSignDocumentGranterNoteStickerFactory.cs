@@ -12,9 +12,9 @@ namespace Demands.Services.NoteStickers.Factories
     {
         protected override Boolean CanCreate(NoteStickerSource<EscalateSignDocumentCommand> source)
         {
-            // The sticker itself goes to the new signer, so the same condition as the signer
-            // factory applies here.
-            return source.Command.NewDelegation.Signer == source.Receiver.Appointment;
+            // The granter's view goes to the granter; the new signer is served by the signer
+            // factory.
+            return source.Command.NewDelegation.Granter == source.Receiver.Appointment;
         }
         
         protected override bool CanCreateProfileHistoryText(NoteStickerSource<EscalateSignDocumentCommand> source)

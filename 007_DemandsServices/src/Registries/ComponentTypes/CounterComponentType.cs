@@ -37,7 +37,7 @@ namespace Demands.Services.Registries.ComponentTypes
 
 			// Only the date part counts here; a registration date later than today is rejected
 			// before any number is reserved.
-			if (registrationDate > today)
+			if (registrationDate.Date > today)
 			{
 				throw new ValidationException("Дата регистрации не может быть в будущем");
 			}

@@ -50,7 +50,7 @@ public class StartApprovementDocumentTrigger : DocumentTrigger<IStartApprovement
             StartApprovement(slot);
             if (await TryAutoAccept(document, slot, args.Profile))
             {
-                GetSlotsToStart(document).ForEach(slotsToStart.Enqueue);
+                GetSlotsToStart(document).Where(x => !slotsToStart.Contains(x)).ToList().ForEach(slotsToStart.Enqueue);
             }
             else
             {

@@ -40,6 +40,9 @@ public class PluginModuleTests
         var data = fields.ConvertToDataDTO(AddOnFieldProvider.TypeId, values);
         Assert.Equal(["а", "б"], (List<string>)fields.ConvertFromDataDTO(AddOnFieldProvider.TypeId, data)["labels"]);
         Assert.Equal(typeof(string), fields.GetViewDTOType(Guid.NewGuid(), "labels"));
+        Assert.Equal([7, null], fields.ConvertFromApiDTO(AddOnFieldProvider.TypeId, new Dictionary<string, object> { ["count"] = "7", ["cleared"] = null }).Values);
+        var emptyStaff = new Dictionary<string, object> { ["staff"] = null };
+        Assert.Null(fields.ConvertToViewDTO(AddOnFieldProvider.TypeId, fields.ConvertFromViewDTO(AddOnFieldProvider.TypeId, emptyStaff))["staff"]);
         Assert.Equal(typeof(AddOnInfrastructureModule).Assembly, provider.GetRequiredService<AddOnInfrastructureModule.Marker>().Assembly);
     }
 
@@ -72,6 +75,12 @@ public class PluginModuleTests
 
         public Guid? DocumentTypeId => TypeId;
 
-        public Dictionary<string, IDocumentFieldConverter> Get() => new() { ["labels"] = new StringListDocumentFieldConverter() };
+        public Dictionary<string, IDocumentFieldConverter> Get() => new()
+        {
+            ["labels"] = new StringListDocumentFieldConverter(),
+            ["count"] = new NumberDocumentFieldConverter(),
+            ["cleared"] = new NumberDocumentFieldConverter(),
+            ["staff"] = new Core.Converters.DocumentFields.EmployeeDetailsListDocumentFieldConverter()
+        };
     }
 }

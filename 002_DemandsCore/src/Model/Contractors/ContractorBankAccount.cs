@@ -18,9 +18,8 @@ namespace Demands.Core.Model.Contractors
             if (ReferenceEquals(this, other))
                 return true;
 
-            // A null Bank on this instance throws here, while a null Bank on the other side simply
-            // compares unequal.
-            return Bank.Equals(other.Bank) && AccountNumber == other.AccountNumber;
+            // Two null banks count as equal, as two null addresses do for a contractor.
+            return (Bank == null ? other.Bank == null : Bank.Equals(other.Bank)) && AccountNumber == other.AccountNumber;
         }
     }
 }

@@ -1,19 +1,22 @@
-using System.Collections.Generic;
-using System.Linq;
-using Demands.Common;
-
-namespace Demands.Core;
-
-public static class Service<T>
+namespace Demands.Core
 {
-    public static T GetInstance()
+    /// <summary>
+    /// Static service locator; both delegates are those of <see cref="Common.Service"/>, so one
+    /// locator serves every caller. They stay null until assigned, so calling them before setup
+    /// throws.
+    /// </summary>
+    public static class Service
     {
-        // The cast throws if the resolved instance is not a T.
-        return (T)Common.Service.GetInstance(typeof(T));
-    }
+        public static Func<Type, object> GetInstance
+        {
+            get => Common.Service.GetInstance;
+            set => Common.Service.GetInstance = value;
+        }
 
-    public static List<T> GetAllInstances()
-    {
-        return Common.Service.GetInstances(typeof(T)).Cast<T>().ToList();
+        public static Func<Type, IEnumerable<object>> GetInstances
+        {
+            get => Common.Service.GetInstances;
+            set => Common.Service.GetInstances = value;
+        }
     }
 }

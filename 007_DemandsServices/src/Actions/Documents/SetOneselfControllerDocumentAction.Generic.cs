@@ -82,8 +82,4 @@ namespace Demands.Services.Actions.Documents
                 .Distinct();
         }   
     }
-
-    public sealed class SetOneselfControllerDocumentAction : SetOneselfControllerDocumentAction<Document>
-    {
-    }
 }

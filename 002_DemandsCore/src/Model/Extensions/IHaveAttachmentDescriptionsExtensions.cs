@@ -39,9 +39,9 @@ public static class IHaveAttachmentDescriptionsExtensions
         }
 
         // These rules change the incoming descriptions, which happens after existing ones were
-        // updated, so they reach only the newly added descriptions below; the loop above applies the
-        // same outcome to existing ones. An unclassified document
-        // forces mode None and no number on them.
+        // updated, so they reach only the newly added descriptions below; the loop above applies
+        // the same outcome to existing ones. An unclassified document forces mode None and no
+        // number on them.
         if (document.SecurityClassification == SecurityClassification.None)
         {
             documentArgs.AttachmentDescriptions.ForEach(x =>

@@ -68,7 +68,8 @@ namespace Demands.Application.Autocompletes.OrgUnitsOrEmployees
                     // Each matched word scores its length; e.g. matching "ivan" adds 4.
                     relevanceScore += titleParts.Sum(x => x.Length);
                     // Order is middle, first, last name, so a term inside the last name adds 3,
-                    // first name 2, middle name 1. A missing middle name counts as empty; a null first or last name throws here.
+                    // first name 2, middle name 1. A missing middle name counts as empty; a null
+                    // first or last name throws here.
                     List<string> employeeTitleParts = new List<string> { emp.MiddleName?.ToLowerInvariant() ?? string.Empty, emp.FirstName.ToLowerInvariant(), emp.LastName.ToLowerInvariant() };
                     employeeTitleParts.ForEach(x =>
                     {

@@ -7,6 +7,7 @@ using Demands.Application.View.DTO.Signatures;
 using Demands.Application.View.DTO.User;
 using Demands.Core;
 using Demands.Core.Model;
+using Demands.Core.Model.Commands.Documents;
 using Demands.Core.Model.Documents;
 using Demands.Infrastructure;
 using Demands.Request;
@@ -223,6 +224,7 @@ public class ViewFlowImplementationTests : ViewFlow
         document = await Offered<SetControllersDocumentCommandViewDTO>("kuznetsova", id, x => x.Controllers = [new() { Appointment = A(Smirnov) }]);
         var seat = document.ImplementationControl.Single(x => x.Owner!.Id == Smirnov);
         Assert.Equal((Kuznetsova, "Акт сверки"), (seat.GranterSeat!.Owner!.Id, seat.ImplementationTask!.Title));
+        Assert.Equal(Employee("smirnov").Id, (await Stored(id)).History.Select(x => x.Command).OfType<SetControllersDocumentCommand>().Single().Controllers.Single().Appointment.Employee?.Id);
 
         document = await Offered<UnsetOneselfControllerDocumentCommandViewDTO>("smirnov", id);
         Assert.Equal([Kuznetsova], document.ImplementationControl.Select(x => x.Owner!.Id));

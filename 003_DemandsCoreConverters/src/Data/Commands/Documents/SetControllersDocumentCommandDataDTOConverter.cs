@@ -13,11 +13,11 @@ public class SetControllersDocumentCommandDataDTOConverter :
     {
         base.Configure(config);
 
-        // Controllers are stored by appointment Id; the reverse direction maps that Id back onto
-        // Appointment.
+        // Controllers are stored by appointment Id; the reverse direction resolves that Id back to
+        // the organization's appointment.
         config.CreateMap<SetControllersDocumentCommand.Controller, SetControllersDocumentCommandDataDTO.ControllerDataDTO>()
             .ForMember(x => x.ControllerAppointmentId, x => x.MapFrom((r, _) => r.Appointment.Id))
             .ReverseMap()
-            .ForMember(x => x.Appointment, x => x.MapFrom((r, _) => r.ControllerAppointmentId));
+            .ForMember(x => x.Appointment, x => x.MapFrom((r, _) => r.ControllerAppointmentId.ToAppointment()));
     }
 }

@@ -230,7 +230,7 @@ public class AutocompleteTests : IDisposable
     }
 
     [Fact]
-    public async Task An_add_ons_document_query_finds_a_document_by_its_id_and_refuses_one_chosen()
+    public async Task An_add_ons_document_query_finds_a_document_by_its_id_refuses_one_chosen_and_puts_the_best_match_first()
     {
         var first = await NewDemand();
         var second = await NewDemand();
@@ -240,6 +240,9 @@ public class AutocompleteTests : IDisposable
 
         var item = Assert.IsType<AutocompleteItem<object>>(Assert.Single(result.Items));
         Assert.Equal((second.Id, false, "Уже выбран"), (((DocumentInfoViewDTO)item.Value).Id, item.IsAvailable, item.Comment));
+        // The add-on scores the later document higher, so it comes first.
+        result = await new Documents { Source = [first, second], Term = "" }.Execute(CancellationToken.None);
+        Assert.Equal([second.Id, first.Id], result.Items.Cast<AutocompleteItem<object>>().Select(x => ((DocumentInfoViewDTO)x.Value).Id));
     }
 
     private class OrgUnits : OrgUnitAutocompleteQuery;
@@ -269,6 +272,6 @@ public class AutocompleteTests : IDisposable
         public List<Document> Source { get; set; } = [];
 
         protected override List<AutocompleteItem<DocumentInfo>> GetSourceItems() =>
-            Source.Select(x => new AutocompleteItem<DocumentInfo>(x.ToInfo()) { Title = x.Title }).ToList();
+            Source.Select((x, i) => new AutocompleteItem<DocumentInfo>(x.ToInfo()) { Title = x.Title, RelevanceScore = i }).ToList();
     }
 }

@@ -13,10 +13,10 @@ public abstract class DocumentAutocompleteQuery<TDocumentInfo> : EntityAutocompl
 	where TDocumentInfo : DocumentInfo
 {
 	/// <summary>
-	/// Ascending, so lower scores come first. This is the reverse of the appointment lookups.
+	/// Descending, so the best matches come first, as in the appointment lookups.
 	/// </summary>
 	protected override IOrderedEnumerable<AutocompleteItem<TDocumentInfo>> ApplyOrder(IEnumerable<AutocompleteItem<TDocumentInfo>> query) =>
-		query.OrderBy(x => x.RelevanceScore);
+		query.OrderByDescending(x => x.RelevanceScore);
 
 	protected override IEnumerable<AutocompleteItem<TDocumentInfo>> ApplyTermToEntity(
 		IEnumerable<AutocompleteItem<TDocumentInfo>> query) => query;

@@ -192,6 +192,8 @@ public class ViewFlowImplementationTests : ViewFlow
         await Offered<SetResponsiblesDocumentCommandViewDTO>("petrova", id, x => x.Responsibles.Add(new() { Appointment = A(Sidorov), Deadline = new DateTime(2027, 1, 15) }));
         var document = await Offered<TakeInWorkResponsibilityDocumentCommandViewDTO>("sidorov", id);
         Assert.Equal((DocumentState.Implementing, ImplementationState.Started), (document.State, SlotOf(document, Petrova).Delegations.Single().ImplementationState));
+        // The stored command reads back Сидоров's appointment itself.
+        Assert.Equal(Employee("sidorov").Id, (await Stored(id)).History.Select(x => x.Command).OfType<SetResponsiblesDocumentCommand>().Single().Responsibles.Single().Appointment.Employee?.Id);
     }
 
     [Fact]

@@ -37,11 +37,11 @@ public class SetResponsiblesDocumentCommandDataDTOConverter : DocumentCommandDat
             .ForMember(x => x.AllowAssignOneself, x => x.Ignore())
             .ReverseMap()
             .ForMember(x => x.Appointment,
-                x => x.MapFrom((r, _) => r.ResponsibleAppointmentId))
+                x => x.MapFrom((r, _) => r.ResponsibleAppointmentId.ToAppointment()))
             .ForMember(x => x.OrgUnit,
-                x => x.MapFrom((r, _) => r.ResponsibleOrgUnitId))
+                x => x.MapFrom((r, _) => r.ResponsibleOrgUnitId.ToOrgUnit()))
             .ForMember(x => x.OrgGroup,
-                x => x.MapFrom((r, _) => r.ResponsibleOrgGroupId))
+                x => x.MapFrom((r, _) => r.ResponsibleOrgGroupId.ToOrgGroup()))
             .AfterMap(AfterConvertFrom);
     }
 

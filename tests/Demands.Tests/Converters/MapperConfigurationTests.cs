@@ -58,13 +58,15 @@ public class MapperConfigurationTests
 
     private static readonly Guid Petrova = new("40000000-0000-0000-0000-000000000002");
     private static readonly Guid Kuznetsova = new("40000000-0000-0000-0000-000000000004");
+    private static readonly Guid Sidorov = new("40000000-0000-0000-0000-000000000003");
 
     private static void SignIn(ServicesHost host, string login) => host.SignIn(login);
 
     /// <summary>
     /// Through the public API service: a memo created and sent by its author, then the accept the
     /// API lists for the inner chief comes back with no slot in it and signs her own slot; the
-    /// author, who holds no slot, is refused. (A command to its view DTO and back: ConverterTests.)
+    /// author, who holds no slot, is refused; the receiver, once she accepts, sets Сидоров responsible
+    /// by his appointment id. (A command to its view DTO and back: ConverterTests.)
     /// </summary>
     [Fact]
     public async Task An_api_command_comes_back_onto_the_callers_own_slot()
@@ -92,5 +94,11 @@ public class MapperConfigurationTests
 
         SignIn(host, "smirnov");
         await Assert.ThrowsAsync<ValidationException>(() => api.ExecuteCommand(new AcceptDemandCommandApiDTO { DocumentId = documentId }));
+
+        SignIn(host, "petrova");
+        await api.ExecuteCommand(Assert.Single((await api.GetExecutableCommands(documentId)).OfType<AcceptDemandCommandApiDTO>()));
+        await api.ExecuteCommand(new SetResponsiblesDemandCommandApiDTO { DocumentId = documentId, Responsibles = [new() { AppointmentId = Sidorov, Deadline = new DateTime(2027, 1, 15) }] });
+        document = await host.Get<IDocumentService>().Get(documentId);
+        Assert.Equal("Сидоров", document!.Implementation.Single().Delegations.Single().Signer.Employee?.LastName);
     }
 }

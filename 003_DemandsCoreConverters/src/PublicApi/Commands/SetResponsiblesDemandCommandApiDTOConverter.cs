@@ -13,15 +13,17 @@ namespace Demands.Core.Converters.PublicApi.Commands
         {
             base.Configure(config);
 
-            // In the reverse direction, OrgUnit and Appointment are built straight from their ids;
-            // AfterConvertFrom then runs once both are set.
+            // In the reverse direction, OrgUnit and Appointment are resolved from their ids, and the
+            // ids are not unflattened into new objects; AfterConvertFrom then runs once both are set.
             config.CreateMap<SetResponsiblesDocumentCommand.Responsible, SetResponsiblesDemandCommandApiDTO.ResponsibleApiDTO>()
                 .ForMember(x => x.AppointmentId, x => x.MapFrom((c, _) => c.Appointment?.Id))
                 .ForMember(x => x.OrgUnitId, x => x.MapFrom((c, _) => c.OrgUnit?.Id))
                 .ForMember(x => x.AllowAssignOneself, x => x.Ignore())
                 .ReverseMap()
-                .ForMember(x => x.OrgUnit, x => x.MapFrom((c, _) => c.OrgUnitId))
-                .ForMember(x => x.Appointment, x => x.MapFrom((c, _) => c.AppointmentId))
+                .ForMember(x => x.OrgUnit, x => x.MapFrom((c, _) => c.OrgUnitId.ToOrgUnit()))
+                .ForMember(x => x.Appointment, x => x.MapFrom((c, _) => c.AppointmentId.ToAppointment()))
+                .ForPath(x => x.OrgUnit.Id, x => x.Ignore())
+                .ForPath(x => x.Appointment.Id, x => x.Ignore())
                 .AfterMap(AfterConvertFrom);
         }
 
